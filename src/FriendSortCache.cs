@@ -1,0 +1,16 @@
+using UnityEngine;
+
+using DG.Tweening;
+using UnityEngine.UI;
+using Models;
+using CHStarFX.UI; 
+
+public class FriendSortCache : ACardSortCache
+{
+    public override void ReadyToConfirm()
+    {
+        // Only runs the base step, so unlike the card inventory no sort or filter is copied into a
+        // shared container.
+        base.ReadyToConfirm();
+    }
+}

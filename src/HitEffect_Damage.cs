@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class HitEffect_Damage : HitEffect_BaseDamage
+{
+	public float DamageFactor = 1f;
+	public bool IsSmashAttack = true;
+	
+	protected override DamageManager.DamageResult DoDamage(EntityController attacker, EntityController target)
+	{
+		DamageManager.DamageResult result = DamageManager.GetInstance.DoDamage(attacker,target,DamageFactor,IsSmashAttack);
+		
+		return result;
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+using NodeCanvas.Framework;
+using ParadoxNotion.Design;
+
+[Category("Marble-LD")]
+public class LockDoor : MarbleLDAction
+{
+	public BBParameter<Transform> Door = new BBParameter<Transform>();
+
+	protected override AEntityCommand.ActionResult OnExecuteAction()
+	{
+		if (Door.value != null)
+		{
+			var doors = Door.value.GetComponentsInChildren<WallElement>();
+			for (int i = 0; i < doors.Length; i++)
+			{
+				doors[i].Lock();
+			}
+		}
+		return AEntityCommand.ActionResult.Success;
+	}
+}

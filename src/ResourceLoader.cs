@@ -1,0 +1,87 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public static class ResourceLoader
+{
+	static private Dictionary<string, Object> CachedObjects = new Dictionary<string, Object>();
+    static private Dictionary<string, Object[]> CachedObjectLists = new Dictionary<string, Object[]>();
+
+	public static void UploadObjectToVRAM(GameObject obj)
+	{
+		int width = 0;
+		foreach (Renderer renderer in obj.GetComponentsInChildren<Renderer>(true)) {
+			foreach (Material material in renderer.sharedMaterials) {
+				if (material.mainTexture != null) {
+					width = material.mainTexture.width;
+					material.mainTexture.width = width;
+				}
+			}
+		}
+	}
+
+	public static T LoadAsset<T>(string resourcePath) where T : Object
+	{
+		T ret = null;
+		if (!CachedObjects.ContainsKey(resourcePath))
+		{
+			ret = Resources.Load<T>(resourcePath);
+
+			CachedObjects.Add(resourcePath, ret);
+		}
+		else
+		{
+			ret = CachedObjects[resourcePath] as T;
+		}
+
+		return ret;
+	}
+
+    public static T[] LoadAssetAll<T>(string resourcePath) where T : Object
+    {
+        T[] ret = null;
+        if (!CachedObjectLists.ContainsKey(resourcePath))
+        {
+            ret = Resources.LoadAll<T>(resourcePath);
+            CachedObjectLists.Add(resourcePath, ret);
+        }
+        else
+        {
+            ret = CachedObjectLists[resourcePath] as T[];
+        }
+
+        return ret;
+    }
+
+    public static T LoadAndCloneAsset<T>(string assetPath) where T : Object
+    {
+        T ret = null;
+        T prefab = LoadAsset<T>(assetPath);
+        if (prefab != null)
+        {
+            ret = Object.Instantiate<T>(prefab);
+        }
+        if (prefab == null || ret == null)
+        {
+            Debug.LogError("Coudln't load and clone prefab from : " + assetPath);
+        }
+        return ret;
+    }
+
+    public static ResourceRequest LoadAssetAsync<T>(string assetPath) where T : Object
+    {
+        ResourceRequest request = Resources.LoadAsync<T>(assetPath);
+        return request;
+    }
+
+    public static T LoadAssetFromAsyncOp<T>(ResourceRequest asyncOp) where T : Object
+    {
+        return asyncOp.asset as T;
+    }
+
+	public static void ClearAssets()
+	{
+		CachedObjects.Clear();
+        CachedObjectLists.Clear();
+        Resources.UnloadUnusedAssets();
+	}
+}

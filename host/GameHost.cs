@@ -1,0 +1,59 @@
+// The scenes and boot objects that Unity's scene files would hold, built in code for the start and the tests.
+using System;
+using UnityEngine;
+
+public static class GameHost
+{
+	public const float FrameTime = 1f / 30f;
+	public const string HomeSceneName = "HomeScene";
+
+	public static void RegisterScenes()
+	{
+		EngineLoop.RegisterScene(ResetSceneController.FirstSceneName, () => new GameObject("StartSceneRoot"));
+		EngineLoop.RegisterScene(HomeSceneName, () => new GameObject("Loader").AddComponent<LoadingLockHolder>());
+	}
+
+	// Registers the scenes, makes the boot objects and loads the first scene until the world is ready.
+	public static void Boot()
+	{
+		RegisterScenes();
+		WorldManager world = WorldManager.GetInstance;
+		ScreenManager.GetInstance.ToString();
+		UnityEngine.SceneManagement.SceneManager.LoadScene(ResetSceneController.FirstSceneName);
+		Run(() => world.IsReady, "boot into " + ResetSceneController.FirstSceneName);
+	}
+
+	// A scene change whose new scene holds a loading lock for a while: the world is ready only once it is released.
+	public static void ShowLockedSceneChange()
+	{
+		WorldManager.LoadLevel(HomeSceneName);
+		Run(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == HomeSceneName, "load " + HomeSceneName);
+		Debug.Log("Host: " + HomeSceneName + " loaded, locks held: " + WorldManager.GetInstance.LoadingLockCount + ", ready: " + WorldManager.GetInstance.IsReady);
+		Run(() => WorldManager.GetInstance.IsReady, "wait for the loading lock");
+		Debug.Log("Host: world ready at " + Time.time.ToString("0.00") + " s");
+	}
+
+	public static void Run(Func<bool> condition, string what, int maxFrames = 3000)
+	{
+		if (!EngineLoop.RunUntil(condition, FrameTime, maxFrames)) {
+			throw new TimeoutException("Host: gave up waiting to " + what);
+		}
+	}
+}
+
+// A scene object that holds a loading lock for HoldSeconds, as a scene's loader would while it prepares.
+public class LoadingLockHolder : MonoBehaviour
+{
+	public float HoldSeconds = 1f;
+
+	void Awake()
+	{
+		WorldManager.GetInstance.AddLoadingLock(this);
+	}
+
+	System.Collections.IEnumerator Start()
+	{
+		yield return new WaitForSeconds(HoldSeconds);
+		WorldManager.GetInstance.ReleaseLoadingLock(this);
+	}
+}

@@ -1,0 +1,28 @@
+// Stand-in for Unity's UnityEvent: a list of runtime listeners called in the order they were added.
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+	public delegate void UnityAction<T0>(T0 arg0);
+	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+	public class UnityEvent
+	{
+		readonly List<UnityAction> listeners = new List<UnityAction>();
+
+		public void AddListener(UnityAction call) { listeners.Add(call); }
+
+		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
+
+		public void RemoveAllListeners() { listeners.Clear(); }
+
+		public void Invoke()
+		{
+			foreach (UnityAction call in listeners.ToArray())
+			{
+				call();
+			}
+		}
+	}
+}

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-using DG.Tweening;
 using UnityEngine.UI;
 using Models;
-using CHStarFX.UI; 
 
 public class CardInventorySortCache : ACardSortCache
 {

@@ -3,10 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using DG.Tweening;
 using UnityEngine.UI;
 using Models;
-using CHStarFX.UI; 
 
 public class CardInventory_Sort
 {

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-using DG.Tweening;
 using UnityEngine.UI;
 using Models;
-using CHStarFX.UI;
 
 /// <summary>
 /// Holds one criterion, and a negative GadgetID keeps every gadget.

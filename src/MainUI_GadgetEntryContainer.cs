@@ -1,11 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DG.Tweening;
 using UnityEngine;
 using Models;
 using UnityEngine.UI;
-using CHStarFX.UI;
 
 /// <summary>
 /// Keeps every gadget entry in GadgetEntries, plus a filtered and sorted view in

@@ -1,6 +1,5 @@
 using Models;
 using System.Collections.Generic;
-using UI.GlobalMenu;
 using UnityEngine;
 
 /// <summary>

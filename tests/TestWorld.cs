@@ -16,6 +16,7 @@ public abstract class WorldTest : IDisposable
 	protected WorldTest()
 	{
 		EngineLoop.Reset();
+		PhotonServer.Reset();
 		EngineLoop.SetPersistentDataPath(DataPath);
 	}
 

@@ -12,7 +12,6 @@ namespace UnityEngine
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; extentsValue = size * 0.5f; }
 
 		public Vector3 size { get { return extentsValue * 2f; } set { extentsValue = value * 0.5f; } }
-		public Vector3 extents { get { return extentsValue; } set { extentsValue = value; } }
 		public Vector3 min { get { return center - extentsValue; } }
 		public Vector3 max { get { return center + extentsValue; } }
 
@@ -45,7 +44,5 @@ namespace UnityEngine
 			distance = near;
 			return true;
 		}
-
-		public bool IntersectRay(Ray ray) { return IntersectRay(ray, out _); }
 	}
 }

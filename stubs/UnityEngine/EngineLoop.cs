@@ -43,6 +43,7 @@ namespace UnityEngine
 			Input.m_Touches = new Touch[0];
 			Input.m_NextTouches = new Touch[0];
 			PlayerPrefs.Forget();
+			GUILayout.Clear();
 			lock (Debug.Logs) {
 				Debug.Logs.Clear();
 			}
@@ -126,6 +127,7 @@ namespace UnityEngine
 					}
 				}
 				SendAll(behaviours, "LateUpdate");
+				GUILayout.Labels.Clear();
 				SendAll(behaviours, "OnGUI");
 			}
 			finally {

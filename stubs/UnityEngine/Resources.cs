@@ -40,7 +40,7 @@ namespace UnityEngine
 		internal static Object Placeholder(string path, Type type)
 		{
 			Object blank = null;
-			if (type.IsAssignableFrom(typeof(Texture2D))) {
+			if (type == typeof(Texture) || type == typeof(Texture2D)) {
 				blank = new Texture2D(1, 1);
 			}
 			else if (type == typeof(Sprite)) {
@@ -72,6 +72,11 @@ namespace UnityEngine
 		public static T[] FindObjectsOfTypeAll<T>() where T : Object
 		{
 			return Object.AllObjects.OfType<T>().Where(o => !o.m_Destroyed).ToArray();
+		}
+
+		public static Object[] FindObjectsOfTypeAll(Type type)
+		{
+			return Object.AllObjects.Where(o => !o.m_Destroyed && type.IsInstanceOfType(o)).ToArray();
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity UI's Graphic, MaskableGraphic, Image, RawImage and Text: what they show, kept as values.
+// Stand-in for Unity's UI Graphic, MaskableGraphic, Image, RawImage and Text: what they show, kept as values.
 namespace UnityEngine.UI
 {
 	public abstract class Graphic : MonoBehaviour

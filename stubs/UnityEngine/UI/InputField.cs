@@ -1,4 +1,4 @@
-// Stand-in for Unity UI's InputField: its text, cut to characterLimit when one is set.
+// Stand-in for Unity's UI InputField: its text, cut to characterLimit when one is set.
 namespace UnityEngine.UI
 {
 	public class InputField : Selectable

@@ -1,4 +1,4 @@
-// Stand-in for Unity UI's ScrollRect: a scroll view that the code only turns on and off.
+// Stand-in for Unity's UI ScrollRect: a scroll view that the code only turns on and off.
 namespace UnityEngine.UI
 {
 	public class ScrollRect : MonoBehaviour

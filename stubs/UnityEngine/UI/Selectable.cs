@@ -1,4 +1,4 @@
-// Stand-in for Unity UI's Selectable and Button: a tap on an interactable, active and enabled button invokes onClick.
+// Stand-in for Unity's UI Selectable and Button: a tap on an interactable, active and enabled button invokes onClick.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;

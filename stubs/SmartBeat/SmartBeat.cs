@@ -1,0 +1,86 @@
+// Stand-in for the SmartBeat crash-reporting SDK: keeps the key, user id, extra data and switches it was given, and logs each call.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace SmartBeat
+{
+	public static class SmartBeat
+	{
+		// Stand-in: what the game handed over so far.
+		public static string ApiKey { get; private set; }
+		public static bool Enabled { get; private set; }
+		public static string UserId { get; private set; }
+		public static bool Paused { get; private set; }
+		public static readonly Dictionary<string, string> ExtraData = new Dictionary<string, string>();
+		public static readonly List<string> Switches = new List<string>();
+
+		public static bool IsInitialized
+		{
+			get { return ApiKey != null; }
+		}
+
+		// Stand-in: forgets everything, as a fresh process would.
+		public static void Reset()
+		{
+			ApiKey = null;
+			Enabled = false;
+			UserId = null;
+			Paused = false;
+			ExtraData.Clear();
+			Switches.Clear();
+		}
+
+		public static void init(string apiKey, bool enable)
+		{
+			ApiKey = apiKey;
+			Enabled = enable;
+			Debug.Log("SmartBeat init key=" + apiKey + " enabled=" + enable);
+		}
+
+		public static void enableScreenshot()
+		{
+			Switch("screenshot");
+		}
+
+		public static void enableLog()
+		{
+			Switch("log");
+		}
+
+		public static void enableDebugLog(string tag)
+		{
+			Switch("debuglog:" + tag);
+		}
+
+		public static void enableLogRedirect(string tag)
+		{
+			Switch("logredirect:" + tag);
+		}
+
+		private static void Switch(string name)
+		{
+			if (!Switches.Contains(name)) {
+				Switches.Add(name);
+			}
+			Debug.Log("SmartBeat enable " + name);
+		}
+
+		public static void onPause(bool pause)
+		{
+			Paused = pause;
+			Debug.Log("SmartBeat " + (pause ? "paused" : "resumed"));
+		}
+
+		public static void setUserId(string userId)
+		{
+			UserId = userId;
+			Debug.Log("SmartBeat user id=" + userId);
+		}
+
+		public static void addExtraData(string key, string value)
+		{
+			ExtraData[key] = value;
+			Debug.Log("SmartBeat extra " + key + "=" + value);
+		}
+	}
+}

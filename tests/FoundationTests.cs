@@ -114,6 +114,17 @@ public class FoundationTests : WorldTest
 	}
 
 	[Fact]
+	public void SecondSingletonIsMarkedAndDestroyed()
+	{
+		WorldManager first = WorldManager.GetInstance;
+		WorldManager second = new GameObject("Duplicate").AddComponent<WorldManager>();
+		Assert.True(second.IsMarkedForDestroy);
+		Assert.True(second == null);
+		Assert.Same(first, WorldManager.GetInstance);
+		Assert.False(first.IsMarkedForDestroy);
+	}
+
+	[Fact]
 	public void LoadWhileNotReadyIsRejected()
 	{
 		GameHost.Boot();

@@ -14,6 +14,7 @@ public static class Program
 
 		GameHost.Boot();
 		GameHost.ShowLockedSceneChange();
+		DebugHost.Show();
 
 		Debug.Log("Host: done at frame " + Time.frameCount + ", " + Time.time.ToString("0.00") + " s");
 		return 0;

@@ -15,12 +15,12 @@ public class AssetBundleDownloader : MonoSingleton<AssetBundleDownloader>
 	private readonly Dictionary<string, string> errors = new Dictionary<string, string>();
 	private readonly HashSet<string> inProgress = new HashSet<string>();
 
-	public static string CacheFolder
+	private static string CacheFolder
 	{
 		get { return Path.Combine(Application.persistentDataPath, "AssetBundles"); }
 	}
 
-	public static string GetBundleURL(string assetBundleName)
+	private static string GetBundleURL(string assetBundleName)
 	{
 		return AssetBundleSettings.AssetBundleURL + AssetBundleManager.GetCurrentPlatformFolderName() + "/" + assetBundleName + AssetBundleSettings.AssetBundleFileExtension;
 	}

@@ -11,11 +11,6 @@ public abstract class AssetBundleLoadAssetOperation<T> : CustomYieldInstruction 
 
 	protected abstract string AssetName { get; }
 
-	public string Error
-	{
-		get { return m_DownloadingError; }
-	}
-
 	public abstract T GetAssetUnsafe();
 
 	/// <summary>True while the operation still waits before it can make its request.</summary>

@@ -14,11 +14,6 @@ public class AssetBundleLoadBundleOperation : CustomYieldInstruction
 		AssetBundleManager.LoadAssetBundle(assetBundleName);
 	}
 
-	public string Error
-	{
-		get { return m_DownloadingError; }
-	}
-
 	public bool IsDone()
 	{
 		return AssetBundleManager.IsAssetBundleLoaded(m_AssetBundleName, out m_DownloadingError, true) || !string.IsNullOrEmpty(m_DownloadingError);

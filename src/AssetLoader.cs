@@ -33,12 +33,12 @@ public static class AssetLoader
 		}
 	}
 
-	public static bool UsesAssetBundles
+	private static bool UsesAssetBundles
 	{
 		get { return AssetBundleSettings.UseAssetBundles && AssetBundleManager.IsReady; }
 	}
 
-	public static string GetBundleName(string folder)
+	private static string GetBundleName(string folder)
 	{
 		return folder.ToLowerInvariant().Replace('/', '_');
 	}

@@ -16,6 +16,8 @@ public partial class GameServer
 	public const int ErrorTutorialIsFinish = 111;
 	public const int ErrorQuestIsClosed = 200;
 	public const int ErrorDeckIdInvalid = 504;
+	/// <summary>Answers a path this server has no API for; the game has no name for it.</summary>
+	public const int ErrorUnknownApi = 9000;
 
 	/// <summary>The step the game sends once the whole tutorial is done.</summary>
 	public const int TutorialEndStep = 100;
@@ -63,7 +65,7 @@ public partial class GameServer
 		else if (path == "user/tutorial_set") { error = SetTutorial(user, data, result); }
 		else if (path == "user/bonus") { error = LoginBonus(user, result); }
 		else if (path == "quest/start") { error = StartQuest(user, data, result); }
-		else { return; }
+		else { error = ErrorUnknownApi; }
 
 		reply = new JObject { ["error"] = error, ["time"] = Now, ["data"] = result }.ToString(Formatting.None);
 	}

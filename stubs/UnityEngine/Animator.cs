@@ -53,6 +53,13 @@ namespace UnityEngine
 		[SerializeField] private List<string> m_BehaviourMachines = new List<string>();
 		[SerializeField] private List<string> m_StateNames = new List<string>();
 		[SerializeField] private List<float> m_StateLengths = new List<float>();
+		// Stand-in for the controller's entry state, its exit-time transitions and its clips' events.
+		[SerializeField] private string m_DefaultState;
+		[SerializeField] private List<string> m_ExitFrom = new List<string>();
+		[SerializeField] private List<string> m_ExitTo = new List<string>();
+		[SerializeField] private List<string> m_EventStates = new List<string>();
+		[SerializeField] private List<float> m_EventTimes = new List<float>();
+		[SerializeField] private List<string> m_EventFunctions = new List<string>();
 		private List<StateMachineBehaviour> m_Instances;
 		private Dictionary<int, Layer> m_Layers;
 
@@ -106,6 +113,28 @@ namespace UnityEngine
 			m_BehaviourMachines.Add(stateOrMachine);
 			m_Instances.Add(behaviour);
 			return behaviour;
+		}
+
+		// Stand-in: the state a layer starts in, and goes back to after the Animator was deactivated.
+		public void SetDefaultState(string stateName)
+		{
+			m_DefaultState = stateName;
+		}
+
+		// Stand-in for a transition with exit time: a state of fromStateOrMachine that has played to its end goes to toState.
+		public void AddExitTransition(string fromStateOrMachine, string toState)
+		{
+			m_ExitFrom.Add(fromStateOrMachine);
+			m_ExitTo.Add(toState);
+		}
+
+		// Stand-in for an event on the state's clip: at that normalized time the function is called on the object's
+		// behaviours, with the AnimationEvent when it takes one, as Unity does.
+		public void AddEvent(string stateName, float normalizedTime, string functionName)
+		{
+			m_EventStates.Add(stateName);
+			m_EventTimes.Add(normalizedTime);
+			m_EventFunctions.Add(functionName);
 		}
 
 		public T GetBehaviour<T>() where T : StateMachineBehaviour
@@ -212,6 +241,10 @@ namespace UnityEngine
 
 		private void Update()
 		{
+			if (m_DefaultState != null && GetLayer(0).Hash == 0 && !GetLayer(0).HasPending)
+			{
+				Play(m_DefaultState, 0, 0f);
+			}
 			if (m_Layers == null)
 			{
 				return;
@@ -221,7 +254,12 @@ namespace UnityEngine
 				Layer layer = entry.Value;
 				if (!layer.HasPending)
 				{
+					float before = layer.Time;
 					layer.Time += Time.deltaTime;
+					if (layer.Hash != 0)
+					{
+						AfterTime(entry.Key, layer, before);
+					}
 					continue;
 				}
 				layer.HasPending = false;
@@ -239,6 +277,52 @@ namespace UnityEngine
 					continue;
 				}
 				ChangeState(entry.Key, layer, start);
+				FireEvents(layer, -1f);
+			}
+		}
+
+		// Fires the clip events passed since the given time, then takes an exit transition once the state has ended.
+		private void AfterTime(int layerIndex, Layer layer, float before)
+		{
+			FireEvents(layer, before);
+			float length = LengthOf(layer.Path);
+			if (layer.HasPending || (length > 0f && layer.Time < length))
+			{
+				return;
+			}
+			for (int i = 0; i < m_ExitFrom.Count; i++)
+			{
+				if (Holds(m_ExitFrom[i], layer.Path))
+				{
+					layer.PendingPath = m_ExitTo[i];
+					layer.PendingHash = StringToHash(m_ExitTo[i]);
+					ChangeState(layerIndex, layer, 0f);
+					FireEvents(layer, -1f);
+					return;
+				}
+			}
+		}
+
+		private void FireEvents(Layer layer, float before)
+		{
+			float length = LengthOf(layer.Path);
+			string path = layer.Path;
+			for (int i = 0; i < m_EventStates.Count && layer.Path == path; i++)
+			{
+				float at = m_EventTimes[i] * length;
+				if ((m_EventStates[i] == path || m_EventStates[i] == ShortName(path)) && before < at && at <= layer.Time)
+				{
+					AnimationEvent animationEvent = new AnimationEvent();
+					animationEvent.functionName = m_EventFunctions[i];
+					foreach (Behaviour behaviour in gameObject.GetComponents<Behaviour>())
+					{
+						System.Reflection.MethodInfo method = EngineLoop.FindMethod(behaviour.GetType(), animationEvent.functionName, 1) ?? EngineLoop.FindMethod(behaviour.GetType(), animationEvent.functionName, 0);
+						if (method != null && behaviour.isActiveAndEnabled)
+						{
+							method.Invoke(behaviour, method.GetParameters().Length == 1 ? new object[] { animationEvent } : null);
+						}
+					}
+				}
 			}
 		}
 

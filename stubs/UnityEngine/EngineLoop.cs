@@ -42,6 +42,7 @@ namespace UnityEngine
 			Array.Clear(Input.next, 0, 3);
 			Input.m_Touches = new Touch[0];
 			Input.m_NextTouches = new Touch[0];
+			QualitySettings.Reset();
 			PlayerPrefs.Forget();
 			GUILayout.Clear();
 			lock (Debug.Logs) {

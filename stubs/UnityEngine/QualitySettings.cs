@@ -4,7 +4,10 @@ namespace UnityEngine
 	public static class QualitySettings
 	{
 		static readonly string[] levelNames = { "Low", "Medium", "High", "Ultra" };
-		static int level = 2;
+		const int DefaultLevel = 2;
+		static int level = DefaultLevel;
+
+		internal static void Reset() { level = DefaultLevel; }
 
 		public static string[] names { get { return (string[])levelNames.Clone(); } }
 

@@ -1,0 +1,66 @@
+using Models;
+using System;
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Starts the selected quest on the game server, then takes the player to the battle.
+/// </summary>
+public class BattleQuestStarter : SimpleSingleton<BattleQuestStarter>
+{
+	public const string BattleSceneName = "BattleScene";
+
+	/// <summary>
+	/// Whether the last launch got the server's go.
+	/// </summary>
+	public bool IsSuccess { get; private set; }
+
+	public Coroutine LaunchBattleQuest(bool isMulti)
+	{
+		return this.StartCoroutine(this.LaunchBattleQuest_IE(isMulti));
+	}
+
+	/// <summary>
+	/// Sends the quest, the deck and the supports; on success the quest model gets the server's
+	/// quest id and the deck with its owner's profile.
+	/// </summary>
+	private IEnumerator LaunchBattleQuest_IE(bool isMulti)
+	{
+		this.IsSuccess = false;
+		var questModel = MonoSingleton<WebModelData>.GetInstance.CurrentQuestModel;
+		var userInfos = MonoSingleton<WebModelData>.GetInstance.UserInfos;
+		if (questModel.SelectedQuest == null || userInfos.CurrentDeck == null)
+		{
+			Debug.LogError("BattleQuestStarter: no quest or no deck selected");
+			yield break;
+		}
+
+		var supports = new ArrayList();
+		foreach (var support in questModel.SelectedSupports)
+		{
+			supports.Add(support.view_id);
+		}
+		var data = new Hashtable();
+		data["quest_id"] = questModel.SelectedQuest.quest_id;
+		data["deck_id"] = userInfos.CurrentDeck.deck_id;
+		data["supports"] = supports;
+		data["multi"] = isMulti;
+
+		DialogManager.OpenDialog_LoadingIcon();
+		var apiManager = MonoSingleton<ApiManager>.GetInstance;
+		yield return apiManager.SendRequest(apiManager.CreateRequest("quest/start", data), (error, reply) => {
+			if (error == ApiConstants.RequestErrors.None)
+			{
+				questModel.Data.QuestUUID = Convert.ToString(reply["quest_uuid"]);
+				questModel.CurrentDeck = new CurrentQuestModel.QuestDeck { PlayerOwner = PlayerInfoModel.GenerateMyModel() };
+				this.IsSuccess = true;
+			}
+		});
+		DialogManager.CloseDialog_LoadingIcon();
+	}
+
+	public void GoToBattleScene()
+	{
+		WorldManager.LoadLevel(BattleSceneName);
+	}
+}

@@ -1,0 +1,7 @@
+namespace Models
+{
+	[System.Serializable]
+	public class MasterData_Gacha : master_gachas_data
+	{
+	}
+}

@@ -1,0 +1,7 @@
+namespace Models
+{
+	[System.Serializable]
+	public class MasterData_Stone : master_stones_data
+	{
+	}
+}

@@ -1,0 +1,7 @@
+namespace Models
+{
+	[System.Serializable]
+	public class MasterData_Ticket : master_tickets_data
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace Models
+{
+	/// <summary>
+	/// The story the player is reading.
+	/// </summary>
+	public class StoryModel : WebModelBase
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The root of a loaded menu, telling which menu it is.
+/// </summary>
+public class UIMenu : MonoBehaviour
+{
+	public UIMenuDefinitions.Menu MenuType;
+}

@@ -1,0 +1,98 @@
+using System;
+using System.Collections;
+using System.IO;
+using Models;
+using UnityEngine;
+using Xunit;
+
+[Collection("World")]
+public class MasterDataTests : WorldTest
+{
+	readonly GameServer server = new GameServer();
+
+	public MasterDataTests()
+	{
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Start());
+	}
+
+	public override void Dispose()
+	{
+		server.Stop();
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+		base.Dispose();
+	}
+
+	static MasterDataContainer MasterData { get { return WebModelData.GetInstance.MasterData; } }
+
+	// A fresh world on this device's data folder brings the tables up to the server's master version.
+	void BootAndUpdate()
+	{
+		EngineLoop.Reset();
+		WebModelData.GetInstance.CurrentVersionInfo.master_version = server.MasterVersion;
+		bool done = false;
+		ApiManager.GetInstance.StartCoroutine(Then(MasterData.UpdateTables(), () => done = true));
+		Run(() => done, 30000);
+	}
+
+	static IEnumerator Then(IEnumerator routine, Action after)
+	{
+		yield return routine;
+		after();
+	}
+
+	[Fact]
+	public void UpdateDownloadsEveryTableOfTheServersVersion()
+	{
+		BootAndUpdate();
+
+		Assert.True(MasterData.Tables.TrueForAll(x => x.IsLoaded));
+		Assert.Contains("master/1/cards.json", server.Requests);
+		MasterData_Card card = MasterData.Cards.GetCardForCardId(1);
+		Assert.Equal("Akane", card.card_name);
+		Assert.Equal(1, card.Rarity.star_num);
+		Assert.Equal("Flame Slash", card.ActiveSkill.name);
+		Assert.Equal(1, MasterData.Cards.version);
+		Assert.Equal(1, MasterData.Configs.GetInt(MasterData_Configs.ConfigKeys.TutorialCardID, 0));
+	}
+
+	[Fact]
+	public void SecondBootReadsTheCachedTablesOfTheCurrentVersion()
+	{
+		BootAndUpdate();
+		BootAndUpdate();
+
+		Assert.Equal(2, server.Requests.FindAll(x => x == "master/1/versions.json").Count);
+		Assert.Single(server.Requests.FindAll(x => x == "master/1/cards.json"));
+		Assert.True(MasterData.Cards.IsLoaded);
+		Assert.Equal("Akane", MasterData.Cards.GetCardForCardId(1).card_name);
+	}
+
+	[Fact]
+	public void RowOfTheWrongLengthIsLeftBlank()
+	{
+		server.DataFolder = Path.Combine(DataPath, "server");
+		Directory.CreateDirectory(server.DataFolder);
+		File.WriteAllText(Path.Combine(server.DataFolder, "versions.json"), "[[\"cards\",1]]");
+		File.WriteAllText(Path.Combine(server.DataFolder, "cards.json"), "[[7,1,1,101,1,\"Dana\",\"\",1,1,5,1,1,50,100,20,10,1000,200,100,50,100,5,10,3,10,1,1,2,0,100,10,100,0,1,1,1],[8,2,\"Eve\"]]");
+
+		BootAndUpdate();
+
+		Assert.Equal(2, MasterData.Cards.Cards.Count);
+		Assert.Equal("Dana", MasterData.Cards.GetCardForCardId(7).card_name);
+		Assert.Null(MasterData.Cards.GetCardForCardId(8));
+		Assert.Null(MasterData.Cards.Cards[1].card_name);
+	}
+
+	[Fact]
+	public void FailedDownloadOpensTheDialogAndLeavesTheTableUnloaded()
+	{
+		WebModelData.GetInstance.CurrentVersionInfo.master_version = server.MasterVersion + 1;
+
+		MasterData.Cards.DownloadData();
+		Run(() => DialogManager.GetInstance.OKController.IsOpen, 30000);
+
+		Assert.Equal("Could not download the game data.", DialogManager.GetInstance.OKController.ContentText.text);
+		Assert.False(MasterData.Cards.IsLoaded);
+		Assert.Empty(MasterData.Cards.Cards);
+	}
+}

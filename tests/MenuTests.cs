@@ -1,0 +1,410 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using Models;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[Collection("World")]
+public class MenuTests : WorldTest
+{
+	readonly GameServer server = new GameServer();
+
+	public MenuTests()
+	{
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Start());
+	}
+
+	public override void Dispose()
+	{
+		server.Stop();
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+		base.Dispose();
+	}
+
+	static UserInfos User { get { return WebModelData.GetInstance.UserInfos; } }
+
+	// Boots, loads the master tables and logs in as the server's new player.
+	void Login()
+	{
+		GameHost.Boot();
+		WebModelData.GetInstance.CurrentVersionInfo.master_version = server.MasterVersion;
+		bool done = false;
+		ApiManager.GetInstance.StartCoroutine(LoadAndLogin(() => done = true));
+		Run(() => done, 30000);
+	}
+
+	static IEnumerator LoadAndLogin(Action end)
+	{
+		yield return WebModelData.GetInstance.MasterData.UpdateTables();
+		yield return ApiManager.GetInstance.Login();
+		end();
+	}
+
+	// A child UI object holding the component, as the menus' prefabs hold their parts.
+	static T Part<T>(GameObject parent, string name) where T : Component
+	{
+		GameObject go = new GameObject(name, typeof(RectTransform));
+		go.transform.SetParent(parent.transform, false);
+		return go.GetComponent<T>() ?? go.AddComponent<T>();
+	}
+
+	static void SetField(object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+	}
+
+	// Presses and releases the mouse button over two frames until the condition holds.
+	static void TapUntil(Func<bool> condition)
+	{
+		Run(() => {
+			EngineLoop.SetMouseButton(0, Time.frameCount % 2 == 0);
+			return condition();
+		});
+		EngineLoop.SetMouseButton(0, false);
+	}
+
+	static bool InState(Animator animator, string state)
+	{
+		return animator.gameObject.activeInHierarchy && animator.GetCurrentAnimatorStateInfo(0).IsName(state);
+	}
+
+	[Fact]
+	public void ConfirmedCardSortAndFilterOrderTheInventory()
+	{
+		Login();
+		// Akane, Bastian and Chika: characters 1 to 3, elements 1 to 3, all at level 1.
+		List<UICardEntry> entries = User.card.ConvertAll(card => {
+			var entry = new GameObject("Card").AddComponent<UICardEntry>();
+			entry.Initialize(card);
+			return entry;
+		});
+		entries.Reverse();
+		User.card[2].level = 7;
+		var cache = new CardInventorySortCache();
+		cache.TempCardSort.SetSort(CardInventory_Sort.Sorts.Level);
+		cache.TempCardFilter.elementFilter = (1 << 1) | (1 << 3);
+		cache.ReadyToConfirm();
+		Assert.False(MainUI_CardEntryContainer.CardSort.IsApplied);
+
+		List<UICardEntry> shown = entries.FindAll(MainUI_CardEntryContainer.CardFilter.FilterPredicate);
+		shown.Sort(MainUI_CardEntryContainer.CardSort.GetComparison());
+		Assert.Equal(new[] { "Chika", "Akane" }, shown.ConvertAll(x => x.Card.Card.card_name));
+
+		// Akane and Bastian tie on level: the id order puts Akane first.
+		entries.Sort(MainUI_CardEntryContainer.CardSort.GetComparison());
+		Assert.Equal(new[] { "Chika", "Akane", "Bastian" }, entries.ConvertAll(x => x.Card.Card.card_name));
+	}
+
+	[Fact]
+	public void GadgetListIsBuiltOverFramesAndStaysFilteredAndSorted()
+	{
+		Login();
+		for (int i = 0; i < 30; i++)
+			User.gadget.Add(new UserGadget { id = 10 + i, gadget_id = 1 + i % 2, level = i });
+		GameObject entryPrefab = EngineLoop.NewPrefab("GadgetEntry", typeof(RectTransform), typeof(UIGadgetEntry));
+		GameObject list = new GameObject("Gadgets");
+		list.SetActive(false);
+		var container = list.AddComponent<MainUI_GadgetEntryContainer>();
+		container.GadgetEntryPrefab = container.RemoveGadgetEntryPrefab = entryPrefab.GetComponent<UIGadgetEntry>();
+		container.Holder = list.transform;
+		list.SetActive(true);
+		Assert.Equal(1, WorldManager.GetInstance.LoadingLockCount);
+		Run(() => WorldManager.GetInstance.LoadingLockCount == 0);
+		Assert.Equal(User.gadget.Count, container.GetEntries().Count);
+
+		MainUI_GadgetEntryContainer.GadgetSort.SetSort(GadgetInventory_Sort.Sorts.Level);
+		MainUI_GadgetEntryContainer.GadgetFilter.Copy(new GadgetInventory_Filter { GadgetID = 2 });
+		List<UIGadgetEntry> shown = container.GetFilteredSortedEntries();
+		Assert.All(shown, x => Assert.Equal(2, x.Gadget.gadget_id));
+		Assert.Equal(29, shown[0].Gadget.level);
+
+		var best = new UserGadget { id = 99, gadget_id = 2, level = 50 };
+		MainUI_GadgetEntryContainer.AddUserGadget(best);
+		MainUI_GadgetEntryContainer.AddUserGadget(new UserGadget { id = 98, gadget_id = 1, level = 60 });
+		Assert.Same(best, container.GetFilteredSortedEntries()[0].Gadget);
+		MainUI_GadgetEntryContainer.RemoveUserGadget(best);
+		Assert.Equal(29, container.GetFilteredSortedEntries()[0].Gadget.level);
+	}
+
+	static GameObject AnimatorPrefab(string path)
+	{
+		GameObject prefab = EngineLoop.NewPrefab(path, typeof(RectTransform), typeof(Animator));
+		EngineLoop.RegisterResource(path, prefab);
+		return prefab;
+	}
+
+	[Fact]
+	public void CardRevealShowsACutInAndTheDetailsOfEachCard()
+	{
+		Login();
+		AnimatorPrefab("UIAnimations/Gacha/GachaAnimation/GachaAnimationPrefab");
+		AnimatorPrefab("UIAnimations/Gacha/GachaMiddleAnimation/GachaMiddleAnimationPrefab");
+		GameObject gacha = new GameObject("Gacha", typeof(RectTransform));
+		var reveal = gacha.AddComponent<GachaAnimation_Card>();
+		reveal.Holder = gacha.transform;
+		var cards = new List<UserCard> { User.card[0], User.card[2] };
+		Assert.NotNull(reveal.PlayAnimation(cards, 1));
+		Assert.Null(reveal.PlayAnimation(cards, 1));
+		Assert.True(InputLocker.GetInstance.IsLocked);
+
+		DialogCardDetailController details = DialogManager.GetInstance.CardDetailController;
+		foreach (UserCard card in cards)
+		{
+			Animator cutIn = null;
+			TapUntil(() => (cutIn = Array.Find(gacha.GetComponentsInChildren<Animator>(), x => InState(x, "RARITY_1"))) != null);
+			TapUntil(() => details.IsOpen);
+			Assert.Equal(card.Card.card_name, details.NameText.text);
+			Assert.False(InputLocker.GetInstance.IsLocked);
+			EngineLoop.Tap(details.CloseButton.gameObject);
+			EngineLoop.Step(GameHost.FrameTime);
+		}
+		Run(() => !reveal.IsPlaying);
+		Assert.False(InputLocker.GetInstance.IsLocked);
+	}
+
+	class LotDrawer : GachaAnimation_Gadget
+	{
+		public int Draw(MasterData_GachaEffect effect)
+		{
+			return DrawLots(effect);
+		}
+	}
+
+	[Fact]
+	public void LotsDrawOnlyWeightedPatternsAndZeroWhenTheWeightsSumToZero()
+	{
+		var drawer = new GameObject("Lots").AddComponent<LotDrawer>();
+		Assert.Equal(0, drawer.Draw(new MasterData_GachaEffect()));
+		Assert.Equal(2, drawer.Draw(new MasterData_GachaEffect { movie3_rate = 5 }));
+	}
+
+	[Fact]
+	public void PriceButtonShowsTheCostAndTheArtOfItsItem()
+	{
+		Login();
+		Sprite crystal = Resources.Load<Sprite>("Icons/crystal");
+		new GameObject("Common").AddComponent<CommonRessourceHolder>().ItemIcons.Add(
+			new CommonRessourceHolder.ItemIcon { ItemType = MasterData_Item.Items.FreePurchaseItem, Icon = crystal });
+		var entry = new GameObject("Price").AddComponent<MainUI_GachaButtonEntry>();
+		entry.Button = Part<Image>(entry.gameObject, "Button").gameObject.AddComponent<Button>();
+		entry.GachaTypeImage = Part<Image>(entry.gameObject, "Type");
+		entry.ItemIcon = Part<Image>(entry.gameObject, "Icon");
+		entry.ValueText = Part<Text>(entry.gameObject, "Value");
+		entry.PayGachaSprite = Resources.Load<Sprite>("Gacha/pay");
+		entry.MultiGachaSprite = Resources.Load<Sprite>("Gacha/multi");
+
+		// Ten draws of the card gacha for 50 free crystals.
+		entry.Initialize(WebModelData.GetInstance.MasterData.GachaPrices.GachaPrices.Find(x => x.gacha_id == 1 && x.draw_count == 10));
+		Assert.Equal("50", entry.ValueText.text);
+		Assert.Same(crystal, entry.ItemIcon.sprite);
+		Assert.Same(entry.MultiGachaSprite, entry.GachaTypeImage.sprite);
+		Assert.Same(entry.PayGachaSprite, entry.Button.image.sprite);
+	}
+
+	static void FillAnimation(ACombineEvolAnimation animation, Animator animator, GameObject root)
+	{
+		animation.Animator = animator;
+		animation.BaseElementContainer = Part<RectTransform>(root, "Base");
+		animation.ImageBG = Part<RawImage>(root, "BG");
+		animation.BaseMaterial = Part<RawImage>(root, "Material");
+		animation.ImageFG = Part<RawImage>(root, "FG");
+		animation.Frame = Part<RawImage>(root, "Frame");
+		animation.FrameElement = Part<RawImage>(root, "FrameElement");
+	}
+
+	[Fact]
+	public void CombineOpensItsMenuPlaysResultAndLuckMaxThenCloses()
+	{
+		Login();
+		GameObject menu = EngineLoop.NewPrefab("CombineEvolMenu", typeof(RectTransform), typeof(MainUI_CombineEvolAnimationController));
+		menu.GetComponent<MainUI_CombineEvolAnimationController>().AnimHolder = menu.transform;
+		EngineLoop.RegisterResource(UIMenuDefinitions.GetPrefabPath(UIMenuDefinitions.Menu.CombineEvolAnimation), menu);
+		GameObject anim = EngineLoop.NewPrefab("CombineEvolAnimation", typeof(RectTransform), typeof(CombineAnimationController), typeof(EvolAnimationController));
+		Animator animator = Part<Animator>(anim, "Animator");
+		animator.gameObject.SetActive(false);
+		FillAnimation(anim.GetComponent<CombineAnimationController>(), animator, anim);
+		FillAnimation(anim.GetComponent<EvolAnimationController>(), animator, anim);
+		EngineLoop.RegisterResource("UIAnimations/CombineEvol/CombineEvolAnimation", anim);
+
+		MainUI_CombineEvolAnimationController.OpenCombine(MainUI_CombineController.CombineSuccessTypes.BonusLv1, User.card[0], true);
+		var played = new List<string>();
+		string[] states = { "anim_Combine", "compose_good", "compose_excellent", "compose_amazing", "luckmax" };
+		Animator playing = null;
+		Run(() => UIMenuManager.GetInstance.CurrentMenu != null && (playing = UIMenuManager.GetInstance.CurrentMenu.GetComponentInChildren<Animator>(true)) != null);
+		Assert.True(InputLocker.GetInstance.IsLocked);
+		Run(() => {
+			string state = Array.Find(states, x => InState(playing, x));
+			if (state != null && !played.Contains(state))
+				played.Add(state);
+			return UIMenuManager.GetInstance.CurrentMenu == null;
+		});
+		Assert.Equal(new[] { "anim_Combine", "compose_excellent", "luckmax" }, played);
+		Assert.False(InputLocker.GetInstance.IsLocked);
+
+		// Holding a press ends the evolution at once.
+		MainUI_CombineEvolAnimationController.OpenEvolution(User.card[0], User.card[1]);
+		EngineLoop.SetMouseButton(0, true);
+		Assert.True(EngineLoop.RunUntil(() => UIMenuManager.GetInstance.CurrentMenu == null, GameHost.FrameTime, 10));
+		Assert.False(playing.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void QuestEntryShowsTheCampaignCostAndItsMissions()
+	{
+		Login();
+		var entry = new GameObject("Quest").AddComponent<UIQuestEntry>();
+		GameObject root = entry.gameObject;
+		entry.FrameDesign = Part<Image>(root, "Frame");
+		entry.Name = Part<Text>(root, "Name");
+		entry.MissionText = Part<Text>(root, "Mission");
+		entry.StaminaCost = Part<Text>(root, "Stamina");
+		entry.NewIcon = Part<Image>(root, "New").gameObject;
+		entry.ClearIcon = Part<Image>(root, "Clear").gameObject;
+		entry.MultiPlayIcon_Solo = Part<Image>(root, "Solo");
+		entry.MultiPlayIcon_Multi = Part<Image>(root, "Multi");
+		entry.MultiPlayIcon_MultiON = Resources.Load<Sprite>("Quest/multi_on");
+		entry.Campaign_Stamina = Part<UIQuestCampaignEntry>(root, "Stamina");
+		entry.Campaign_Drop = Part<UIQuestCampaignEntry>(root, "Drop");
+		entry.Campaign_Experience = Part<UIQuestCampaignEntry>(root, "Experience");
+		entry.Campaign_Reward = Part<UIQuestCampaignEntry>(root, "Reward");
+		entry.Campaign_Hero = Part<UIQuestCampaignEntry>(root, "Hero");
+
+		// Forest Path costs 5; its running stamina campaign of 50% makes it 2.5, floored to 2.
+		MasterData_Quest quest = WebModelData.GetInstance.MasterData.Quests.GetQuestForID(2);
+		entry.Initialize(quest);
+		Assert.Equal("Forest Path", entry.Name.text);
+		Assert.Equal("2", entry.StaminaCost.text);
+		Assert.Equal(entry.StaminaColor_Campaign, entry.StaminaCost.color);
+		Assert.True(entry.Campaign_Stamina.gameObject.activeSelf);
+		Assert.False(entry.Campaign_Drop.gameObject.activeSelf);
+		Assert.Same(entry.MultiPlayIcon_MultiON, entry.MultiPlayIcon_Multi.sprite);
+		Assert.True(entry.NewIcon.activeSelf);
+
+		var mission = new GameObject("Mission").AddComponent<UIQuestMissionEntry>();
+		mission.Text = Part<Text>(mission.gameObject, "Text");
+		mission.Initialize(quest.QuestMission);
+		Assert.Equal("Defeat the boss", mission.Text.text);
+		mission.Initialize(null);
+		Assert.False(mission.gameObject.activeSelf);
+		var subMission = new GameObject("SubMission").AddComponent<UIQuestSubMissionEntry>();
+		subMission.DataContainer = Part<Text>(subMission.gameObject, "Data").gameObject;
+		subMission.EmptyContainer = Part<Text>(subMission.gameObject, "Empty").gameObject;
+		subMission.Initialize(null);
+		Assert.True(subMission.EmptyContainer.activeSelf);
+		Assert.False(subMission.DataContainer.activeSelf);
+	}
+
+	static object SoundSetting(GameObject root, string name)
+	{
+		object setting = Activator.CreateInstance(typeof(DialodOptionController).GetNestedType("SoundSetting", BindingFlags.NonPublic));
+		SetField(setting, "button_on", Part<Button>(root, name + "On"));
+		SetField(setting, "button_off", Part<Button>(root, name + "Off"));
+		return setting;
+	}
+
+	[Fact]
+	public void OptionsTurnSoundsOffAndStepTheQuality()
+	{
+		GameObject root = new GameObject("Options");
+		root.SetActive(false);
+		var options = root.AddComponent<DialodOptionController>();
+		SetField(options, "BGMSetting", SoundSetting(root, "BGM"));
+		SetField(options, "SESetting", SoundSetting(root, "SE"));
+		SetField(options, "VoiceSetting", SoundSetting(root, "Voice"));
+		object quality = Activator.CreateInstance(typeof(DialodOptionController).GetNestedType("QualitySetting", BindingFlags.NonPublic));
+		SetField(quality, "currentQuarity", Part<Text>(root, "Quality"));
+		SetField(quality, "button_plus", Part<Button>(root, "Plus"));
+		SetField(quality, "button_minus", Part<Button>(root, "Minus"));
+		SetField(options, "quaritySetting", quality);
+		root.SetActive(true);
+
+		options.OpenDialog();
+		Assert.True(options.IsOpen);
+		Button bgmOn = root.transform.Find("BGMOn").GetComponent<Button>();
+		Assert.True(bgmOn.gameObject.activeSelf);
+		EngineLoop.Tap(bgmOn.gameObject);
+		EngineLoop.Step(GameHost.FrameTime);
+		Assert.Equal(0f, SoundManager.GetInstance.BGMVolume);
+		Assert.False(bgmOn.gameObject.activeSelf);
+		Assert.True(root.transform.Find("BGMOff").gameObject.activeSelf);
+
+		options.OnClickPlus();
+		Assert.Equal(3, QualitySettings.GetQualityLevel());
+		Assert.Equal(Localization.Get("QualitySetting_Ultra"), root.transform.Find("Quality").GetComponent<Text>().text);
+		Assert.False(root.transform.Find("Plus").GetComponent<Button>().interactable);
+	}
+
+	[Fact]
+	public void BirthdayInTheFutureIsRefusedAndAnAdultOneIsKept()
+	{
+		GameObject root = new GameObject("Age");
+		root.SetActive(false);
+		var dialog = root.AddComponent<DialogAgeConfirmationController>();
+		dialog.BirthdayInput = Part<InputField>(root, "Birthday");
+		root.SetActive(true);
+		bool confirmed = false;
+		dialog.Open(() => confirmed = true, null);
+		dialog.BirthdayInput.text = DateTime.UtcNow.AddYears(1).ToString("yyyyMMdd") + "99";
+		Assert.Equal(8, dialog.BirthdayInput.text.Length);
+		dialog.OnTap_YES_Play();
+		Assert.Equal(Localization.Get("Dialog_Birthday_TooYoung"), DialogManager.GetInstance.OKController.ContentText.text);
+		Assert.False(confirmed);
+		Assert.False(PlayerPrefs.HasKey("Birthday"));
+
+		dialog.BirthdayInput.text = "20000615";
+		dialog.OnTap_Yes();
+		EngineLoop.Tap(DialogManager.GetInstance.YESNOController.YESButton.gameObject);
+		EngineLoop.Step(GameHost.FrameTime);
+		Assert.True(confirmed);
+		Assert.False(dialog.IsOpen);
+		Assert.Equal("20000615", PlayerPrefs.GetString("Birthday"));
+	}
+
+	[Fact]
+	public void AgreementLinksToTheTermsAndAnswersWithItsButtons()
+	{
+		GameObject root = new GameObject("Agreement");
+		root.SetActive(false);
+		var dialog = root.AddComponent<DialogAgreementController>();
+		dialog.BottomText = Part<Text>(root, "Bottom");
+		dialog.LinkText = Part<Text>(root, "Link");
+		root.SetActive(true);
+		bool agreed = false;
+		dialog.Open_Agreement(() => agreed = true, null);
+		Assert.Equal(Localization.Get("Dialog_Agreement_Title"), dialog.TitleText.text);
+		dialog.OnTap_AgreementButton();
+		Assert.Contains(Debug.Logs, x => x.Contains("OpenURL: " + GameConfig.URLs.URL_TERMS_OF_SERVICE));
+		EngineLoop.Tap(dialog.YESButton.gameObject);
+		EngineLoop.Step(GameHost.FrameTime);
+		Assert.True(agreed);
+		Assert.False(dialog.IsOpen);
+	}
+
+	[Fact]
+	public void LessonTileMarksItsOwnTakenAndMissingCharacters()
+	{
+		Login();
+		GameObject root = new GameObject("Tile");
+		var tile = root.AddComponent<SubGame_CharacterSelectionEntry>();
+		foreach (string image in new[] { "characterImage", "selectedImage", "lockImage", "AlreadySelectedImage" })
+			SetField(tile, image, Part<Image>(root, image));
+		Func<string, bool> shown = name => root.transform.Find(name).gameObject.activeSelf;
+		// The free lesson teaches the first character; the ticket's lesson is empty.
+		var manager = new GameObject("SubGame").AddComponent<SubGameManager>();
+		manager.CurrentLesson = User.lesson[1];
+		UserCharacter taught = User.character.Find(x => x.id == User.lesson[0].user_character_id);
+		tile.Initialize(taught);
+		Assert.True(shown("AlreadySelectedImage"));
+		Assert.False(shown("selectedImage"));
+		Assert.NotNull(root.transform.Find("characterImage").GetComponent<Image>().sprite);
+
+		manager.CurrentLesson = User.lesson[0];
+		tile.Initialize(taught);
+		Assert.True(shown("selectedImage"));
+		tile.Initialize(null);
+		Assert.True(shown("lockImage"));
+	}
+}

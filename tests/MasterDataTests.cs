@@ -24,11 +24,13 @@ public class MasterDataTests : WorldTest
 
 	static MasterDataContainer MasterData { get { return WebModelData.GetInstance.MasterData; } }
 
-	// A fresh world on this device's data folder brings the tables up to the server's master version.
+	// A fresh world on this device's data folder checks the version and brings the tables up to it.
 	void BootAndUpdate()
 	{
 		EngineLoop.Reset();
-		WebModelData.GetInstance.CurrentVersionInfo.master_version = server.MasterVersion;
+		var versionCheck = new WWW(GameConfig.APIURL + "version");
+		Run(() => versionCheck.isDone, 30000);
+		WebModelData.GetInstance.CurrentVersionInfo.LoadData(HTTP.JsonSerializer.Decode<Hashtable>(versionCheck.text));
 		bool done = false;
 		ApiManager.GetInstance.StartCoroutine(Then(MasterData.UpdateTables(), () => done = true));
 		Run(() => done, 30000);
@@ -45,6 +47,7 @@ public class MasterDataTests : WorldTest
 	{
 		BootAndUpdate();
 
+		Assert.Equal(server.MasterVersion, MasterData.MasterVersion);
 		Assert.True(MasterData.Tables.TrueForAll(x => x.IsLoaded));
 		Assert.Contains("master/1/cards.json", server.Requests);
 		MasterData_Card card = MasterData.Cards.GetCardForCardId(1);

@@ -100,6 +100,7 @@ namespace UnityEngine
 				Time.time += Time.deltaTime;
 				Time.frameCount++;
 				Input.BeginFrame();
+				WWW.WaitForRequests();
 				if (SceneManager.pendingScene != null) {
 					SceneManager.LoadPending();
 				}
@@ -157,9 +158,6 @@ namespace UnityEngine
 					return true;
 				}
 				Step(deltaTime);
-				if (i % 10 == 9) {
-					System.Threading.Thread.Sleep(1);
-				}
 			}
 			return condition();
 		}

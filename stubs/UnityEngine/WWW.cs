@@ -11,6 +11,7 @@ namespace UnityEngine
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
 		private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+		private static readonly List<Task> inFlight = new List<Task>();
 		private readonly Task<byte[]> task;
 		private string m_Error;
 
@@ -26,6 +27,20 @@ namespace UnityEngine
 		{
 			this.url = url;
 			task = Fetch(url, postData, headers);
+			lock (inFlight) {
+				inFlight.Add(task);
+			}
+		}
+
+		// The engine loop waits for requests in flight before a frame, so a reply takes frames, not wall-clock time.
+		internal static void WaitForRequests()
+		{
+			Task[] pending;
+			lock (inFlight) {
+				pending = inFlight.ToArray();
+				inFlight.Clear();
+			}
+			Task.WaitAll(pending, TimeSpan.FromSeconds(35));
 		}
 
 		public string url { get; private set; }

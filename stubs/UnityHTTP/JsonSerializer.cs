@@ -1,15 +1,30 @@
 // Stand-in for UnityHTTP's JsonSerializer, over Newtonsoft.Json: Hashtable and ArrayList decode with integers as long.
 using System.Collections;
+using System.Reflection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Serialization;
 
 namespace HTTP
 {
 	public static class JsonSerializer
 	{
+		// Public fields and the properties that can be set back, so that what is encoded decodes again.
+		private static readonly JsonSerializerSettings settings = new JsonSerializerSettings { ContractResolver = new WritableResolver() };
+
+		private class WritableResolver : DefaultContractResolver
+		{
+			protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
+			{
+				JsonProperty property = base.CreateProperty(member, memberSerialization);
+				property.ShouldSerialize = _ => property.Writable;
+				return property;
+			}
+		}
+
 		public static string Encode(object obj)
 		{
-			return JsonConvert.SerializeObject(obj);
+			return JsonConvert.SerializeObject(obj, settings);
 		}
 
 		public static T Decode<T>(string json)

@@ -13,6 +13,7 @@ public static class Program
 		Debug.Log("Host: data folder " + dataPath);
 
 		GameHost.Boot();
+		DataHost.Boot();
 		GameHost.ShowLockedSceneChange();
 		DebugHost.Show();
 

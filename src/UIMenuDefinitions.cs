@@ -8,7 +8,22 @@ public static class UIMenuDefinitions
 		Home,
 		Deck_ObjectSelection,
 		SubGame_SlotSelection,
-		CombineEvolAnimation
+		CombineEvolAnimation,
+		Gacha,
+		Gacha_Result,
+		Quest_Category,
+		Quest_Selection,
+		Quest_Confirmation,
+		Quest_SupportSelection,
+		Quest_DeckSelection,
+		CardMenu,
+		Deck_Edition,
+		SubGame_ItemSelection,
+		SubGame_Result,
+		SubGame_CharacterSelection,
+		SubGame_TimeSelection,
+		CharacterStatus,
+		UserNameChange
 	}
 
 	public const string MenuPathRoot = "UIMenus/";

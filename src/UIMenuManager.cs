@@ -13,10 +13,19 @@ public class UIMenuManager : MonoSingleton<UIMenuManager>
 	/// The opened menus, the current one last.
 	/// </summary>
 	private readonly List<UIMenu> openedMenus = new List<UIMenu>();
+	private int openingCount;
 
 	public UIMenu CurrentMenu
 	{
 		get { return openedMenus.Count > 0 ? openedMenus[openedMenus.Count - 1] : null; }
+	}
+
+	/// <summary>
+	/// True from an OpenMenu call until its menu is shown.
+	/// </summary>
+	public bool IsOpeningMenu
+	{
+		get { return openingCount > 0; }
 	}
 
 	public UIMenu GetLoadedUIMenu(UIMenuDefinitions.Menu menu)
@@ -36,6 +45,7 @@ public class UIMenuManager : MonoSingleton<UIMenuManager>
 
 	private IEnumerator OpenMenu_IE(UIMenuDefinitions.Menu menu)
 	{
+		openingCount++;
 		UIMenu uiMenu = GetLoadedUIMenu(menu);
 		if (uiMenu == null)
 		{
@@ -45,6 +55,7 @@ public class UIMenuManager : MonoSingleton<UIMenuManager>
 			if (prefab == null)
 			{
 				Debug.LogError("UIMenuManager: no prefab for menu " + menu);
+				openingCount--;
 				yield break;
 			}
 			GameObject menuObject = Instantiate(prefab, transform, false);
@@ -54,12 +65,16 @@ public class UIMenuManager : MonoSingleton<UIMenuManager>
 			loadedMenus[menu] = uiMenu;
 		}
 		if (CurrentMenu == uiMenu)
+		{
+			openingCount--;
 			yield break;
+		}
 		if (CurrentMenu != null)
 			Deactivate(CurrentMenu);
 		openedMenus.Remove(uiMenu);
 		openedMenus.Add(uiMenu);
 		Activate(uiMenu);
+		openingCount--;
 	}
 
 	public void CloseCurrentMenu()

@@ -65,9 +65,11 @@ public partial class GameServer
 		else if (path == "user/tutorial_set") { error = SetTutorial(user, data, result); }
 		else if (path == "user/bonus") { error = LoginBonus(user, result); }
 		else if (path == "quest/start") { error = StartQuest(user, data, result); }
-		else { error = ErrorUnknownApi; }
+		else if (path == "quest/resume") { error = ResumeQuest(user, data, result); }
+		else { error = MenuApi(path, user, data, result); }
 
 		reply = new JObject { ["error"] = error, ["time"] = Now, ["data"] = result }.ToString(Formatting.None);
+		SaveStore();
 	}
 
 	int Login(JObject data, JObject result)

@@ -1,10 +1,12 @@
 // Stand-in for Photon PUN's client: PhotonNetwork (the local client), PhotonView, IPunCallbacks, the peer's counters.
-// Each PhotonClient talks to the in-process PhotonServer; a test can make a second client to play the other side.
+// Each PhotonClient talks to the in-process PhotonServer, or through PhotonRelay to one in another process;
+// a test can make a second client to play the other side.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using ExitGames.Client.Photon;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
@@ -89,7 +91,15 @@ public class PhotonClient
 	public readonly NetworkingPeer peer = new NetworkingPeer();
 	// What a client that is not this program's (a test's other player) heard: callbacks and RPCs by name.
 	public readonly List<string> Heard = new List<string>();
+	// Reach the server at the connect address through its relay when one listens there; else host the relay here.
+	public bool ViaRelay;
 	internal readonly Queue<Action> pending = new Queue<Action>();
+	internal readonly Hashtable playerProperties = new Hashtable();
+	// The link to a server in another process (remote), or, on a relay's proxy of such a client, the link to it.
+	internal PhotonLink remote, proxyOf;
+	private readonly Dictionary<int, PhotonPlayer> known = new Dictionary<int, PhotonPlayer>();
+	private string lastAddress;
+	private int lastPort;
 
 	public PhotonClient(bool isLocal)
 	{
@@ -102,83 +112,154 @@ public class PhotonClient
 		get { return state != ClientState.PeerCreated && state != ClientState.Disconnected && state != ClientState.ConnectingToMasterserver; }
 	}
 
-	internal void Callback(Action<IPunCallbacks> call)
+	internal void Callback(string name, params object[] args)
 	{
-		pending.Enqueue(() => {
-			if (!isLocal) {
-				Heard.Add(call.Method.Name);
-				return;
-			}
-			foreach (IPunCallbacks target in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().OfType<IPunCallbacks>()) {
-				call(target);
-			}
-		});
+		pending.Enqueue(() => Raise(name, args));
 		if (isLocal) {
 			PhotonHandler.Ensure();
 		}
 	}
 
-	public bool Connect(string address)
+	private void Raise(string name, object[] args)
+	{
+		if (proxyOf != null) {
+			proxyOf.Write(new JObject { ["cb"] = name, ["a"] = PhotonLink.Pack(args) }, this);
+			return;
+		}
+		if (!isLocal) {
+			Heard.Add(name);
+			return;
+		}
+		MethodInfo method = typeof(IPunCallbacks).GetMethod(name);
+		foreach (IPunCallbacks target in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().OfType<IPunCallbacks>()) {
+			method.Invoke(target, args);
+		}
+	}
+
+	public bool Connect(string address, int port)
 	{
 		if (string.IsNullOrEmpty(address) || connected) {
 			return false;
 		}
+		lastAddress = address;
+		lastPort = port;
 		state = ClientState.ConnectingToMasterserver;
+		if (ViaRelay && !(isLocal && PhotonRelay.Serves(address, port))) {
+			remote = PhotonLink.Open(address, port, this);
+			if (remote != null) {
+				remote.Send("SetPlayer", player.name, playerProperties);
+				remote.Send("Connect", address);
+				if (isLocal) {
+					PhotonHandler.Ensure();
+				}
+				return true;
+			}
+			if (!PhotonRelay.Start(address, port)) {
+				state = ClientState.PeerCreated;
+				Callback("OnFailedToConnectToPhoton", DisconnectCause.ExceptionOnConnect);
+				return true;
+			}
+		}
 		pending.Enqueue(() => {
 			state = ClientState.ConnectedToMaster;
 		});
-		Callback(c => c.OnConnectedToPhoton());
-		Callback(c => c.OnConnectedToMaster());
+		Callback("OnConnectedToPhoton");
+		Callback("OnConnectedToMaster");
 		return true;
+	}
+
+	public bool Reconnect()
+	{
+		return Connect(lastAddress ?? "reconnect", lastPort);
 	}
 
 	public void Disconnect()
 	{
+		if (remote != null) {
+			remote.Send("Disconnect");
+			remote.Close();
+			Dropped(null);
+			return;
+		}
 		if (room != null) {
 			LeaveRoom();
 		}
 		state = ClientState.PeerCreated;
-		Callback(c => c.OnDisconnectedFromPhoton());
+		Callback("OnDisconnectedFromPhoton");
+	}
+
+	// The link to the relay closed: back to a fresh peer, telling why when it was not asked for.
+	private void Dropped(object cause)
+	{
+		remote = null;
+		room = null;
+		player.room = null;
+		state = ClientState.PeerCreated;
+		if (cause != null) {
+			Callback("OnConnectionFail", cause);
+		}
+		Callback("OnDisconnectedFromPhoton");
+	}
+
+	public void SetPlayerProperties(Hashtable properties)
+	{
+		foreach (KeyValuePair<object, object> pair in properties) {
+			playerProperties[pair.Key] = pair.Value;
+			player.customProperties[pair.Key] = pair.Value;
+		}
+		if (remote != null) {
+			remote.Send("SetPlayer", player.name, playerProperties);
+		}
 	}
 
 	private void Enter(Room joined)
 	{
 		room = joined;
 		player = new PhotonPlayer(PhotonServer.NewActorId(), isLocal, player.name);
-		foreach (KeyValuePair<object, object> pair in PhotonNetwork.pendingPlayerProperties(this)) {
+		foreach (KeyValuePair<object, object> pair in playerProperties) {
 			player.customProperties[pair.Key] = pair.Value;
 		}
 		player.room = joined;
 		if (joined.clients.Count == 0) {
 			joined.masterClientId = player.ID;
 		}
-		foreach (PhotonClient other in joined.clients) {
-			other.Callback(c => c.OnPhotonPlayerConnected(player));
-		}
 		joined.clients.Add(this);
+		foreach (PhotonClient other in joined.clients) {
+			if (other != this) {
+				other.Callback("OnPhotonPlayerConnected", player);
+			}
+		}
 		state = ClientState.Joined;
 		foreach (object[] rpc in joined.bufferedRpcs.ToArray()) {
 			Deliver(this, (PhotonPlayer)rpc[0], (int)rpc[1], (string)rpc[2], (object[])rpc[3]);
 		}
-		Callback(c => c.OnJoinedRoom());
+		Callback("OnJoinedRoom");
 	}
 
 	public void CreateRoom(string roomName, RoomOptions options, TypedLobby lobby)
 	{
+		if (remote != null) {
+			remote.Send("CreateRoom", roomName, options, lobby);
+			return;
+		}
 		Room created = room == null && connected ? PhotonServer.Create(roomName, options ?? new RoomOptions(), lobby) : null;
 		if (created == null) {
-			Callback(c => c.OnPhotonCreateRoomFailed(new object[] { ErrorCode.GameIdAlreadyExists, "A game with the specified id already exist." }));
+			Callback("OnPhotonCreateRoomFailed", (object)new object[] { ErrorCode.GameIdAlreadyExists, "A game with the specified id already exist." });
 			return;
 		}
 		Enter(created);
-		Callback(c => c.OnCreatedRoom());
+		Callback("OnCreatedRoom");
 	}
 
 	public void JoinRoom(string roomName)
 	{
+		if (remote != null) {
+			remote.Send("JoinRoom", roomName);
+			return;
+		}
 		Room target;
 		if (!PhotonServer.Rooms.TryGetValue(roomName, out target) || !target.open || target.IsFull || room != null) {
-			Callback(c => c.OnPhotonJoinRoomFailed(new object[] { ErrorCode.GameDoesNotExist, "Game does not exist" }));
+			Callback("OnPhotonJoinRoomFailed", (object)new object[] { ErrorCode.GameDoesNotExist, "Game does not exist" });
 			return;
 		}
 		Enter(target);
@@ -186,9 +267,13 @@ public class PhotonClient
 
 	public void JoinRandomRoom(Hashtable expected, TypedLobby lobby, string sqlFilter)
 	{
+		if (remote != null) {
+			remote.Send("JoinRandomRoom", expected, lobby, sqlFilter);
+			return;
+		}
 		Room target = room == null ? PhotonServer.FindRandom(expected, lobby, sqlFilter) : null;
 		if (target == null) {
-			Callback(c => c.OnPhotonRandomJoinFailed(new object[] { ErrorCode.NoRandomMatchFound, "No match found" }));
+			Callback("OnPhotonRandomJoinFailed", (object)new object[] { ErrorCode.NoRandomMatchFound, "No match found" });
 			return;
 		}
 		Enter(target);
@@ -196,6 +281,10 @@ public class PhotonClient
 
 	public void LeaveRoom()
 	{
+		if (remote != null) {
+			remote.Send("LeaveRoom");
+			return;
+		}
 		if (room == null) {
 			return;
 		}
@@ -203,13 +292,18 @@ public class PhotonClient
 		room = null;
 		player.room = null;
 		state = ClientState.ConnectedToMaster;
-		Callback(c => c.OnLeftRoom());
+		Callback("OnLeftRoom");
 	}
 
 	// Sends an RPC for a view to the targeted players of the room; buffered ones reach later joiners too.
 	public void SendRpc(int viewID, string methodName, PhotonTargets target, object[] parameters)
 	{
 		if (room == null) {
+			return;
+		}
+		if (remote != null) {
+			peer.Count(true, methodName.Length + parameters.Length * 8);
+			remote.Send("SendRpc", viewID, methodName, target, parameters);
 			return;
 		}
 		if (target == PhotonTargets.AllBuffered || target == PhotonTargets.OthersBuffered || target == PhotonTargets.AllBufferedViaServer) {
@@ -230,35 +324,96 @@ public class PhotonClient
 
 	private static void Deliver(PhotonClient to, PhotonPlayer sender, int viewID, string methodName, object[] parameters)
 	{
-		to.pending.Enqueue(() => {
-			if (to.player != sender) {
-				to.peer.Count(false, methodName.Length + parameters.Length * 8);
-			}
-			if (!to.isLocal) {
-				to.Heard.Add(methodName);
-				return;
-			}
-			PhotonView view = UnityEngine.Object.FindObjectsOfType<PhotonView>().FirstOrDefault(v => v.viewID == viewID);
-			if (view != null) {
-				view.Invoke(methodName, parameters, new PhotonMessageInfo(sender, view));
-			}
-		});
+		to.pending.Enqueue(() => to.Receive(sender, viewID, methodName, parameters));
 		if (to.isLocal) {
 			PhotonHandler.Ensure();
 		}
 	}
 
-	// Runs what reached this client since the last frame.
+	private void Receive(PhotonPlayer sender, int viewID, string methodName, object[] parameters)
+	{
+		if (proxyOf != null) {
+			proxyOf.Write(new JObject { ["rpc"] = methodName, ["v"] = viewID, ["from"] = PhotonLink.Pack(sender), ["a"] = PhotonLink.Pack(parameters) }, this);
+			return;
+		}
+		if (player.ID != sender.ID) {
+			peer.Count(false, methodName.Length + parameters.Length * 8);
+		}
+		if (!isLocal) {
+			Heard.Add(methodName);
+			return;
+		}
+		PhotonView view = UnityEngine.Object.FindObjectsOfType<PhotonView>().FirstOrDefault(v => v.viewID == viewID);
+		if (view != null) {
+			view.Invoke(methodName, parameters, new PhotonMessageInfo(sender, view));
+		}
+	}
+
+	// A line from the relay: first the state it reports (this client's player and room), then the callback or RPC.
+	internal void Take(JObject message)
+	{
+		JArray me = (JArray)message["s"]["me"];
+		state = (ClientState)(int)message["s"]["st"];
+		player = Known((int)me[1], (string)me[2], (Hashtable)PhotonLink.Unpack(me[3], this), isLocal);
+		JArray r = message["s"]["room"] as JArray;
+		if (r == null) {
+			room = null;
+			player.room = null;
+		}
+		else {
+			if (room == null || room.name != (string)r[0]) {
+				room = new Room((string)r[0]) { mirrorOf = this };
+			}
+			IEnumerable<PhotonClient> members = r[6].Select(p => (PhotonPlayer)PhotonLink.Unpack(p, this)).Select(p => p == player ? this : new PhotonClient(false) { player = p });
+			room.Mirror((bool)r[1], (bool)r[2], (byte)r[3], (Hashtable)PhotonLink.Unpack(r[4], this), (int)r[5], members.ToList());
+		}
+		object[] args = (object[])PhotonLink.Unpack(message["a"], this);
+		if (message["cb"] != null) {
+			Raise((string)message["cb"], args);
+		}
+		else {
+			Receive((PhotonPlayer)PhotonLink.Unpack(message["from"], this), (int)message["v"], (string)message["rpc"], args);
+		}
+	}
+
+	internal PhotonPlayer Known(int id, string name, Hashtable properties, bool mine)
+	{
+		PhotonPlayer found;
+		if (!known.TryGetValue(id, out found)) {
+			known[id] = found = new PhotonPlayer(id, mine, name);
+		}
+		found.name = name;
+		found.customProperties.Clear();
+		foreach (KeyValuePair<object, object> pair in properties) {
+			found.customProperties[pair.Key] = pair.Value;
+		}
+		return found;
+	}
+
+	// Runs what reached this client since the last frame, after reading what its relay link brought.
 	public void Dispatch()
 	{
+		if (remote != null) {
+			foreach (JObject message in remote.Receive()) {
+				pending.Enqueue(() => Take(message));
+			}
+			if (remote.Closed) {
+				Dropped(DisconnectCause.DisconnectByServerLogic);
+			}
+		}
 		int count = pending.Count;
 		for (int i = 0; i < count; i++) {
-			pending.Dequeue()();
+			try {
+				pending.Dequeue()();
+			}
+			catch (TargetInvocationException e) {
+				Debug.LogException(e.InnerException);
+			}
 		}
 	}
 }
 
-// Delivers the local client's callbacks and RPCs on the frame after they were queued, as PUN's handler does.
+// Delivers the local client's callbacks and RPCs on the frame after they were queued, as PUN's handler does; runs the relay.
 public class PhotonHandler : MonoBehaviour
 {
 	private static PhotonHandler instance;
@@ -274,14 +429,27 @@ public class PhotonHandler : MonoBehaviour
 
 	void Update()
 	{
+		PhotonRelay.Pump();
 		PhotonClient.Local.Dispatch();
 	}
 }
 
 public class PhotonView : MonoBehaviour
 {
-	public int viewID;
+	public const int MaxViewIds = 1000;
 	public int ownerId;
+	[SerializeField]
+	private int viewIdField;
+
+	// A view id tells its owner: the player whose actor number is the id's thousands (0: the scene).
+	public int viewID
+	{
+		get { return viewIdField; }
+		set {
+			viewIdField = value;
+			ownerId = value / MaxViewIds;
+		}
+	}
 
 	public bool isSceneView
 	{
@@ -315,8 +483,6 @@ public class PhotonView : MonoBehaviour
 
 public static class PhotonNetwork
 {
-	private static readonly Dictionary<PhotonClient, Hashtable> playerProperties = new Dictionary<PhotonClient, Hashtable>();
-
 	public static float BackgroundTimeout = 60f;
 	public static PhotonLogLevel logLevel = PhotonLogLevel.ErrorsOnly;
 	public static bool autoJoinLobby = true;
@@ -330,12 +496,6 @@ public static class PhotonNetwork
 	private static PhotonClient Client
 	{
 		get { return PhotonClient.Local; }
-	}
-
-	internal static Hashtable pendingPlayerProperties(PhotonClient client)
-	{
-		Hashtable props;
-		return playerProperties.TryGetValue(client, out props) ? props : new Hashtable();
 	}
 
 	public static NetworkingPeer networkingPeer
@@ -406,22 +566,17 @@ public static class PhotonNetwork
 
 	public static void SetPlayerCustomProperties(Hashtable customProperties)
 	{
-		Hashtable props = pendingPlayerProperties(Client);
-		foreach (KeyValuePair<object, object> pair in customProperties) {
-			props[pair.Key] = pair.Value;
-			Client.player.customProperties[pair.Key] = pair.Value;
-		}
-		playerProperties[Client] = props;
+		Client.SetPlayerProperties(customProperties);
 	}
 
 	public static bool ConnectToMaster(string masterServerAddress, int port, string appID, string gameVersion)
 	{
-		return Client.Connect(masterServerAddress);
+		return Client.Connect(masterServerAddress, port);
 	}
 
 	public static bool Reconnect()
 	{
-		return Client.Connect("reconnect");
+		return Client.Reconnect();
 	}
 
 	public static void Disconnect()
@@ -469,7 +624,7 @@ public static class PhotonNetwork
 		int index = 1;
 		foreach (PhotonView view in go.GetComponentsInChildren<PhotonView>(true)) {
 			view.ownerId = player.ID;
-			view.viewID = player.ID * 1000 + index++;
+			view.viewID = player.ID * PhotonView.MaxViewIds + index++;
 		}
 		return go;
 	}

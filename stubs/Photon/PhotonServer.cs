@@ -1,4 +1,4 @@
-// Stand-in for the Photon master server, in process: lobbies with SQL filters on C0/C1, rooms, players, buffered RPCs.
+// Stand-in for the Photon master server, in process (and through PhotonRelay to other processes): lobbies with SQL filters on C0/C1, rooms, players, buffered RPCs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,9 +8,10 @@ using Hashtable = ExitGames.Client.Photon.Hashtable;
 public class Room
 {
 	public readonly string name;
-	public bool open = true;
-	public bool visible = true;
 	public byte maxPlayers;
+	private bool isOpen = true, isVisible = true;
+	// Set on a client's copy of a room that lives in another process: changes go to the relay.
+	internal PhotonClient mirrorOf;
 	public readonly Hashtable customProperties = new Hashtable();
 	internal string[] lobbyProperties = new string[0];
 	internal string lobbyName;
@@ -28,13 +29,54 @@ public class Room
 		get { return clients.Count; }
 	}
 
+	public bool open
+	{
+		get { return isOpen; }
+		set { isOpen = value; SendState(); }
+	}
+
+	public bool visible
+	{
+		get { return isVisible; }
+		set { isVisible = value; SendState(); }
+	}
+
+	private void SendState()
+	{
+		if (mirrorOf != null) {
+			mirrorOf.remote.Send("SetRoom", isOpen, isVisible);
+		}
+	}
+
+	// Takes the state that the relay reported for the room, without sending it back.
+	internal void Mirror(bool open, bool visible, byte max, Hashtable properties, int master, IEnumerable<PhotonClient> members)
+	{
+		isOpen = open;
+		isVisible = visible;
+		maxPlayers = max;
+		customProperties.Clear();
+		foreach (KeyValuePair<object, object> pair in properties) {
+			customProperties[pair.Key] = pair.Value;
+		}
+		masterClientId = master;
+		clients.Clear();
+		clients.AddRange(members);
+		foreach (PhotonClient member in clients) {
+			member.player.room = this;
+		}
+	}
+
 	public void SetCustomProperties(Hashtable propertiesToSet)
 	{
+		if (mirrorOf != null) {
+			mirrorOf.remote.Send("SetRoomProperties", propertiesToSet);
+			return;
+		}
 		foreach (KeyValuePair<object, object> pair in propertiesToSet) {
 			customProperties[pair.Key] = pair.Value;
 		}
 		foreach (PhotonClient client in clients) {
-			client.Callback(c => c.OnPhotonCustomRoomPropertiesChanged(propertiesToSet));
+			client.Callback("OnPhotonCustomRoomPropertiesChanged", propertiesToSet);
 		}
 	}
 
@@ -51,6 +93,10 @@ public static class PhotonServer
 
 	public static void Reset()
 	{
+		PhotonRelay.Stop();
+		if (PhotonClient.Local.remote != null) {
+			PhotonClient.Local.remote.Close();
+		}
 		Rooms.Clear();
 		nextActorId = 1;
 		PhotonClient.Local = new PhotonClient(true);
@@ -131,12 +177,12 @@ public static class PhotonServer
 			return;
 		}
 		foreach (PhotonClient other in room.clients) {
-			other.Callback(c => c.OnPhotonPlayerDisconnected(client.player));
+			other.Callback("OnPhotonPlayerDisconnected", client.player);
 		}
 		if (room.masterClientId == client.player.ID) {
 			room.masterClientId = room.clients[0].player.ID;
 			foreach (PhotonClient other in room.clients) {
-				other.Callback(c => c.OnMasterClientSwitched(room.clients[0].player));
+				other.Callback("OnMasterClientSwitched", room.clients[0].player);
 			}
 		}
 	}

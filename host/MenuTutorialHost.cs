@@ -1,0 +1,165 @@
+// The main scene of the menus as its scene file and the menus' prefabs would hold it, and a player who taps what the
+// menu tutorials ask for. Parts that a scene object or prefab leaves empty are made as child objects.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class MenuTutorialHost
+{
+	public const string MainSceneName = "MainScene";
+
+	static readonly Dictionary<UIMenuDefinitions.Menu, Type> Menus = new Dictionary<UIMenuDefinitions.Menu, Type>
+	{
+		{ UIMenuDefinitions.Menu.Home, typeof(UIHomeAnimator) },
+		{ UIMenuDefinitions.Menu.Gacha, typeof(MainUI_GachaController) },
+		{ UIMenuDefinitions.Menu.Gacha_Result, typeof(MainUI_GachaResultController) },
+		{ UIMenuDefinitions.Menu.Quest_Category, typeof(MainUI_QuestCategoryController) },
+		{ UIMenuDefinitions.Menu.Quest_Selection, typeof(MainUI_QuestSelectionController) },
+		{ UIMenuDefinitions.Menu.Quest_Confirmation, typeof(MainUI_QuestConfirmationController) },
+		{ UIMenuDefinitions.Menu.Quest_SupportSelection, typeof(MainUI_SupportSelectionController) },
+		{ UIMenuDefinitions.Menu.Quest_DeckSelection, typeof(MainUI_DeckSelectionController) },
+		{ UIMenuDefinitions.Menu.CardMenu, typeof(MainUI_CardMenuController) },
+		{ UIMenuDefinitions.Menu.Deck_Edition, typeof(MainUI_DeckEditionController) },
+		{ UIMenuDefinitions.Menu.Deck_ObjectSelection, typeof(MainUI_Deck_ObjectSelectionController) },
+		{ UIMenuDefinitions.Menu.SubGame_SlotSelection, typeof(MainUI_SubGameSlotSelectionController) },
+		{ UIMenuDefinitions.Menu.SubGame_ItemSelection, typeof(MainUI_ItemSelectionController) },
+		{ UIMenuDefinitions.Menu.SubGame_Result, typeof(MainUI_SubGameResultScene) },
+		{ UIMenuDefinitions.Menu.SubGame_CharacterSelection, typeof(MainUI_CharacterSelectionController) },
+		{ UIMenuDefinitions.Menu.SubGame_TimeSelection, typeof(MainUI_TimeSelectionController) },
+		{ UIMenuDefinitions.Menu.CharacterStatus, typeof(MainUI_CharacterStatusSceneController) },
+		{ UIMenuDefinitions.Menu.UserNameChange, typeof(MainUI_UserNameChangeController) },
+	};
+
+	static readonly Type[] SceneParts =
+	{
+		typeof(TutorialManager), typeof(TutorialUIController), typeof(MainUI_PortalController), typeof(MainSceneAccessoryController),
+		typeof(CommonRessourceHolder), typeof(BattleQuestStarter), typeof(SubGameManager), typeof(ADVCheckController), typeof(AdjustStarter),
+		typeof(SubTutorial_Intro), typeof(SubTutorial_Gacha), typeof(SubTutorial_Quest), typeof(SubTutorial_DeckEdit), typeof(SubTutorial_SubGameSet),
+		typeof(SubTutorial_SubGameClear), typeof(SubTutorial_Outro), typeof(SubTutorial_RefreshLoginBonus),
+	};
+
+	static readonly Dictionary<Type, Component> prefabs = new Dictionary<Type, Component>();
+
+	/// <summary>Registers the menus' prefabs and the main scene, loads it and waits for its home menu.</summary>
+	public static void LoadMainScene()
+	{
+		prefabs.Clear();
+		foreach (KeyValuePair<UIMenuDefinitions.Menu, Type> menu in Menus) {
+			GameObject prefab = EngineLoop.NewPrefab(menu.Key.ToString(), typeof(RectTransform), menu.Value);
+			Fill(prefab.GetComponent(menu.Value), prefab);
+			EngineLoop.RegisterResource(UIMenuDefinitions.GetPrefabPath(menu.Key), prefab);
+		}
+		EngineLoop.RegisterScene(MainSceneName, BuildMainScene);
+		WorldManager.LoadLevel(MainSceneName);
+		GameHost.Run(() => WorldManager.GetInstance.IsReady && UIMenuManager.GetInstance.CurrentMenu != null, "load " + MainSceneName);
+	}
+
+	static void BuildMainScene()
+	{
+		GameObject root = new GameObject(MainSceneName, typeof(RectTransform));
+		root.SetActive(false);
+		foreach (Type part in SceneParts) {
+			GameObject partObject = Child(root, part.Name);
+			Fill(partObject.AddComponent(part), partObject);
+		}
+		root.SetActive(true);
+		UIMenuManager.GetInstance.OpenMenu(UIMenuDefinitions.Menu.Home);
+	}
+
+	/// <summary>
+	/// Steps frames until the condition holds, tapping what the tutorial asks for: its answer buttons (NO while
+	/// noAnswers last), the control its finger points at or its hint; when it asks for nothing, what other names.
+	/// </summary>
+	public static void Play(Func<bool> until, int noAnswers = 0, Func<GameObject> other = null)
+	{
+		GameHost.Run(() => {
+			if (until()) {
+				return true;
+			}
+			TutorialUIController tutorialUI = TutorialUIController.GetInstance;
+			if (tutorialUI == null) {
+				return false;
+			}
+			GameObject tap = null;
+			if (tutorialUI.YESButton.gameObject.activeInHierarchy) {
+				tap = (noAnswers-- > 0 ? tutorialUI.NOButton : tutorialUI.YESButton).gameObject;
+			}
+			else if (tutorialUI.TapTarget != null) {
+				tap = tutorialUI.TapTarget.gameObject;
+			}
+			else if (tutorialUI.Frame.gameObject.activeInHierarchy) {
+				tap = tutorialUI.Frame.gameObject;
+			}
+			else if (other != null) {
+				tap = other();
+			}
+			if (tap != null) {
+				EngineLoop.Tap(tap);
+			}
+			return false;
+		}, "play the tutorial");
+	}
+
+	static GameObject Child(GameObject parent, string name, params Type[] components)
+	{
+		List<Type> types = new List<Type>(components);
+		types.Insert(0, typeof(RectTransform));
+		GameObject child = new GameObject(name, types.ToArray());
+		child.transform.SetParent(parent.transform, false);
+		return child;
+	}
+
+	static Component Prefab(Type type)
+	{
+		Component prefab;
+		if (!prefabs.TryGetValue(type, out prefab)) {
+			GameObject prefabObject = EngineLoop.NewPrefab(type.Name, typeof(RectTransform), typeof(Image));
+			prefab = prefabObject.GetComponent(type) ?? prefabObject.AddComponent(type);
+			prefabs[type] = prefab;
+			Fill(prefab, prefabObject);
+		}
+		return prefab;
+	}
+
+	// Gives the game's own empty fields their parts: a "...Prefab" field a prefab, a field named Button the owner's own
+	// button, a Button or Transform a child button, a GameObject or component a child, a serializable class an instance.
+	static void Fill(object target, GameObject owner)
+	{
+		for (Type t = target.GetType(); t != null && t.Assembly == typeof(UIMenu).Assembly; t = t.BaseType) {
+			foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+				Type type = field.FieldType;
+				if (field.GetValue(target) != null || !(field.IsPublic || field.IsDefined(typeof(SerializeField), false))) {
+					continue;
+				}
+				object value = null;
+				if (field.Name.EndsWith("Prefab")) {
+					value = Prefab(type);
+				}
+				else if (type == typeof(Button) && field.Name == "Button") {
+					value = owner.GetComponent<Button>() ?? owner.AddComponent<Button>();
+				}
+				else if (type == typeof(Button) || type == typeof(Transform) || type == typeof(RectTransform)) {
+					GameObject button = Child(owner, field.Name, typeof(Image), typeof(Button));
+					value = type == typeof(Button) ? (object)button.GetComponent<Button>() : button.transform;
+				}
+				else if (type == typeof(GameObject)) {
+					value = Child(owner, field.Name);
+				}
+				else if (typeof(Component).IsAssignableFrom(type)) {
+					Component part = Child(owner, field.Name).AddComponent(type);
+					Fill(part, part.gameObject);
+					value = part;
+				}
+				else if (type.IsClass && type.IsSerializable && type.Assembly == t.Assembly) {
+					value = Activator.CreateInstance(type);
+					Fill(value, owner);
+				}
+				if (value != null) {
+					field.SetValue(target, value);
+				}
+			}
+		}
+	}
+}

@@ -56,6 +56,25 @@ public static class MenuTutorialHost
 		GameHost.Run(() => WorldManager.GetInstance.IsReady && UIMenuManager.GetInstance.CurrentMenu != null, "load " + MainSceneName);
 	}
 
+	/// <summary>The start's part: the intro tutorial in the main scene, the player saying NO once, each hint logged.</summary>
+	public static void Show()
+	{
+		LoadMainScene();
+		PlayerPrefsHelper.SetTutorialStep((int)TutorialManager.TutorialSteps.Intro);
+		WebModelData.GetInstance.UserInfos.tutorial = (int)TutorialManager.TutorialSteps.Intro;
+		TutorialManager.GetInstance.TryLaunchNextTutorial();
+		string shown = null;
+		Play(() => {
+			TutorialUIController tutorialUI = TutorialUIController.GetInstance;
+			if (tutorialUI.Frame.gameObject.activeSelf && tutorialUI.ContentText.text != shown) {
+				shown = tutorialUI.ContentText.text;
+				Debug.Log("Host: tutorial hint \"" + shown + "\"");
+			}
+			return TutorialManager.GetInstance.CurrentStep == TutorialManager.TutorialSteps.GACHA;
+		}, 1);
+		Debug.Log("Host: tutorial step saved, now " + TutorialManager.GetInstance.CurrentStep);
+	}
+
 	static void BuildMainScene()
 	{
 		GameObject root = new GameObject(MainSceneName, typeof(RectTransform));
@@ -99,7 +118,7 @@ public static class MenuTutorialHost
 				EngineLoop.Tap(tap);
 			}
 			return false;
-		}, "play the tutorial");
+		}, "play the tutorial", 30000);
 	}
 
 	static GameObject Child(GameObject parent, string name, params Type[] components)

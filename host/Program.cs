@@ -15,6 +15,7 @@ public static class Program
 		GameHost.Boot();
 		DataHost.Boot();
 		GameHost.ShowLockedSceneChange();
+		MenuTutorialHost.Show();
 		DebugHost.Show();
 
 		Debug.Log("Host: done at frame " + Time.frameCount + ", " + Time.time.ToString("0.00") + " s");

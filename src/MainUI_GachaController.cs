@@ -27,7 +27,7 @@ public class MainUI_GachaController : AUIMenuEventListener
 		{
 			return;
 		}
-		List<MasterData_Gacha> gachas = MonoSingleton<WebModelData>.GetInstance.MasterData.Gachas.Gachas.FindAll(x => true);
+		List<MasterData_Gacha> gachas = new List<MasterData_Gacha>(MonoSingleton<WebModelData>.GetInstance.MasterData.Gachas.Gachas);
 		gachas.Sort((a, b) => a.sort.CompareTo(b.sort));
 		foreach (MasterData_Gacha gacha in gachas)
 		{

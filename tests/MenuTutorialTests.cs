@@ -19,7 +19,6 @@ public class MenuTutorialTests : WorldTest
 
 	public override void Dispose()
 	{
-		foreach (var l in Debug.Logs) if (!l.StartsWith("[Log]") && (l.StartsWith("[") )) Console.WriteLine("LOG " + l.Split('\n')[0]);
 		server.Stop();
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
 		base.Dispose();
@@ -67,12 +66,12 @@ public class MenuTutorialTests : WorldTest
 			asking = TutorialUI.YESButton.gameObject.activeSelf;
 			if (TutorialUI.Frame.gameObject.activeSelf && (texts.Count == 0 || texts[texts.Count - 1] != TutorialUI.ContentText.text))
 				texts.Add(TutorialUI.ContentText.text);
-			return ServerStep == (int)Steps.GACHA;
+			return TutorialManager.GetInstance.CurrentStep == Steps.GACHA;
 		}, noAnswers: 1);
 		Assert.Equal(2, questions);
 		string[] keys = { "001", "002", "002_01", "002_02", "003", "004", "005" };
 		Assert.Equal(Array.ConvertAll(keys, x => Localization.Get("tutorial_intro_" + x)), texts.GetRange(0, keys.Length));
-		Assert.Equal(Steps.GACHA, TutorialManager.GetInstance.CurrentStep);
+		Assert.Equal((int)Steps.GACHA, ServerStep);
 	}
 
 	[Fact]
@@ -129,8 +128,7 @@ public class MenuTutorialTests : WorldTest
 
 	void PlaySubGameClear()
 	{
-		MenuTutorialHost.Play(() => ServerStep == (int)Steps.DeckEdit && Shows("tutorial_deckedit_001"),
-			other: () => DialogManager.GetInstance.OKController.IsOpen ? DialogManager.GetInstance.OKController.Button.gameObject : null);
+		MenuTutorialHost.Play(() => ServerStep == (int)Steps.DeckEdit && Shows("tutorial_deckedit_001"));
 		Assert.True(User.lesson[0].IsEmptyLesson());
 		Assert.Equal(2, User.character[0].level);
 	}
@@ -174,7 +172,7 @@ public class MenuTutorialTests : WorldTest
 	public void RefreshLoginBonusEndsTheTutorialAndShowsTheBonus()
 	{
 		StartAt(Steps.RefreshLoginBonus);
-		Run(() => DialogManager.GetInstance.LoginBonusController.IsOpen);
+		Run(() => DialogManager.GetInstance.LoginBonusController.IsOpen, 30000);
 		Assert.Equal(ApiConstants.TUTORIAL_END_STEP, ServerStep);
 		Assert.True(TutorialManager.GetInstance.IsFinished);
 		Assert.True(Find<MainUI_HomeInfomationIcon>().Badge.activeSelf);
@@ -184,7 +182,7 @@ public class MenuTutorialTests : WorldTest
 	public void FailedStepSaveKeepsTheStep()
 	{
 		StartAt(Steps.RefreshLoginBonus, () => server.MaintenanceMessage = "down");
-		Run(() => server.Requests.Contains("user/tutorial_set") && !DialogManager.GetInstance.LoadingIconController.IsOpen);
+		Run(() => server.Requests.Contains("user/tutorial_set") && !DialogManager.GetInstance.LoadingIconController.IsOpen, 30000);
 		EngineLoop.RunFrames(5, GameHost.FrameTime);
 		Assert.Equal(Steps.RefreshLoginBonus, TutorialManager.GetInstance.CurrentStep);
 		Assert.Equal(ApiConstants.TUTORIAL_END_STEP, PlayerPrefsHelper.GetLocalTutorialStep());

@@ -80,7 +80,8 @@ public partial class GameServer
 		for (int i = 0; i < count; i++)
 		{
 			int objectId = (int)pool[random.Next(pool.Count)][0];
-			if (tutorial && cards) { int.TryParse(Config("TutorialCardID"), out objectId); }
+			int tutorialCard;
+			if (tutorial && cards && int.TryParse(Config("TutorialCardID"), out tutorialCard)) { objectId = tutorialCard; }
 			var drawnObject = new JObject { ["id"] = NextId(owned), [cards ? "card_id" : "gadget_id"] = objectId, ["level"] = 1 };
 			if (cards) { drawnObject["luck"] = 1; drawnObject["created_at"] = Now; }
 			owned.Add(drawnObject);

@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using Models;
 
 /// <summary>
-/// What the players picked up in the battle: the drops, and the count of the quest's objective items.
+/// What the players picked up in the battle: the drops, each a treasure taken unless it is one of
+/// the quest's objective items, which are counted.
 /// </summary>
 public class BattleDropManager : SimpleSingleton<BattleDropManager>
 {
@@ -21,6 +22,10 @@ public class BattleDropManager : SimpleSingleton<BattleDropManager>
 		if (isObjectiveItem)
 		{
 			ObjectiveItemCount += drop.num;
+		}
+		else
+		{
+			SimpleSingleton<BattleStatisticsManager>.GetInstance.Statistics.TakenTreasure++;
 		}
 	}
 

@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 /// <summary>
 /// What happened in the battle, kept for the sub-missions and the quest's save.
@@ -12,6 +13,12 @@ public class BattleStatisticsManager : SimpleSingleton<BattleStatisticsManager>
 		public int TotalTreasure;
 		public int UnitDown;
 		public int ActivePlayerUnitDown;
+		public int EnemyCount;
+		public int KillCount;
+		public int DamageTaken;
+		public int SkillCount;
+		public int ContinueCount;
+		public float BattleTime;
 	}
 
 	private StatisticData statistics = new StatisticData();
@@ -32,6 +39,17 @@ public class BattleStatisticsManager : SimpleSingleton<BattleStatisticsManager>
 	public void AddActivePlayerUnitDown()
 	{
 		statistics.ActivePlayerUnitDown++;
+	}
+
+	/// <summary>
+	/// Counts the time spent in the battle phase.
+	/// </summary>
+	private void Update()
+	{
+		if (SimpleSingleton<BattlePhaseManager>.GetInstance.IsInBattle)
+		{
+			statistics.BattleTime += Time.deltaTime;
+		}
 	}
 
 	/// <summary>

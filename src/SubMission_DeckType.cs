@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using Models;
+
+/// <summary>
+/// Every card of the deck is of the type value1.
+/// </summary>
+public class SubMission_DeckType : ASubMission
+{
+	public override bool IsSuccess()
+	{
+		List<MasterData_Card> cards = DeckCards;
+		return cards.Count > 0 && cards.TrueForAll(x => x.type_id == SubMissionData.value1);
+	}
+}

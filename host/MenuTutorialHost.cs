@@ -144,7 +144,7 @@ public static class MenuTutorialHost
 
 	// Gives the game's own empty fields their parts: a "...Prefab" field a prefab, a field named Button the owner's own
 	// button, a Button or Transform a child button, a GameObject or component a child, a serializable class an instance.
-	static void Fill(object target, GameObject owner)
+	public static void Fill(object target, GameObject owner)
 	{
 		for (Type t = target.GetType(); t != null && t.Assembly == typeof(UIMenu).Assembly; t = t.BaseType) {
 			foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {

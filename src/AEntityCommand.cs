@@ -19,6 +19,9 @@ public abstract class AEntityCommand
         public float FloatParam;
         public Vector3 Vector3Param;
         public EntityController CustomEntityParam;
+        public bool BoolParam;
+        public int IntParam;
+        public int IntParam_01;
     }
 
     /// <summary>
@@ -44,6 +47,11 @@ public abstract class AEntityCommand
     public virtual ActionResult ExecuteCommand(EntityController entity, CommandParameters param)
     {
         return ActionResult.Success;
+    }
+
+    public virtual void EndCommand(EntityController entity, CommandParameters param)
+    {
+
     }
 
     public virtual void OnRemoveCommand(EntityController entity)

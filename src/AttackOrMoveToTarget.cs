@@ -17,7 +17,7 @@ public class AttackOrMoveToTarget : MarbleAction
 
 	protected override AEntityCommand.ActionResult OnUpdateAction()
 	{
-		AEntityCommand.ActionResult result = cmd.ExecuteCommand (Self.Entity);
+		AEntityCommand.ActionResult result = cmd.ExecuteCommand (Self.Entity, null);
 		if (result != AEntityCommand.ActionResult.InProgress) {
 			// Removal runs on both Success and Failure so the command is cleaned up before the
 			// node ends.

@@ -5,4 +5,25 @@
 public class BattleNetworkManager : SimpleSingleton<BattleNetworkManager>
 {
 	public bool ChangedMasterClient { get; set; }
+
+	private void OnEnable()
+	{
+		if (MonoSingleton<NetworkManager>.HasInstance())
+		{
+			MonoSingleton<NetworkManager>.GetInstance.OnMasterClientSwitchedAction += OnMasterClientSwitched;
+		}
+	}
+
+	private void OnDisable()
+	{
+		if (MonoSingleton<NetworkManager>.HasInstance())
+		{
+			MonoSingleton<NetworkManager>.GetInstance.OnMasterClientSwitchedAction -= OnMasterClientSwitched;
+		}
+	}
+
+	private void OnMasterClientSwitched(PhotonPlayer newMasterClient)
+	{
+		ChangedMasterClient = true;
+	}
 }

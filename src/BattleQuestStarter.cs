@@ -52,6 +52,35 @@ public class BattleQuestStarter : SimpleSingleton<BattleQuestStarter>
 			if (error == ApiConstants.RequestErrors.None)
 			{
 				questModel.Data.QuestUUID = Convert.ToString(reply["quest_uuid"]);
+				questModel.Data.ShouldExecuteInGameLoad = false;
+				questModel.CurrentDeck = new CurrentQuestModel.QuestDeck { PlayerOwner = PlayerInfoModel.GenerateMyModel() };
+				this.IsSuccess = true;
+			}
+		});
+		DialogManager.CloseDialog_LoadingIcon();
+	}
+
+	public Coroutine LaunchBattleFromSave()
+	{
+		return this.StartCoroutine(this.LaunchBattleFromSave_IE());
+	}
+
+	/// <summary>
+	/// Resumes the saved play of the selected quest: the server must still know its quest id.
+	/// </summary>
+	private IEnumerator LaunchBattleFromSave_IE()
+	{
+		this.IsSuccess = false;
+		var questModel = MonoSingleton<WebModelData>.GetInstance.CurrentQuestModel;
+		var data = new Hashtable();
+		data["quest_uuid"] = SimpleSingleton<SaveManager>.GetInstance.GetSavedQuestUUID();
+
+		DialogManager.OpenDialog_LoadingIcon();
+		var apiManager = MonoSingleton<ApiManager>.GetInstance;
+		yield return apiManager.SendRequest(apiManager.CreateRequest("quest/resume", data), (error, reply) => {
+			if (error == ApiConstants.RequestErrors.None)
+			{
+				questModel.Data.QuestUUID = Convert.ToString(reply["quest_uuid"]);
 				questModel.CurrentDeck = new CurrentQuestModel.QuestDeck { PlayerOwner = PlayerInfoModel.GenerateMyModel() };
 				this.IsSuccess = true;
 			}

@@ -17,6 +17,7 @@ public class EntityCommandController : MonoBehaviour
         Attack,
         Charge,
         ReleaseCharge,       
+        UnlockState,
     }
     #endregion
 

@@ -9,6 +9,6 @@ public class IsTargetEntityValid : MarbleCondition
 	
 	protected override bool OnCheck ()
 	{
-		return Target.value != null && IsValid(Target.value);
+		return Target.value != null && MarbleAction.IsValid(Target.value);
 	}
 }

@@ -144,6 +144,22 @@ public class MultiplayerTests : WorldTest
 	}
 
 	[Fact]
+	public void TheBattleKnowsWhenTheMasterClientLeftDuringIt()
+	{
+		Connected();
+		PhotonClient master = Other();
+		master.CreateRoom("battle", null, null);
+		NetworkManager.JoinRoom("battle");
+		Run(() => PhotonNetwork.inRoom);
+		BattleNetworkManager battle = new GameObject("Battle").AddComponent<BattleNetworkManager>();
+		EngineLoop.Step(GameHost.FrameTime);
+		Assert.False(battle.ChangedMasterClient);
+		master.LeaveRoom();
+		Run(() => battle.ChangedMasterClient);
+		Assert.True(NetworkManager.IsMasterClient);
+	}
+
+	[Fact]
 	public void TheNetworkPanelShowsTheConnectionAndItsTraffic()
 	{
 		PhotonNetwork.playerName = "me";

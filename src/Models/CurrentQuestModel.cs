@@ -26,6 +26,11 @@ namespace Models
 			/// Whether the battle restores the units saved in the middle of it.
 			/// </summary>
 			public bool ShouldExecuteInGameLoad { get; set; }
+
+			/// <summary>
+			/// How the quest was resumed from a save: in the middle of the battle or before it.
+			/// </summary>
+			public SaveManager.SaveTypes LoadType { get; set; }
 		}
 
 		public MasterData_Quest SelectedQuest { get; set; }

@@ -338,6 +338,9 @@ public class PhotonClient
 		}
 		if (player.ID != sender.ID) {
 			peer.Count(false, methodName.Length + parameters.Length * 8);
+			if (isLocal && PhotonNetwork.logLevel == PhotonLogLevel.Full) {
+				Debug.Log("Photon: " + methodName + " from " + sender + " on view " + viewID);
+			}
 		}
 		if (!isLocal) {
 			Heard.Add(methodName);

@@ -1,0 +1,6 @@
+public class PassiveEffect_DEFUp : APassiveEffect_Stat
+{
+	public override PassiveEffectData.PassiveEffects EffectType { get { return PassiveEffectData.PassiveEffects.PARAM_DEF_Up; } }
+	protected override EntityCharacteristicsController.Stats Stat { get { return EntityCharacteristicsController.Stats.DEF; } }
+	protected override float Sign { get { return 1f; } }
+}

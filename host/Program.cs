@@ -17,6 +17,7 @@ public static class Program
 		GameHost.ShowLockedSceneChange();
 		MenuTutorialHost.Show();
 		DebugHost.Show();
+		BattleHost.Show();
 
 		Debug.Log("Host: done at frame " + Time.frameCount + ", " + Time.time.ToString("0.00") + " s");
 		return 0;

@@ -1,0 +1,69 @@
+// The start's enemy AI and level design. NodeCanvas graphs are editor assets, so the behaviour tree that an enemy
+// model brings and the state machine of a map are built here in code.
+using NodeCanvas.BehaviourTrees;
+using NodeCanvas.Framework;
+using NodeCanvas.StateMachines;
+using UnityEngine;
+
+public static class AIHost
+{
+	public const string EnemiesVariable = "Enemies";
+	public const string DoorVariable = "Door";
+
+	// The enemy's tree: take the closest foe, walk up to it, flash and strike.
+	public static BehaviourTreeOwner NewEnemyTree()
+	{
+		BehaviourTree tree = ScriptableObject.CreateInstance<BehaviourTree>();
+		tree.primeNode = new Sequencer(
+			new ActionNode(new FindClosestEnemy { SaveTo_Entity = Bound<AEntityContainer>("TargetEntity"), SaveTo_Transform = Bound<Transform>("TargetTransform") }),
+			new ActionNode(new MoveToTarget { Target = Bound<AEntityContainer>("TargetEntity"), TargetTransform = Bound<Transform>("TargetTransform"), Range = 1.5f }),
+			new ActionNode(new BlinkColor { Color = Color.red }),
+			new ActionNode(new AttackTarget { Target = Bound<AEntityContainer>("TargetEntity") }));
+		BehaviourTreeOwner owner = EngineLoop.NewPrefab("EnemyAI", typeof(BehaviourTreeOwner)).GetComponent<BehaviourTreeOwner>();
+		owner.graph = tree;
+		return owner;
+	}
+
+	// A map whose level design waits for the player, then locks the door behind and spawns the enemy, and unlocks
+	// the door once the enemy is down.
+	public static GameObject NewLevelMap(string mapName, int enemyModelId)
+	{
+		GameObject map = EngineLoop.NewPrefab(mapName);
+		Child(map, "PlayerSpawn", Vector3.zero).tag = BattleMapLoader.PlayerSpawnPointTag;
+		GameObject enemies = Child(map, EnemiesVariable, new Vector3(0f, 0f, 6f));
+		Child(enemies, "Enemy", new Vector3(0f, 0f, 6f)).AddComponent<SpawnPoint_Enemy>().ModelId = enemyModelId;
+		GameObject door = Child(map, DoorVariable, new Vector3(0f, 0f, -3f));
+		door.AddComponent<WallElement>();
+		Collider wall = door.AddComponent<Collider>();
+		wall.size = new Vector3(4f, 3f, 0.5f);
+		wall.enabled = false;
+
+		FSM fsm = ScriptableObject.CreateInstance<FSM>();
+		fsm.AddState("Wait");
+		fsm.AddState("Fight", new LockDoor { Door = Bound<Transform>(DoorVariable) }, new ExecuteSpawn { SpawnPoint = Bound<Transform>(EnemiesVariable) });
+		fsm.AddState("Cleared", new UnlockDoor { Door = Bound<Transform>(DoorVariable) });
+		fsm.AddTransition("Wait", "Fight", new IsPlayerInRange { Target = Bound<Transform>(EnemiesVariable), Range = 10f });
+		fsm.AddTransition("Fight", "Cleared", new IsEnemyDead { Enemy = Bound<Transform>(EnemiesVariable) });
+		GameObject design = Child(map, "LevelDesign", Vector3.zero);
+		FSMOwnerHelper helper = design.AddComponent<FSMOwnerHelper>();
+		helper.Target = design.AddComponent<FSMOwner>();
+		helper.Target.graph = fsm;
+		Blackboard blackboard = design.AddComponent<Blackboard>();
+		blackboard.SetValue(EnemiesVariable, enemies.transform);
+		blackboard.SetValue(DoorVariable, door.transform);
+		return map;
+	}
+
+	static GameObject Child(GameObject parent, string name, Vector3 position)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.SetParent(parent.transform, false);
+		child.transform.position = position;
+		return child;
+	}
+
+	static BBParameter<T> Bound<T>(string variable)
+	{
+		return new BBParameter<T> { name = variable };
+	}
+}

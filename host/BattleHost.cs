@@ -1,0 +1,185 @@
+// The battle scene, fighter and model prefabs that Unity's scene and prefab files would hold, built in code, and the start's battle.
+using System;
+using System.Collections.Generic;
+using Models;
+using UnityEngine;
+
+public static class BattleHost
+{
+	public const int EnemyLevel = 8;
+
+	static readonly Type[] FighterComponents =
+	{
+		typeof(EntityController), typeof(EntityCharacteristicsController), typeof(EntityDeathController), typeof(EntityAbilityController),
+		typeof(EntityAnimationController), typeof(AttackTriggerArea), typeof(EntityAttackController), typeof(EntitySkillController),
+		typeof(EntityChargeController), typeof(EntityDodgeController), typeof(EntityGuardController), typeof(EntityKnockbackController),
+		typeof(EntityLocomotionController), typeof(EntityDestinationController), typeof(EntityTargetController), typeof(EntityColorController),
+		typeof(EntityVoiceController), typeof(EntityModelLoader), typeof(EntityFXController), typeof(EntityPassiveEffectController),
+		typeof(EntityNetworkController)
+	};
+
+	// An attack prefab: a hitbox that damages, staggers and shakes the camera.
+	public static AAttack BuildHitBoxPrefab(string name, float damageFactor)
+	{
+		GameObject attack = EngineLoop.NewPrefab(name, typeof(Attack_HitBox), typeof(HitEffect_Damage), typeof(HitEffect_Knockback), typeof(HitEffect_CameraShake));
+		attack.GetComponent<HitEffect_Damage>().DamageFactor = damageFactor;
+		attack.GetComponent<HitEffect_Damage>().HitType = BattleSoundManager.HitTypes.Slash;
+		return attack.GetComponent<AAttack>();
+	}
+
+	// A placeholder model (no art) with the fighters' animator controller: state lengths, the clips' events,
+	// the exits back to locomotion and the behaviours on the state machines; and its attacks.
+	public static GameObject BuildModelPrefab(string name)
+	{
+		GameObject model = EngineLoop.NewPrefab(name, typeof(Animator), typeof(AnimatorEventDispatcher), typeof(ModelInfos));
+		Animator animator = model.GetComponent<Animator>();
+		animator.SetDefaultState(EntityAnimationController.LocomotionState);
+		foreach (string machine in new[] { "Attack", "Skill", "SwipeAction", "Knockback" }) {
+			animator.AddExitTransition(machine, EntityAnimationController.LocomotionState);
+		}
+		for (int i = 1; i <= 3; i++) {
+			State(animator, string.Format(EntityAttackController.ComboStateFormat, i), 0.6f, "Attack", 0.4f, "AllowCommandOverride", 0.7f);
+			State(animator, string.Format(EntityAttackController.ChargeStateFormat, i), 0.8f, "Attack", 0.5f);
+		}
+		for (int i = 1; i <= 2; i++) {
+			State(animator, string.Format(EntitySkillController.SkillStateFormat, i), 1f, "Skill", 0.5f, "AllowCommandOverride", 0.8f);
+		}
+		State(animator, EntityDodgeController.DodgeState, 0.4f, "AllowCommandOverride", 0.7f);
+		State(animator, EntityKnockbackController.FlinchState, 0.3f);
+		State(animator, EntityKnockbackController.KnockbackState, 0.6f);
+		State(animator, EntityDeathController.DeadState, 1f);
+		animator.AddBehaviour<AnimatorAttackBehaviour>("Attack");
+		animator.AddBehaviour<AnimatorSkillBehaviour>("Skill");
+		animator.AddBehaviour<AnimatorSwipeActionBehaviour>("SwipeAction");
+		animator.AddBehaviour<AnimatorKnockBackBehaviour>("Knockback");
+		animator.AddBehaviour<AnimatorLocomotionBehaviour>(EntityAnimationController.LocomotionState);
+
+		GameObject attacks = new GameObject("Attacks");
+		attacks.transform.SetParent(model.transform, false);
+		AttackHolder holder = attacks.AddComponent<AttackHolder>();
+		AAttack combo = BuildHitBoxPrefab(name + "_Combo", 1f);
+		holder.Attack_Combo_01 = holder.Attack_Combo_02 = holder.Attack_Combo_03 = combo;
+		holder.Attack_Charge_01 = holder.Attack_Charge_02 = holder.Attack_Charge_03 = BuildHitBoxPrefab(name + "_Charge", 2f);
+		holder.Attack_Skill_01 = holder.Attack_Skill_02 = BuildHitBoxPrefab(name + "_Skill", 3f);
+
+		ModelInfos infos = model.GetComponent<ModelInfos>();
+		infos.Animator = animator;
+		infos.AttackHolder = holder;
+		return model;
+	}
+
+	static void State(Animator animator, string state, float length, params object[] events)
+	{
+		animator.SetStateLength(state, length);
+		for (int i = 0; i < events.Length; i += 2) {
+			animator.AddEvent(state, (float)events[i + 1], (string)events[i]);
+		}
+	}
+
+	// A fighter's container: loader, orders and the player's input beside it, the fighter with its controllers
+	// as its child, falling back on the given model.
+	public static EntityContainer BuildFighterPrefab(string name, GameObject defaultModel)
+	{
+		GameObject root = EngineLoop.NewPrefab(name, typeof(EntityContainer), typeof(EntityLoader), typeof(EntityCommandController), typeof(EntityContainer_Input), typeof(EntityInput_Player));
+		EntityInput_Player input = root.GetComponent<EntityInput_Player>();
+		input.enabled = false;
+		root.GetComponent<EntityContainer_Input>().PlayerInput = input;
+		GameObject entity = new GameObject("Entity");
+		entity.transform.SetParent(root.transform, false);
+		foreach (Type type in FighterComponents) {
+			entity.AddComponent(type);
+		}
+		entity.GetComponent<EntityModelLoader>().DefaultModel = defaultModel;
+		return root.GetComponent<EntityContainer>();
+	}
+
+	// The battle scene's managers, camera and spawn points (the player's at the origin, the enemy's ahead).
+	public static void BuildScene()
+	{
+		new GameObject("BattleManagers", typeof(BattlePhaseManager), typeof(PlayerManager), typeof(EnemyManager), typeof(DamageManager),
+			typeof(BattleFXManager), typeof(BattleStatisticsManager), typeof(BattleCutInManager), typeof(BattleSoundManager),
+			typeof(BattleGameManager), typeof(InputManager), typeof(BattleDebugUIController));
+		new GameObject("BattleCamera", typeof(BattleCameraController));
+		PlayerManager players = PlayerManager.GetInstance;
+		players.PlayerEntityContainerPrefab = BuildFighterPrefab("Fighter", BuildModelPrefab("FighterModel"));
+		players.SpawnPoints.Add(new GameObject("PlayerSpawn").transform);
+		Transform enemySpawn = new GameObject("EnemySpawn").transform;
+		enemySpawn.position = new Vector3(0f, 0f, 6f);
+		enemySpawn.forward = -Vector3.forward;
+		players.SpawnPoints.Add(enemySpawn);
+	}
+
+	// Spawns an essential enemy asleep at a spawn point and wakes it, as the enemy loader does.
+	public static EntityContainer SpawnEnemy(BattleCharacterModel model, Transform spawnPoint)
+	{
+		EntityContainer enemy = UnityEngine.Object.Instantiate(PlayerManager.GetInstance.PlayerEntityContainerPrefab);
+		enemy.gameObject.AddComponent<EntityContainer_Enemy>().SetEssential(true);
+		enemy.SetFaction(AEntityContainer.Factions.Villains);
+		enemy.Loader.SetAsleep();
+		enemy.Loader.LoadEntity(model);
+		enemy.Loader.SetSpawnPoint(spawnPoint);
+		EnemyManager.GetInstance.AddSleepingEnemy(enemy);
+		EnemyManager.GetInstance.ActivateEnemy(enemy);
+		return enemy;
+	}
+
+	// Until the enemy issue brings the enemies' AI, the host orders the enemy to attack whenever it is idle.
+	public class EnemyOrders : MonoBehaviour
+	{
+		void Update()
+		{
+			AEntityInput input = GetComponent<EntityContainer_Input>().Input;
+			if (input != null && !input.CommandController.HasCommand) {
+				input.CommandController.AddCommand(EntityCommandController.PlayerActions.Attack);
+			}
+		}
+	}
+
+	// Names the fighter after its card and logs each hit it takes and its fall.
+	public static void LogFighter(AEntityContainer container)
+	{
+		EntityController entity = container.Entity;
+		string name = container.name = entity.ModelCharacter.MasterCard != null ? entity.ModelCharacter.MasterCard.card_name : "Enemy " + entity.ModelCharacter.data_id;
+		entity.CharacteristicsController.OnReceiveDamage += (from, damage, critical, guarded) =>
+			Debug.Log("Battle: " + (from != null ? from.Container.name : "an effect") + " hits " + name + " for " + damage
+				+ (critical ? " (critical)" : "") + (guarded ? " (guarded)" : "") + ", HP " + entity.CharacteristicsController.CurrHP + "/" + entity.CharacteristicsController.MaxHP);
+		entity.DeathController.OnDeath += () => Debug.Log("Battle: " + name + " falls");
+	}
+
+	// The start's battle: two fighters of the user's deck against one enemy, in automatic control until one side falls.
+	public static void Show()
+	{
+		List<BattleCharacterModel> deckCharacters = new List<BattleCharacterModel>();
+		foreach (UserDeck_Character slot in WebModelData.GetInstance.UserInfos.CurrentDeck.DeckCharacters) {
+			if (slot.MainCard != null && deckCharacters.Count < 2) {
+				deckCharacters.Add(slot.MainCard);
+			}
+		}
+		MasterData_Enemy enemyRow = WebModelData.GetInstance.MasterData.Enemies.Enemies[0];
+
+		EngineLoop.RegisterScene(BattleQuestStarter.BattleSceneName, BuildScene);
+		WorldManager.LoadLevel(BattleQuestStarter.BattleSceneName);
+		GameHost.Run(() => PlayerManager.HasInstance() && WorldManager.GetInstance.IsReady, "load " + BattleQuestStarter.BattleSceneName);
+
+		PlayerDeck deck = PlayerManager.GetInstance.SpawnDeck(deckCharacters, 0, true);
+		EntityContainer enemy = SpawnEnemy(MasterData_Enemies.GetBattleEnemyModel(enemyRow.model_id, EnemyLevel), PlayerManager.GetInstance.GetSpawnPoint(1));
+		enemy.Input.SetAsInputType(EntityContainer_Input.InputTypes.Player);
+		enemy.gameObject.AddComponent<EnemyOrders>();
+		deck.Players.ForEach(LogFighter);
+		LogFighter(enemy);
+		deck.OnSwitchActiveEntity += next => Debug.Log("Battle: switch to " + next.name);
+		deck.OnDeckDeath += x => Debug.Log("Battle: the player's deck has fallen");
+
+		BattleGameManager.GetInstance.CurrentInputType = BattleGameManager.PlayerInputTypes.Auto;
+		BattlePhaseManager.GetInstance.ChangePhase(BattlePhaseManager.States.Battle);
+		Debug.Log("Battle: " + deck.Players.Count + " fighters against enemy " + enemyRow.enemy_id + " at level " + EnemyLevel);
+		GameHost.Run(() => deck.IsDead || enemy.Entity.DeathController.IsDead, "end the battle", 20000);
+		if (deck.IsDead) {
+			BattlePhaseManager.GetInstance.SetLose();
+		}
+		else {
+			BattlePhaseManager.GetInstance.SetWin();
+		}
+		Debug.Log("Battle: " + BattlePhaseManager.GetInstance.CurrentState + " at " + Time.time.ToString("0.0") + " s, units down " + BattleStatisticsManager.GetInstance.Statistics.UnitDown);
+	}
+}

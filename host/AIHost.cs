@@ -1,5 +1,5 @@
-// The start's enemy AI and level design. NodeCanvas graphs are editor assets, so the behaviour tree that an enemy
-// model brings and the state machine of a map are built here in code.
+// The enemies' AI and the level design of the start's battle. NodeCanvas graphs are editor assets, so the behaviour
+// tree that the enemy's model brings and the state machine of the map are built here in code.
 using NodeCanvas.BehaviourTrees;
 using NodeCanvas.Framework;
 using NodeCanvas.StateMachines;
@@ -9,6 +9,9 @@ public static class AIHost
 {
 	public const string EnemiesVariable = "Enemies";
 	public const string DoorVariable = "Door";
+
+	static SpawnPoint_Enemy spawnPoint;
+	static WallElement door;
 
 	// The enemy's tree: take the closest foe, walk up to it, flash and strike.
 	public static BehaviourTreeOwner NewEnemyTree()
@@ -24,19 +27,19 @@ public static class AIHost
 		return owner;
 	}
 
-	// A map whose level design waits for the player, then locks the door behind and spawns the enemy, and unlocks
-	// the door once the enemy is down.
+	// A map whose level design waits for the player, then locks the door and spawns the enemy, and unlocks the
+	// door once the enemy is down.
 	public static GameObject NewLevelMap(string mapName, int enemyModelId)
 	{
 		GameObject map = EngineLoop.NewPrefab(mapName);
 		Child(map, "PlayerSpawn", Vector3.zero).tag = BattleMapLoader.PlayerSpawnPointTag;
 		GameObject enemies = Child(map, EnemiesVariable, new Vector3(0f, 0f, 6f));
 		Child(enemies, "Enemy", new Vector3(0f, 0f, 6f)).AddComponent<SpawnPoint_Enemy>().ModelId = enemyModelId;
-		GameObject door = Child(map, DoorVariable, new Vector3(0f, 0f, -3f));
-		door.AddComponent<WallElement>();
-		Collider wall = door.AddComponent<Collider>();
-		wall.size = new Vector3(4f, 3f, 0.5f);
-		wall.enabled = false;
+		GameObject wall = Child(map, DoorVariable, new Vector3(0f, 0f, -3f));
+		wall.AddComponent<WallElement>();
+		Collider collider = wall.AddComponent<Collider>();
+		collider.size = new Vector3(4f, 3f, 0.5f);
+		collider.enabled = false;
 
 		FSM fsm = ScriptableObject.CreateInstance<FSM>();
 		fsm.AddState("Wait");
@@ -50,8 +53,47 @@ public static class AIHost
 		helper.Target.graph = fsm;
 		Blackboard blackboard = design.AddComponent<Blackboard>();
 		blackboard.SetValue(EnemiesVariable, enemies.transform);
-		blackboard.SetValue(DoorVariable, door.transform);
+		blackboard.SetValue(DoorVariable, wall.transform);
 		return map;
+	}
+
+	// The enemy side of the battle scene: the AI input on the fighters' prefab, the enemy loader, and the model of
+	// the enemy with its tree.
+	public static void BuildScene(int enemyModelId)
+	{
+		EntityContainer prefab = PlayerManager.GetInstance.PlayerEntityContainerPrefab;
+		EntityInput_AI input = prefab.gameObject.AddComponent<EntityInput_AI>();
+		input.enabled = false;
+		prefab.Input.AIInput = input;
+		EnemyLoader loader = new GameObject("EnemyLoader", typeof(NetworkEnemyLoader)).AddComponent<EnemyLoader>();
+		loader.EnemyEntityContainerPrefab = prefab;
+		loader.EnemyHolder = loader.transform;
+		GameObject model = BattleHost.BuildModelPrefab("EnemyModel");
+		model.GetComponent<ModelInfos>().BVRTree = NewEnemyTree();
+		EngineLoop.RegisterResource(string.Format(EntityModelLoader.ModelPathFormat, enemyModelId), model);
+	}
+
+	// The start's map: its level design spawns the enemy once the battle is on.
+	public static EntityContainer SpawnEnemy(int enemyModelId)
+	{
+		BuildScene(enemyModelId);
+		GameObject map = Object.Instantiate(NewLevelMap("Arena", enemyModelId));
+		spawnPoint = map.GetComponentInChildren<SpawnPoint_Enemy>();
+		door = map.GetComponentInChildren<WallElement>();
+		BattlePhaseManager.GetInstance.ChangePhase(BattlePhaseManager.States.Battle);
+		GameHost.Run(() => spawnPoint.IsSpawned, "spawn the enemy");
+		Debug.Log("Level: the door locks (" + door.IsLocked + ") and enemy model " + enemyModelId + " appears, driven by its behaviour tree");
+		return (EntityContainer)spawnPoint.Enemy;
+	}
+
+	// Once the enemy is down the level design unlocks the door.
+	public static void WaitForTheDoor()
+	{
+		if (spawnPoint.Enemy.Entity.DeathController.IsDead)
+		{
+			GameHost.Run(() => !door.IsLocked, "unlock the door");
+			Debug.Log("Level: the enemy is down, the door unlocks");
+		}
 	}
 
 	static GameObject Child(GameObject parent, string name, Vector3 position)

@@ -6,8 +6,6 @@ using UnityEngine;
 
 public static class BattleHost
 {
-	public const int EnemyLevel = 8;
-
 	static readonly Type[] FighterComponents =
 	{
 		typeof(EntityController), typeof(EntityCharacteristicsController), typeof(EntityDeathController), typeof(EntityAbilityController),
@@ -123,18 +121,6 @@ public static class BattleHost
 		return enemy;
 	}
 
-	// Until the enemy issue brings the enemies' AI, the host orders the enemy to attack whenever it is idle.
-	public class EnemyOrders : MonoBehaviour
-	{
-		void Update()
-		{
-			AEntityInput input = GetComponent<EntityContainer_Input>().Input;
-			if (input != null && !input.CommandController.HasCommand) {
-				input.CommandController.AddCommand(EntityCommandController.PlayerActions.Attack);
-			}
-		}
-	}
-
 	// Names the fighter after its card and logs each hit it takes and its fall.
 	public static void LogFighter(AEntityContainer container)
 	{
@@ -162,9 +148,7 @@ public static class BattleHost
 		GameHost.Run(() => PlayerManager.HasInstance() && WorldManager.GetInstance.IsReady, "load " + BattleQuestStarter.BattleSceneName);
 
 		PlayerDeck deck = PlayerManager.GetInstance.SpawnDeck(deckCharacters, 0, true);
-		EntityContainer enemy = SpawnEnemy(MasterData_Enemies.GetBattleEnemyModel(enemyRow.model_id, EnemyLevel), PlayerManager.GetInstance.GetSpawnPoint(1));
-		enemy.Input.SetAsInputType(EntityContainer_Input.InputTypes.Player);
-		enemy.gameObject.AddComponent<EnemyOrders>();
+		EntityContainer enemy = AIHost.SpawnEnemy(enemyRow.model_id);
 		deck.Players.ForEach(LogFighter);
 		LogFighter(enemy);
 		deck.OnSwitchActiveEntity += next => Debug.Log("Battle: switch to " + next.name);
@@ -172,8 +156,9 @@ public static class BattleHost
 
 		BattleGameManager.GetInstance.CurrentInputType = BattleGameManager.PlayerInputTypes.Auto;
 		BattlePhaseManager.GetInstance.ChangePhase(BattlePhaseManager.States.Battle);
-		Debug.Log("Battle: " + deck.Players.Count + " fighters against enemy " + enemyRow.enemy_id + " at level " + EnemyLevel);
+		Debug.Log("Battle: " + deck.Players.Count + " fighters against enemy " + enemyRow.enemy_id + " at level " + enemy.Entity.ModelCharacter.level);
 		GameHost.Run(() => deck.IsDead || enemy.Entity.DeathController.IsDead, "end the battle", 20000);
+		AIHost.WaitForTheDoor();
 		if (deck.IsDead) {
 			BattlePhaseManager.GetInstance.SetLose();
 		}

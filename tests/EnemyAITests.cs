@@ -9,40 +9,17 @@ public class EnemyAITests : WorldTest
 {
 	const int EnemyModelId = 201;
 
-	// A fighter's container as the battle's prefab holds it, with its AI input.
-	static EntityContainer NewFighterPrefab()
-	{
-		GameObject root = EngineLoop.NewPrefab("Fighter", typeof(EntityContainer), typeof(EntityLoader), typeof(EntityContainer_Input), typeof(EntityInput_AI));
-		root.GetComponent<EntityContainer_Input>().AIInput = root.GetComponent<EntityInput_AI>();
-		root.GetComponent<EntityInput_AI>().enabled = false;
-		new GameObject("Entity", typeof(EntityController), typeof(EntityCharacteristicsController), typeof(EntityDeathController), typeof(EntityAbilityController),
-			typeof(EntityAnimationController), typeof(EntityAttackController), typeof(EntityDestinationController), typeof(EntityLocomotionController),
-			typeof(EntityTargetController), typeof(EntityColorController), typeof(EntityModelLoader), typeof(EntityNetworkController))
-			.transform.SetParent(root.transform, false);
-		return root.GetComponent<EntityContainer>();
-	}
-
 	static BattleCharacterModel Model(int modelId)
 	{
 		return new EnemyCharacterModel(new MasterData_Enemy { enemy_id = modelId, model_id = modelId, max_level = 1, min_hp = 100, max_hp = 100, min_atk = 10, max_atk = 10, poise = 10 }, 1);
 	}
 
-	// A battle with one hero at the origin, an enemy model whose tree is the start's, and the enemies table.
+	// The battle scene with one hero at the origin, the enemy side with the start's tree, and the enemy's row.
 	static AEntityContainer StartBattle()
 	{
-		EntityContainer prefab = NewFighterPrefab();
-		GameObject model = EngineLoop.NewPrefab("Model", typeof(Animator), typeof(AnimatorEventDispatcher), typeof(ModelInfos), typeof(AttackHolder));
-		model.GetComponent<ModelInfos>().BVRTree = AIHost.NewEnemyTree();
-		model.GetComponent<ModelInfos>().AttackHolder = model.GetComponent<AttackHolder>();
-		EngineLoop.RegisterResource(string.Format(EntityModelLoader.ModelPathFormat, EnemyModelId), model);
+		BattleHost.BuildScene();
+		AIHost.BuildScene(EnemyModelId);
 		WebModelData.GetInstance.MasterData.Enemies.Enemies.Add(((EnemyCharacterModel)Model(EnemyModelId)).Enemy);
-
-		GameObject battle = new GameObject("Battle", typeof(BattlePhaseManager), typeof(EnemyManager), typeof(PlayerManager), typeof(NetworkEnemyLoader), typeof(BattleFXManager));
-		EnemyLoader loader = battle.AddComponent<EnemyLoader>();
-		loader.EnemyEntityContainerPrefab = prefab;
-		loader.EnemyHolder = battle.transform;
-		PlayerManager.GetInstance.PlayerEntityContainerPrefab = prefab;
-		PlayerManager.GetInstance.SpawnPoints.Add(new GameObject("PlayerSpawn").transform);
 		return PlayerManager.GetInstance.SpawnDeck(new List<BattleCharacterModel> { Model(1) }, 0, true).ActivePlayer;
 	}
 

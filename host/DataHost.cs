@@ -2,6 +2,7 @@
 // the cache when they are of the current version) and the login.
 using System;
 using System.Collections;
+using System.IO;
 using UnityEngine;
 
 public static class DataHost
@@ -12,6 +13,7 @@ public static class DataHost
 	{
 		if (Environment.GetEnvironmentVariable("GAME_SERVER_URL") == null) {
 			Server = new GameServer();
+			Server.UseStoreFile(Path.Combine(Application.persistentDataPath, "GameServer", "users.json"));
 			Environment.SetEnvironmentVariable("GAME_SERVER_URL", Server.Start());
 		}
 		WebModelData data = WebModelData.GetInstance;

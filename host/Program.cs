@@ -18,6 +18,7 @@ public static class Program
 		MenuTutorialHost.Show();
 		DebugHost.Show();
 		BattleHost.Show();
+		BattleFlowHost.Show();
 
 		Debug.Log("Host: done at frame " + Time.frameCount + ", " + Time.time.ToString("0.00") + " s");
 		return 0;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -41,14 +42,53 @@ public class BattleStatisticsManager : SimpleSingleton<BattleStatisticsManager>
 		statistics.ActivePlayerUnitDown++;
 	}
 
+	private readonly HashSet<AEntityContainer> countedUnits = new HashSet<AEntityContainer>();
+	private readonly HashSet<AEntityContainer> unitsInSkill = new HashSet<AEntityContainer>();
+	private PlayerDeck countedDeck;
+
 	/// <summary>
-	/// Counts the time spent in the battle phase.
+	/// While in battle: the time, each enemy that comes into play and each one that falls, and the
+	/// damage taken, the skills started and the continues of the local player's deck.
 	/// </summary>
 	private void Update()
 	{
-		if (SimpleSingleton<BattlePhaseManager>.GetInstance.IsInBattle)
+		if (!SimpleSingleton<BattlePhaseManager>.GetInstance.IsInBattle)
 		{
-			statistics.BattleTime += Time.deltaTime;
+			return;
+		}
+		statistics.BattleTime += Time.deltaTime;
+		foreach (AEntityContainer enemy in SimpleSingleton<EnemyManager>.GetInstance.ActiveEnemies)
+		{
+			if (countedUnits.Add(enemy))
+			{
+				statistics.EnemyCount++;
+				enemy.Entity.DeathController.OnDeath += () => statistics.KillCount++;
+			}
+		}
+		PlayerDeck myDeck = SimpleSingleton<PlayerManager>.GetInstance.MyDeck;
+		if (myDeck == null)
+		{
+			return;
+		}
+		if (countedDeck != myDeck)
+		{
+			countedDeck = myDeck;
+			myDeck.OnDeckRespawn += deck => statistics.ContinueCount++;
+		}
+		foreach (AEntityContainer unit in myDeck.Players)
+		{
+			if (countedUnits.Add(unit))
+			{
+				unit.Entity.CharacteristicsController.OnReceiveDamage += (from, damage, isCriticalHit, isGuarded) => statistics.DamageTaken += damage;
+			}
+			if (!unit.Entity.SkillController.IsExecuting)
+			{
+				unitsInSkill.Remove(unit);
+			}
+			else if (unitsInSkill.Add(unit))
+			{
+				statistics.SkillCount++;
+			}
 		}
 	}
 

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using Models;
 using UnityEngine;
 using Xunit;
+using Actions = BattleTutorialManager.Actions;
+using Steps = TutorialManager.TutorialSteps;
 
 [Collection("World")]
 public class BattleFlowTests : WorldTest
@@ -12,8 +14,7 @@ public class BattleFlowTests : WorldTest
 	public BattleFlowTests()
 	{
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Start());
-		GameHost.Boot();
-		DataHost.Boot();
+		Boot();
 	}
 
 	public override void Dispose()
@@ -23,28 +24,126 @@ public class BattleFlowTests : WorldTest
 		base.Dispose();
 	}
 
-	static MasterDataContainer MasterData { get { return WebModelData.GetInstance.MasterData; } }
-	static CurrentQuestModel Quest { get { return WebModelData.GetInstance.CurrentQuestModel; } }
-
-	static List<ASubMission> JudgeSubMissionsOf(int questId)
+	static void Boot()
 	{
-		Quest.SelectedQuest = MasterData.Quests.GetQuestForID(questId);
-		new GameObject("Battle", typeof(BattlePhaseManager), typeof(BattleStatisticsManager), typeof(BattleDropManager), typeof(BattleSubMissionManager));
-		BattlePhaseManager.GetInstance.ChangePhase(BattlePhaseManager.States.Battle);
-		return BattleSubMissionManager.GetInstance.subMissions;
+		GameHost.Boot();
+		DataHost.Boot();
 	}
 
-	// Quest 3: defeat every enemy, find a treasure, clear within 180 s.
-	[Fact]
-	public void TheQuestsSubMissionsAreJudgedFromTheBattle()
-	{
-		List<ASubMission> subMissions = JudgeSubMissionsOf(3);
-		Func<bool[]> judge = () => subMissions.ConvertAll(x => x.IsSuccess()).ToArray();
-		Assert.Equal(new[] { true, false, true }, judge());
+	static MasterDataContainer MasterData { get { return WebModelData.GetInstance.MasterData; } }
+	static CurrentQuestModel Quest { get { return WebModelData.GetInstance.CurrentQuestModel; } }
+	static BattlePhaseManager.States Phase { get { return BattlePhaseManager.GetInstance.CurrentState; } }
+	static BattleMapLoader Maps { get { return BattleMapLoader.GetInstance; } }
 
+	static void KillEnemies()
+	{
+		EnemyManager.GetInstance.ActiveEnemies.ForEach(x => x.Entity.DeathController.Kill(false, Vector3.zero));
+	}
+
+	// The debug map test's pick of maps, which the battle plays instead of the quest's.
+	static void OverrideMaps(params string[] mapNames)
+	{
+		GameObject overrider = new GameObject("Overrider", typeof(BattleMapOverrider));
+		UnityEngine.Object.DontDestroyOnLoad(overrider);
+		overrider.GetComponent<BattleMapOverrider>().BattleMapNames.AddRange(mapNames);
+	}
+
+	[Fact]
+	public void TheFirstQuestIsWonOnlyOnItsLastMapAndSavedOnReachingIt()
+	{
+		BattleFlowHost.StartQuest(1);
+		Assert.Equal("Map_Tutorial", Maps.CurrentMapName);
+		Assert.False(SaveManager.GetInstance.HasValidSave());
+
+		KillEnemies();
+		EngineLoop.RunFrames(3, GameHost.FrameTime);
+		Assert.NotEqual(BattlePhaseManager.States.Win, Phase);
+		BattleFlowHost.WaitForEnemies();
+		Assert.Equal("Map_Tutorial_2", Maps.CurrentMapName);
+		Assert.True(SaveManager.GetInstance.HasValidSave());
+
+		KillEnemies();
+		Run(() => Phase == BattlePhaseManager.States.Win);
+	}
+
+	[Fact]
+	public void WinAndLoseMetInOneFrameIsAWin()
+	{
+		OverrideMaps("Map_Tutorial");
+		BattleFlowHost.StartQuest(1);
+		PlayerManager.GetInstance.MyDeck.Players.ForEach(x => x.Entity.DeathController.Kill(false, Vector3.zero));
+		KillEnemies();
+		EngineLoop.Step(GameHost.FrameTime);
+		Assert.Equal(BattlePhaseManager.States.Win, Phase);
+	}
+
+	[Fact]
+	public void AnUnknownObjectiveFallsBackToExtermination()
+	{
+		MasterData.QuestMissions.GetMissionForMissionID(1).objective_type = 99;
+		OverrideMaps("Map_Tutorial");
+		BattleFlowHost.StartQuest(1);
+		Assert.Contains("[Error] NO END GAME CONDITIONS SET !", Debug.Logs);
+		EngineLoop.RunFrames(3, GameHost.FrameTime);
+		Assert.Equal(BattlePhaseManager.States.Battle, Phase);
+
+		KillEnemies();
+		EngineLoop.Step(GameHost.FrameTime);
+		Assert.Equal(BattlePhaseManager.States.Win, Phase);
+	}
+
+	[Fact]
+	public void ARestartTakesTheSavedQuestUpWithItsUnits()
+	{
+		BattleFlowHost.StartQuest(1);
+		EntityController unit = PlayerManager.GetInstance.MyPlayer.Entity;
+		unit.CharacteristicsController.SubHP(null, unit.CharacteristicsController.MaxHP / 2, false, false, false);
+		unit.PassiveController.LaunchPassiveEffect(PassiveEffectData.PassiveEffects.PARAM_ATK_Up, 60f, 0f, 20f);
+		int hp = unit.CharacteristicsController.CurrHP;
+		KillEnemies();
+		BattleFlowHost.WaitForEnemies();
+
+		EngineLoop.Reset();
+		Boot();
+		BattleFlowHost.ResumeQuest();
+		unit = PlayerManager.GetInstance.MyPlayer.Entity;
+		Assert.Equal("Map_Tutorial_2", Maps.CurrentMapName);
+		Assert.Equal(hp, unit.CharacteristicsController.CurrHP);
+		Assert.True(unit.PassiveController.HasEffect(PassiveEffectData.PassiveEffects.PARAM_ATK_Up));
+	}
+
+	[Fact]
+	public void AnExpiredOrHalfWrittenSaveIsRefusedAndCleared()
+	{
+		BattleFlowHost.StartQuest(1);
+		KillEnemies();
+		BattleFlowHost.WaitForEnemies();
+		SaveManager save = SaveManager.GetInstance;
+		PlayerPrefsHelper.SetLongValue("KEY_SAVE_SERVER_TIME", ApiManager.GetCurrentServerTimeStamp() - 3600);
+		Assert.False(save.HasValidSave());
+		Assert.Equal("", save.GetSavedQuestUUID());
+
+		UnityEngine.Object.Destroy(BattleDropManager.GetInstance);
+		Assert.Throws<NullReferenceException>(() => save.DoSaveProcess());
+		Assert.False(save.HasValidSave());
+		Assert.Equal("", save.GetSavedQuestUUID());
+	}
+
+	// Quest 3: survive 60 s; defeat every enemy, find a treasure, clear within 180 s.
+	[Fact]
+	public void TheQuestsSubMissionsAreJudgedAtTheEndOfTheBattle()
+	{
+		OverrideMaps("Map_Castle_1");
+		BattleFlowHost.StartQuest(3);
+		List<ASubMission> subMissions = BattleSubMissionManager.GetInstance.subMissions;
+		Func<bool[]> judge = () => subMissions.ConvertAll(x => x.IsSuccess()).ToArray();
+		EngineLoop.Step(GameHost.FrameTime);
+		Assert.Equal(new[] { false, false, true }, judge());
+
+		KillEnemies();
 		BattleDropManager.GetInstance.ObtainDrop(MasterData.DropObjects.DropObjects[0], false);
-		EngineLoop.RunFrames(181 * 30, GameHost.FrameTime);
-		Assert.Equal(new[] { true, true, false }, judge());
+		Run(() => Phase == BattlePhaseManager.States.Win);
+		Assert.Equal(new[] { true, true, true }, judge());
 	}
 
 	[Fact]
@@ -52,7 +151,67 @@ public class BattleFlowTests : WorldTest
 	{
 		MasterData.QuestSubMissions.SubMissions.Add(new MasterData_Quest_SubMission { sub_mission_id = 50, type = 5 });
 		MasterData.Quests.GetQuestForID(3).sub_mission_id_1 = 50;
+		Quest.SelectedQuest = MasterData.Quests.GetQuestForID(3);
+		new GameObject("Battle", typeof(BattleSubMissionManager));
 
-		Assert.Equal(new[] { 2, 3 }, JudgeSubMissionsOf(3).ConvertAll(x => x.Index));
+		Assert.Equal(new[] { 2, 3 }, BattleSubMissionManager.GetInstance.subMissions.ConvertAll(x => x.Index));
+	}
+
+	// Starts the battle of the tutorial step as the tutorial manager does, and taps through its hints until the condition holds.
+	static void PlayTutorialBattle(Steps step, Func<bool> until)
+	{
+		WebModelData.GetInstance.UserInfos.tutorial = (int)step;
+		BattleFlowHost.RegisterScenes();
+		new GameObject("Home", typeof(BattleQuestStarter), typeof(TutorialManager));
+		TutorialManager.GetInstance.TryLaunchNextTutorial();
+		BattleFlowHost.WaitForEnemies();
+		MenuTutorialHost.Play(until);
+	}
+
+	static TutorialUIController TutorialUI { get { return TutorialUIController.GetInstance; } }
+	static Actions CurrentAction { get { return BattleTutorialManager.GetInstance.GetCurrentAction(); } }
+
+	static bool Shows(string key)
+	{
+		return TutorialUI.Frame.gameObject.activeSelf && TutorialUI.ContentText.text == Localization.Get(key);
+	}
+
+	[Fact]
+	public void TheFirstBattleTutorialTeachesMovingThenAttacking()
+	{
+		PlayTutorialBattle(Steps.Battle_001, () => CurrentAction == Actions.Move);
+		BattleTutorialManager.GetInstance.SetActionCompleted(Actions.Attack);
+		EngineLoop.Step(GameHost.FrameTime);
+		Assert.Equal(Actions.Move, CurrentAction);
+
+		BattleTutorialManager.GetInstance.SetActionCompleted(Actions.Move);
+		MenuTutorialHost.Play(() => CurrentAction == Actions.Attack);
+		BattleTutorialManager.GetInstance.SetActionCompleted(Actions.Attack);
+		MenuTutorialHost.Play(() => Shows("tutorial_battle001_end_001"));
+		Assert.Equal(Actions.None, CurrentAction);
+	}
+
+	[Fact]
+	public void TheSecondBattleTutorialPointsAtTheInputMode()
+	{
+		PlayTutorialBattle(Steps.Battle_002, () => TutorialUI.TapTarget != null);
+		Assert.Equal(BattleUIController.GetInstance.InputModeContainer.transform, TutorialUI.TapTarget);
+		MenuTutorialHost.Play(() => Shows("tutorial_battle002_input_007"));
+	}
+
+	[Fact]
+	public void TheThirdBattleTutorialWaitsForTheBossAndAdvisesInManualControl()
+	{
+		bool shown = false;
+		PlayTutorialBattle(Steps.Battle_003, () => (shown |= Shows("tutorial_battle003_input_003")) && !TutorialUI.Frame.gameObject.activeSelf);
+		BattleGameManager.GetInstance.CurrentInputType = BattleGameManager.PlayerInputTypes.Auto;
+		EngineLoop.RunFrames(30, GameHost.FrameTime);
+		Assert.False(TutorialUI.Frame.gameObject.activeSelf);
+
+		BattleTutorialManager.GetInstance.SetActionCompleted(Actions.BossSpawn);
+		MenuTutorialHost.Play(() => Shows("tutorial_battle003_boss_005"));
+		Assert.Equal(BattleGameManager.PlayerInputTypes.Manual, BattleGameManager.GetInstance.CurrentInputType);
+		MenuTutorialHost.Play(() => BattleGameManager.GetInstance.CurrentInputType == BattleGameManager.PlayerInputTypes.Auto);
+		Assert.False(TutorialUI.Frame.gameObject.activeSelf);
 	}
 }

@@ -30,7 +30,7 @@ namespace Models
 			/// <summary>
 			/// How the quest was resumed from a save: in the middle of the battle or before it.
 			/// </summary>
-			public SaveManager.SaveTypes LoadType { get; set; }
+			public SaveManager.SaveTypes LoadType { get; set; } = SaveManager.SaveTypes.None;
 		}
 
 		public MasterData_Quest SelectedQuest { get; set; }

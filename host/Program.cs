@@ -16,9 +16,9 @@ public static class Program
 		DataHost.Boot();
 		GameHost.ShowLockedSceneChange();
 		MenuTutorialHost.Show();
-		DebugHost.Show();
 		BattleHost.Show();
 		BattleFlowHost.Show();
+		DebugHost.Show();
 
 		Debug.Log("Host: done at frame " + Time.frameCount + ", " + Time.time.ToString("0.00") + " s");
 		return 0;

@@ -11,6 +11,9 @@ public static class Program
 		string dataPath = Environment.GetEnvironmentVariable("GAME_DATA_PATH") ?? Path.Combine(Path.GetTempPath(), "game-host-data");
 		EngineLoop.SetPersistentDataPath(dataPath);
 		Debug.Log("Host: data folder " + dataPath);
+		if (args.Length > 0 && args[0] == "multi") {
+			return MultiHost.Run(dataPath);
+		}
 
 		GameHost.Boot();
 		DataHost.Boot();

@@ -73,11 +73,12 @@ public class PlayerManager : SimpleSingleton<PlayerManager>
 
 	/// <summary>
 	/// Makes a deck of the given characters at a spawn point: the first one on the field, the others
-	/// on the bench. The local player's deck takes the player's orders, another deck its AI.
+	/// on the bench. The local player's deck takes the player's orders, another deck its AI. Its view
+	/// (given its id by SetOwner) carries the deck's switches and respawns to the other players.
 	/// </summary>
 	public PlayerDeck SpawnDeck(List<Models.BattleCharacterModel> characters, int spawnPointIndex, bool isMine)
 	{
-		PlayerDeck deck = new GameObject(isMine ? "MyDeck" : "PlayerDeck").AddComponent<PlayerDeck>();
+		PlayerDeck deck = new GameObject(isMine ? "MyDeck" : "PlayerDeck", typeof(PhotonView)).AddComponent<PlayerDeck>();
 		deck.transform.SetParent(transform, false);
 		foreach (Models.BattleCharacterModel character in characters)
 		{

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using Models;
 using UnityEngine;
 using Xunit;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
@@ -20,6 +21,7 @@ public class MultiplayerTests : WorldTest
 	public override void Dispose()
 	{
 		server.Stop();
+		PhotonRelay.Stop();
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
 		base.Dispose();
 	}
@@ -58,16 +60,51 @@ public class MultiplayerTests : WorldTest
 		});
 	}
 
-	static TypedLobby LobbyOf(Models.MasterData_Quest quest)
+	static TypedLobby LobbyOf(MasterData_Quest quest)
 	{
 		return new TypedLobby(quest.Area.NetworkAreaType.ToString(), LobbyType.SqlLobby);
+	}
+
+	PlayerDeck mine, theirs;
+	EntityContainer enemy;
+	PhotonClient other;
+
+	static List<BattleCharacterModel> Fighters()
+	{
+		MasterData_Card card = new MasterData_Card { card_id = 1, character_id = 1, model_id = 1, max_level = 1, min_hp = 500, max_hp = 500, min_atk = 100, max_atk = 100, min_def = 10, max_def = 10, min_sp = 100, max_sp = 100, element_id = 1, poise = 100 };
+		return new List<BattleCharacterModel> { new PlayerCharacterModel(card, 1, 1), new PlayerCharacterModel(card, 1, 1) };
+	}
+
+	// A room of this player (the master client) and another, and the battle of a deck of each and an enemy.
+	void NetworkedBattle()
+	{
+		PhotonNetwork.ConnectToMaster(GameConfig.PhotonURL, 5055, "0", "1.0");
+		other = Other();
+		Run(() => PhotonNetwork.connectedAndReady);
+		PhotonNetwork.CreateRoom("battle", null, null);
+		other.JoinRoom("battle");
+		MultiHost.BuildScene();
+		mine = MultiHost.SpawnDeck(Fighters(), PhotonNetwork.player);
+		theirs = MultiHost.SpawnDeck(Fighters(), other.player);
+		MasterData_Enemy row = new MasterData_Enemy { enemy_id = 9, model_id = 9, max_level = 1, min_hp = 1000, max_hp = 1000, min_atk = 50, max_atk = 50, min_def = 10, max_def = 10, element_id = 1, poise = 1 };
+		enemy = BattleHost.SpawnEnemy(new EnemyCharacterModel(row, 1), PlayerManager.GetInstance.GetSpawnPoint(1));
+		enemy.SetOwner(null, NetworkEnemyLoader.FirstEnemyViewID);
+		Until(() => other.Heard.Contains("OnJoinedRoom"), other);
+	}
+
+	static int HP(AEntityContainer fighter) { return fighter.Entity.CharacteristicsController.CurrHP; }
+
+	void Send(AEntityContainer fighter, string method, params object[] parameters)
+	{
+		other.SendRpc(fighter.Entity.NetworkController.PhotonView.viewID, method, PhotonTargets.Others, parameters);
+		EngineLoop.Step(GameHost.FrameTime);
 	}
 
 	[Fact]
 	public void TheNetworkManagerMatchesOpensClosesAndLeavesRooms()
 	{
 		NetworkManager manager = Connected();
-		Models.MasterData_Quest quest = MultiHost.FirstMultiQuest();
+		MasterData_Quest quest = MultiHost.FirstMultiQuest();
 		NetworkManager.JoinOrCreateRandomRoomForQuest(quest);
 		Run(() => PhotonNetwork.inRoom);
 		Assert.True(NetworkManager.IsMasterClient);
@@ -118,7 +155,7 @@ public class MultiplayerTests : WorldTest
 	public void ARandomJoinWithNoFittingRoomCreatesOne()
 	{
 		Connected();
-		Models.MasterData_Quest quest = MultiHost.FirstMultiQuest();
+		MasterData_Quest quest = MultiHost.FirstMultiQuest();
 		RoomOptions otherQuest = new RoomOptions { CustomRoomProperties = new Hashtable { { "C0", quest.quest_id + 1 } }, CustomRoomPropertiesForLobby = new[] { "C0" } };
 		Other().CreateRoom("other quest", otherQuest, LobbyOf(quest));
 		NetworkManager.JoinOrCreateRandomRoomForQuest(quest);
@@ -157,6 +194,90 @@ public class MultiplayerTests : WorldTest
 		master.LeaveRoom();
 		Run(() => battle.ChangedMasterClient);
 		Assert.True(NetworkManager.IsMasterClient);
+	}
+
+	[Fact]
+	public void FightersKeepInStepBetweenTwoPlayers()
+	{
+		NetworkedBattle();
+		EntityController hero = mine.ActivePlayer.Entity;
+		hero.WarpToPosition(new Vector3(1f, 0f, 1f), Vector3.forward);
+		hero.AttackController.StartAction();
+		hero.AttackController.ExecuteAction(null, 0);
+		mine.SwitchToNextPlayer();
+		Until(() => other.Heard.Contains("NET_ReceiveActivePlayerSwitch"), other);
+		Assert.Equal(new[] { "ReceiveAction_Warp", "ReceiveAction_Attack", "ReceiveAction_Warp", "NET_ReceiveActivePlayerSwitch" }, other.Heard.Where(x => !x.StartsWith("On")));
+
+		AEntityContainer copy = theirs.ActivePlayer;
+		Send(copy, "ReceiveAction_Warp", new Vector3(2f, 0f, 3f), Vector3.right);
+		Assert.Equal(new Vector3(2f, 0f, 3f), copy.Entity.LocalTransform.position);
+		Send(copy, "ReceiveAction_Attack", new Vector3(2f, 0f, 3f), Vector3.right, 1);
+		Assert.Equal(2, copy.Entity.AttackController.ComboIndex);
+		Send(copy, "ReceiveAction_Dodge", new Vector3(2f, 0f, 3f), new Vector3(2f, 0f, 6f));
+		Run(() => copy.Entity.LocalTransform.position.z > 4f, 30);
+		Send(copy, "ReceiveAction_ReceiveStatusChange", (int)PassiveEffectData.PassiveEffects.Poison, 5f, 1f, 10f);
+		Assert.True(copy.Entity.PassiveController.HasEffect(PassiveEffectData.PassiveEffects.Poison));
+		Send(copy, "ReceiveAction_ReceiveStun", (int)EntityKnockbackController.KnockbackTypes.Knockback, -Vector3.forward, 2f);
+		Assert.True(copy.Entity.KnockbackController.IsInKnockback);
+		Send(copy, "ReceiveAction_Death", false, Vector3.zero);
+		Assert.True(copy.Entity.DeathController.IsDead);
+		other.SendRpc(theirs.PhotonView.viewID, "NET_ReceiveActivePlayerSwitch", PhotonTargets.Others, new object[] { 1 });
+		Run(() => theirs.ActivePlayerIndex == 1, 3);
+	}
+
+	[Fact]
+	public void OnlyTheOwnerSends()
+	{
+		NetworkedBattle();
+		// The other player's deck and fighters are theirs; the scene's enemy is the master client's (this player's).
+		theirs.ActivePlayer.Entity.WarpToPosition(Vector3.one, Vector3.forward);
+		theirs.SwitchToNextPlayer();
+		enemy.Entity.WarpToPosition(Vector3.one, Vector3.forward);
+		mine.ActivePlayer.Entity.WarpToPosition(Vector3.one, Vector3.forward);
+		Until(() => other.Heard.Count(x => x == "ReceiveAction_Warp") > 0, other);
+		EngineLoop.Step(GameHost.FrameTime);
+		other.Dispatch();
+		Assert.Equal(2, other.Heard.Count(x => x == "ReceiveAction_Warp"));
+		Assert.DoesNotContain("NET_ReceiveActivePlayerSwitch", other.Heard);
+	}
+
+	[Fact]
+	public void DamageIsAppliedOnceByTheSideWithAuthority()
+	{
+		NetworkedBattle();
+		DamageManager damage = DamageManager.GetInstance;
+		damage.DoDamageAbsolute(mine.ActivePlayer.Entity, enemy.Entity, 10, false, false, false);
+		damage.DoDamageAbsolute(theirs.ActivePlayer.Entity, enemy.Entity, 10, false, false, false);
+		damage.DoDamageAbsolute(enemy.Entity, theirs.ActivePlayer.Entity, 10, false, false, false);
+		Assert.Equal(990, HP(enemy));
+		Assert.Equal(500, HP(theirs.ActivePlayer));
+		Until(() => other.Heard.Contains("ReceiveAction_DoDamage"), other);
+		Assert.Single(other.Heard.Where(x => x.Contains("Damage")));
+
+		Send(theirs.ActivePlayer, "ReceiveAction_DoDamage", 20, false, false, false, NetworkEnemyLoader.FirstEnemyViewID);
+		Send(theirs.ActivePlayer, "ReceiveAction_ReceiveDamage", NetworkEnemyLoader.FirstEnemyViewID, 30, false, false, false);
+		Assert.Equal(970, HP(enemy));
+		Assert.Equal(470, HP(theirs.ActivePlayer));
+	}
+
+	[Fact]
+	public void TheMastersEnemiesAppearAndWakeUnderTheirViewIds()
+	{
+		Connected();
+		PhotonClient master = Other();
+		master.CreateRoom("battle", null, null);
+		NetworkManager.JoinRoom("battle");
+		Run(() => PhotonNetwork.inRoom);
+		int modelId = WebModelData.GetInstance.MasterData.Enemies.Enemies[0].model_id;
+		MultiHost.BuildScene();
+		AIHost.BuildScene(modelId);
+		master.SendRpc(NetworkEnemyLoader.LoaderViewID, "NET_ReceiveEntityActivation", PhotonTargets.OthersBuffered, new object[] { 100 });
+		master.SendRpc(NetworkEnemyLoader.LoaderViewID, "NET_ReceiveEntity", PhotonTargets.OthersBuffered, new object[] { 100, modelId, 3, true, Vector3.forward });
+		Run(() => EnemyManager.GetInstance.ActiveEnemies.Count == 1);
+		EntityController enemy = EnemyManager.GetInstance.ActiveEnemies[0].Entity;
+		Assert.Equal(100, enemy.NetworkController.PhotonView.viewID);
+		Assert.Equal(3, enemy.ModelCharacter.level);
+		Assert.False(enemy.NetworkController.IsMine);
 	}
 
 	[Fact]

@@ -112,8 +112,13 @@ public class PhotonClient
 		get { return state != ClientState.PeerCreated && state != ClientState.Disconnected && state != ClientState.ConnectingToMasterserver; }
 	}
 
+	// A relay's proxy sends at once what its client hears, with the state it reports then.
 	internal void Callback(string name, params object[] args)
 	{
+		if (proxyOf != null) {
+			proxyOf.Write(new JObject { ["cb"] = name, ["a"] = PhotonLink.Pack(args) }, this);
+			return;
+		}
 		pending.Enqueue(() => Raise(name, args));
 		if (isLocal) {
 			PhotonHandler.Ensure();
@@ -122,10 +127,6 @@ public class PhotonClient
 
 	private void Raise(string name, object[] args)
 	{
-		if (proxyOf != null) {
-			proxyOf.Write(new JObject { ["cb"] = name, ["a"] = PhotonLink.Pack(args) }, this);
-			return;
-		}
 		if (!isLocal) {
 			Heard.Add(name);
 			return;
@@ -144,27 +145,29 @@ public class PhotonClient
 		lastAddress = address;
 		lastPort = port;
 		state = ClientState.ConnectingToMasterserver;
+		// Through a relay: the one at the address, else this copy hosts it, unless another has just started it.
 		if (ViaRelay && !(isLocal && PhotonRelay.Serves(address, port))) {
 			remote = PhotonLink.Open(address, port, this);
-			if (remote != null) {
-				remote.Send("SetPlayer", player.name, playerProperties);
-				remote.Send("Connect", address);
-				if (isLocal) {
-					PhotonHandler.Ensure();
-				}
-				return true;
-			}
-			if (!PhotonRelay.Start(address, port)) {
+			if (remote == null && !PhotonRelay.Start(address, port) && (remote = PhotonLink.Open(address, port, this)) == null) {
 				state = ClientState.PeerCreated;
 				Callback("OnFailedToConnectToPhoton", DisconnectCause.ExceptionOnConnect);
 				return true;
 			}
 		}
-		pending.Enqueue(() => {
-			state = ClientState.ConnectedToMaster;
-		});
-		Callback("OnConnectedToPhoton");
-		Callback("OnConnectedToMaster");
+		if (remote != null) {
+			remote.Send("SetPlayer", player.name, playerProperties);
+			remote.Send("Connect", address);
+		}
+		else {
+			pending.Enqueue(() => {
+				state = ClientState.ConnectedToMaster;
+				Callback("OnConnectedToPhoton");
+				Callback("OnConnectedToMaster");
+			});
+		}
+		if (isLocal) {
+			PhotonHandler.Ensure();
+		}
 		return true;
 	}
 
@@ -324,6 +327,10 @@ public class PhotonClient
 
 	private static void Deliver(PhotonClient to, PhotonPlayer sender, int viewID, string methodName, object[] parameters)
 	{
+		if (to.proxyOf != null) {
+			to.proxyOf.Write(new JObject { ["rpc"] = methodName, ["v"] = viewID, ["from"] = PhotonLink.Pack(sender), ["a"] = PhotonLink.Pack(parameters) }, to);
+			return;
+		}
 		to.pending.Enqueue(() => to.Receive(sender, viewID, methodName, parameters));
 		if (to.isLocal) {
 			PhotonHandler.Ensure();
@@ -332,10 +339,6 @@ public class PhotonClient
 
 	private void Receive(PhotonPlayer sender, int viewID, string methodName, object[] parameters)
 	{
-		if (proxyOf != null) {
-			proxyOf.Write(new JObject { ["rpc"] = methodName, ["v"] = viewID, ["from"] = PhotonLink.Pack(sender), ["a"] = PhotonLink.Pack(parameters) }, this);
-			return;
-		}
 		if (player.ID != sender.ID) {
 			peer.Count(false, methodName.Length + parameters.Length * 8);
 			if (isLocal && PhotonNetwork.logLevel == PhotonLogLevel.Full) {
@@ -401,7 +404,7 @@ public class PhotonClient
 				pending.Enqueue(() => Take(message));
 			}
 			if (remote.Closed) {
-				Dropped(DisconnectCause.DisconnectByServerLogic);
+				pending.Enqueue(() => Dropped(DisconnectCause.DisconnectByServerLogic));
 			}
 		}
 		int count = pending.Count;

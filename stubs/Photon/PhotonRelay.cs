@@ -63,8 +63,7 @@ public static class PhotonRelay
 
 	internal static bool Serves(string address, int port)
 	{
-		string host;
-		PhotonLink.Split(address, port, out host, out port);
+		PhotonLink.Split(address, port, out _, out port);
 		return listener != null && Port == port;
 	}
 
@@ -211,8 +210,14 @@ public class PhotonLink
 		}
 		int end;
 		while ((end = received.IndexOf((byte)'\n')) >= 0) {
-			lines.Add(JObject.Parse(Encoding.UTF8.GetString(received.GetRange(0, end).ToArray())));
+			string line = Encoding.UTF8.GetString(received.GetRange(0, end).ToArray());
 			received.RemoveRange(0, end + 1);
+			try {
+				lines.Add(JObject.Parse(line));
+			}
+			catch (JsonReaderException) {
+				Debug.LogWarning("Photon relay: dropped a line that is not JSON");
+			}
 		}
 		return lines;
 	}

@@ -7,21 +7,11 @@ using Actions = BattleTutorialManager.Actions;
 using Steps = TutorialManager.TutorialSteps;
 
 [Collection("World")]
-public class BattleFlowTests : WorldTest
+public class BattleFlowTests : ServerTest
 {
-	readonly GameServer server = new GameServer();
-
 	public BattleFlowTests()
 	{
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Start());
 		Boot();
-	}
-
-	public override void Dispose()
-	{
-		server.Stop();
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-		base.Dispose();
 	}
 
 	static void Boot()

@@ -6,22 +6,8 @@ using UnityEngine;
 using Xunit;
 
 [Collection("World")]
-public class MasterDataTests : WorldTest
+public class MasterDataTests : ServerTest
 {
-	readonly GameServer server = new GameServer();
-
-	public MasterDataTests()
-	{
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Start());
-	}
-
-	public override void Dispose()
-	{
-		server.Stop();
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-		base.Dispose();
-	}
-
 	static MasterDataContainer MasterData { get { return WebModelData.GetInstance.MasterData; } }
 
 	// A fresh world on this device's data folder checks the version and brings the tables up to it.

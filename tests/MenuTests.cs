@@ -8,22 +8,8 @@ using UnityEngine.UI;
 using Xunit;
 
 [Collection("World")]
-public class MenuTests : WorldTest
+public class MenuTests : ServerTest
 {
-	readonly GameServer server = new GameServer();
-
-	public MenuTests()
-	{
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Start());
-	}
-
-	public override void Dispose()
-	{
-		server.Stop();
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-		base.Dispose();
-	}
-
 	static UserInfos User { get { return WebModelData.GetInstance.UserInfos; } }
 
 	// Boots, loads the master tables and logs in as the server's new player.

@@ -8,22 +8,8 @@ using Xunit;
 using Steps = TutorialManager.TutorialSteps;
 
 [Collection("World")]
-public class MenuTutorialTests : WorldTest
+public class MenuTutorialTests : ServerTest
 {
-	readonly GameServer server = new GameServer();
-
-	public MenuTutorialTests()
-	{
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Start());
-	}
-
-	public override void Dispose()
-	{
-		server.Stop();
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-		base.Dispose();
-	}
-
 	static UserInfos User { get { return WebModelData.GetInstance.UserInfos; } }
 	static TutorialUIController TutorialUI { get { return TutorialUIController.GetInstance; } }
 	JObject ServerUser { get { return server.GetUser(WebModelData.GetInstance.UserAccount.uuid); } }

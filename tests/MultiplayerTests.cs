@@ -8,21 +8,13 @@ using Xunit;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 [Collection("World")]
-public class MultiplayerTests : WorldTest
+public class MultiplayerTests : ServerTest
 {
-	readonly GameServer server = new GameServer();
 	readonly List<string> errors = new List<string>();
-
-	public MultiplayerTests()
-	{
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Start());
-	}
 
 	public override void Dispose()
 	{
-		server.Stop();
 		PhotonRelay.Stop();
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
 		base.Dispose();
 	}
 

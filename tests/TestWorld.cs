@@ -35,3 +35,21 @@ public abstract class WorldTest : IDisposable
 		}
 	}
 }
+
+// A world test with the game server stand-in on a free loopback port, where GameConfig points.
+public abstract class ServerTest : WorldTest
+{
+	protected readonly GameServer server = new GameServer();
+
+	protected ServerTest()
+	{
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Start());
+	}
+
+	public override void Dispose()
+	{
+		server.Stop();
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+		base.Dispose();
+	}
+}

@@ -7,22 +7,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 [Collection("World")]
-public class UserDataTests : WorldTest
+public class UserDataTests : ServerTest
 {
-	readonly GameServer server = new GameServer();
-
-	public UserDataTests()
-	{
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Start());
-	}
-
-	public override void Dispose()
-	{
-		server.Stop();
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-		base.Dispose();
-	}
-
 	static WebModelData Data { get { return WebModelData.GetInstance; } }
 
 	static void Wait(IEnumerator routine)

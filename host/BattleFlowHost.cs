@@ -8,12 +8,6 @@ public static class BattleFlowHost
 {
 	public const int EnemyModelId = 201;
 
-	static GameObject Child(GameObject parent, string name, params Type[] components)
-	{
-		GameObject go = new GameObject(name, components);
-		go.transform.SetParent(parent.transform, false);
-		return go;
-	}
 
 	// The quest's battle scene: the battle's and the enemies' parts, the quest's flow and tutorials, then the map
 	// loader, which puts the first map in place; the decks come in on its spawn points.
@@ -23,16 +17,16 @@ public static class BattleFlowHost
 		AIHost.BuildScene(EnemyModelId);
 		GameObject flow = new GameObject("BattleFlow", typeof(BattleDropManager), typeof(BattleSubMissionManager), typeof(BattleNetworkManager),
 			typeof(EndGameWatcher), typeof(SaveManager), typeof(TutorialManager), typeof(BattleTutorialManager));
-		Child(flow, "BattleUI", typeof(BattleUIController)).GetComponent<BattleUIController>().InputModeContainer = Child(flow, "InputMode");
+		GameHost.Child(flow, "BattleUI", typeof(BattleUIController)).GetComponent<BattleUIController>().InputModeContainer = GameHost.Child(flow, "InputMode");
 		BattleTutorialManager tutorials = flow.GetComponent<BattleTutorialManager>();
-		tutorials.SubTutorial_001 = Child(flow, "Tutorial001", typeof(SubTutorial_Battle001)).GetComponent<SubTutorial_Battle001>();
-		Child(flow, "Tutorial002", typeof(SubTutorial_Battle002));
-		tutorials.SubTutorial_003 = Child(flow, "Tutorial003", typeof(SubTutorial_Battle003)).GetComponent<SubTutorial_Battle003>();
+		tutorials.SubTutorial_001 = GameHost.Child(flow, "Tutorial001", typeof(SubTutorial_Battle001)).GetComponent<SubTutorial_Battle001>();
+		GameHost.Child(flow, "Tutorial002", typeof(SubTutorial_Battle002));
+		tutorials.SubTutorial_003 = GameHost.Child(flow, "Tutorial003", typeof(SubTutorial_Battle003)).GetComponent<SubTutorial_Battle003>();
 		GameObject tutorialUI = new GameObject("TutorialUI", typeof(RectTransform));
 		tutorialUI.SetActive(false);
 		MenuTutorialHost.Fill(tutorialUI.AddComponent<TutorialUIController>(), tutorialUI);
 		tutorialUI.SetActive(true);
-		Child(flow, "Maps", typeof(BattleMapLoader));
+		GameHost.Child(flow, "Maps", typeof(BattleMapLoader));
 		SpawnDecks();
 		new GameObject("BattleStart", typeof(BattleStartHolder));
 	}

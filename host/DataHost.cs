@@ -23,7 +23,7 @@ public static class DataHost
 
 		int downloads = Server == null ? 0 : Server.Requests.Count;
 		bool updated = false;
-		ApiManager.GetInstance.StartCoroutine(Then(data.MasterData.UpdateTables(), () => updated = true));
+		ApiManager.GetInstance.StartCoroutine(GameHost.Then(data.MasterData.UpdateTables(), () => updated = true));
 		GameHost.Run(() => updated, "load the master data");
 		Debug.Log("Host: master data version " + data.MasterData.MasterVersion + ", " + data.MasterData.Tables.FindAll(t => t.IsLoaded).Count
 			+ " tables loaded, " + (Server == null ? "?" : (Server.Requests.Count - downloads - 1).ToString()) + " downloaded");
@@ -33,9 +33,4 @@ public static class DataHost
 		Debug.Log("Host: logged in as " + data.UserInfos.nickname + " (" + data.UserInfos.view_id + "), tutorial step " + data.UserInfos.tutorial);
 	}
 
-	static IEnumerator Then(IEnumerator routine, Action after)
-	{
-		yield return routine;
-		after();
-	}
 }

@@ -1,5 +1,6 @@
 // The scenes and boot objects that Unity's scene files would hold, built in code for the start and the tests.
 using System;
+using System.Collections;
 using UnityEngine;
 
 public static class GameHost
@@ -31,6 +32,24 @@ public static class GameHost
 		Debug.Log("Host: " + HomeSceneName + " loaded, locks held: " + WorldManager.GetInstance.LoadingLockCount + ", ready: " + WorldManager.GetInstance.IsReady);
 		Run(() => WorldManager.GetInstance.IsReady, "wait for the loading lock");
 		Debug.Log("Host: world ready at " + Time.time.ToString("0.00") + " s");
+	}
+
+	// Runs the routine, then the action, as one coroutine.
+	public static IEnumerator Then(IEnumerator routine, Action after)
+	{
+		yield return routine;
+		after();
+	}
+
+	// A child object of the parent, as a scene file nests them: its components wake only if the parent is active.
+	public static GameObject Child(GameObject parent, string name, params Type[] components)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		foreach (Type type in components) {
+			go.AddComponent(type);
+		}
+		return go;
 	}
 
 	public static void Run(Func<bool> condition, string what, int maxFrames = 3000)

@@ -18,15 +18,10 @@ public class MasterDataTests : ServerTest
 		Run(() => versionCheck.isDone, 30000);
 		WebModelData.GetInstance.CurrentVersionInfo.LoadData(HTTP.JsonSerializer.Decode<Hashtable>(versionCheck.text));
 		bool done = false;
-		ApiManager.GetInstance.StartCoroutine(Then(MasterData.UpdateTables(), () => done = true));
+		ApiManager.GetInstance.StartCoroutine(GameHost.Then(MasterData.UpdateTables(), () => done = true));
 		Run(() => done, 30000);
 	}
 
-	static IEnumerator Then(IEnumerator routine, Action after)
-	{
-		yield return routine;
-		after();
-	}
 
 	[Fact]
 	public void UpdateDownloadsEveryTableOfTheServersVersion()

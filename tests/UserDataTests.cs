@@ -14,7 +14,7 @@ public class UserDataTests : ServerTest
 	static void Wait(IEnumerator routine)
 	{
 		bool done = false;
-		ApiManager.GetInstance.StartCoroutine(Then(routine, () => done = true));
+		ApiManager.GetInstance.StartCoroutine(GameHost.Then(routine, () => done = true));
 		Run(() => done, 30000);
 	}
 
@@ -28,11 +28,6 @@ public class UserDataTests : ServerTest
 		yield return coroutine;
 	}
 
-	static IEnumerator Then(IEnumerator routine, Action after)
-	{
-		yield return routine;
-		after();
-	}
 
 	// Boots, loads the master tables of the server's version and logs in as a new player.
 	void Login()

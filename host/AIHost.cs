@@ -98,8 +98,7 @@ public static class AIHost
 
 	static GameObject Child(GameObject parent, string name, Vector3 position)
 	{
-		GameObject child = new GameObject(name);
-		child.transform.SetParent(parent.transform, false);
+		GameObject child = GameHost.Child(parent, name);
 		child.transform.position = position;
 		return child;
 	}

@@ -52,9 +52,7 @@ public static class BattleHost
 		animator.AddBehaviour<AnimatorKnockBackBehaviour>("Knockback");
 		animator.AddBehaviour<AnimatorLocomotionBehaviour>(EntityAnimationController.LocomotionState);
 
-		GameObject attacks = new GameObject("Attacks");
-		attacks.transform.SetParent(model.transform, false);
-		AttackHolder holder = attacks.AddComponent<AttackHolder>();
+		AttackHolder holder = GameHost.Child(model, "Attacks", typeof(AttackHolder)).GetComponent<AttackHolder>();
 		AAttack combo = BuildHitBoxPrefab(name + "_Combo", 1f);
 		holder.Attack_Combo_01 = holder.Attack_Combo_02 = holder.Attack_Combo_03 = combo;
 		holder.Attack_Charge_01 = holder.Attack_Charge_02 = holder.Attack_Charge_03 = BuildHitBoxPrefab(name + "_Charge", 2f);
@@ -82,11 +80,7 @@ public static class BattleHost
 		EntityInput_Player input = root.GetComponent<EntityInput_Player>();
 		input.enabled = false;
 		root.GetComponent<EntityContainer_Input>().PlayerInput = input;
-		GameObject entity = new GameObject("Entity");
-		entity.transform.SetParent(root.transform, false);
-		foreach (Type type in FighterComponents) {
-			entity.AddComponent(type);
-		}
+		GameObject entity = GameHost.Child(root, "Entity", FighterComponents);
 		entity.GetComponent<EntityModelLoader>().DefaultModel = defaultModel;
 		return root.GetComponent<EntityContainer>();
 	}

@@ -46,6 +46,15 @@ public abstract class ASubMission
 		}
 	}
 
+	/// <summary>
+	/// The deck has cards and every one matches.
+	/// </summary>
+	protected static bool IsWholeDeck(System.Predicate<MasterData_Card> match)
+	{
+		List<MasterData_Card> cards = DeckCards;
+		return cards.Count > 0 && cards.TrueForAll(match);
+	}
+
 	protected static BattleStatisticsManager.StatisticData Statistics
 	{
 		get { return SimpleSingleton<BattleStatisticsManager>.GetInstance.Statistics; }

@@ -7,9 +7,7 @@ public class BattleCutInManager : SimpleSingleton<BattleCutInManager>
 {
 	public enum BattleCutIns
 	{
-		None,
-		Skill,
-		Finish
+		None
 	}
 
 	public float CutInTime = 1f;

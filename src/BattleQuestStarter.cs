@@ -21,8 +21,7 @@ public class BattleQuestStarter : SimpleSingleton<BattleQuestStarter>
 	}
 
 	/// <summary>
-	/// Sends the quest, the deck and the supports; on success the quest model gets the server's
-	/// quest id and the deck with its owner's profile.
+	/// Sends the quest, the deck and the supports.
 	/// </summary>
 	private IEnumerator LaunchBattleQuest_IE(bool isMulti)
 	{
@@ -46,18 +45,11 @@ public class BattleQuestStarter : SimpleSingleton<BattleQuestStarter>
 		data["supports"] = supports;
 		data["multi"] = isMulti;
 
-		DialogManager.OpenDialog_LoadingIcon();
-		var apiManager = MonoSingleton<ApiManager>.GetInstance;
-		yield return apiManager.SendRequest(apiManager.CreateRequest("quest/start", data), (error, reply) => {
-			if (error == ApiConstants.RequestErrors.None)
-			{
-				questModel.Data.QuestUUID = Convert.ToString(reply["quest_uuid"]);
-				questModel.Data.ShouldExecuteInGameLoad = false;
-				questModel.CurrentDeck = new CurrentQuestModel.QuestDeck { PlayerOwner = PlayerInfoModel.GenerateMyModel() };
-				this.IsSuccess = true;
-			}
-		});
-		DialogManager.CloseDialog_LoadingIcon();
+		yield return this.Send_IE("quest/start", data);
+		if (this.IsSuccess)
+		{
+			questModel.Data.ShouldExecuteInGameLoad = false;
+		}
 	}
 
 	public Coroutine LaunchBattleFromSave()
@@ -71,13 +63,20 @@ public class BattleQuestStarter : SimpleSingleton<BattleQuestStarter>
 	private IEnumerator LaunchBattleFromSave_IE()
 	{
 		this.IsSuccess = false;
-		var questModel = MonoSingleton<WebModelData>.GetInstance.CurrentQuestModel;
 		var data = new Hashtable();
 		data["quest_uuid"] = SimpleSingleton<SaveManager>.GetInstance.GetSavedQuestUUID();
+		yield return this.Send_IE("quest/resume", data);
+	}
 
+	/// <summary>
+	/// On the server's go the quest model gets the server's quest id and the deck with its owner's profile.
+	/// </summary>
+	private IEnumerator Send_IE(string path, Hashtable data)
+	{
+		var questModel = MonoSingleton<WebModelData>.GetInstance.CurrentQuestModel;
 		DialogManager.OpenDialog_LoadingIcon();
 		var apiManager = MonoSingleton<ApiManager>.GetInstance;
-		yield return apiManager.SendRequest(apiManager.CreateRequest("quest/resume", data), (error, reply) => {
+		yield return apiManager.SendRequest(apiManager.CreateRequest(path, data), (error, reply) => {
 			if (error == ApiConstants.RequestErrors.None)
 			{
 				questModel.Data.QuestUUID = Convert.ToString(reply["quest_uuid"]);

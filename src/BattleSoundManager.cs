@@ -10,17 +10,12 @@ public class BattleSoundManager : SimpleSingleton<BattleSoundManager>
 	public enum HitTypes
 	{
 		None,
-		Slash,
-		Blow,
-		Shot,
-		Magic
+		Slash
 	}
 
 	public enum Natures
 	{
-		Flesh,
-		Metal,
-		Stone
+		Flesh
 	}
 
 	private AudioSource source;
@@ -32,7 +27,7 @@ public class BattleSoundManager : SimpleSingleton<BattleSoundManager>
 	}
 
 	/// <summary>
-	/// Plays the clip named after the hit and the nature, e.g. "Sounds/SE/Hit/Slash_Metal"; a clip
+	/// Plays the clip named after the hit and the nature, e.g. "Sounds/SE/Hit/Slash_Flesh"; a clip
 	/// nobody provided is skipped.
 	/// </summary>
 	public static void PlaySE(HitTypes hitType, Natures nature, Vector3 position)

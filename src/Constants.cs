@@ -8,8 +8,7 @@ public static class Constants
 	/// </summary>
 	public enum UISEType
 	{
-		Validate,
-		Cancel
+		Validate
 	}
 
 	/// <summary>

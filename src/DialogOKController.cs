@@ -36,9 +36,4 @@ public class DialogOKController : ADialog
 		this.Close();
 		if (action != null) { action(); }
 	}
-
-	public override void OnEscape()
-	{
-		this.OnTap_OK();
-	}
 }

@@ -8,11 +8,8 @@ public class DialogStaminaController : DialogOKController
 		StaminaRecovery
 	}
 
-	public StaminaMode Mode { get; private set; }
-
 	public void OpenDialog(StaminaMode mode)
 	{
-		this.Mode = mode;
 		this.OpenDialog(Localization.Get("Dialog_Stamina_Title"), Localization.Get("Dialog_Stamina_" + mode), null);
 	}
 }

@@ -50,11 +50,6 @@ public class DialogYESNOController : ADialog
 		this.Answer(this.onNO);
 	}
 
-	public override void OnEscape()
-	{
-		this.OnTap_NO();
-	}
-
 	private void Answer(Action action)
 	{
 		this.onYES = null;

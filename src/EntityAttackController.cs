@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -113,7 +112,7 @@ public class EntityAttackController : MonoBehaviour
 		bool isAttacking = State == AttackTriggerArea.AttackState.Attacking || State == AttackTriggerArea.AttackState.Charging;
 		if (eventType == AnimatorEventDispatcher.AnimEvents.Attack && isAttacking)
 		{
-			DoHit();
+			DoHit(currentAttackType);
 		}
 		else if (eventType == AnimatorEventDispatcher.AnimEvents.AllowCommandOverride && isAttacking)
 		{
@@ -129,13 +128,15 @@ public class EntityAttackController : MonoBehaviour
 		}
 	}
 
-	private void DoHit()
+	/// <summary>
+	/// Hits with the model's attack of that type (AttackHolder.AttackTypes), when it has one.
+	/// </summary>
+	public void DoHit(int attackType)
 	{
-		AAttack attack = Holder.GetAttackForType(currentAttackType);
+		AAttack attack = Holder != null ? Holder.GetAttackForType(attackType) : null;
 		if (attack != null)
 		{
-			List<EntityController> targets = area.GetTargets(entity, attack);
-			attack.DoAttack(entity, targets);
+			attack.DoAttack(entity, area.GetTargets(entity, attack));
 		}
 	}
 }

@@ -17,12 +17,10 @@ public class EntityContainer_Input : MonoBehaviour
 	public AEntityInput PlayerInput;
 	public AEntityInput AIInput;
 
-	public InputTypes InputType { get; private set; }
 	public AEntityInput Input { get; private set; }
 
 	public void SetAsInputType(InputTypes inputType)
 	{
-		InputType = inputType;
 		AEntityInput chosen = inputType == InputTypes.Player ? PlayerInput : inputType == InputTypes.AI ? AIInput : null;
 		foreach (AEntityInput input in GetComponents<AEntityInput>())
 		{

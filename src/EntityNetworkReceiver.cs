@@ -41,6 +41,18 @@ public class EntityNetworkReceiver : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Repeats on the other fighter, when this player has a copy of it, what the owner did to it.
+	/// </summary>
+	private static void OnTarget(int targetViewID, Action<EntityController> action)
+	{
+		EntityController target = FindByViewID(targetViewID);
+		if (target != null)
+		{
+			action(target);
+		}
+	}
+
+	/// <summary>
 	/// Puts the fighter where the owner's action began, facing the same way.
 	/// </summary>
 	private void Place(Vector3 from, Vector3 forward)
@@ -180,11 +192,7 @@ public class EntityNetworkReceiver : MonoBehaviour
 	[PunRPC]
 	private void ReceiveAction_DoHeal(int heal, int targetViewID)
 	{
-		EntityController target = FindByViewID(targetViewID);
-		if (target != null)
-		{
-			target.CharacteristicsController.AddHP(heal);
-		}
+		OnTarget(targetViewID, target => target.CharacteristicsController.AddHP(heal));
 	}
 
 	[PunRPC]
@@ -196,11 +204,7 @@ public class EntityNetworkReceiver : MonoBehaviour
 	[PunRPC]
 	private void ReceiveAction_DoSPDamage(int spDamage, int targetViewID)
 	{
-		EntityController target = FindByViewID(targetViewID);
-		if (target != null)
-		{
-			target.CharacteristicsController.SubSP(spDamage);
-		}
+		OnTarget(targetViewID, target => target.CharacteristicsController.SubSP(spDamage));
 	}
 
 	[PunRPC]
@@ -212,11 +216,7 @@ public class EntityNetworkReceiver : MonoBehaviour
 	[PunRPC]
 	private void ReceiveAction_DoSPHeal(int spHeal, int targetViewID)
 	{
-		EntityController target = FindByViewID(targetViewID);
-		if (target != null)
-		{
-			target.CharacteristicsController.AddSP(spHeal);
-		}
+		OnTarget(targetViewID, target => target.CharacteristicsController.AddSP(spHeal));
 	}
 
 	[PunRPC]
@@ -228,11 +228,7 @@ public class EntityNetworkReceiver : MonoBehaviour
 	[PunRPC]
 	private void ReceiveAction_DoPoiseDamage(int poiseDamage, int targetViewID)
 	{
-		EntityController target = FindByViewID(targetViewID);
-		if (target != null)
-		{
-			target.CharacteristicsController.SubPOISE(poiseDamage);
-		}
+		OnTarget(targetViewID, target => target.CharacteristicsController.SubPOISE(poiseDamage));
 	}
 
 	// A flinch is a knockback without force.
@@ -267,10 +263,6 @@ public class EntityNetworkReceiver : MonoBehaviour
 	[PunRPC]
 	private void ReceiveAction_DoStatusChange(int effectType, float effectTime, float tickTime, float effectValue, int targetViewID)
 	{
-		EntityController target = FindByViewID(targetViewID);
-		if (target != null)
-		{
-			target.PassiveController.LaunchPassiveEffect((PassiveEffectData.PassiveEffects)effectType, effectTime, tickTime, effectValue);
-		}
+		OnTarget(targetViewID, target => target.PassiveController.LaunchPassiveEffect((PassiveEffectData.PassiveEffects)effectType, effectTime, tickTime, effectValue));
 	}
 }

@@ -102,12 +102,7 @@ public class EntitySkillController : MonoBehaviour
 		}
 		if (eventType == AnimatorEventDispatcher.AnimEvents.Skill)
 		{
-			AttackHolder holder = entity.ModelLoader.ModelInfos.AttackHolder;
-			AAttack attack = holder != null ? holder.GetAttackForType((int)AttackHolder.AttackTypes.Attack_Skill_01 + currentSkillIndex) : null;
-			if (attack != null)
-			{
-				attack.DoAttack(entity, GetComponent<AttackTriggerArea>().GetTargets(entity, attack));
-			}
+			entity.AttackController.DoHit((int)AttackHolder.AttackTypes.Attack_Skill_01 + currentSkillIndex);
 		}
 		else if (eventType == AnimatorEventDispatcher.AnimEvents.AllowCommandOverride)
 		{

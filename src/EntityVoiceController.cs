@@ -9,11 +9,8 @@ public class EntityVoiceController : MonoBehaviour
 
 	public enum VoicePriorities
 	{
-		Attack,
-		Damage,
 		Skill,
-		Switch,
-		Death
+		Switch
 	}
 
 	private VoicePriorities playingPriority;

@@ -8,10 +8,7 @@ public class ModelBoneAttacher : MonoBehaviour
 	public enum Bones
 	{
 		Root,
-		Pelvis,
-		Head,
-		RightHand,
-		LeftHand
+		Pelvis
 	}
 
 	public Transform GetTransformForBone(Bones bone)

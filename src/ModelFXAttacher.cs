@@ -3,15 +3,14 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The effects that belong to a model (its charge aura, its skill flash), set on the model and played
+/// The effects that belong to a model (its charge aura), set on the model and played
 /// by id.
 /// </summary>
 public class ModelFXAttacher : MonoBehaviour
 {
 	public enum FXIds
 	{
-		Charge,
-		Skill
+		Charge
 	}
 
 	[Serializable]

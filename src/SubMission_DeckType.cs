@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using Models;
-
 /// <summary>
 /// Every card of the deck is of the type value1.
 /// </summary>
@@ -8,7 +5,6 @@ public class SubMission_DeckType : ASubMission
 {
 	public override bool IsSuccess()
 	{
-		List<MasterData_Card> cards = DeckCards;
-		return cards.Count > 0 && cards.TrueForAll(x => x.type_id == SubMissionData.value1);
+		return IsWholeDeck(x => x.type_id == SubMissionData.value1);
 	}
 }

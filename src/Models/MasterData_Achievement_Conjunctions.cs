@@ -10,8 +10,6 @@ namespace Models
 	{
 		protected override string DataName { get { return "achievement_conjunctions"; } }
 
-		public List<MasterData_Achievement_Conjunction> Conjunctions { get { return this.Datas; } }
-
 		public MasterData_Achievement_Conjunction GetConjunctionFromID(int conjunctionId)
 		{
 			return this.Datas.Find(x => x.conjunction_id == conjunctionId);

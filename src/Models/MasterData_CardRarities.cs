@@ -10,8 +10,6 @@ namespace Models
 	{
 		protected override string DataName { get { return "card_rarities"; } }
 
-		public List<MasterData_CardRarity> Rarities { get { return this.Datas; } }
-
 		public MasterData_CardRarity GetRarityForRarityID(int rarityId)
 		{
 			return this.Datas.Find(x => x.rarity_id == rarityId);

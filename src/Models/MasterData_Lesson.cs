@@ -6,7 +6,6 @@ namespace Models
 		public enum LessonType
 		{
 			Free = 0,
-			Ticket = 1,
 		}
 
 		/// <summary>

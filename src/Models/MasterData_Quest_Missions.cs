@@ -10,8 +10,6 @@ namespace Models
 	{
 		protected override string DataName { get { return "quest_missions"; } }
 
-		public List<MasterData_Quest_Mission> Missions { get { return this.Datas; } }
-
 		public MasterData_Quest_Mission GetMissionForMissionID(int missionId)
 		{
 			return this.Datas.Find(x => x.mission_id == missionId);

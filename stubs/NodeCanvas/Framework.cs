@@ -19,7 +19,6 @@ namespace NodeCanvas.Framework
 	{
 		Variable SetValue(string varName, object value);
 		T GetValue<T>(string varName);
-		bool HasVariable(string varName);
 	}
 
 	// Blackboard variables by name; kept in a list so that Instantiate copies them with the object.
@@ -42,11 +41,6 @@ namespace NodeCanvas.Framework
 		{
 			Variable variable = variables.Find(v => v.name == varName);
 			return variable != null && variable.value is T ? (T)variable.value : default(T);
-		}
-
-		public bool HasVariable(string varName)
-		{
-			return variables.Exists(v => v.name == varName);
 		}
 	}
 
@@ -116,11 +110,6 @@ namespace NodeCanvas.Framework
 		protected virtual string info
 		{
 			get { return GetType().Name; }
-		}
-
-		public string summaryInfo
-		{
-			get { return info; }
 		}
 
 		internal void Bind(Component owner, IBlackboard board)
@@ -297,11 +286,6 @@ namespace ParadoxNotion.Design
 	[AttributeUsage(AttributeTargets.Class)]
 	public class CategoryAttribute : Attribute
 	{
-		public readonly string category;
-
-		public CategoryAttribute(string category)
-		{
-			this.category = category;
-		}
+		public CategoryAttribute(string category) { }
 	}
 }

@@ -18,27 +18,15 @@ public interface IPunCallbacks
 	void OnPhotonCreateRoomFailed(object[] codeAndMsg);
 	void OnPhotonJoinRoomFailed(object[] codeAndMsg);
 	void OnCreatedRoom();
-	void OnJoinedLobby();
-	void OnLeftLobby();
 	void OnFailedToConnectToPhoton(DisconnectCause cause);
 	void OnConnectionFail(DisconnectCause cause);
 	void OnDisconnectedFromPhoton();
-	void OnPhotonInstantiate(PhotonMessageInfo info);
-	void OnReceivedRoomListUpdate();
 	void OnJoinedRoom();
 	void OnPhotonPlayerConnected(PhotonPlayer newPlayer);
 	void OnPhotonPlayerDisconnected(PhotonPlayer otherPlayer);
 	void OnPhotonRandomJoinFailed(object[] codeAndMsg);
 	void OnConnectedToMaster();
-	void OnPhotonMaxCccuReached();
 	void OnPhotonCustomRoomPropertiesChanged(Hashtable propertiesThatChanged);
-	void OnPhotonPlayerPropertiesChanged(object[] playerAndUpdatedProps);
-	void OnUpdatedFriendList();
-	void OnCustomAuthenticationFailed(string debugMessage);
-	void OnCustomAuthenticationResponse(Dictionary<string, object> data);
-	void OnWebRpcResponse(OperationResponse response);
-	void OnOwnershipRequest(object[] viewAndPlayer);
-	void OnLobbyStatisticsUpdate();
 }
 
 public class NetworkingPeer
@@ -109,7 +97,7 @@ public class PhotonClient
 
 	public bool connected
 	{
-		get { return state != ClientState.PeerCreated && state != ClientState.Disconnected && state != ClientState.ConnectingToMasterserver; }
+		get { return state != ClientState.PeerCreated && state != ClientState.ConnectingToMasterserver; }
 	}
 
 	// A relay's proxy sends at once what its client hears, with the state it reports then.
@@ -309,14 +297,12 @@ public class PhotonClient
 			remote.Send("SendRpc", viewID, methodName, target, parameters);
 			return;
 		}
-		if (target == PhotonTargets.AllBuffered || target == PhotonTargets.OthersBuffered || target == PhotonTargets.AllBufferedViaServer) {
+		if (target == PhotonTargets.OthersBuffered) {
 			room.bufferedRpcs.Add(new object[] { player, viewID, methodName, parameters });
 		}
 		foreach (PhotonClient client in room.clients.ToArray()) {
 			bool self = client == this;
-			bool send = target == PhotonTargets.MasterClient ? client.player.isMasterClient
-				: !self || target == PhotonTargets.All || target == PhotonTargets.AllBuffered || target == PhotonTargets.AllViaServer || target == PhotonTargets.AllBufferedViaServer;
-			if (send) {
+			if (target == PhotonTargets.MasterClient ? client.player.isMasterClient : !self) {
 				if (!self) {
 					peer.Count(true, methodName.Length + parameters.Length * 8);
 				}
@@ -531,7 +517,7 @@ public static class PhotonNetwork
 
 	public static bool connectedAndReady
 	{
-		get { return Client.connected && Client.state != ClientState.Joining && Client.state != ClientState.Leaving; }
+		get { return Client.connected; }
 	}
 
 	public static ServerConnection Server

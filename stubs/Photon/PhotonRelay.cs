@@ -234,7 +234,6 @@ public class PhotonLink
 		switch (value) {
 			case null: return JValue.CreateNull();
 			case Vector3 v: return new JArray("Vector3", v.x, v.y, v.z);
-			case Quaternion q: return new JArray("Quaternion", q.x, q.y, q.z, q.w);
 			case Hashtable h: return new JArray("Hashtable", new JArray(h.Select(p => new JArray(Pack(p.Key), Pack(p.Value)))));
 			case object[] list: return new JArray("object[]", new JArray(list.Select(Pack)));
 			case PhotonPlayer p: return new JArray("PhotonPlayer", p.ID, p.name, Pack(p.customProperties));
@@ -254,7 +253,6 @@ public class PhotonLink
 		JArray a = (JArray)token;
 		switch ((string)a[0]) {
 			case "Vector3": return new Vector3((float)a[1], (float)a[2], (float)a[3]);
-			case "Quaternion": return new Quaternion((float)a[1], (float)a[2], (float)a[3], (float)a[4]);
 			case "Hashtable":
 				Hashtable table = new Hashtable();
 				foreach (JArray pair in a[1]) {

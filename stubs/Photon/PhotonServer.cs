@@ -136,14 +136,14 @@ public static class PhotonServer
 			&& MatchesFilter(r, sqlFilter));
 	}
 
-	// A lobby filter such as "C0 = 12 AND C1 <= 5" over the properties the room shows to the lobby.
+	// A lobby filter such as "C0 = 12 AND C1 <= 5" (the comparisons the game sends) over the properties the room shows to the lobby.
 	internal static bool MatchesFilter(Room room, string sqlFilter)
 	{
 		if (string.IsNullOrEmpty(sqlFilter)) {
 			return true;
 		}
 		foreach (string term in Regex.Split(sqlFilter, @"\s+AND\s+", RegexOptions.IgnoreCase)) {
-			Match m = Regex.Match(term.Trim(), @"^(\w+)\s*(<=|>=|<>|!=|=|<|>)\s*(-?\d+)$");
+			Match m = Regex.Match(term.Trim(), @"^(\w+)\s*(<=|=)\s*(-?\d+)$");
 			if (!m.Success) {
 				return false;
 			}
@@ -153,16 +153,7 @@ public static class PhotonServer
 				return false;
 			}
 			long left = Convert.ToInt64(value), right = long.Parse(m.Groups[3].Value);
-			bool ok;
-			switch (m.Groups[2].Value) {
-				case "=": ok = left == right; break;
-				case "<": ok = left < right; break;
-				case ">": ok = left > right; break;
-				case "<=": ok = left <= right; break;
-				case ">=": ok = left >= right; break;
-				default: ok = left != right; break;
-			}
-			if (!ok) {
+			if (m.Groups[2].Value == "=" ? left != right : left > right) {
 				return false;
 			}
 		}

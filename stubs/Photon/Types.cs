@@ -17,7 +17,7 @@ namespace ExitGames.Client.Photon
 		}
 	}
 
-	public enum DebugLevel : byte { OFF = 0, ERROR = 1, WARNING = 2, INFO = 3, ALL = 5 }
+	public enum DebugLevel : byte { ERROR = 1 }
 
 	public class OperationResponse
 	{
@@ -64,27 +64,25 @@ namespace ExitGames.Client.Photon
 
 public enum PhotonLogLevel { ErrorsOnly, Informational, Full }
 
-public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllViaServer, AllBufferedViaServer }
+public enum PhotonTargets { Others, MasterClient, OthersBuffered }
 
-public enum ClientState { Uninitialized, PeerCreated, ConnectingToMasterserver, ConnectedToMaster, Joining, Joined, Leaving, Disconnecting, Disconnected }
+public enum ClientState { PeerCreated, ConnectingToMasterserver, ConnectedToMaster, Joined }
 
-public enum ConnectionState { Disconnected, Connecting, Connected, Disconnecting, InitializingApplication }
+public enum ConnectionState { Disconnected, Connecting, Connected }
 
-public enum ServerConnection { MasterServer, GameServer, NameServer }
+public enum ServerConnection { MasterServer, GameServer }
 
-public enum DisconnectCause { ExceptionOnConnect, SecurityExceptionOnConnect, TimeoutDisconnect, DisconnectByClientTimeout, InternalReceiveException, DisconnectByServerTimeout, DisconnectByServerLogic, DisconnectByServerUserLimit, Exception, InvalidAuthentication }
+public enum DisconnectCause { ExceptionOnConnect, DisconnectByClientTimeout, DisconnectByServerLogic }
 
-public enum LobbyType : byte { Default = 0, SqlLobby = 2, AsyncRandomLobby = 3 }
+public enum LobbyType : byte { Default = 0, SqlLobby = 2 }
 
-public enum MatchmakingMode : byte { FillRoom = 0, SerialMatching = 1, RandomMatching = 2 }
+public enum MatchmakingMode : byte { FillRoom = 0 }
 
-public enum CustomAuthenticationType : byte { Custom = 0, Steam = 1, Facebook = 2, None = byte.MaxValue }
+public enum CustomAuthenticationType : byte { Custom = 0, None = byte.MaxValue }
 
 public static class ErrorCode
 {
 	public const short GameIdAlreadyExists = 32766;
-	public const short GameFull = 32765;
-	public const short GameClosed = 32764;
 	public const short NoRandomMatchFound = 32760;
 	public const short GameDoesNotExist = 32758;
 }

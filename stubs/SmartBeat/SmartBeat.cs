@@ -8,9 +8,7 @@ namespace SmartBeat
 	{
 		// Stand-in: what the game handed over so far.
 		public static string ApiKey { get; private set; }
-		public static bool Enabled { get; private set; }
 		public static string UserId { get; private set; }
-		public static bool Paused { get; private set; }
 		public static readonly Dictionary<string, string> ExtraData = new Dictionary<string, string>();
 		public static readonly List<string> Switches = new List<string>();
 
@@ -23,9 +21,7 @@ namespace SmartBeat
 		public static void Reset()
 		{
 			ApiKey = null;
-			Enabled = false;
 			UserId = null;
-			Paused = false;
 			ExtraData.Clear();
 			Switches.Clear();
 		}
@@ -33,7 +29,6 @@ namespace SmartBeat
 		public static void init(string apiKey, bool enable)
 		{
 			ApiKey = apiKey;
-			Enabled = enable;
 			Debug.Log("SmartBeat init key=" + apiKey + " enabled=" + enable);
 		}
 
@@ -67,7 +62,6 @@ namespace SmartBeat
 
 		public static void onPause(bool pause)
 		{
-			Paused = pause;
 			Debug.Log("SmartBeat " + (pause ? "paused" : "resumed"));
 		}
 

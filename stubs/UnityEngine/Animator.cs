@@ -8,8 +8,6 @@ namespace UnityEngine
 	{
 		internal string m_Path;
 
-		public int fullPathHash { get; internal set; }
-		public int shortNameHash { get; internal set; }
 		public float normalizedTime { get; internal set; }
 		public float length { get; internal set; }
 
@@ -23,16 +21,12 @@ namespace UnityEngine
 	public class StateMachineBehaviour : ScriptableObject
 	{
 		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 		public virtual void OnStateMachineExit(Animator animator, int stateMachinePathHash) { }
 	}
 
 	public class AnimationEvent
 	{
 		public string functionName = string.Empty;
-		public string stringParameter = string.Empty;
-		public float floatParameter;
-		public int intParameter;
 	}
 
 	public class Animator : Behaviour
@@ -209,11 +203,6 @@ namespace UnityEngine
 			Play(stateName, StringToHash(stateName), layer, normalizedTime);
 		}
 
-		public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
-		{
-			Play(NameOfHash(stateNameHash), stateNameHash, layer, normalizedTime);
-		}
-
 		private void Play(string path, int hash, int layerIndex, float normalizedTime)
 		{
 			Layer layer = GetLayer(layerIndex < 0 ? 0 : layerIndex);
@@ -231,8 +220,6 @@ namespace UnityEngine
 			if (layer.Hash != 0)
 			{
 				info.m_Path = layer.Path;
-				info.fullPathHash = layer.Hash;
-				info.shortNameHash = layer.Path != null ? StringToHash(ShortName(layer.Path)) : layer.Hash;
 				info.length = length;
 				info.normalizedTime = length > 0f ? layer.Time / length : 1f;
 			}
@@ -330,17 +317,6 @@ namespace UnityEngine
 		{
 			List<StateMachineBehaviour> behaviours = Behaviours();
 			string oldPath = layer.Path;
-			if (layer.Hash != 0)
-			{
-				AnimatorStateInfo oldInfo = GetCurrentAnimatorStateInfo(layerIndex);
-				for (int i = 0; i < behaviours.Count; i++)
-				{
-					if (Holds(m_BehaviourMachines[i], oldPath))
-					{
-						behaviours[i].OnStateExit(this, oldInfo, layerIndex);
-					}
-				}
-			}
 			layer.Path = layer.PendingPath;
 			layer.Hash = layer.PendingHash;
 			layer.Time = normalizedTime * LengthOf(layer.Path);

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Application: the data folder that the host or a test sets, the platform, OpenURL logged.
+// Stand-in for Unity's Application: the data folder that the host or a test sets, OpenURL logged.
 using System.IO;
 
 namespace UnityEngine
@@ -15,8 +15,6 @@ namespace UnityEngine
 			}
 			internal set { dataPath = value; }
 		}
-
-		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
 
 		public static void OpenURL(string url)
 		{

@@ -19,12 +19,6 @@ namespace UnityEngine
 			set { m_SortingOrder = value; }
 		}
 
-		public int sortingLayerID
-		{
-			get { return m_SortingLayerID; }
-			set { m_SortingLayerID = value; }
-		}
-
 		public string sortingLayerName
 		{
 			get { return SortingLayer.IDToName(m_SortingLayerID); }
@@ -36,7 +30,6 @@ namespace UnityEngine
 	{
 		[SerializeField] private float m_Alpha = 1f;
 		[SerializeField] private bool m_Interactable = true;
-		[SerializeField] private bool m_BlocksRaycasts = true;
 
 		public float alpha
 		{
@@ -48,12 +41,6 @@ namespace UnityEngine
 		{
 			get { return m_Interactable; }
 			set { m_Interactable = value; }
-		}
-
-		public bool blocksRaycasts
-		{
-			get { return m_BlocksRaycasts; }
-			set { m_BlocksRaycasts = value; }
 		}
 	}
 

@@ -48,11 +48,6 @@ namespace UnityEngine
 			return m_GameObject.GetComponent<T>();
 		}
 
-		public Component GetComponent(Type type)
-		{
-			return m_GameObject.GetComponent(type);
-		}
-
 		public T[] GetComponents<T>()
 		{
 			return m_GameObject.GetComponents<T>();
@@ -142,25 +137,10 @@ namespace UnityEngine
 			return coroutine;
 		}
 
-		public Coroutine StartCoroutine(string methodName)
-		{
-			IEnumerator routine = (IEnumerator)EngineLoop.FindMethod(GetType(), methodName, 0).Invoke(this, null);
-			return StartCoroutine(routine);
-		}
-
 		public void StopCoroutine(Coroutine coroutine)
 		{
 			if (coroutine != null) {
 				coroutine.Stop();
-			}
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in m_Coroutines.ToArray()) {
-				if (c.m_Routine == routine) {
-					c.Stop();
-				}
 			}
 		}
 
@@ -180,11 +160,6 @@ namespace UnityEngine
 		{
 			yield return new WaitForSeconds(time);
 			EngineLoop.FindMethod(GetType(), methodName, 0).Invoke(this, null);
-		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
 		}
 	}
 

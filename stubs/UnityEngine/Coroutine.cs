@@ -120,43 +120,8 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		private readonly Func<bool> m_Predicate;
-
-		public WaitUntil(Func<bool> predicate)
-		{
-			m_Predicate = predicate;
-		}
-
-		public override bool keepWaiting
-		{
-			get { return !m_Predicate(); }
-		}
-	}
-
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		private readonly Func<bool> m_Predicate;
-
-		public WaitWhile(Func<bool> predicate)
-		{
-			m_Predicate = predicate;
-		}
-
-		public override bool keepWaiting
-		{
-			get { return m_Predicate(); }
-		}
-	}
-
 	public class AsyncOperation : YieldInstruction
 	{
 		public virtual bool isDone { get; internal set; } = true;
-
-		public float progress
-		{
-			get { return isDone ? 1f : 0f; }
-		}
 	}
 }

@@ -30,22 +30,12 @@ namespace UnityEngine
 			Write("", message);
 		}
 
-		public static void Log(object message, Object context)
-		{
-			Write("", message);
-		}
-
 		public static void LogWarning(object message)
 		{
 			Write("[Warning] ", message);
 		}
 
 		public static void LogError(object message)
-		{
-			Write("[Error] ", message);
-		}
-
-		public static void LogError(object message, Object context)
 		{
 			Write("[Error] ", message);
 		}

@@ -96,7 +96,7 @@ namespace UnityEngine
 		{
 			inFrame = true;
 			try {
-				Time.deltaTime = deltaTime * Time.timeScale;
+				Time.deltaTime = deltaTime;
 				Time.time += Time.deltaTime;
 				Time.frameCount++;
 				Input.BeginFrame();

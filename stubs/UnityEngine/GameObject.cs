@@ -143,11 +143,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(string type)
-		{
-			return m_Components.FirstOrDefault(c => !c.m_Destroyed && c.GetType().Name == type);
-		}
-
 		public T[] GetComponents<T>()
 		{
 			return m_Components.Where(c => !c.m_Destroyed).OfType<T>().ToArray();

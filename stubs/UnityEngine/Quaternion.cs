@@ -1,4 +1,4 @@
-// Stand-in for Unity's Quaternion: rotations (Euler in Unity's Z, X, Y order, AngleAxis, LookRotation).
+// Stand-in for Unity's Quaternion: rotations (AngleAxis, LookRotation).
 using System;
 
 namespace UnityEngine
@@ -21,45 +21,6 @@ namespace UnityEngine
 			float half = angle * Mathf.Deg2Rad * 0.5f;
 			float sin = (float)Math.Sin(half);
 			return new Quaternion(axis.x * sin, axis.y * sin, axis.z * sin, (float)Math.Cos(half));
-		}
-
-		// Rotates z degrees about z, then x about x, then y about y.
-		public static Quaternion Euler(float x, float y, float z)
-		{
-			return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-		}
-
-		public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
-
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				float m02 = 2f * (x * z + w * y), m22 = 1f - 2f * (x * x + y * y);
-				float m10 = 2f * (x * y + w * z), m11 = 1f - 2f * (x * x + z * z);
-				float m12 = 2f * (y * z - w * x);
-				float m00 = 1f - 2f * (y * y + z * z), m20 = 2f * (x * z - w * y);
-				float ex = (float)Math.Asin(Mathf.Clamp(-m12, -1f, 1f));
-				float ey, ez;
-				if (Math.Abs(m12) < 0.99999f)
-				{
-					ey = (float)Math.Atan2(m02, m22);
-					ez = (float)Math.Atan2(m10, m11);
-				}
-				else
-				{
-					ey = (float)Math.Atan2(-m20, m00);
-					ez = 0f;
-				}
-				return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
-			}
-			set { this = Euler(value); }
-		}
-
-		static float Wrap(float degrees)
-		{
-			degrees %= 360f;
-			return degrees < 0f ? degrees + 360f : degrees;
 		}
 
 		public static Quaternion Inverse(Quaternion q)

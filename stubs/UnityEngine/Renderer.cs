@@ -41,7 +41,6 @@ namespace UnityEngine
 		public Material[] sharedMaterials
 		{
 			get { return (Material[])m_Materials.Clone(); }
-			set { m_Materials = value != null ? (Material[])value.Clone() : new Material[0]; }
 		}
 
 		public int sortingLayerID

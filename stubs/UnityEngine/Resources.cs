@@ -14,11 +14,6 @@ namespace UnityEngine
 	{
 		internal static readonly Dictionary<string, Object> Registered = new Dictionary<string, Object>();
 
-		public static Object Load(string path)
-		{
-			return Load(path, typeof(Object));
-		}
-
 		public static T Load<T>(string path) where T : Object
 		{
 			return (T)Load(path, typeof(T));

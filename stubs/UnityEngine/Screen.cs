@@ -1,15 +1,9 @@
-// Stand-in for Unity's Screen: the screen size, which a host may change with SetResolution.
+// Stand-in for Unity's Screen: the screen size.
 namespace UnityEngine
 {
 	public static class Screen
 	{
-		public static int width { get; private set; } = 1280;
-		public static int height { get; private set; } = 720;
-
-		public static void SetResolution(int width, int height, bool fullscreen)
-		{
-			Screen.width = width;
-			Screen.height = height;
-		}
+		public static int width { get; } = 1280;
+		public static int height { get; } = 720;
 	}
 }

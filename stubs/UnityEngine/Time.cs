@@ -6,12 +6,6 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float time { get; internal set; }
 		public static int frameCount { get; internal set; }
-		public static float timeScale { get; set; } = 1f;
-
-		public static float unscaledDeltaTime
-		{
-			get { return deltaTime; }
-		}
 
 		public static float realtimeSinceStartup
 		{

@@ -27,24 +27,9 @@ namespace UnityEngine
 			get { return m_Parent == null ? this : m_Parent.root; }
 		}
 
-		public int childCount
-		{
-			get { return m_Children.Count; }
-		}
-
-		public Transform GetChild(int index)
-		{
-			return m_Children[index];
-		}
-
 		public IEnumerator GetEnumerator()
 		{
 			return m_Children.ToArray().GetEnumerator();
-		}
-
-		public void SetParent(Transform newParent)
-		{
-			SetParent(newParent, true);
 		}
 
 		public void SetParent(Transform newParent, bool worldPositionStays)
@@ -132,12 +117,6 @@ namespace UnityEngine
 			set { m_LocalScale = value; }
 		}
 
-		public Vector3 localEulerAngles
-		{
-			get { return m_LocalRotation.eulerAngles; }
-			set { m_LocalRotation = Quaternion.Euler(value); }
-		}
-
 		public Vector3 lossyScale
 		{
 			get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); }
@@ -155,26 +134,10 @@ namespace UnityEngine
 			set { m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
 		public Vector3 forward
 		{
 			get { return rotation * Vector3.forward; }
 			set { rotation = Quaternion.LookRotation(value); }
-		}
-
-		public Vector3 right
-		{
-			get { return rotation * Vector3.right; }
-		}
-
-		public Vector3 up
-		{
-			get { return rotation * Vector3.up; }
 		}
 
 		public Vector3 TransformPoint(Vector3 point)
@@ -187,11 +150,6 @@ namespace UnityEngine
 			Vector3 local = Quaternion.Inverse(rotation) * (point - position);
 			Vector3 scale = lossyScale;
 			return new Vector3(Divide(local.x, scale.x), Divide(local.y, scale.y), Divide(local.z, scale.z));
-		}
-
-		public void LookAt(Transform target)
-		{
-			LookAt(target.position);
 		}
 
 		public void LookAt(Vector3 worldPosition)
@@ -212,39 +170,6 @@ namespace UnityEngine
 				}
 			}
 			return current;
-		}
-
-		public bool IsChildOf(Transform other)
-		{
-			for (Transform t = this; t != null; t = t.m_Parent) {
-				if (t == other) {
-					return true;
-				}
-			}
-			return false;
-		}
-
-		public int GetSiblingIndex()
-		{
-			return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this);
-		}
-
-		public void SetSiblingIndex(int index)
-		{
-			if (m_Parent != null) {
-				m_Parent.m_Children.Remove(this);
-				m_Parent.m_Children.Insert(Mathf.Clamp(index, 0, m_Parent.m_Children.Count), this);
-			}
-		}
-
-		public void SetAsLastSibling()
-		{
-			SetSiblingIndex(int.MaxValue);
-		}
-
-		public void SetAsFirstSibling()
-		{
-			SetSiblingIndex(0);
 		}
 	}
 

@@ -87,11 +87,6 @@ namespace UnityEngine
 			get { return !isDone; }
 		}
 
-		public float progress
-		{
-			get { return isDone ? 1f : 0f; }
-		}
-
 		public string error
 		{
 			get { return isDone ? m_Error : null; }

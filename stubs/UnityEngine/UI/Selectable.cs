@@ -16,12 +16,6 @@ namespace UnityEngine.UI
 			set { m_Interactable = value; }
 		}
 
-		public Graphic targetGraphic
-		{
-			get { return m_TargetGraphic; }
-			set { m_TargetGraphic = value; }
-		}
-
 		public Image image
 		{
 			get { return m_TargetGraphic as Image; }

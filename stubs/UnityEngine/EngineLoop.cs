@@ -18,9 +18,6 @@ namespace UnityEngine
 		private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		private static bool inFrame;
 
-		// Raised when a tap reaches a UI object, before its click handlers run.
-		public static event Action<GameObject> Tapped;
-
 		public static void Reset()
 		{
 			foreach (Object o in Object.AllObjects.ToArray()) {
@@ -32,7 +29,6 @@ namespace UnityEngine
 			Resources.Registered.Clear();
 			pendingDestroys.Clear();
 			pendingTaps.Clear();
-			Tapped = null;
 			SceneManager.Reset();
 			Time.deltaTime = 0f;
 			Time.time = 0f;
@@ -169,9 +165,6 @@ namespace UnityEngine
 			foreach (GameObject target in taps) {
 				if (target == null || !target.activeInHierarchy) {
 					continue;
-				}
-				if (Tapped != null) {
-					Tapped(target);
 				}
 				foreach (IPointerClickHandler handler in target.GetComponents<IPointerClickHandler>()) {
 					handler.OnPointerClick(new PointerEventData(EventSystem.current));

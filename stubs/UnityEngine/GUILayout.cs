@@ -52,6 +52,11 @@ namespace UnityEngine
 		public static void EndHorizontal() { }
 		public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options) { return scrollPosition; }
 
+		public static Vector2 BeginScrollView(Vector2 scrollPosition, bool alwaysShowHorizontal, bool alwaysShowVertical, params GUILayoutOption[] options)
+		{
+			return scrollPosition;
+		}
+
 		public static void EndScrollView() { }
 
 		public static GUILayoutOption MinHeight(float minHeight) { return new GUILayoutOption("MinHeight", minHeight); }

@@ -12,7 +12,9 @@ namespace UnityEngine
 		public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
 		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
 		public static float Max(float a, float b) { return a > b ? a : b; }
+		public static int Max(int a, int b) { return a > b ? a : b; }
 		public static float Min(float a, float b) { return a < b ? a : b; }
+		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		// Unity rounds halves to the even number.
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }

@@ -108,6 +108,11 @@ namespace UnityEngine
 			return (T)Instantiate((Object)original, null, false);
 		}
 
+		public static T Instantiate<T>(T original, Transform parent) where T : Object
+		{
+			return (T)Instantiate((Object)original, parent, false);
+		}
+
 		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
 		{
 			return (T)Instantiate((Object)original, parent, worldPositionStays);
@@ -124,9 +129,29 @@ namespace UnityEngine
 			return copy;
 		}
 
+		public static Object Instantiate(Object original)
+		{
+			return Instantiate(original, null, false);
+		}
+
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Instantiate<Object>(original, position, rotation);
+		}
+
+		public static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
+		{
+			if (IsNull(original)) {
+				throw new ArgumentException("The Object you want to instantiate is null.");
+			}
+			GameObject go = original as GameObject;
+			Component component = original as Component;
+			if (go == null && component == null) {
+				return Cloner.CloneAsset(original);
+			}
+			GameObject source = go ?? component.gameObject;
+			Dictionary<Object, Object> map = Cloner.CloneTree(source, parent, worldPositionStays);
+			return map[original];
 		}
 
 		public static T FindObjectOfType<T>() where T : Object

@@ -32,6 +32,11 @@ namespace UnityEngine
 			return m_Children.ToArray().GetEnumerator();
 		}
 
+		public void SetParent(Transform newParent)
+		{
+			SetParent(newParent, true);
+		}
+
 		public void SetParent(Transform newParent, bool worldPositionStays)
 		{
 			if (newParent == m_Parent) {

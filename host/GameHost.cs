@@ -2,19 +2,54 @@
 using System;
 using System.Collections;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class GameHost
 {
 	public const float FrameTime = 1f / 30f;
 	public const string HomeSceneName = "HomeScene";
 
+	public const string LoadingSceneName = "LoadingScene";
+	public const string MaintenanceSceneName = "MaintenanceScene";
+
+	// The scenes the game loads by name, as their scene files would hold them.
 	public static void RegisterScenes()
 	{
-		EngineLoop.RegisterScene(ResetSceneController.FirstSceneName, () => new GameObject("StartSceneRoot"));
+		EngineLoop.RegisterScene(ResetSceneController.FirstSceneName, BuildStartScene);
+		EngineLoop.RegisterScene(LoadingSceneName, () => new GameObject("Loading", typeof(LoadingSceneController)));
+		EngineLoop.RegisterScene(MaintenanceSceneName, () => {
+			GameObject root = new GameObject("Maintenance", typeof(MaintenanceSceneController));
+			root.GetComponent<MaintenanceSceneController>().MessageText = Child(root, "Message", typeof(Text)).GetComponent<Text>();
+		});
 		EngineLoop.RegisterScene(HomeSceneName, () => new GameObject("Loader").AddComponent<LoadingLockHolder>());
+		MenuTutorialHost.RegisterMainScene();
 	}
 
-	// Registers the scenes, makes the boot objects and loads the first scene until the world is ready.
+	// The start scene: the boot objects that live across scenes (made once: a reset comes back to this scene),
+	// the agreement dialog and the scene's script.
+	static void BuildStartScene()
+	{
+		if (UnityEngine.Object.FindObjectOfType<ApiGenericErrorManager>() == null) {
+			new GameObject("ApiManager", typeof(ApiManager), typeof(ApiGenericErrorManager));
+			new GameObject("ApplicationManager", typeof(ApplicationManager));
+			GameObject smartBeat = new GameObject("SmartBeatManager");
+			smartBeat.SetActive(false);
+			SmartBeatManager manager = smartBeat.AddComponent<SmartBeatManager>();
+			manager._sb_behaviour = smartBeat.AddComponent<SmartBeat.SmartBeatBehaviour>();
+			manager._sb_data = new SmartBeatManager.tSmartBeatkey { Dev_AndroidApiKey = "host-dev-android", Rel_AndroidApiKey = "host-release-android" };
+			manager._sb_param = new SmartBeat.SmartBeatBehaviour.tSmartBeatParameter { Log = true };
+			smartBeat.SetActive(true);
+		}
+		GameObject root = new GameObject("StartSceneRoot");
+		DialogAgreementController agreement = Child(root, "DialogAgreement", typeof(DialogAgreementController)).GetComponent<DialogAgreementController>();
+		agreement.BottomText = Child(agreement.gameObject, "Bottom", typeof(Text)).GetComponent<Text>();
+		GameObject link = Child(agreement.gameObject, "Link", typeof(Image), typeof(Button));
+		agreement.LinkText = Child(link, "Text", typeof(Text)).GetComponent<Text>();
+		link.GetComponent<Button>().onClick.AddListener(agreement.OnTap_AgreementButton);
+		root.AddComponent<StartSceneController>().AgreementDialog = agreement;
+	}
+
+	// Registers the scenes, makes the world and loads the first scene until the world is ready; its script boots.
 	public static void Boot()
 	{
 		RegisterScenes();

@@ -4,11 +4,12 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public static class MenuTutorialHost
 {
-	public const string MainSceneName = "MainScene";
+	public const string MainSceneName = StartSceneController.MainSceneName;
 
 	static readonly Dictionary<UIMenuDefinitions.Menu, Type> Menus = new Dictionary<UIMenuDefinitions.Menu, Type>
 	{
@@ -37,13 +38,13 @@ public static class MenuTutorialHost
 		typeof(TutorialManager), typeof(TutorialUIController), typeof(MainUI_PortalController), typeof(MainSceneAccessoryController),
 		typeof(CommonRessourceHolder), typeof(BattleQuestStarter), typeof(SubGameManager), typeof(ADVCheckController), typeof(AdjustStarter),
 		typeof(SubTutorial_Intro), typeof(SubTutorial_Gacha), typeof(SubTutorial_Quest), typeof(SubTutorial_DeckEdit), typeof(SubTutorial_SubGameSet),
-		typeof(SubTutorial_SubGameClear), typeof(SubTutorial_Outro), typeof(SubTutorial_RefreshLoginBonus),
+		typeof(SubTutorial_SubGameClear), typeof(SubTutorial_Outro), typeof(SubTutorial_RefreshLoginBonus), typeof(SaveManager), typeof(MainSceneController),
 	};
 
 	static readonly Dictionary<Type, Component> prefabs = new Dictionary<Type, Component>();
 
-	/// <summary>Registers the menus' prefabs and the main scene, loads it and waits for its home menu.</summary>
-	public static void LoadMainScene()
+	/// <summary>Registers the menus' prefabs and the main scene.</summary>
+	public static void RegisterMainScene()
 	{
 		prefabs.Clear();
 		foreach (KeyValuePair<UIMenuDefinitions.Menu, Type> menu in Menus) {
@@ -52,27 +53,42 @@ public static class MenuTutorialHost
 			EngineLoop.RegisterResource(UIMenuDefinitions.GetPrefabPath(menu.Key), prefab);
 		}
 		EngineLoop.RegisterScene(MainSceneName, BuildMainScene);
-		WorldManager.LoadLevel(MainSceneName);
-		GameHost.Run(() => WorldManager.GetInstance.IsReady && UIMenuManager.GetInstance.CurrentMenu != null, "load " + MainSceneName);
 	}
 
-	/// <summary>The start's part: the intro tutorial in the main scene, the player saying NO once, each hint logged.</summary>
+	/// <summary>Steps frames until the game has loaded the main scene and opened its home menu.</summary>
+	public static void LoadMainScene()
+	{
+		GameHost.Run(() => SceneManager.GetActiveScene().name == MainSceneName && WorldManager.GetInstance.IsReady
+			&& UIMenuManager.HasInstance() && UIMenuManager.GetInstance.CurrentMenu != null, "load " + MainSceneName);
+	}
+
+	/// <summary>
+	/// The start's part: the tutorial that the main scene launched from the user's step, the player tapping what it
+	/// asks for (NO once to its first question), each hint logged, until the tutorial leaves the main scene's menus.
+	/// </summary>
 	public static void Show()
 	{
 		LoadMainScene();
-		PlayerPrefsHelper.SetTutorialStep((int)TutorialManager.TutorialSteps.Intro);
-		WebModelData.GetInstance.UserInfos.tutorial = (int)TutorialManager.TutorialSteps.Intro;
-		TutorialManager.GetInstance.TryLaunchNextTutorial();
+		Debug.Log("Host: main scene at tutorial step " + Step());
 		string shown = null;
+		int idleFrames = 0;
 		Play(() => {
 			TutorialUIController tutorialUI = TutorialUIController.GetInstance;
 			if (tutorialUI.Frame.gameObject.activeSelf && tutorialUI.ContentText.text != shown) {
 				shown = tutorialUI.ContentText.text;
 				Debug.Log("Host: tutorial hint \"" + shown + "\"");
 			}
-			return TutorialManager.GetInstance.CurrentStep == TutorialManager.TutorialSteps.GACHA;
+			bool busy = tutorialUI.Frame.gameObject.activeSelf || tutorialUI.TapTarget != null || UIMenuManager.GetInstance.IsOpeningMenu
+				|| DialogManager.GetInstance.LoadingIconController.IsOpen;
+			idleFrames = busy ? 0 : idleFrames + 1;
+			return SceneManager.GetActiveScene().name != MainSceneName || idleFrames > 90;
 		}, 1);
-		Debug.Log("Host: tutorial step saved, now " + TutorialManager.GetInstance.CurrentStep);
+		Debug.Log("Host: tutorial step now " + Step() + " on " + SceneManager.GetActiveScene().name);
+	}
+
+	static TutorialManager.TutorialSteps Step()
+	{
+		return (TutorialManager.TutorialSteps)Math.Min(WebModelData.GetInstance.UserInfos.tutorial, (int)TutorialManager.TutorialSteps.END);
 	}
 
 	static void BuildMainScene()
@@ -84,7 +100,6 @@ public static class MenuTutorialHost
 			Fill(partObject.AddComponent(part), partObject);
 		}
 		root.SetActive(true);
-		UIMenuManager.GetInstance.OpenMenu(UIMenuDefinitions.Menu.Home);
 	}
 
 	/// <summary>

@@ -15,9 +15,9 @@ public static class Program
 			return MultiHost.Run(dataPath);
 		}
 
+		DataHost.StartServer();
 		GameHost.Boot();
 		DataHost.Boot();
-		GameHost.ShowLockedSceneChange();
 		MenuTutorialHost.Show();
 		BattleHost.Show();
 		BattleFlowHost.Show();

@@ -26,6 +26,7 @@ public SmartBeatBehaviour.tSmartBeatParameter _sb_param;
 
 
 protected override void Awake() {
+	base.Awake();
 	if( _sb_behaviour == null)
 	{
 		Debug.LogError("SmartBeat Not Referrence ");

@@ -15,17 +15,19 @@ public class MenuTutorialTests : ServerTest
 	JObject ServerUser { get { return server.GetUser(WebModelData.GetInstance.UserAccount.uuid); } }
 	int ServerStep { get { return (int)ServerUser["tutorial"]; } }
 
-	// Logs in as a new player, puts the player at the step on both sides, loads the main scene and starts the tutorial.
-	void StartAt(Steps step, Action setUp = null)
+	// A new player's first boot; then the server puts the player at the step and the game restarts, logs in again
+	// and its main scene launches the step's tutorial.
+	void StartAt(Steps step, Action<JObject> setUp = null)
 	{
 		GameHost.Boot();
 		DataHost.Boot();
 		ServerUser["tutorial"] = (int)step;
-		User.tutorial = (int)step;
 		if (setUp != null)
-			setUp();
+			setUp(ServerUser);
+		EngineLoop.Reset();
+		GameHost.Boot();
+		DataHost.Boot();
 		MenuTutorialHost.LoadMainScene();
-		TutorialManager.GetInstance.TryLaunchNextTutorial();
 	}
 
 	static T Find<T>() where T : UnityEngine.Object
@@ -76,8 +78,8 @@ public class MenuTutorialTests : ServerTest
 	[Fact]
 	public void QuestPicksTheFirstQuestAndASupportAndStartsIt()
 	{
-		EngineLoop.RegisterScene(BattleQuestStarter.BattleSceneName, () => new GameObject("Battle"));
 		StartAt(Steps.QuestSelection);
+		EngineLoop.RegisterScene(BattleQuestStarter.BattleSceneName, () => new GameObject("Battle"));
 		MenuTutorialHost.Play(() => ServerStep == (int)Steps.Battle_002 && SceneManager.GetActiveScene().name == BattleQuestStarter.BattleSceneName);
 		CurrentQuestModel quest = WebModelData.GetInstance.CurrentQuestModel;
 		Assert.Equal(1, quest.SelectedQuest.quest_id);
@@ -89,9 +91,9 @@ public class MenuTutorialTests : ServerTest
 	public void DeckEditPutsAFreeGadgetIntoEachSubCardSlot()
 	{
 		// A character of level 3 carries two sub cards; the first slot starts empty.
-		StartAt(Steps.DeckEdit, () => {
-			User.character[0].level = 3;
-			User.deck[0].DeckCharacters[0].user_gadget_ids.Clear();
+		StartAt(Steps.DeckEdit, user => {
+			user["character"][0]["level"] = 3;
+			((JArray)user["deck"][0]["DeckCharacters"][0]["user_gadget_ids"]).Clear();
 		});
 		MenuTutorialHost.Play(() => ServerStep == (int)Steps.Battle_003);
 		Assert.Equal(new[] { 1, 2 }, User.deck[0].DeckCharacters[0].user_gadget_ids);
@@ -101,10 +103,7 @@ public class MenuTutorialTests : ServerTest
 	[Fact]
 	public void SubGameSetStartsALessonForTheFirstCharacter()
 	{
-		StartAt(Steps.SubGameSet, () => {
-			User.lesson[0].ForceInit(0);
-			ServerUser["lesson"][0]["status"] = -1;
-		});
+		StartAt(Steps.SubGameSet, user => user["lesson"][0]["status"] = -1);
 		MenuTutorialHost.Play(() => ServerStep == (int)Steps.SubGameClear && Shows("tutorial_subgameclear_001"));
 		JToken lesson = ServerUser["lesson"][0];
 		Assert.Equal(1, (int)lesson["status"]);
@@ -130,10 +129,7 @@ public class MenuTutorialTests : ServerTest
 	[Fact]
 	public void SubGameClearOfAFinishedLessonGoesStraightToItsResult()
 	{
-		StartAt(Steps.SubGameClear, () => {
-			User.lesson[0].LessonFinish();
-			ServerUser["lesson"][0]["status"] = 2;
-		});
+		StartAt(Steps.SubGameClear, user => user["lesson"][0]["status"] = 2);
 		PlaySubGameClear();
 		Assert.DoesNotContain("lesson/skip", server.Requests);
 		Assert.Null(UIMenuManager.GetInstance.GetLoadedUIMenu(UIMenuDefinitions.Menu.SubGame_ItemSelection));
@@ -165,13 +161,24 @@ public class MenuTutorialTests : ServerTest
 	}
 
 	[Fact]
-	public void FailedStepSaveKeepsTheStep()
+	public void AStepTheServerDidNotTakeIsSentAgainOnTheNextStart()
 	{
-		StartAt(Steps.RefreshLoginBonus, () => server.MaintenanceMessage = "down");
-		Run(() => server.Requests.Contains("user/tutorial_set") && !DialogManager.GetInstance.LoadingIconController.IsOpen, 30000);
-		EngineLoop.RunFrames(5, GameHost.FrameTime);
-		Assert.Equal(Steps.RefreshLoginBonus, TutorialManager.GetInstance.CurrentStep);
+		GameHost.Boot();
+		DataHost.Boot();
+		ServerUser["tutorial"] = (int)Steps.RefreshLoginBonus;
+		EngineLoop.Reset();
+		GameHost.Boot();
+		Run(() => User.tutorial == (int)Steps.RefreshLoginBonus);
+		server.MaintenanceMessage = "down";
+		Run(() => SceneManager.GetActiveScene().name == GameHost.MaintenanceSceneName, 30000);
+		Assert.Equal((int)Steps.RefreshLoginBonus, PlayerPrefsHelper.GetTutorialStep());
 		Assert.Equal(ApiConstants.TUTORIAL_END_STEP, PlayerPrefsHelper.GetLocalTutorialStep());
 		Assert.DoesNotContain("user/bonus", server.Requests);
+
+		server.MaintenanceMessage = null;
+		EngineLoop.Reset();
+		GameHost.Boot();
+		DataHost.Boot();
+		Run(() => ServerStep == ApiConstants.TUTORIAL_END_STEP);
 	}
 }

@@ -39,12 +39,10 @@ public class UserDataTests : ServerTest
 		Assert.True(Data.UserAccount.IsLoggedIn);
 	}
 
-	// The error manager and a request launcher beside the ApiManager, which outlives scene changes.
+	// A request launcher beside the ApiManager and its error manager, which outlive scene changes.
 	static APIGenericController BootObjectsWithErrorManager()
 	{
-		GameObject boot = ApiManager.GetInstance.gameObject;
-		boot.AddComponent<ApiGenericErrorManager>();
-		return boot.AddComponent<APIGenericController>();
+		return ApiManager.GetInstance.gameObject.AddComponent<APIGenericController>();
 	}
 
 	[Fact]

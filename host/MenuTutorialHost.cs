@@ -38,6 +38,7 @@ public static class MenuTutorialHost
 		typeof(CommonRessourceHolder), typeof(BattleQuestStarter), typeof(SubGameManager), typeof(ADVCheckController), typeof(AdjustStarter),
 		typeof(SubTutorial_Intro), typeof(SubTutorial_Gacha), typeof(SubTutorial_Quest), typeof(SubTutorial_DeckEdit), typeof(SubTutorial_SubGameSet),
 		typeof(SubTutorial_SubGameClear), typeof(SubTutorial_Outro), typeof(SubTutorial_RefreshLoginBonus),
+		typeof(MainUI_CardEntryContainer), typeof(MainUI_GadgetEntryContainer),
 	};
 
 	static readonly Dictionary<Type, Component> prefabs = new Dictionary<Type, Component>();

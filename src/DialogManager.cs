@@ -15,6 +15,7 @@ public class DialogManager : MonoSingleton<DialogManager>
 	public DialogOKController LoginBonusController;
 	public DialogCardDetailController CardDetailController;
 	public DialogGadgetDetailController GadgetDetailController;
+	public DialogInventorySortController InventorySortController;
 
 	private int loadingIconCount;
 
@@ -31,6 +32,7 @@ public class DialogManager : MonoSingleton<DialogManager>
 		this.LoginBonusController = this.MakeDialog(this.LoginBonusController, "DialogLoginBonus");
 		this.CardDetailController = this.MakeDialog(this.CardDetailController, "DialogCardDetail");
 		this.GadgetDetailController = this.MakeDialog(this.GadgetDetailController, "DialogGadgetDetail");
+		this.InventorySortController = this.MakeDialog(this.InventorySortController, "DialogInventorySort");
 	}
 
 	private T MakeDialog<T>(T dialog, string dialogName) where T : ADialog

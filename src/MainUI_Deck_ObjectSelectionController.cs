@@ -15,8 +15,8 @@ public class MainUI_Deck_ObjectSelectionController : AUIMenuEventListener
 	[Serializable]
 	public class CardList
 	{
-		public UICardEntry EntryPrefab;
 		public Transform Holder;
+		public Button SortButton;
 		public List<UICardEntry> cardEntries = new List<UICardEntry>();
 
 		/// <summary>
@@ -28,8 +28,8 @@ public class MainUI_Deck_ObjectSelectionController : AUIMenuEventListener
 	[Serializable]
 	public class GadgetList
 	{
-		public UIGadgetEntry EntryPrefab;
 		public Transform Holder;
+		public Button SortButton;
 		public List<UIGadgetEntry> gadgetEntries = new List<UIGadgetEntry>();
 	}
 
@@ -53,6 +53,7 @@ public class MainUI_Deck_ObjectSelectionController : AUIMenuEventListener
 	public Confirmation ObjectConfirmation;
 
 	private UIGadgetEntry selectedEntry;
+	private readonly CardInventorySortCache cardSortCache = new CardInventorySortCache();
 
 	public static Coroutine OpenForSubCard(UserDeck_Character deckCharacter, int slot)
 	{
@@ -64,6 +65,8 @@ public class MainUI_Deck_ObjectSelectionController : AUIMenuEventListener
 	private void Awake()
 	{
 		ObjectConfirmation.ConfirmButton.onClick.AddListener(() => StartCoroutine(Confirm_IE()));
+		CardInventory.SortButton.onClick.AddListener(() => MonoSingleton<DialogManager>.GetInstance.InventorySortController.OpenForCards(cardSortCache, ShowCards));
+		GadgetInventory.SortButton.onClick.AddListener(() => MonoSingleton<DialogManager>.GetInstance.InventorySortController.OpenForGadgets(ShowGadgets));
 	}
 
 	public override void OnMenuActivate()
@@ -71,26 +74,8 @@ public class MainUI_Deck_ObjectSelectionController : AUIMenuEventListener
 		base.OnMenuActivate();
 		selectedEntry = null;
 		ObjectConfirmation.ConfirmButton.gameObject.SetActive(false);
-		UserInfos userInfos = MonoSingleton<WebModelData>.GetInstance.UserInfos;
-		CardInventory.cardEntries.ForEach(x => Destroy(x.gameObject));
-		CardInventory.cardEntries.Clear();
-		foreach (UserCard card in userInfos.card)
-		{
-			UICardEntry entry = Instantiate(CardInventory.EntryPrefab, CardInventory.Holder, false);
-			entry.Initialize(card);
-			CardInventory.cardEntries.Add(entry);
-		}
-		GadgetInventory.gadgetEntries.ForEach(x => Destroy(x.gameObject));
-		GadgetInventory.gadgetEntries.Clear();
-		foreach (UserGadget gadget in userInfos.gadget)
-		{
-			UIGadgetEntry entry = Instantiate(GadgetInventory.EntryPrefab, GadgetInventory.Holder, false);
-			entry.Initialize(gadget);
-			entry.lockMask = userInfos.deck.Exists(x => x.DeckCharacters.Exists(y => y.user_gadget_ids != null && y.user_gadget_ids.Contains(gadget.id))) ? LockMask_Deck : 0;
-			entry.SetInteractive(entry.lockMask == 0);
-			entry.Button.onClick.AddListener(() => OnTap_Gadget(entry));
-			GadgetInventory.gadgetEntries.Add(entry);
-		}
+		ShowCards();
+		ShowGadgets();
 		CardInventory.IsRefreshed = true;
 	}
 
@@ -98,6 +83,33 @@ public class MainUI_Deck_ObjectSelectionController : AUIMenuEventListener
 	{
 		base.OnMenuDeactivate();
 		CardInventory.IsRefreshed = false;
+	}
+
+	/// <summary>
+	/// The card list shows the shared card entries, filtered and sorted.
+	/// </summary>
+	private void ShowCards()
+	{
+		MainUI_CardEntryContainer container = MainUI_CardEntryContainer.GetInstance;
+		CardInventory.cardEntries.ForEach(container.HideEntry);
+		CardInventory.cardEntries = new List<UICardEntry>(container.GetFilteredSortedEntries());
+		CardInventory.cardEntries.ForEach(x => x.transform.SetParent(CardInventory.Holder, false));
+	}
+
+	private void ShowGadgets()
+	{
+		UserInfos userInfos = MonoSingleton<WebModelData>.GetInstance.UserInfos;
+		MainUI_GadgetEntryContainer container = MainUI_GadgetEntryContainer.GetInstance;
+		GadgetInventory.gadgetEntries.ForEach(container.HideEntry);
+		GadgetInventory.gadgetEntries = new List<UIGadgetEntry>(container.GetFilteredSortedEntries());
+		foreach (UIGadgetEntry entry in GadgetInventory.gadgetEntries)
+		{
+			entry.transform.SetParent(GadgetInventory.Holder, false);
+			entry.lockMask = userInfos.deck.Exists(x => x.DeckCharacters.Exists(y => y.user_gadget_ids != null && y.user_gadget_ids.Contains(entry.Gadget.id))) ? LockMask_Deck : 0;
+			entry.SetInteractive(entry.lockMask == 0);
+			entry.Button.onClick.RemoveAllListeners();
+			entry.Button.onClick.AddListener(() => OnTap_Gadget(entry));
+		}
 	}
 
 	private void OnTap_Gadget(UIGadgetEntry entry)

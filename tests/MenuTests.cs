@@ -57,6 +57,89 @@ public class MenuTests : ServerTest
 		return animator.gameObject.activeInHierarchy && animator.GetCurrentAnimatorStateInfo(0).IsName(state);
 	}
 
+	// Logs in as a player past the tutorial, lets the test set the user up, and loads the main scene.
+	void OpenMainScene(Action setUp = null)
+	{
+		GameHost.Boot();
+		DataHost.Boot();
+		server.GetUser(WebModelData.GetInstance.UserAccount.uuid)["tutorial"] = ApiConstants.TUTORIAL_END_STEP;
+		User.tutorial = ApiConstants.TUTORIAL_END_STEP;
+		if (setUp != null)
+			setUp();
+		MenuTutorialHost.LoadMainScene();
+	}
+
+	static T Find<T>() where T : UnityEngine.Object
+	{
+		return UnityEngine.Object.FindObjectOfType<T>();
+	}
+
+	// Taps the object, then steps frames until the condition holds.
+	static void TapThen(Component target, Func<bool> condition)
+	{
+		EngineLoop.Tap(target.gameObject);
+		EngineLoop.Step(GameHost.FrameTime);
+		Run(condition);
+	}
+
+	// Characters, deck edition, then the first sub card slot of the first deck's leader.
+	static MainUI_Deck_ObjectSelectionController OpenPicker()
+	{
+		TapThen(Find<MainUI_PortalController>().CharacterButton, () => Find<MainUI_CardMenuController>() != null);
+		TapThen(Find<MainUI_CardMenuController>().DeckEditButton, () => Find<MainUI_DeckEditionController>() != null);
+		TapThen(Find<MainUI_DeckEditionController>().DeckEntries[0].Characters[0].SubCardEntryHolders[0], () => Find<MainUI_Deck_ObjectSelectionController>() != null);
+		return Find<MainUI_Deck_ObjectSelectionController>();
+	}
+
+	// Opens the sort window with the list's button, taps the named choices and confirms.
+	static void Choose(Button sortButton, params string[] choices)
+	{
+		DialogInventorySortController window = DialogManager.GetInstance.InventorySortController;
+		TapThen(sortButton, () => window.IsOpen);
+		foreach (string choice in choices)
+			TapThen(window.ChoiceButtons.Find(x => x.name == choice), () => true);
+		TapThen(window.ConfirmButton, () => !window.IsOpen);
+	}
+
+	[Fact]
+	public void CardPickerListFollowsItsSortWindow()
+	{
+		OpenMainScene(() => User.card[2].level = 7);
+		MainUI_Deck_ObjectSelectionController picker = OpenPicker();
+		Func<string[]> shown = () => {
+			var names = new List<string>();
+			foreach (Transform entry in picker.CardInventory.Holder)
+				names.Add(entry.GetComponent<UICardEntry>().Card.Card.card_name);
+			return names.ToArray();
+		};
+		Assert.Equal(3, shown().Length);
+		// By level, Bastian's element switched off; then every element off matches no card.
+		Choose(picker.CardInventory.SortButton, "Sort_Level", "Element_2");
+		Assert.Equal(new[] { "Chika", "Akane" }, shown());
+		Choose(picker.CardInventory.SortButton, "Element_1", "Element_3");
+		Assert.Empty(shown());
+	}
+
+	[Fact]
+	public void GadgetPickerListFollowsItsSortWindow()
+	{
+		OpenMainScene(() => {
+			User.gadget.Add(new UserGadget { id = 3, gadget_id = 1, level = 5 });
+			User.gadget.Add(new UserGadget { id = 4, gadget_id = 2, level = 9 });
+		});
+		MainUI_Deck_ObjectSelectionController picker = OpenPicker();
+		Func<int[]> shown = () => {
+			var ids = new List<int>();
+			foreach (Transform entry in picker.GadgetInventory.Holder)
+				ids.Add(entry.GetComponent<UIGadgetEntry>().Gadget.id);
+			return ids.ToArray();
+		};
+		Choose(picker.GadgetInventory.SortButton, "Sort_Rarity", "Gadget_All");
+		Assert.Equal(new[] { 2, 4, 1, 3 }, shown());
+		Choose(picker.GadgetInventory.SortButton, "Sort_Level", "Gadget_2");
+		Assert.Equal(new[] { 4, 2 }, shown());
+	}
+
 	[Fact]
 	public void ConfirmedCardSortAndFilterOrderTheInventory()
 	{

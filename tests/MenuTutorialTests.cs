@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Models;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -94,7 +95,7 @@ public class MenuTutorialTests : ServerTest
 			User.deck[0].DeckCharacters[0].user_gadget_ids.Clear();
 		});
 		MenuTutorialHost.Play(() => ServerStep == (int)Steps.Battle_003);
-		Assert.Equal(new[] { 1, 2 }, User.deck[0].DeckCharacters[0].user_gadget_ids);
+		Assert.Equal(new[] { 1, 2 }, User.deck[0].DeckCharacters[0].user_gadget_ids.OrderBy(x => x));
 		Run(() => ((JArray)ServerUser["deck"][0]["DeckCharacters"][0]["user_gadget_ids"]).Count == 2);
 	}
 

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using Models;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -58,14 +59,13 @@ public class MenuTests : ServerTest
 	}
 
 	// Logs in as a player past the tutorial, lets the test set the user up, and loads the main scene.
-	void OpenMainScene(Action setUp = null)
+	void OpenMainScene(Action<JObject> setUp = null)
 	{
-		GameHost.Boot();
-		DataHost.Boot();
-		server.GetUser(WebModelData.GetInstance.UserAccount.uuid)["tutorial"] = ApiConstants.TUTORIAL_END_STEP;
-		User.tutorial = ApiConstants.TUTORIAL_END_STEP;
-		if (setUp != null)
-			setUp();
+		BootAndRestart(user => {
+			user["tutorial"] = ApiConstants.TUTORIAL_END_STEP;
+			if (setUp != null)
+				setUp(user);
+		});
 		MenuTutorialHost.LoadMainScene();
 	}
 
@@ -104,7 +104,7 @@ public class MenuTests : ServerTest
 	[Fact]
 	public void CardPickerListFollowsItsSortWindow()
 	{
-		OpenMainScene(() => User.card[2].level = 7);
+		OpenMainScene(user => user["card"][2]["level"] = 7);
 		MainUI_Deck_ObjectSelectionController picker = OpenPicker();
 		Func<string[]> shown = () => {
 			var names = new List<string>();
@@ -123,9 +123,9 @@ public class MenuTests : ServerTest
 	[Fact]
 	public void GadgetPickerListFollowsItsSortWindow()
 	{
-		OpenMainScene(() => {
-			User.gadget.Add(new UserGadget { id = 3, gadget_id = 1, level = 5 });
-			User.gadget.Add(new UserGadget { id = 4, gadget_id = 2, level = 9 });
+		OpenMainScene(user => {
+			((JArray)user["gadget"]).Add(new JObject { ["id"] = 3, ["gadget_id"] = 1, ["level"] = 5 });
+			((JArray)user["gadget"]).Add(new JObject { ["id"] = 4, ["gadget_id"] = 2, ["level"] = 9 });
 		});
 		MainUI_Deck_ObjectSelectionController picker = OpenPicker();
 		Func<int[]> shown = () => {

@@ -13,21 +13,16 @@ public class MenuTutorialTests : ServerTest
 {
 	static UserInfos User { get { return WebModelData.GetInstance.UserInfos; } }
 	static TutorialUIController TutorialUI { get { return TutorialUIController.GetInstance; } }
-	JObject ServerUser { get { return server.GetUser(WebModelData.GetInstance.UserAccount.uuid); } }
 	int ServerStep { get { return (int)ServerUser["tutorial"]; } }
 
-	// A new player's first boot; then the server puts the player at the step and the game restarts, logs in again
-	// and its main scene launches the step's tutorial.
+	// The server puts a new player at the step; on the restart the main scene launches the step's tutorial.
 	void StartAt(Steps step, Action<JObject> setUp = null)
 	{
-		GameHost.Boot();
-		DataHost.Boot();
-		ServerUser["tutorial"] = (int)step;
-		if (setUp != null)
-			setUp(ServerUser);
-		EngineLoop.Reset();
-		GameHost.Boot();
-		DataHost.Boot();
+		BootAndRestart(user => {
+			user["tutorial"] = (int)step;
+			if (setUp != null)
+				setUp(user);
+		});
 		MenuTutorialHost.LoadMainScene();
 	}
 

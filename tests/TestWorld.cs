@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -44,6 +45,24 @@ public abstract class ServerTest : WorldTest
 	protected ServerTest()
 	{
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Start());
+	}
+
+	// The server's copy of the logged-in player's data.
+	protected JObject ServerUser
+	{
+		get { return server.GetUser(WebModelData.GetInstance.UserAccount.uuid); }
+	}
+
+	// A new player's first boot into the main scene; then the server changes the player's data and the game
+	// restarts, logging in again.
+	protected void BootAndRestart(Action<JObject> setUp)
+	{
+		GameHost.Boot();
+		DataHost.Boot();
+		setUp(ServerUser);
+		EngineLoop.Reset();
+		GameHost.Boot();
+		DataHost.Boot();
 	}
 
 	public override void Dispose()

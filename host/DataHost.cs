@@ -23,8 +23,18 @@ public static class DataHost
 	public static void Boot()
 	{
 		StartServer();
+		Play(() => SceneManager.GetActiveScene().name == MenuTutorialHost.MainSceneName && WorldManager.GetInstance.IsReady, "boot and log in");
+		WebModelData data = WebModelData.GetInstance;
+		Debug.Log("Host: master data version " + data.MasterData.MasterVersion + ", " + data.MasterData.Tables.FindAll(t => t.IsLoaded).Count
+			+ " tables loaded, " + (Server == null ? "?" : Server.Requests.FindAll(x => x.StartsWith("master/")).Count.ToString()) + " downloaded");
+		Debug.Log("Host: logged in as " + data.UserInfos.nickname + " (" + data.UserInfos.view_id + "), tutorial step " + data.UserInfos.tutorial);
+	}
+
+	// Steps frames until the condition holds, as a player: agreeing to the terms when asked, tapping OK on a message.
+	public static void Play(Func<bool> until, string what)
+	{
 		GameHost.Run(() => {
-			if (SceneManager.GetActiveScene().name == MenuTutorialHost.MainSceneName && WorldManager.GetInstance.IsReady) {
+			if (until()) {
 				return true;
 			}
 			DialogAgreementController agreement = UnityEngine.Object.FindObjectOfType<DialogAgreementController>();
@@ -37,10 +47,6 @@ public static class DataHost
 				EngineLoop.Tap(DialogManager.GetInstance.OKController.Button.gameObject);
 			}
 			return false;
-		}, "boot and log in");
-		WebModelData data = WebModelData.GetInstance;
-		Debug.Log("Host: master data version " + data.MasterData.MasterVersion + ", " + data.MasterData.Tables.FindAll(t => t.IsLoaded).Count
-			+ " tables loaded, " + (Server == null ? "?" : Server.Requests.FindAll(x => x.StartsWith("master/")).Count.ToString()) + " downloaded");
-		Debug.Log("Host: logged in as " + data.UserInfos.nickname + " (" + data.UserInfos.view_id + "), tutorial step " + data.UserInfos.tutorial);
+		}, what);
 	}
 }

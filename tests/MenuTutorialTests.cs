@@ -155,26 +155,4 @@ public class MenuTutorialTests : ServerTest
 		Assert.True(TutorialManager.GetInstance.IsFinished);
 		Assert.True(Find<MainUI_HomeInfomationIcon>().Badge.activeSelf);
 	}
-
-	[Fact]
-	public void AStepTheServerDidNotTakeIsSentAgainOnTheNextStart()
-	{
-		GameHost.Boot();
-		DataHost.Boot();
-		ServerUser["tutorial"] = (int)Steps.RefreshLoginBonus;
-		EngineLoop.Reset();
-		GameHost.Boot();
-		Run(() => User.tutorial == (int)Steps.RefreshLoginBonus);
-		server.MaintenanceMessage = "down";
-		Run(() => SceneManager.GetActiveScene().name == GameHost.MaintenanceSceneName, 30000);
-		Assert.Equal((int)Steps.RefreshLoginBonus, PlayerPrefsHelper.GetTutorialStep());
-		Assert.Equal(ApiConstants.TUTORIAL_END_STEP, PlayerPrefsHelper.GetLocalTutorialStep());
-		Assert.DoesNotContain("user/bonus", server.Requests);
-
-		server.MaintenanceMessage = null;
-		EngineLoop.Reset();
-		GameHost.Boot();
-		DataHost.Boot();
-		Run(() => ServerStep == ApiConstants.TUTORIAL_END_STEP);
-	}
 }

@@ -43,6 +43,12 @@ public partial class GameServer
 		lock (this) { JObject user; return usersByDevice.TryGetValue(uuid, out user) ? user : null; }
 	}
 
+	/// <summary>Forgets every session, as a restarted server would: each later call answers INVALID_SESSION.</summary>
+	public void ForgetSessions()
+	{
+		lock (this) { usersBySession.Clear(); }
+	}
+
 	partial void HandleApi(string path, string body, ref string reply)
 	{
 		JObject request;

@@ -1,0 +1,85 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using Steps = TutorialManager.TutorialSteps;
+
+[Collection("World")]
+public class StartTests : ServerTest
+{
+	static bool InScene(string name)
+	{
+		return SceneManager.GetActiveScene().name == name && WorldManager.GetInstance.IsReady;
+	}
+
+	[Fact]
+	public void TheFirstBootAsksForTheAgreementBeforeLoggingInAndTheNextDoesNot()
+	{
+		GameHost.Boot();
+		DialogAgreementController agreement = null;
+		Run(() => (agreement = Object.FindObjectOfType<DialogAgreementController>()) != null);
+		Assert.Equal(Localization.Get("Dialog_Agreement_ContractButton"), agreement.LinkText.text);
+		EngineLoop.Tap(agreement.LinkText.transform.parent.gameObject);
+		EngineLoop.Tap(agreement.NOButton.gameObject);
+		EngineLoop.RunFrames(30, GameHost.FrameTime);
+		Assert.True(agreement.IsOpen);
+		Assert.Contains(Debug.Logs, l => l.Contains(GameConfig.URLs.URL_TERMS_OF_SERVICE));
+		Assert.DoesNotContain("user/login", server.Requests);
+		EngineLoop.Tap(agreement.YESButton.gameObject);
+		Run(() => InScene(MenuTutorialHost.MainSceneName));
+
+		EngineLoop.Reset();
+		GameHost.Boot();
+		bool asked = false;
+		Run(() => {
+			asked |= Object.FindObjectOfType<DialogAgreementController>() != null;
+			return InScene(MenuTutorialHost.MainSceneName);
+		});
+		Assert.False(asked);
+	}
+
+	[Fact]
+	public void ABootWhileTheServerIsInMaintenanceEndsOnTheMaintenanceScene()
+	{
+		server.MaintenanceMessage = "Back soon";
+		GameHost.Boot();
+		DataHost.Play(() => InScene(GameHost.MaintenanceSceneName), "reach the maintenance scene");
+		Text message = Object.FindObjectOfType<MaintenanceSceneController>().MessageText;
+		Run(() => message.text == "Back soon");
+	}
+
+	[Fact]
+	public void AnInvalidSessionResetsThroughTheStartSceneWhichLogsInAndSendsTheUntakenStepAgain()
+	{
+		BootAndRestart(user => user["tutorial"] = (int)Steps.RefreshLoginBonus);
+		server.ForgetSessions();
+		Run(() => DialogManager.GetInstance.OKController.IsOpen, 30000);
+		Assert.Equal(Localization.Get("ERROR_INVALID_SESSION"), DialogManager.GetInstance.OKController.ContentText.text);
+		Assert.Equal((int)Steps.RefreshLoginBonus, PlayerPrefsHelper.GetTutorialStep());
+
+		DataHost.Play(() => InScene(MenuTutorialHost.MainSceneName) && (int)ServerUser["tutorial"] == ApiConstants.TUTORIAL_END_STEP, "log in again");
+		Assert.Equal(3, server.Requests.FindAll(x => x == "user/login").Count);
+	}
+
+	[Fact]
+	public void AQualityLevelChosenInTheOptionsIsInForceAfterARestart()
+	{
+		GameHost.Boot();
+		GameObject root = new GameObject("Options");
+		root.SetActive(false);
+		DialodOptionController options = root.AddComponent<DialodOptionController>();
+		MenuTutorialHost.Fill(options, root);
+		root.SetActive(true);
+		Button minus = root.transform.Find("button_minus").GetComponent<Button>();
+		minus.onClick.AddListener(options.OnClickMinus);
+		options.OpenDialog();
+		EngineLoop.Tap(minus.gameObject);
+		EngineLoop.Step(GameHost.FrameTime);
+		int chosen = QualitySettings.GetQualityLevel();
+
+		EngineLoop.Reset();
+		Assert.NotEqual(chosen, QualitySettings.GetQualityLevel());
+		GameHost.Boot();
+		Assert.Equal(chosen, QualitySettings.GetQualityLevel());
+	}
+}

@@ -7,8 +7,6 @@ using UnityEngine.UI;
 public static class GameHost
 {
 	public const float FrameTime = 1f / 30f;
-	public const string HomeSceneName = "HomeScene";
-
 	public const string LoadingSceneName = "LoadingScene";
 	public const string MaintenanceSceneName = "MaintenanceScene";
 
@@ -21,7 +19,6 @@ public static class GameHost
 			GameObject root = new GameObject("Maintenance", typeof(MaintenanceSceneController));
 			root.GetComponent<MaintenanceSceneController>().MessageText = Child(root, "Message", typeof(Text)).GetComponent<Text>();
 		});
-		EngineLoop.RegisterScene(HomeSceneName, () => new GameObject("Loader").AddComponent<LoadingLockHolder>());
 		MenuTutorialHost.RegisterMainScene();
 	}
 
@@ -30,6 +27,7 @@ public static class GameHost
 	static void BuildStartScene()
 	{
 		if (UnityEngine.Object.FindObjectOfType<ApiGenericErrorManager>() == null) {
+			new GameObject("WorldManager", typeof(WorldManager), typeof(ScreenManager));
 			new GameObject("ApiManager", typeof(ApiManager), typeof(ApiGenericErrorManager));
 			new GameObject("ApplicationManager", typeof(ApplicationManager));
 			GameObject smartBeat = new GameObject("SmartBeatManager");
@@ -49,24 +47,12 @@ public static class GameHost
 		root.AddComponent<StartSceneController>().AgreementDialog = agreement;
 	}
 
-	// Registers the scenes, makes the world and loads the first scene until the world is ready; its script boots.
+	// Registers the scenes and loads the first scene until the world is ready; its script boots.
 	public static void Boot()
 	{
 		RegisterScenes();
-		WorldManager world = WorldManager.GetInstance;
-		ScreenManager.GetInstance.ToString();
 		UnityEngine.SceneManagement.SceneManager.LoadScene(ResetSceneController.FirstSceneName);
-		Run(() => world.IsReady, "boot into " + ResetSceneController.FirstSceneName);
-	}
-
-	// A scene change whose new scene holds a loading lock for a while: the world is ready only once it is released.
-	public static void ShowLockedSceneChange()
-	{
-		WorldManager.LoadLevel(HomeSceneName);
-		Run(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == HomeSceneName, "load " + HomeSceneName);
-		Debug.Log("Host: " + HomeSceneName + " loaded, locks held: " + WorldManager.GetInstance.LoadingLockCount + ", ready: " + WorldManager.GetInstance.IsReady);
-		Run(() => WorldManager.GetInstance.IsReady, "wait for the loading lock");
-		Debug.Log("Host: world ready at " + Time.time.ToString("0.00") + " s");
+		Run(() => WorldManager.HasInstance() && WorldManager.GetInstance.IsReady, "boot into " + ResetSceneController.FirstSceneName);
 	}
 
 	// Runs the routine, then the action, as one coroutine.
@@ -92,22 +78,5 @@ public static class GameHost
 		if (!EngineLoop.RunUntil(condition, FrameTime, maxFrames)) {
 			throw new TimeoutException("Host: gave up waiting to " + what);
 		}
-	}
-}
-
-// A scene object that holds a loading lock for HoldSeconds, as a scene's loader would while it prepares.
-public class LoadingLockHolder : MonoBehaviour
-{
-	public float HoldSeconds = 1f;
-
-	void Awake()
-	{
-		WorldManager.GetInstance.AddLoadingLock(this);
-	}
-
-	System.Collections.IEnumerator Start()
-	{
-		yield return new WaitForSeconds(HoldSeconds);
-		WorldManager.GetInstance.ReleaseLoadingLock(this);
 	}
 }

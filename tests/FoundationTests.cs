@@ -82,11 +82,15 @@ public class FoundationTests : WorldTest
 	public void SceneChangeWaitsForEveryLoadingLock()
 	{
 		GameHost.Boot();
+		RegisterHomeScene();
 		WorldManager world = WorldManager.GetInstance;
 		Assert.True(world.IsReady);
 
-		GameHost.ShowLockedSceneChange();
-		Assert.Equal(GameHost.HomeSceneName, SceneManager.GetActiveScene().name);
+		WorldManager.LoadLevel(HomeSceneName);
+		Run(() => SceneManager.GetActiveScene().name == HomeSceneName);
+		Assert.Equal(1, world.LoadingLockCount);
+		Assert.False(world.IsReady);
+		Run(() => world.IsReady);
 		Assert.Same(world, WorldManager.GetInstance);
 	}
 
@@ -129,7 +133,7 @@ public class FoundationTests : WorldTest
 	{
 		GameHost.Boot();
 		WorldManager.GetInstance.ForceNotReady();
-		WorldManager.LoadLevel(GameHost.HomeSceneName);
+		WorldManager.LoadLevel(HomeSceneName);
 		EngineLoop.RunFrames(30, GameHost.FrameTime);
 		Assert.Equal(ResetSceneController.FirstSceneName, SceneManager.GetActiveScene().name);
 		Assert.Contains(Debug.Logs, l => l.Contains("WorldManager is not ready"));

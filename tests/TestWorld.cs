@@ -21,6 +21,14 @@ public abstract class WorldTest : IDisposable
 		EngineLoop.SetPersistentDataPath(DataPath);
 	}
 
+	protected const string HomeSceneName = "HomeScene";
+
+	// A scene whose loader holds a loading lock for a while, as a scene's loader would while it prepares.
+	protected static void RegisterHomeScene()
+	{
+		EngineLoop.RegisterScene(HomeSceneName, () => new GameObject("Loader").AddComponent<LoadingLockHolder>());
+	}
+
 	protected static void Run(Func<bool> condition, int maxFrames = 3000)
 	{
 		Assert.True(EngineLoop.RunUntil(condition, GameHost.FrameTime, maxFrames), "condition not reached in time");
@@ -70,5 +78,21 @@ public abstract class ServerTest : WorldTest
 		server.Stop();
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
 		base.Dispose();
+	}
+}
+
+public class LoadingLockHolder : MonoBehaviour
+{
+	public float HoldSeconds = 1f;
+
+	void Awake()
+	{
+		WorldManager.GetInstance.AddLoadingLock(this);
+	}
+
+	System.Collections.IEnumerator Start()
+	{
+		yield return new WaitForSeconds(HoldSeconds);
+		WorldManager.GetInstance.ReleaseLoadingLock(this);
 	}
 }

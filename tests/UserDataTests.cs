@@ -201,8 +201,9 @@ public class UserDataTests : ServerTest
 		EngineLoop.RegisterScene("LoadingScene", () => { });
 
 		// Without a session the server refuses: the reset window restarts the game on OK.
-		WorldManager.LoadLevel(GameHost.HomeSceneName);
-		Run(() => SceneManager.GetActiveScene().name == GameHost.HomeSceneName);
+		RegisterHomeScene();
+		WorldManager.LoadLevel(HomeSceneName);
+		Run(() => SceneManager.GetActiveScene().name == HomeSceneName);
 		Wait(api.LaunchRequest("user/data", null));
 		DialogOKController dialog = DialogManager.GetInstance.OKController;
 		Assert.True(dialog.IsOpen);

@@ -41,6 +41,13 @@ public static class MenuTutorialHost
 		typeof(MainUI_CardEntryContainer), typeof(MainUI_GadgetEntryContainer),
 	};
 
+	// The draw reveals' animations, blank.
+	static readonly string[] GachaAnimations =
+	{
+		"UIAnimations/Gacha/GachaAnimation/GachaAnimationPrefab", "UIAnimations/Gacha/GachaGadgetAnimation/GachaGadgetAnimationPrefab",
+		"UIAnimations/Gacha/GachaMiddleAnimation/GachaMiddleAnimationPrefab",
+	};
+
 	static readonly Dictionary<Type, Component> prefabs = new Dictionary<Type, Component>();
 
 	/// <summary>Registers the menus' prefabs and the main scene, loads it and waits for its home menu.</summary>
@@ -51,6 +58,9 @@ public static class MenuTutorialHost
 			GameObject prefab = EngineLoop.NewPrefab(menu.Key.ToString(), typeof(RectTransform), menu.Value);
 			Fill(prefab.GetComponent(menu.Value), prefab);
 			EngineLoop.RegisterResource(UIMenuDefinitions.GetPrefabPath(menu.Key), prefab);
+		}
+		foreach (string animation in GachaAnimations) {
+			EngineLoop.RegisterResource(animation, EngineLoop.NewPrefab(animation, typeof(RectTransform), typeof(Animator)));
 		}
 		EngineLoop.RegisterScene(MainSceneName, BuildMainScene);
 		WorldManager.LoadLevel(MainSceneName);
@@ -120,6 +130,26 @@ public static class MenuTutorialHost
 			}
 			return false;
 		}, "play the tutorial", 30000);
+	}
+
+	/// <summary>
+	/// A player's tap while a draw's result shows: the open detail's close button, then the result's; meanwhile a
+	/// press or a release of the screen, which moves the reveal on.
+	/// </summary>
+	public static GameObject GachaResultTap()
+	{
+		MainUI_GachaResultController result = UnityEngine.Object.FindObjectOfType<MainUI_GachaResultController>();
+		DialogManager dialogs = DialogManager.GetInstance;
+		foreach (ADialogObjectDetail detail in new ADialogObjectDetail[] { dialogs.CardDetailController, dialogs.GadgetDetailController }) {
+			if (detail.IsOpen) {
+				return detail.CloseButton.gameObject;
+			}
+		}
+		if (result == null || result.CloseButton.gameObject.activeInHierarchy) {
+			return result == null ? null : result.CloseButton.gameObject;
+		}
+		EngineLoop.SetMouseButton(0, Time.frameCount % 2 == 0);
+		return null;
 	}
 
 	static GameObject Child(GameObject parent, string name, params Type[] components)

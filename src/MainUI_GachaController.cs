@@ -66,11 +66,11 @@ public class MainUI_GachaController : AUIMenuEventListener
 	{
 		IsExecutingGacha = true;
 		yield return APIController.DoGachaAPI(price);
-		if (APIController.NewCards.Count == 0)
+		if (APIController.NewCards.Count == 0 && APIController.NewGadgets.Count == 0)
 		{
 			IsExecutingGacha = false;
 			yield break;
 		}
-		MainUI_GachaResultController.Open(APIController.NewCards);
+		MainUI_GachaResultController.Open(price.gacha_id, APIController.NewCards, APIController.NewGadgets);
 	}
 }

@@ -5,19 +5,23 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Reveals the cards of a draw, then lets the player close it.
+/// Plays the reveal of a draw, its cards or its gadgets, then lets the player close it.
 /// </summary>
 public class MainUI_GachaResultController : AUIMenuEventListener
 {
+	private static int shownGachaId;
 	private static List<UserCard> shownCards = new List<UserCard>();
+	private static List<UserGadget> shownGadgets = new List<UserGadget>();
 
-	public Text CardNames;
+	public GachaAnimation_Card CardAnimation;
+	public GachaAnimation_Gadget GadgetAnimation;
 	public Button CloseButton;
-	public float RevealTime = 1f;
 
-	public static Coroutine Open(List<UserCard> cards)
+	public static Coroutine Open(int gachaId, List<UserCard> cards, List<UserGadget> gadgets)
 	{
+		shownGachaId = gachaId;
 		shownCards = new List<UserCard>(cards);
+		shownGadgets = new List<UserGadget>(gadgets);
 		return MonoSingleton<UIMenuManager>.GetInstance.OpenMenu(UIMenuDefinitions.Menu.Gacha_Result);
 	}
 
@@ -29,14 +33,20 @@ public class MainUI_GachaResultController : AUIMenuEventListener
 	public override void OnMenuActivate()
 	{
 		base.OnMenuActivate();
-		CardNames.text = string.Join("\n", shownCards.ConvertAll(x => x.Card.card_name));
 		CloseButton.gameObject.SetActive(false);
 		StartCoroutine(Reveal_IE());
 	}
 
 	private IEnumerator Reveal_IE()
 	{
-		yield return new WaitForSeconds(RevealTime);
+		if (shownCards.Count > 0)
+		{
+			yield return CardAnimation.PlayAnimation(shownCards, shownGachaId);
+		}
+		if (shownGadgets.Count > 0)
+		{
+			yield return GadgetAnimation.PlayAnimation(shownGadgets, shownGachaId);
+		}
 		CloseButton.gameObject.SetActive(true);
 	}
 }

@@ -4,22 +4,25 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Draws a gacha on the game server; the cards of the last draw are kept in NewCards and join the
-/// user's cards, its gadgets join the user's gadgets.
+/// Draws a gacha on the game server; the cards and gadgets of the last draw are kept in NewCards and
+/// NewGadgets and join the user's and the lists' cards and gadgets.
 /// </summary>
 public class MainUI_Gacha_APIController : APIGenericController
 {
 	public List<UserCard> NewCards { get; private set; }
+	public List<UserGadget> NewGadgets { get; private set; }
 
 	private void Awake()
 	{
 		NewCards = new List<UserCard>();
+		NewGadgets = new List<UserGadget>();
 		OnReceivedApiResult += OnGachaResult;
 	}
 
 	public Coroutine DoGachaAPI(MasterData_GachaPrice price)
 	{
 		NewCards.Clear();
+		NewGadgets.Clear();
 		Hashtable data = new Hashtable();
 		data["gacha_id"] = price.gacha_id;
 		data["draw_count"] = price.draw_count;
@@ -39,12 +42,15 @@ public class MainUI_Gacha_APIController : APIGenericController
 			card.LoadData(row);
 			NewCards.Add(card);
 			userInfos.card.Add(card);
+			MainUI_CardEntryContainer.AddUserCard(card);
 		}
 		foreach (Hashtable row in (data["gadget"] as ArrayList) ?? new ArrayList())
 		{
 			UserGadget gadget = new UserGadget();
 			gadget.LoadData(row);
+			NewGadgets.Add(gadget);
 			userInfos.gadget.Add(gadget);
+			MainUI_GadgetEntryContainer.AddUserGadget(gadget);
 		}
 		foreach (Hashtable row in (data["item"] as ArrayList) ?? new ArrayList())
 		{

@@ -140,6 +140,39 @@ public class MenuTests : ServerTest
 		Assert.Equal(new[] { 4, 2 }, shown());
 	}
 
+	[Theory]
+	[InlineData(1, "Spend 5 to draw 1?")]
+	[InlineData(2, "Spend 3 to draw 1?")]
+	public void DrawPlaysTheRevealOfWhatItDrew(int gachaId, string question)
+	{
+		OpenMainScene();
+		TapThen(Find<MainUI_PortalController>().GachaButton, () => Find<MainUI_GachaController>()?.GachaEntries.Count > 0);
+		MainUI_GachaController gacha = Find<MainUI_GachaController>();
+		DialogYESNOController confirm = DialogManager.GetInstance.YESNOController;
+		TapThen(gacha.GachaEntries.Find(x => x.Gacha.gacha_id == gachaId).Buttons[0].Button, () => confirm.IsOpen);
+		Assert.Equal(question, confirm.ContentText.text);
+		TapThen(confirm.YESButton, () => Find<MainUI_GachaResultController>() != null);
+
+		var revealed = new List<string>();
+		ADialogObjectDetail[] details = { DialogManager.GetInstance.CardDetailController, DialogManager.GetInstance.GadgetDetailController };
+		Run(() => {
+			if (Find<MainUI_GachaResultController>().CloseButton.gameObject.activeInHierarchy)
+				return true;
+			Array.ForEach(details, x => { if (x.IsOpen && !revealed.Contains(x.NameText.text)) revealed.Add(x.NameText.text); });
+			GameObject tap = MenuTutorialHost.GachaResultTap();
+			if (tap != null)
+				EngineLoop.Tap(tap);
+			return false;
+		});
+		List<string> drawn = gacha.APIController.NewCards.ConvertAll(x => x.Card.card_name);
+		drawn.AddRange(gacha.APIController.NewGadgets.ConvertAll(x => x.Gadget.gadget_name));
+		Assert.Single(drawn);
+		Assert.Equal(drawn, revealed);
+		// What was drawn joins the lists.
+		Assert.Equal(User.card.Count, MainUI_CardEntryContainer.GetInstance.GetEntries().Count);
+		Assert.Equal(User.gadget.Count, MainUI_GadgetEntryContainer.GetInstance.GetEntries().Count);
+	}
+
 	[Fact]
 	public void ConfirmedCardSortAndFilterOrderTheInventory()
 	{

@@ -65,7 +65,7 @@ public class MenuTutorialTests : ServerTest
 	public void GachaDrawsTheTutorialCardIntoTheSecondDeckSlot()
 	{
 		StartAt(Steps.GACHA);
-		MenuTutorialHost.Play(() => WebModelData.GetInstance.CurrentADV != null, other: () => Find<MainUI_GachaResultController>()?.CloseButton.gameObject);
+		MenuTutorialHost.Play(() => WebModelData.GetInstance.CurrentADV != null, other: MenuTutorialHost.GachaResultTap);
 		UserCard card = User.card[User.card.Count - 1];
 		Assert.Equal(WebModelData.GetInstance.MasterData.Configs.GetInt(MasterData_Configs.ConfigKeys.TutorialCardID, -1), card.Card.card_id);
 		Assert.Equal(card.id, User.CurrentDeck.DeckCharacters[1].user_card_id);

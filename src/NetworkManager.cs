@@ -245,6 +245,7 @@ public class NetworkManager : MonoSingleton<NetworkManager>, IPunCallbacks
         if (!PhotonNetwork.inRoom)
         {
            CreateRoomForTypeOnFailure = true;
+            CreateRoomForQuestOnFailure = false;
             AreaType = areaType;
             
             Hashtable expectedCustomRoomProperties = new Hashtable();
@@ -267,6 +268,7 @@ public class NetworkManager : MonoSingleton<NetworkManager>, IPunCallbacks
         if (!PhotonNetwork.inRoom)
         {
             CreateRoomForQuestOnFailure = true;
+            CreateRoomForTypeOnFailure = false;
             TargetQuest = quest;
 
             TypedLobby sqlLobby = new TypedLobby(quest.Area.NetworkAreaType.ToString(), LobbyType.SqlLobby);

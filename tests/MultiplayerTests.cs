@@ -157,6 +157,22 @@ public class MultiplayerTests : ServerTest
 	}
 
 	[Fact]
+	public void AnAreaMatchmakingAfterAQuestsJoinedRoomLooksInTheArea()
+	{
+		Connected();
+		MasterData_Quest quest = MultiHost.FirstMultiQuest();
+		RoomOptions questRoom = new RoomOptions { CustomRoomProperties = new Hashtable { { "C0", quest.quest_id } }, CustomRoomPropertiesForLobby = new[] { "C0" } };
+		Other().CreateRoom("quest", questRoom, LobbyOf(quest));
+		NetworkManager.JoinOrCreateRandomRoomForQuest(quest);
+		Run(() => PhotonNetwork.inRoom);
+		NetworkManager.LeaveRoom();
+		NetworkManager.JoinOrCreateRandomRoomForType(MasterData_Area.AreaTypes.Event);
+		Run(() => errors.Count > 0);
+		Assert.Equal(new[] { Localization.Get("ERROR_PHOTON_NO_RANDOM_QUEST_AVAILABLE") }, errors);
+		Assert.False(PhotonNetwork.inRoom);
+	}
+
+	[Fact]
 	public void ATakenRoomNameIsRetriedUpToTheLimitThenReported()
 	{
 		Connected();
@@ -206,7 +222,8 @@ public class MultiplayerTests : ServerTest
 		Send(copy, "ReceiveAction_Attack", new Vector3(2f, 0f, 3f), Vector3.right, 1);
 		Assert.Equal(2, copy.Entity.AttackController.ComboIndex);
 		Send(copy, "ReceiveAction_Dodge", new Vector3(2f, 0f, 3f), new Vector3(2f, 0f, 6f));
-		Run(() => copy.Entity.LocalTransform.position.z > 4f, 30);
+		EngineLoop.RunFrames(60, GameHost.FrameTime);
+		Assert.Equal(6f, copy.Entity.LocalTransform.position.z, 2);
 		Send(copy, "ReceiveAction_ReceiveStatusChange", (int)PassiveEffectData.PassiveEffects.Poison, 5f, 1f, 10f);
 		Assert.True(copy.Entity.PassiveController.HasEffect(PassiveEffectData.PassiveEffects.Poison));
 		Send(copy, "ReceiveAction_ReceiveStun", (int)EntityKnockbackController.KnockbackTypes.Knockback, -Vector3.forward, 2f);
@@ -273,29 +290,39 @@ public class MultiplayerTests : ServerTest
 	}
 
 	[Fact]
-	public void TheNetworkPanelShowsTheConnectionAndItsTraffic()
+	public void TheDebugMenusNetworkPanelCountsEachRecipientUntilStatsAreOff()
 	{
 		PhotonNetwork.playerName = "me";
 		PhotonNetwork.ConnectToMaster(GameConfig.PhotonURL, 5055, "0", "1.0");
-		PhotonClient other = Other();
+		PhotonClient other = Other(), third = Other();
 		Run(() => PhotonNetwork.connectedAndReady);
 		PhotonNetwork.CreateRoom("panel", new RoomOptions(), null);
 		other.JoinRoom("panel");
+		third.JoinRoom("panel");
 		PhotonView view = new GameObject("view").AddComponent<PhotonView>();
-		view.RPC("Ping", PhotonTargets.Others);
-		view.RPC("Ping", PhotonTargets.Others);
-		other.SendRpc(view.viewID, "Ping", PhotonTargets.Others, new object[0]);
-		Until(() => PhotonNetwork.networkingPeer.TrafficStatsGameLevel.TotalIncomingMessageCount == 1, other);
-
-		new GameObject("DebugMenu", typeof(DebugMenu), typeof(NetworkDebugWatcher));
+		Action pings = () => {
+			view.RPC("Ping", PhotonTargets.Others);
+			other.SendRpc(view.viewID, "Ping", PhotonTargets.Others, new object[0]);
+		};
+		pings();
+		DebugHost.NewDebugMenu();
 		GUILayout.SetToggle("DEBUG", true);
 		GUILayout.SetButton("NETWORK", true);
 		GUILayout.SetToggle("traffic", true);
 		EngineLoop.Step(GameHost.FrameTime);
+		pings();
+		EngineLoop.Step(GameHost.FrameTime);
 		Assert.Contains("Details : Joined", GUILayout.Labels);
 		Assert.Contains("Client name : me", GUILayout.Labels);
-		Assert.Contains("Player count : 2", GUILayout.Labels);
+		Assert.Contains("Player count : 3", GUILayout.Labels);
 		Assert.Contains("Out|In|Sum:\t   2 |    1 |    3", GUILayout.Labels);
 		Assert.Contains(GUILayout.Labels, line => line.StartsWith("Outgoing: TotalPacketBytes"));
+
+		GUILayout.SetToggle("buttons", true);
+		GUILayout.SetToggle("stats on", false);
+		EngineLoop.RunFrames(2, GameHost.FrameTime);
+		pings();
+		EngineLoop.Step(GameHost.FrameTime);
+		Assert.Contains("Out|In|Sum:\t   2 |    1 |    3", GUILayout.Labels);
 	}
 }

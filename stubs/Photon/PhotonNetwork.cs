@@ -55,6 +55,9 @@ public class NetworkingPeer
 
 	internal void Count(bool outgoing, int bytes)
 	{
+		if (!TrafficStatsEnabled) {
+			return;
+		}
 		TrafficStats stats = outgoing ? TrafficStatsOutgoing : TrafficStatsIncoming;
 		stats.TotalPacketCount++;
 		stats.ReliableCommandCount++;
@@ -293,20 +296,21 @@ public class PhotonClient
 			return;
 		}
 		if (remote != null) {
-			peer.Count(true, methodName.Length + parameters.Length * 8);
 			remote.Send("SendRpc", viewID, methodName, target, parameters);
-			return;
 		}
-		if (target == PhotonTargets.OthersBuffered) {
+		else if (target == PhotonTargets.OthersBuffered) {
 			room.bufferedRpcs.Add(new object[] { player, viewID, methodName, parameters });
 		}
+		// Counted once per recipient, whether the server is in this process or behind the relay.
 		foreach (PhotonClient client in room.clients.ToArray()) {
 			bool self = client == this;
 			if (target == PhotonTargets.MasterClient ? client.player.isMasterClient : !self) {
 				if (!self) {
 					peer.Count(true, methodName.Length + parameters.Length * 8);
 				}
-				Deliver(client, player, viewID, methodName, parameters);
+				if (remote == null) {
+					Deliver(client, player, viewID, methodName, parameters);
+				}
 			}
 		}
 	}

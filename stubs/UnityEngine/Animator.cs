@@ -226,7 +226,8 @@ namespace UnityEngine
 			return info;
 		}
 
-		private void Update()
+		// Stand-in: the engine loop steps animators after Update and the coroutines, as Unity does.
+		internal void Evaluate()
 		{
 			if (m_DefaultState != null && GetLayer(0).Hash == 0 && !GetLayer(0).HasPending)
 			{

@@ -124,6 +124,11 @@ namespace UnityEngine
 						}
 					}
 				}
+				foreach (Animator animator in behaviours.OfType<Animator>()) {
+					if (animator.isActiveAndEnabled && animator.m_Started) {
+						animator.Evaluate();
+					}
+				}
 				SendAll(behaviours, "LateUpdate");
 				GUILayout.Labels.Clear();
 				SendAll(behaviours, "OnGUI");

@@ -1,4 +1,4 @@
-// The enemies' AI and the level design of the start's battle. NodeCanvas graphs are editor assets, so the behaviour
+// The enemies' AI and the level design of the quests' maps. NodeCanvas graphs are editor assets, so the behaviour
 // tree that the enemy's model brings and the state machine of the map are built here in code.
 using NodeCanvas.BehaviourTrees;
 using NodeCanvas.Framework;
@@ -9,9 +9,6 @@ public static class AIHost
 {
 	public const string EnemiesVariable = "Enemies";
 	public const string DoorVariable = "Door";
-
-	static SpawnPoint_Enemy spawnPoint;
-	static WallElement door;
 
 	// The enemy's tree: take the closest foe, walk up to it, flash and strike.
 	public static BehaviourTreeOwner NewEnemyTree()
@@ -71,29 +68,6 @@ public static class AIHost
 		GameObject model = BattleHost.BuildModelPrefab("EnemyModel");
 		model.GetComponent<ModelInfos>().BVRTree = NewEnemyTree();
 		EngineLoop.RegisterResource(string.Format(EntityModelLoader.ModelPathFormat, enemyModelId), model);
-	}
-
-	// The start's map: its level design spawns the enemy once the battle is on.
-	public static EntityContainer SpawnEnemy(int enemyModelId)
-	{
-		BuildScene(enemyModelId);
-		GameObject map = Object.Instantiate(NewLevelMap("Arena", enemyModelId));
-		spawnPoint = map.GetComponentInChildren<SpawnPoint_Enemy>();
-		door = map.GetComponentInChildren<WallElement>();
-		BattlePhaseManager.GetInstance.ChangePhase(BattlePhaseManager.States.Battle);
-		GameHost.Run(() => spawnPoint.IsSpawned, "spawn the enemy");
-		Debug.Log("Level: the door locks (" + door.IsLocked + ") and enemy model " + enemyModelId + " appears, driven by its behaviour tree");
-		return (EntityContainer)spawnPoint.Enemy;
-	}
-
-	// Once the enemy is down the level design unlocks the door.
-	public static void WaitForTheDoor()
-	{
-		if (spawnPoint.Enemy.Entity.DeathController.IsDead)
-		{
-			GameHost.Run(() => !door.IsLocked, "unlock the door");
-			Debug.Log("Level: the enemy is down, the door unlocks");
-		}
 	}
 
 	static GameObject Child(GameObject parent, string name, Vector3 position)

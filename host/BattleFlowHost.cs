@@ -1,7 +1,7 @@
-// The battle flow's part of the start: the first quest on its two maps, won on its mission and judged on its
-// sub-missions. A run that reaches the second map leaves the quest saved there; the next run takes it up.
+// The battle flow's part of the start: the first quest on its two maps, entered from the main scene's quest menus and
+// run by the battle scene itself. A run that reaches the second map leaves the quest saved there; the next run's main
+// scene takes it up and the battle plays it to its end.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public static class BattleFlowHost
@@ -16,7 +16,8 @@ public static class BattleFlowHost
 		BattleHost.BuildScene();
 		AIHost.BuildScene(EnemyModelId);
 		GameObject flow = new GameObject("BattleFlow", typeof(BattleDropManager), typeof(BattleSubMissionManager), typeof(BattleNetworkManager),
-			typeof(EndGameWatcher), typeof(SaveManager), typeof(TutorialManager), typeof(BattleTutorialManager));
+			typeof(EndGameWatcher), typeof(SaveManager), typeof(TutorialManager), typeof(BattleTutorialManager), typeof(BattleSceneController));
+		MenuTutorialHost.Fill(flow.GetComponent<TutorialManager>(), flow);
 		GameHost.Child(flow, "BattleUI", typeof(BattleUIController)).GetComponent<BattleUIController>().InputModeContainer = GameHost.Child(flow, "InputMode");
 		BattleTutorialManager tutorials = flow.GetComponent<BattleTutorialManager>();
 		tutorials.SubTutorial_001 = GameHost.Child(flow, "Tutorial001", typeof(SubTutorial_Battle001)).GetComponent<SubTutorial_Battle001>();
@@ -27,8 +28,6 @@ public static class BattleFlowHost
 		MenuTutorialHost.Fill(tutorialUI.AddComponent<TutorialUIController>(), tutorialUI);
 		tutorialUI.SetActive(true);
 		GameHost.Child(flow, "Maps", typeof(BattleMapLoader));
-		SpawnDecks();
-		new GameObject("BattleStart", typeof(BattleStartHolder));
 	}
 
 	// The battle scene, and the map of each map group with its level design and one enemy.
@@ -40,54 +39,48 @@ public static class BattleFlowHost
 		}
 	}
 
-	// The quest's deck on the first spawn point, each support's on the next; a resumed quest's units take their saved state.
-	static void SpawnDecks()
+	static Transform Shown<T>(Func<T, Transform> part) where T : UnityEngine.Object
 	{
-		Models.CurrentQuestModel quest = WebModelData.GetInstance.CurrentQuestModel;
-		PlayerManager players = PlayerManager.GetInstance;
-		players.SpawnDeck(Fighters(quest.CurrentDeck.PlayerOwner), 0, true).SetOwnerModel(quest.CurrentDeck.PlayerOwner);
-		foreach (Models.PlayerInfoModel support in quest.SelectedSupports) {
-			players.SpawnDeck(Fighters(support), players.PlayerDecks.Count, false).SetOwnerModel(support);
-		}
-		if (quest.Data.ShouldExecuteInGameLoad) {
-			SaveManager.GetInstance.DoInGameLoadProcess();
-		}
+		T menu = UnityEngine.Object.FindObjectOfType<T>();
+		return menu == null ? null : part(menu);
 	}
 
-	static List<Models.BattleCharacterModel> Fighters(Models.PlayerInfoModel owner)
+	// Taps the control once its menu is shown and done opening.
+	static void Tap(string what, Func<Transform> control)
 	{
-		return owner.characters.ConvertAll(x => (Models.BattleCharacterModel)new Models.PlayerCharacterModel(
-			WebModelData.GetInstance.MasterData.Cards.GetCardForCardId(x.card_id), x.level, x.character_level, x.luck));
+		Transform shown = null;
+		GameHost.Run(() => (shown = control()) != null && shown.gameObject.activeInHierarchy && !UIMenuManager.GetInstance.IsOpeningMenu, "show " + what);
+		EngineLoop.Tap(shown.gameObject);
 	}
 
-	// What the home scene holds to start a quest or take a saved one up; the player is past the tutorial.
-	public static SaveManager QuestStarter()
-	{
-		WebModelData.GetInstance.UserInfos.tutorial = ApiConstants.TUTORIAL_END_STEP;
-		if (!BattleQuestStarter.HasInstance()) {
-			new GameObject("QuestStarter", typeof(BattleQuestStarter), typeof(SaveManager), typeof(TutorialManager));
-		}
-		return SaveManager.GetInstance;
-	}
-
-	// Starts the quest on the server and enters its battle, until the first map's enemy is out.
+	// Enters the quest as a player does from the main scene (turning down a saved quest that it offers): the quest menu,
+	// the main quests, the quest, playing alone, the first support and the start, until the first map's enemy is out.
 	public static void StartQuest(int questId)
 	{
-		RegisterScenes();
-		QuestStarter();
-		WebModelData.GetInstance.CurrentQuestModel.SelectedQuest = WebModelData.GetInstance.MasterData.Quests.GetQuestForID(questId);
-		BattleQuestStarter.GetInstance.LaunchBattleQuest(false);
-		GameHost.Run(() => BattleQuestStarter.GetInstance.IsSuccess, "start quest " + questId);
-		BattleQuestStarter.GetInstance.GoToBattleScene();
+		OpenMainScene(false);
+		string questName = WebModelData.GetInstance.MasterData.Quests.GetQuestForID(questId).name;
+		Tap("the quest menu", () => Shown<MainUI_PortalController>(x => x.QuestButton));
+		Tap("the main quests", () => Shown<MainUI_QuestCategoryController>(x => x.MainQuestButton));
+		Tap(questName, () => Shown<MainUI_QuestSelectionController>(x => x.CurrentQuests.Find(y => y.name == questName) == null ? null : x.CurrentQuests.Find(y => y.name == questName).transform));
+		Tap("playing alone", () => Shown<MainUI_QuestConfirmationController>(x => x.SoloButton.transform));
+		Tap("a support", () => Shown<MainUI_SupportSelectionController>(x => x.Supports.Count > 0 ? x.Supports[0].transform : null));
+		Tap("the start", () => Shown<MainUI_DeckSelectionController>(x => x.StartButton.transform));
 		WaitForEnemies();
 	}
 
-	// Takes the saved quest up and enters its battle on the saved map.
-	public static void ResumeQuest()
+	// The main scene, where the game offers a quest left saved: the player takes it up or turns it down. True if offered.
+	public static bool OpenMainScene(bool takeUp)
 	{
 		RegisterScenes();
-		QuestStarter().DoLoadProcess();
-		WaitForEnemies();
+		MenuTutorialHost.LoadMainScene();
+		EngineLoop.RunFrames(5, GameHost.FrameTime);
+		DialogYESNOController offer = UnityEngine.Object.FindObjectOfType<DialogYESNOController>();
+		if (offer == null || !offer.IsOpen) {
+			return false;
+		}
+		EngineLoop.Tap((takeUp ? offer.YESButton : offer.NOButton).gameObject);
+		EngineLoop.Step(GameHost.FrameTime);
+		return true;
 	}
 
 	public static void WaitForEnemies()
@@ -102,13 +95,14 @@ public static class BattleFlowHost
 	}
 
 	// The start's part, in automatic control: the first run leaves the battle once the quest is saved on the second map,
-	// the next one plays the saved quest to its end and judges its sub-missions.
+	// the next one plays the saved quest to its end, judges its sub-missions and is back in the main scene.
 	public static void Show()
 	{
-		bool isSaved = QuestStarter().HasValidSave();
+		WebModelData.GetInstance.UserInfos.tutorial = ApiConstants.TUTORIAL_END_STEP;
+		bool isSaved = OpenMainScene(true);
 		if (isSaved) {
-			Debug.Log("Host: a quest was saved; taking it up");
-			ResumeQuest();
+			Debug.Log("Host: the game offers a saved quest; the player takes it up");
+			WaitForEnemies();
 			Debug.Log("Host: back on " + BattleMapLoader.GetInstance.CurrentMapName + " with " + Units());
 		}
 		else {
@@ -117,7 +111,7 @@ public static class BattleFlowHost
 		BattleGameManager.GetInstance.CurrentInputType = BattleGameManager.PlayerInputTypes.Auto;
 		if (!isSaved) {
 			GameHost.Run(() => BattleMapLoader.GetInstance.CurrentMapIndex > 0 && BattlePhaseManager.GetInstance.IsInBattle, "reach the second map", 30000);
-			Debug.Log("Host: left the battle on " + BattleMapLoader.GetInstance.CurrentMapName + " with " + Units() + ", quest saved: " + SaveManager.GetInstance.HasValidSave());
+			Debug.Log("Host: left the battle on " + BattleMapLoader.GetInstance.CurrentMapName + " with " + Units());
 			return;
 		}
 		GameHost.Run(() => !BattlePhaseManager.GetInstance.IsInBattle, "end the battle", 30000);
@@ -125,22 +119,7 @@ public static class BattleFlowHost
 		foreach (ASubMission subMission in BattleSubMissionManager.GetInstance.subMissions) {
 			Debug.Log("Host: sub-mission " + subMission.Index + " \"" + subMission.SubMissionData.name + "\": " + (subMission.IsSuccess() ? "cleared" : "missed"));
 		}
-		SaveManager.GetInstance.ClearSave();
-	}
-}
-
-// Starts the battle once the scene is ready, as the battle scene's loader would, and offers the battle tutorials their start.
-public class BattleStartHolder : MonoBehaviour
-{
-	System.Collections.IEnumerator Start()
-	{
-		foreach (ABattleTutorialController tutorial in FindObjectsOfType<ABattleTutorialController>()) {
-			tutorial.TryStartProcess();
-		}
-		while (!WorldManager.GetInstance.IsReady) {
-			yield return null;
-		}
-		BattlePhaseManager.GetInstance.ChangePhase(BattlePhaseManager.States.Start);
-		BattlePhaseManager.GetInstance.ChangePhase(BattlePhaseManager.States.Battle);
+		GameHost.Run(() => SceneHelper.IsCurrentSceneName(MenuTutorialHost.MainSceneName) && WorldManager.GetInstance.IsReady, "go back to the main scene");
+		Debug.Log("Host: back in the main scene; quests open: " + string.Join(", ", WebModelData.GetInstance.MasterData.Quests.Quests.FindAll(x => x.IsUnlocked).ConvertAll(x => x.name)));
 	}
 }

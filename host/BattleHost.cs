@@ -1,4 +1,4 @@
-// The battle scene, fighter and model prefabs that Unity's scene and prefab files would hold, built in code, and the start's battle.
+// The battle scene, fighter and model prefabs that Unity's scene and prefab files would hold, built in code.
 using System;
 using System.Collections.Generic;
 using Models;
@@ -124,41 +124,5 @@ public static class BattleHost
 			Debug.Log("Battle: " + (from != null ? from.Container.name : "an effect") + " hits " + name + " for " + damage
 				+ (critical ? " (critical)" : "") + (guarded ? " (guarded)" : "") + ", HP " + entity.CharacteristicsController.CurrHP + "/" + entity.CharacteristicsController.MaxHP);
 		entity.DeathController.OnDeath += () => Debug.Log("Battle: " + name + " falls");
-	}
-
-	// The start's battle: two fighters of the user's deck against one enemy, in automatic control until one side falls.
-	public static void Show()
-	{
-		List<BattleCharacterModel> deckCharacters = new List<BattleCharacterModel>();
-		foreach (UserDeck_Character slot in WebModelData.GetInstance.UserInfos.CurrentDeck.DeckCharacters) {
-			if (slot.MainCard != null && deckCharacters.Count < 2) {
-				deckCharacters.Add(slot.MainCard);
-			}
-		}
-		MasterData_Enemy enemyRow = WebModelData.GetInstance.MasterData.Enemies.Enemies[0];
-
-		EngineLoop.RegisterScene(BattleQuestStarter.BattleSceneName, BuildScene);
-		WorldManager.LoadLevel(BattleQuestStarter.BattleSceneName);
-		GameHost.Run(() => PlayerManager.HasInstance() && WorldManager.GetInstance.IsReady, "load " + BattleQuestStarter.BattleSceneName);
-
-		PlayerDeck deck = PlayerManager.GetInstance.SpawnDeck(deckCharacters, 0, true);
-		EntityContainer enemy = AIHost.SpawnEnemy(enemyRow.model_id);
-		deck.Players.ForEach(LogFighter);
-		LogFighter(enemy);
-		deck.OnSwitchActiveEntity += next => Debug.Log("Battle: switch to " + next.name);
-		deck.OnDeckDeath += x => Debug.Log("Battle: the player's deck has fallen");
-
-		BattleGameManager.GetInstance.CurrentInputType = BattleGameManager.PlayerInputTypes.Auto;
-		BattlePhaseManager.GetInstance.ChangePhase(BattlePhaseManager.States.Battle);
-		Debug.Log("Battle: " + deck.Players.Count + " fighters against enemy " + enemyRow.enemy_id + " at level " + enemy.Entity.ModelCharacter.level);
-		GameHost.Run(() => deck.IsDead || enemy.Entity.DeathController.IsDead, "end the battle", 20000);
-		AIHost.WaitForTheDoor();
-		if (deck.IsDead) {
-			BattlePhaseManager.GetInstance.SetLose();
-		}
-		else {
-			BattlePhaseManager.GetInstance.SetWin();
-		}
-		Debug.Log("Battle: " + BattlePhaseManager.GetInstance.CurrentState + " at " + Time.time.ToString("0.0") + " s, units down " + BattleStatisticsManager.GetInstance.Statistics.UnitDown);
 	}
 }

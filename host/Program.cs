@@ -19,7 +19,6 @@ public static class Program
 		DataHost.Boot();
 		GameHost.ShowLockedSceneChange();
 		MenuTutorialHost.Show();
-		BattleHost.Show();
 		BattleFlowHost.Show();
 		DebugHost.Show();
 

@@ -15,6 +15,21 @@ public class BattleQuestStarter : SimpleSingleton<BattleQuestStarter>
 	/// </summary>
 	public bool IsSuccess { get; private set; }
 
+	/// <summary>
+	/// Once the player is past the tutorial, a quest left saved is offered as the scene opens.
+	/// </summary>
+	private IEnumerator Start()
+	{
+		while (!MonoSingleton<WorldManager>.GetInstance.IsReady)
+		{
+			yield return null;
+		}
+		if (SimpleSingleton<TutorialManager>.GetInstance.IsFinished && SimpleSingleton<SaveManager>.GetInstance.HasValidSave())
+		{
+			DialogManager.OpenDialog_YESNO(Localization.Get("Dialog_Resume_Quest"), SimpleSingleton<SaveManager>.GetInstance.DoLoadProcess, null);
+		}
+	}
+
 	public Coroutine LaunchBattleQuest(bool isMulti)
 	{
 		return this.StartCoroutine(this.LaunchBattleQuest_IE(isMulti));
@@ -49,6 +64,7 @@ public class BattleQuestStarter : SimpleSingleton<BattleQuestStarter>
 		if (this.IsSuccess)
 		{
 			questModel.Data.ShouldExecuteInGameLoad = false;
+			SimpleSingleton<SaveManager>.GetInstance.InvalidateSave();
 		}
 	}
 

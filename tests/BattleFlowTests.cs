@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Models;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 using Actions = BattleTutorialManager.Actions;
@@ -14,10 +15,20 @@ public class BattleFlowTests : ServerTest
 		Boot();
 	}
 
-	static void Boot()
+	JObject ServerUser { get { return server.GetUser(WebModelData.GetInstance.UserAccount.uuid); } }
+
+	// Logs in as a player past the tutorial.
+	void Boot()
 	{
 		GameHost.Boot();
 		DataHost.Boot();
+		ServerUser["tutorial"] = WebModelData.GetInstance.UserInfos.tutorial = ApiConstants.TUTORIAL_END_STEP;
+	}
+
+	void Restart()
+	{
+		EngineLoop.Reset();
+		Boot();
 	}
 
 	static MasterDataContainer MasterData { get { return WebModelData.GetInstance.MasterData; } }
@@ -25,9 +36,19 @@ public class BattleFlowTests : ServerTest
 	static BattlePhaseManager.States Phase { get { return BattlePhaseManager.GetInstance.CurrentState; } }
 	static BattleMapLoader Maps { get { return BattleMapLoader.GetInstance; } }
 
+	// Once the battle has seen them come in.
 	static void KillEnemies()
 	{
+		EngineLoop.Step(GameHost.FrameTime);
 		EnemyManager.GetInstance.ActiveEnemies.ForEach(x => x.Entity.DeathController.Kill(false, Vector3.zero));
+	}
+
+	// The first quest, left saved on its second map.
+	static void ReachTheSecondMap()
+	{
+		BattleFlowHost.StartQuest(1);
+		KillEnemies();
+		BattleFlowHost.WaitForEnemies();
 	}
 
 	// The debug map test's pick of maps, which the battle plays instead of the quest's.
@@ -93,21 +114,68 @@ public class BattleFlowTests : ServerTest
 		KillEnemies();
 		BattleFlowHost.WaitForEnemies();
 
-		EngineLoop.Reset();
-		Boot();
-		BattleFlowHost.ResumeQuest();
+		Restart();
+		PlayerPrefsHelper.SetStringValue("KEY_SAVE_MYDECK_PLAYER_1", "{broken");
+		Assert.True(BattleFlowHost.OpenMainScene(true));
+		BattleFlowHost.WaitForEnemies();
 		unit = PlayerManager.GetInstance.MyPlayer.Entity;
 		Assert.Equal("Map_Tutorial_2", Maps.CurrentMapName);
 		Assert.Equal(hp, unit.CharacteristicsController.CurrHP);
+		Assert.Equal(1, BattleStatisticsManager.GetInstance.Statistics.KillCount);
 		Assert.True(unit.PassiveController.HasEffect(PassiveEffectData.PassiveEffects.PARAM_ATK_Up));
+		// The broken save of the second unit is refused: it comes back whole.
+		EntityCharacteristicsController second = PlayerManager.GetInstance.MyDeck.Players[1].Entity.CharacteristicsController;
+		Assert.Equal(second.MaxHP, second.CurrHP);
+	}
+
+	// Entered with taps from the main scene, the battle brings the deck in with its gadgets and starts by itself.
+	[Fact]
+	public void AQuestEnteredFromTheMenusFightsWithTheDecksGadgets()
+	{
+		BattleFlowHost.StartQuest(1);
+		// The first card's 100 HP and 20 ATK, and 10 HP and 5 ATK of its gadget.
+		EntityCharacteristicsController first = PlayerManager.GetInstance.MyDeck.Players[0].Entity.CharacteristicsController;
+		Assert.Equal(new[] { 110, 25 }, new[] { first.MaxHP, first.ATK });
+		Assert.Equal(2, PlayerManager.GetInstance.PlayerDecks.Count);
+	}
+
+	// Both maps cleared: the server counts the win, the next quest opens and the game is back in the main scene.
+	[Fact]
+	public void AWonQuestReachesTheServerOpensTheNextQuestAndLeavesNoSave()
+	{
+		ReachTheSecondMap();
+		KillEnemies();
+		Run(() => SceneHelper.IsCurrentSceneName(MenuTutorialHost.MainSceneName) && WorldManager.GetInstance.IsReady);
+		Assert.Equal(1, (int)ServerUser["quest"][0]["win_cnt"]);
+		Assert.True(MasterData.Quests.GetQuestForID(2).IsUnlocked);
+		Assert.False(SaveManager.GetInstance.HasValidSave());
+	}
+
+	[Fact]
+	public void ALostQuestLeavesNoSaveAndOpensNothing()
+	{
+		ReachTheSecondMap();
+		PlayerManager.GetInstance.PlayerDecks.ForEach(x => x.Players.ForEach(y => y.Entity.DeathController.Kill(false, Vector3.zero)));
+		Run(() => SceneHelper.IsCurrentSceneName(MenuTutorialHost.MainSceneName) && WorldManager.GetInstance.IsReady);
+		Assert.Equal(new[] { 1, 0 }, new[] { (int)ServerUser["quest"][0]["total_cnt"], (int)ServerUser["quest"][0]["win_cnt"] });
+		Assert.False(MasterData.Quests.GetQuestForID(2).IsUnlocked);
+		Assert.False(SaveManager.GetInstance.HasValidSave());
+	}
+
+	// The next run turns the saved quest down and starts anew: the old save is no longer offered.
+	[Fact]
+	public void StartingAnotherQuestInvalidatesTheOldSave()
+	{
+		ReachTheSecondMap();
+		Restart();
+		BattleFlowHost.StartQuest(1);
+		Assert.False(SaveManager.GetInstance.HasValidSave());
 	}
 
 	[Fact]
 	public void AnExpiredOrHalfWrittenSaveIsRefusedAndCleared()
 	{
-		BattleFlowHost.StartQuest(1);
-		KillEnemies();
-		BattleFlowHost.WaitForEnemies();
+		ReachTheSecondMap();
 		SaveManager save = SaveManager.GetInstance;
 		PlayerPrefsHelper.SetLongValue("KEY_SAVE_SERVER_TIME", ApiManager.GetCurrentServerTimeStamp() - 3600);
 		Assert.False(save.HasValidSave());
@@ -124,6 +192,7 @@ public class BattleFlowTests : ServerTest
 	public void TheQuestsSubMissionsAreJudgedAtTheEndOfTheBattle()
 	{
 		OverrideMaps("Map_Castle_1");
+		MasterData.Quests.GetQuestForID(3).unlock_quest_id = 0;
 		BattleFlowHost.StartQuest(3);
 		List<ASubMission> subMissions = BattleSubMissionManager.GetInstance.subMissions;
 		Func<bool[]> judge = () => subMissions.ConvertAll(x => x.IsSuccess()).ToArray();
@@ -148,11 +217,11 @@ public class BattleFlowTests : ServerTest
 	}
 
 	// Starts the battle of the tutorial step as the tutorial manager does, and taps through its hints until the condition holds.
-	static void PlayTutorialBattle(Steps step, Func<bool> until)
+	void PlayTutorialBattle(Steps step, Func<bool> until)
 	{
 		WebModelData.GetInstance.UserInfos.tutorial = (int)step;
 		BattleFlowHost.RegisterScenes();
-		new GameObject("Home", typeof(BattleQuestStarter), typeof(TutorialManager));
+		new GameObject("Home", typeof(BattleQuestStarter), typeof(SaveManager), typeof(TutorialManager));
 		TutorialManager.GetInstance.TryLaunchNextTutorial();
 		BattleFlowHost.WaitForEnemies();
 		MenuTutorialHost.Play(until);

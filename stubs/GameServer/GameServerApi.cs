@@ -66,6 +66,7 @@ public partial class GameServer
 		else if (path == "user/bonus") { error = LoginBonus(user, result); }
 		else if (path == "quest/start") { error = StartQuest(user, data, result); }
 		else if (path == "quest/resume") { error = ResumeQuest(user, data, result); }
+		else if (path == "quest/end") { error = EndQuest(user, data, result); }
 		else { error = MenuApi(path, user, data, result); }
 
 		reply = new JObject { ["error"] = error, ["time"] = Now, ["data"] = result }.ToString(Formatting.None);
@@ -125,8 +126,7 @@ public partial class GameServer
 	int StartQuest(JObject user, JObject data, JObject result)
 	{
 		int questId = (int?)data["quest_id"] ?? 0;
-		JToken quest = null;
-		foreach (JToken row in Table("quests")) { if ((int)row[0] == questId) { quest = row; } }
+		JToken quest = QuestRow(questId);
 		long closedAt = quest == null ? 0 : (long)quest[15];
 		if (quest == null || (closedAt > 0 && Now >= closedAt)) { return ErrorQuestIsClosed; }
 		int deckId = (int?)data["deck_id"] ?? 0;
@@ -134,8 +134,15 @@ public partial class GameServer
 		foreach (JToken deck in (JArray)user["deck"]) { hasDeck |= (int)deck["deck_id"] == deckId; }
 		if (!hasDeck) { return ErrorDeckIdInvalid; }
 		user["quest_uuid"] = Guid.NewGuid().ToString();
+		user["quest_id"] = questId;
 		result["quest_uuid"] = user["quest_uuid"];
 		return NoError;
+	}
+
+	JToken QuestRow(int questId)
+	{
+		foreach (JToken row in Table("quests")) { if ((int)row[0] == questId) { return row; } }
+		return null;
 	}
 
 	JArray Table(string name)

@@ -29,15 +29,15 @@ namespace HTTP
 
 		public static T Decode<T>(string json)
 		{
-			if (typeof(T) == typeof(Hashtable) || typeof(T) == typeof(ArrayList) || typeof(T) == typeof(object)) {
-				try {
+			try {
+				if (typeof(T) == typeof(Hashtable) || typeof(T) == typeof(ArrayList) || typeof(T) == typeof(object)) {
 					return (T)ToPlain(JToken.Parse(json));
 				}
-				catch (JsonException) {
-					return default(T);
-				}
+				return JsonConvert.DeserializeObject<T>(json);
 			}
-			return JsonConvert.DeserializeObject<T>(json);
+			catch (JsonException) {
+				return default(T);
+			}
 		}
 
 		private static object ToPlain(JToken token)

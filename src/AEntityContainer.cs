@@ -55,7 +55,11 @@ public abstract class AEntityContainer : MonoBehaviour
 	/// </summary>
 	public void SetOwner(PhotonPlayer owner, int viewID)
 	{
-		PhotonView view = Entity.GetComponent<PhotonView>() ?? Entity.gameObject.AddComponent<PhotonView>();
+		PhotonView view = Entity.GetComponent<PhotonView>();
+		if (view == null)
+		{
+			view = Entity.gameObject.AddComponent<PhotonView>();
+		}
 		view.viewID = viewID;
 		view.ownerId = owner != null ? owner.ID : 0;
 		Entity.NetworkController.SetOwner(view);

@@ -40,7 +40,11 @@ public class EntityModelLoader : MonoBehaviour
 		{
 			Destroy(LoadedModel);
 		}
-		GameObject prefab = Resources.Load<GameObject>(string.Format(ModelPathFormat, modelId)) ?? DefaultModel;
+		GameObject prefab = Resources.Load<GameObject>(string.Format(ModelPathFormat, modelId));
+		if (prefab == null)
+		{
+			prefab = DefaultModel;
+		}
 		if (prefab != null)
 		{
 			LoadedModel = Instantiate(prefab, transform);
@@ -52,7 +56,11 @@ public class EntityModelLoader : MonoBehaviour
 		}
 		LoadedModel.transform.localPosition = Vector3.zero;
 		LoadedModel.transform.localRotation = Quaternion.identity;
-		ModelInfos = LoadedModel.GetComponent<ModelInfos>() ?? LoadedModel.AddComponent<ModelInfos>();
+		ModelInfos = LoadedModel.GetComponent<ModelInfos>();
+		if (ModelInfos == null)
+		{
+			ModelInfos = LoadedModel.AddComponent<ModelInfos>();
+		}
 		if (ModelInfos.Animator == null)
 		{
 			ModelInfos.Animator = LoadedModel.GetComponentInChildren<Animator>(true);

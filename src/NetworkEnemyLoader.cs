@@ -20,7 +20,11 @@ public class NetworkEnemyLoader : SimpleSingleton<NetworkEnemyLoader>
 	protected override void Awake()
 	{
 		base.Awake();
-		view = GetComponent<PhotonView>() ?? gameObject.AddComponent<PhotonView>();
+		view = GetComponent<PhotonView>();
+		if (view == null)
+		{
+			view = gameObject.AddComponent<PhotonView>();
+		}
 		view.viewID = LoaderViewID;
 	}
 

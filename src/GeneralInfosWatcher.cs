@@ -80,10 +80,10 @@ public class GeneralInfosWatcher : ADebugWatcher {
 		if (dt > 1.0 / updateRate)
 		{
 			fps = frameCount / dt ;
+			// The count and the time restart together, so the next window measures only its own
+			// frames.
 			frameCount = 0;
-			// Subtracting the window instead of zeroing keeps the leftover time, so the next
-			// window starts slightly filled and readings don't drift.
-			dt -= 1.0f / updateRate;
+			dt = 0.0f;
 		}
 	}
 

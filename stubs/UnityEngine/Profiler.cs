@@ -14,6 +14,7 @@ namespace UnityEngine.Profiling
 
 		public static uint GetTotalAllocatedMemory() { return (uint)Math.Min(GC.GetTotalMemory(false), uint.MaxValue); }
 
-		public static uint GetTotalReservedMemory() { return (uint)Math.Min(GC.GetGCMemoryInfo().HeapSizeBytes, uint.MaxValue); }
+		// The heap as of the last collection, and never less than what is allocated now.
+		public static uint GetTotalReservedMemory() { return Math.Max(GetTotalAllocatedMemory(), (uint)Math.Min(GC.GetGCMemoryInfo().HeapSizeBytes, uint.MaxValue)); }
 	}
 }

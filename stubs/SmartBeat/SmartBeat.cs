@@ -1,4 +1,5 @@
-// Stand-in for the SmartBeat crash-reporting SDK: keeps the key, user id, extra data and switches it was given, and logs each call.
+// Stand-in for the SmartBeat crash-reporting SDK: keeps the key, user id, extra data and switches it was given, and logs each call;
+// once initialised it hears Unity's logged messages: each exception becomes a crash report, and with log redirect on each message is kept.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,6 +12,10 @@ namespace SmartBeat
 		public static string UserId { get; private set; }
 		public static readonly Dictionary<string, string> ExtraData = new Dictionary<string, string>();
 		public static readonly List<string> Switches = new List<string>();
+		// Stand-in: the crash reports (each logged exception with its stack trace) and the redirected log lines.
+		public static readonly List<string> CrashReports = new List<string>();
+		public static readonly List<string> RedirectedLogs = new List<string>();
+		private static string logRedirectTag;
 
 		public static bool IsInitialized
 		{
@@ -24,12 +29,30 @@ namespace SmartBeat
 			UserId = null;
 			ExtraData.Clear();
 			Switches.Clear();
+			CrashReports.Clear();
+			RedirectedLogs.Clear();
+			logRedirectTag = null;
+			Application.logMessageReceived -= OnLogMessage;
 		}
 
 		public static void init(string apiKey, bool enable)
 		{
 			ApiKey = apiKey;
 			Debug.Log("SmartBeat init key=" + apiKey + " enabled=" + enable);
+			Application.logMessageReceived -= OnLogMessage;
+			if (enable) {
+				Application.logMessageReceived += OnLogMessage;
+			}
+		}
+
+		private static void OnLogMessage(string condition, string stackTrace, LogType type)
+		{
+			if (type == LogType.Exception) {
+				CrashReports.Add(condition + "\n" + stackTrace);
+			}
+			if (logRedirectTag != null) {
+				RedirectedLogs.Add(logRedirectTag + ": " + condition);
+			}
 		}
 
 		public static void enableScreenshot()
@@ -49,6 +72,7 @@ namespace SmartBeat
 
 		public static void enableLogRedirect(string tag)
 		{
+			logRedirectTag = tag;
 			Switch("logredirect:" + tag);
 		}
 

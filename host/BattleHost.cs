@@ -91,7 +91,7 @@ public static class BattleHost
 		new GameObject("BattleManagers", typeof(BattlePhaseManager), typeof(PlayerManager), typeof(EnemyManager), typeof(DamageManager),
 			typeof(BattleFXManager), typeof(BattleStatisticsManager), typeof(BattleCutInManager), typeof(BattleSoundManager),
 			typeof(BattleGameManager), typeof(InputManager), typeof(BattleDebugUIController));
-		new GameObject("BattleCamera", typeof(BattleCameraController));
+		new GameObject("BattleCamera", typeof(BattleCameraController), typeof(Camera));
 		PlayerManager players = PlayerManager.GetInstance;
 		players.PlayerEntityContainerPrefab = BuildFighterPrefab("Fighter", BuildModelPrefab("FighterModel"));
 		players.SpawnPoints.Add(new GameObject("PlayerSpawn").transform);

@@ -29,6 +29,11 @@ public class AssetBundleLoadAssetOperationFull<T> : AssetBundleLoadAssetOperatio
 		{
 			return bundleRequest.asset as T;
 		}
+
+		if(m_Request is ResourceRequest)
+		{
+			return ResourceLoader.LoadAssetFromAsyncOp<T>((ResourceRequest)m_Request);
+		}
         
 		return null;
 	}
@@ -49,11 +54,19 @@ public class AssetBundleLoadAssetOperationFull<T> : AssetBundleLoadAssetOperatio
 
             AssetLoader.Log("asset bundle loaded : " + m_AssetBundleName + ". try load asset : " + m_AssetName);
 
-            // This can be null if the asset name is not in the bundle; m_Request is then null too
-            // and the bundle check runs again on the next Update.
+            // This is null if the asset name is not in the bundle; the asset then comes from
+            // Resources when the settings allow it, or the operation ends with an error.
             bundleRequest = AssetBundleManager.GetAssetFromBundleAsync<T>(m_AssetBundleName, m_AssetName);
 
             m_Request = bundleRequest;
+
+            if (m_Request == null) {
+                if (AssetBundleSettings.FallbackOnResources) {
+                    m_Request = ResourceLoader.LoadAssetAsync<T>(m_AssetName);
+                } else {
+                    m_DownloadingError = m_AssetName + " is not in the bundle";
+                }
+            }
 
             return false;
 		}

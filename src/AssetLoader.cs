@@ -14,7 +14,7 @@ public static class AssetLoader
 		public ResourceLoadOperation(string path)
 		{
 			m_Path = path;
-			m_Request = Resources.LoadAsync<T>(path);
+			m_Request = ResourceLoader.LoadAssetAsync<T>(path);
 		}
 
 		protected override string AssetName
@@ -24,7 +24,7 @@ public static class AssetLoader
 
 		public override T GetAssetUnsafe()
 		{
-			return ((ResourceRequest)m_Request).asset as T;
+			return ResourceLoader.LoadAssetFromAsyncOp<T>((ResourceRequest)m_Request);
 		}
 
 		public override bool Update()
@@ -58,7 +58,7 @@ public static class AssetLoader
 		}
 		if (asset == null && (!UsesAssetBundles || AssetBundleSettings.FallbackOnResources))
 		{
-			asset = Resources.Load<T>(path);
+			asset = ResourceLoader.LoadAsset<T>(path);
 		}
 		return asset;
 	}

@@ -35,6 +35,7 @@ public class DebugAndBundleTests : WorldTest
 	public override void Dispose()
 	{
 		AssetBundleManager.Reset();
+		AssetBundleSettings.FallbackOnResources = true;
 		if (server != null) {
 			server.Stop();
 			Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
@@ -69,6 +70,31 @@ public class DebugAndBundleTests : WorldTest
 		Assert.Contains("[Error] Failed to load ui_icons : UI/Icons/star : 404 Not Found", Debug.Logs);
 		string error;
 		Assert.False(AssetBundleManager.IsAssetBundleLoaded("ui_icons", out error, true));
+	}
+
+	[Fact]
+	public void AssetMissingFromItsBundleComesFromResourcesOrEndsNull()
+	{
+		ServeBundles("android", "ui_icons:", "ui_icons", "UI/Icons/star");
+		AssetBundleLoadAssetOperation<Texture> fallback = AssetLoader.LoadAssetAsync<Texture>("UI/Icons/moon");
+		Run(() => !fallback.keepWaiting, Network);
+		AssetBundleSettings.FallbackOnResources = false;
+		AssetBundleLoadAssetOperation<Texture> missing = AssetLoader.LoadAssetAsync<Texture>("UI/Icons/moon");
+		Run(() => !missing.keepWaiting, Network);
+
+		Assert.Equal("moon", fallback.GetAsset<Texture>().name);
+		Assert.Null(missing.GetAsset<Texture>());
+	}
+
+	[Fact]
+	public void AssetLoaderKeepsWhatResourcesGaveForAPath()
+	{
+		Texture2D first = new Texture2D(1, 1);
+		EngineLoop.RegisterResource("UI/Icons/kept", first);
+		Assert.Same(first, AssetLoader.LoadAsset<Texture>("UI/Icons/kept"));
+
+		EngineLoop.RegisterResource("UI/Icons/kept", new Texture2D(1, 1));
+		Assert.Same(first, AssetLoader.LoadAsset<Texture>("UI/Icons/kept"));
 	}
 
 	[Fact]
@@ -113,6 +139,19 @@ public class DebugAndBundleTests : WorldTest
 		Assert.Equal(new[] { "big : 256.00 KB", "small : 1.00 KB" }, GUILayout.Labels);
 	}
 
+	[Fact]
+	public void GeneralPanelReadsTwentyFramesASecond()
+	{
+		new GameObject("DebugMenu", typeof(DebugMenu), typeof(GeneralInfosWatcher));
+		GUILayout.SetToggle("DEBUG", true);
+		GUILayout.SetButton("GENERAL", true);
+		EngineLoop.RunFrames(20, 0.05f);
+		GUILayout.Labels.Clear();
+		EngineLoop.Step(0.05f);
+
+		Assert.Contains("FPS : <color=yellow>20</color>", GUILayout.Labels);
+	}
+
 	static SmartBeatManager NewSmartBeatManager(string devKey)
 	{
 		GameObject prefab = EngineLoop.NewPrefab("SmartBeat", typeof(SmartBeat.SmartBeatBehaviour), typeof(SmartBeatManager));
@@ -141,6 +180,16 @@ public class DebugAndBundleTests : WorldTest
 	}
 
 	[Fact]
+	public void LoggedExceptionReachesTheCrashReporter()
+	{
+		NewSmartBeatManager("dev-key");
+		EngineLoop.Step(GameHost.FrameTime);
+		Debug.LogException(new InvalidOperationException("lost card"));
+
+		Assert.StartsWith("InvalidOperationException: lost card", Assert.Single(SmartBeat.SmartBeat.CrashReports));
+	}
+
+	[Fact]
 	public void EmptyKeyLeavesCrashReportingUninitialised()
 	{
 		NewSmartBeatManager("").SetUserID("U100");
@@ -157,7 +206,7 @@ public class DebugAndBundleTests : WorldTest
 		ApiManager.GetInstance.StartCoroutine(WebModelData.GetInstance.MasterData.UpdateTables());
 		Run(() => WebModelData.GetInstance.MasterData.MapGroups.IsLoaded && WebModelData.GetInstance.MasterData.Cards.IsLoaded, Network);
 		DebugHost.RegisterScenes();
-		EngineLoop.RegisterScene(BattleMapOverrider.BattleSceneName, () => new GameObject("BattleCamera", typeof(Camera)));
+		EngineLoop.RegisterScene(BattleMapOverrider.BattleSceneName, BattleHost.BuildScene);
 		UnityEngine.SceneManagement.SceneManager.LoadScene(DebugHost.SceneName);
 		EngineLoop.Step(GameHost.FrameTime);
 	}

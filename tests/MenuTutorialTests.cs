@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Models;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -12,20 +13,17 @@ public class MenuTutorialTests : ServerTest
 {
 	static UserInfos User { get { return WebModelData.GetInstance.UserInfos; } }
 	static TutorialUIController TutorialUI { get { return TutorialUIController.GetInstance; } }
-	JObject ServerUser { get { return server.GetUser(WebModelData.GetInstance.UserAccount.uuid); } }
 	int ServerStep { get { return (int)ServerUser["tutorial"]; } }
 
-	// Logs in as a new player, puts the player at the step on both sides, loads the main scene and starts the tutorial.
-	void StartAt(Steps step, Action setUp = null)
+	// The server puts a new player at the step; on the restart the main scene launches the step's tutorial.
+	void StartAt(Steps step, Action<JObject> setUp = null)
 	{
-		GameHost.Boot();
-		DataHost.Boot();
-		ServerUser["tutorial"] = (int)step;
-		User.tutorial = (int)step;
-		if (setUp != null)
-			setUp();
+		BootAndRestart(user => {
+			user["tutorial"] = (int)step;
+			if (setUp != null)
+				setUp(user);
+		});
 		MenuTutorialHost.LoadMainScene();
-		TutorialManager.GetInstance.TryLaunchNextTutorial();
 	}
 
 	static T Find<T>() where T : UnityEngine.Object
@@ -76,8 +74,8 @@ public class MenuTutorialTests : ServerTest
 	[Fact]
 	public void QuestPicksTheFirstQuestAndASupportAndStartsIt()
 	{
-		EngineLoop.RegisterScene(BattleQuestStarter.BattleSceneName, () => new GameObject("Battle"));
 		StartAt(Steps.QuestSelection);
+		EngineLoop.RegisterScene(BattleQuestStarter.BattleSceneName, () => new GameObject("Battle"));
 		MenuTutorialHost.Play(() => ServerStep == (int)Steps.Battle_002 && SceneManager.GetActiveScene().name == BattleQuestStarter.BattleSceneName);
 		CurrentQuestModel quest = WebModelData.GetInstance.CurrentQuestModel;
 		Assert.Equal(1, quest.SelectedQuest.quest_id);
@@ -89,22 +87,19 @@ public class MenuTutorialTests : ServerTest
 	public void DeckEditPutsAFreeGadgetIntoEachSubCardSlot()
 	{
 		// A character of level 3 carries two sub cards; the first slot starts empty.
-		StartAt(Steps.DeckEdit, () => {
-			User.character[0].level = 3;
-			User.deck[0].DeckCharacters[0].user_gadget_ids.Clear();
+		StartAt(Steps.DeckEdit, user => {
+			user["character"][0]["level"] = 3;
+			((JArray)user["deck"][0]["DeckCharacters"][0]["user_gadget_ids"]).Clear();
 		});
 		MenuTutorialHost.Play(() => ServerStep == (int)Steps.Battle_003);
-		Assert.Equal(new[] { 1, 2 }, User.deck[0].DeckCharacters[0].user_gadget_ids);
+		Assert.Equal(new[] { 1, 2 }, User.deck[0].DeckCharacters[0].user_gadget_ids.OrderBy(x => x));
 		Run(() => ((JArray)ServerUser["deck"][0]["DeckCharacters"][0]["user_gadget_ids"]).Count == 2);
 	}
 
 	[Fact]
 	public void SubGameSetStartsALessonForTheFirstCharacter()
 	{
-		StartAt(Steps.SubGameSet, () => {
-			User.lesson[0].ForceInit(0);
-			ServerUser["lesson"][0]["status"] = -1;
-		});
+		StartAt(Steps.SubGameSet, user => user["lesson"][0]["status"] = -1);
 		MenuTutorialHost.Play(() => ServerStep == (int)Steps.SubGameClear && Shows("tutorial_subgameclear_001"));
 		JToken lesson = ServerUser["lesson"][0];
 		Assert.Equal(1, (int)lesson["status"]);
@@ -130,10 +125,7 @@ public class MenuTutorialTests : ServerTest
 	[Fact]
 	public void SubGameClearOfAFinishedLessonGoesStraightToItsResult()
 	{
-		StartAt(Steps.SubGameClear, () => {
-			User.lesson[0].LessonFinish();
-			ServerUser["lesson"][0]["status"] = 2;
-		});
+		StartAt(Steps.SubGameClear, user => user["lesson"][0]["status"] = 2);
 		PlaySubGameClear();
 		Assert.DoesNotContain("lesson/skip", server.Requests);
 		Assert.Null(UIMenuManager.GetInstance.GetLoadedUIMenu(UIMenuDefinitions.Menu.SubGame_ItemSelection));
@@ -165,13 +157,24 @@ public class MenuTutorialTests : ServerTest
 	}
 
 	[Fact]
-	public void FailedStepSaveKeepsTheStep()
+	public void AStepTheServerDidNotTakeIsSentAgainOnTheNextStart()
 	{
-		StartAt(Steps.RefreshLoginBonus, () => server.MaintenanceMessage = "down");
-		Run(() => server.Requests.Contains("user/tutorial_set") && !DialogManager.GetInstance.LoadingIconController.IsOpen, 30000);
-		EngineLoop.RunFrames(5, GameHost.FrameTime);
-		Assert.Equal(Steps.RefreshLoginBonus, TutorialManager.GetInstance.CurrentStep);
+		GameHost.Boot();
+		DataHost.Boot();
+		ServerUser["tutorial"] = (int)Steps.RefreshLoginBonus;
+		EngineLoop.Reset();
+		GameHost.Boot();
+		Run(() => User.tutorial == (int)Steps.RefreshLoginBonus);
+		server.MaintenanceMessage = "down";
+		Run(() => SceneManager.GetActiveScene().name == GameHost.MaintenanceSceneName, 30000);
+		Assert.Equal((int)Steps.RefreshLoginBonus, PlayerPrefsHelper.GetTutorialStep());
 		Assert.Equal(ApiConstants.TUTORIAL_END_STEP, PlayerPrefsHelper.GetLocalTutorialStep());
 		Assert.DoesNotContain("user/bonus", server.Requests);
+
+		server.MaintenanceMessage = null;
+		EngineLoop.Reset();
+		GameHost.Boot();
+		DataHost.Boot();
+		Run(() => ServerStep == ApiConstants.TUTORIAL_END_STEP);
 	}
 }

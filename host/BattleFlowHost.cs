@@ -98,7 +98,13 @@ public static class BattleFlowHost
 	// the next one plays the saved quest to its end, judges its sub-missions and is back in the main scene.
 	public static void Show()
 	{
-		WebModelData.GetInstance.UserInfos.tutorial = ApiConstants.TUTORIAL_END_STEP;
+		// The start does not play the tutorial through yet: the server takes the player as past it, and the game restarts.
+		if (WebModelData.GetInstance.UserInfos.tutorial < ApiConstants.TUTORIAL_END_STEP && DataHost.Server != null) {
+			DataHost.Server.GetUser(WebModelData.GetInstance.UserAccount.uuid)["tutorial"] = ApiConstants.TUTORIAL_END_STEP;
+			EngineLoop.Reset();
+			GameHost.Boot();
+			DataHost.Boot();
+		}
 		bool isSaved = OpenMainScene(true);
 		if (isSaved) {
 			Debug.Log("Host: the game offers a saved quest; the player takes it up");

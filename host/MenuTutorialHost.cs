@@ -36,7 +36,7 @@ public static class MenuTutorialHost
 	static readonly Type[] SceneParts =
 	{
 		typeof(TutorialManager), typeof(TutorialUIController), typeof(MainUI_PortalController), typeof(MainSceneAccessoryController),
-		typeof(CommonRessourceHolder), typeof(BattleQuestStarter), typeof(SaveManager), typeof(SubGameManager), typeof(ADVCheckController), typeof(AdjustStarter),
+		typeof(CommonRessourceHolder), typeof(BattleQuestStarter), typeof(SubGameManager), typeof(ADVCheckController), typeof(AdjustStarter),
 		typeof(SubTutorial_Intro), typeof(SubTutorial_Gacha), typeof(SubTutorial_Quest), typeof(SubTutorial_DeckEdit), typeof(SubTutorial_SubGameSet),
 		typeof(SubTutorial_SubGameClear), typeof(SubTutorial_Outro), typeof(SubTutorial_RefreshLoginBonus), typeof(SaveManager), typeof(MainSceneController),
 		typeof(MainUI_CardEntryContainer), typeof(MainUI_GadgetEntryContainer),

@@ -60,6 +60,8 @@ public static class MenuTutorialHost
 			Fill(prefab.GetComponent(menu.Value), prefab);
 			EngineLoop.RegisterResource(UIMenuDefinitions.GetPrefabPath(menu.Key), prefab);
 		}
+		// A quest entry is tapped as a whole.
+		Prefab(typeof(UIQuestEntry)).gameObject.AddComponent<Button>();
 		foreach (string animation in GachaAnimations) {
 			EngineLoop.RegisterResource(animation, EngineLoop.NewPrefab(animation, typeof(RectTransform), typeof(Animator)));
 		}

@@ -1,14 +1,40 @@
+using Models;
+using System.Collections.Generic;
+using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Asks how to play the selected quest; playing alone goes on to the choice of a support.
+/// Shows the selected quest's mission and its three sub-missions and asks how to play it; playing
+/// alone goes on to the choice of a support.
 /// </summary>
 public class MainUI_QuestConfirmationController : AUIMenuEventListener
 {
 	public Button SoloButton;
+	public UIQuestMissionEntry MissionEntry;
+	public UIQuestSubMissionEntry SubMissionEntryPrefab;
+	public Transform SubMissionHolder;
+
+	public List<UIQuestSubMissionEntry> SubMissionEntries = new List<UIQuestSubMissionEntry>();
 
 	private void Awake()
 	{
 		SoloButton.onClick.AddListener(() => MonoSingleton<UIMenuManager>.GetInstance.OpenMenu(UIMenuDefinitions.Menu.Quest_SupportSelection));
+		for (int i = 0; i < 3; i++)
+		{
+			SubMissionEntries.Add(Instantiate(SubMissionEntryPrefab, SubMissionHolder, false));
+		}
+	}
+
+	public override void OnMenuActivate()
+	{
+		base.OnMenuActivate();
+		MasterData_Quest quest = MonoSingleton<WebModelData>.GetInstance.CurrentQuestModel.SelectedQuest;
+		MasterData_Quest_SubMissions subMissions = MonoSingleton<WebModelData>.GetInstance.MasterData.QuestSubMissions;
+		MissionEntry.Initialize(quest.QuestMission);
+		int[] subMissionIds = { quest.sub_mission_id_1, quest.sub_mission_id_2, quest.sub_mission_id_3 };
+		for (int i = 0; i < subMissionIds.Length; i++)
+		{
+			SubMissionEntries[i].Initialize(subMissions.GetSubMissionForSubMissionID(subMissionIds[i]));
+		}
 	}
 }

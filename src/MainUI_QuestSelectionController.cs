@@ -3,24 +3,28 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 
 /// <summary>
-/// The main quests the user may play; a tap selects the quest and asks how to play it.
+/// The open main quests, each an entry that shows whether it is cleared; a locked quest cannot be
+/// tapped, a tap on another selects it and asks how to play it.
 /// </summary>
 public class MainUI_QuestSelectionController : AUIMenuEventListener
 {
-	public Button QuestEntryPrefab;
+	public UIQuestEntry QuestEntryPrefab;
 
-	public List<Button> CurrentQuests = new List<Button>();
+	public List<UIQuestEntry> CurrentQuests = new List<UIQuestEntry>();
 
 	public override void OnMenuActivate()
 	{
 		base.OnMenuActivate();
 		CurrentQuests.ForEach(x => Destroy(x.gameObject));
 		CurrentQuests.Clear();
-		foreach (MasterData_Quest quest in MonoSingleton<WebModelData>.GetInstance.MasterData.Quests.Quests.FindAll(x => x.IsOpen && x.IsUnlocked))
+		foreach (MasterData_Quest quest in MonoSingleton<WebModelData>.GetInstance.MasterData.Quests.Quests.FindAll(x => x.IsOpen))
 		{
-			Button entry = Instantiate(QuestEntryPrefab, transform, false);
+			UIQuestEntry entry = Instantiate(QuestEntryPrefab, transform, false);
 			entry.name = quest.name;
-			entry.onClick.AddListener(() => OnTap_Quest(quest));
+			entry.Initialize(quest);
+			Button button = entry.GetComponent<Button>();
+			button.interactable = quest.IsUnlocked;
+			button.onClick.AddListener(() => OnTap_Quest(quest));
 			CurrentQuests.Add(entry);
 		}
 	}

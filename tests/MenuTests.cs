@@ -174,6 +174,27 @@ public class MenuTests : ServerTest
 	}
 
 	[Fact]
+	public void QuestListShowsClearedAndLockedEntriesAndTheConfirmationItsMissions()
+	{
+		OpenMainScene(user => ((JArray)user["quest"]).Add(new JObject { ["quest_id"] = 1, ["total_cnt"] = 1, ["win_cnt"] = 1 }));
+		TapThen(Find<MainUI_PortalController>().QuestButton, () => Find<MainUI_QuestCategoryController>() != null);
+		TapThen(Find<MainUI_QuestCategoryController>().MainQuestButton, () => Find<MainUI_QuestSelectionController>()?.CurrentQuests.Count > 0);
+		List<UIQuestEntry> quests = Find<MainUI_QuestSelectionController>().CurrentQuests;
+		Assert.Equal(new[] { true, false, false }, quests.ConvertAll(x => x.ClearIcon.activeSelf));
+		Assert.Equal(new[] { true, true, false }, quests.ConvertAll(x => x.GetComponent<Button>().interactable));
+		// The Old Castle's drop campaign has no end.
+		Assert.True(quests[2].Campaign_Drop.gameObject.activeSelf);
+		TapThen(quests[2], () => true);
+		Assert.Null(Find<MainUI_QuestConfirmationController>());
+
+		TapThen(quests[1], () => Find<MainUI_QuestConfirmationController>() != null);
+		MainUI_QuestConfirmationController confirmation = Find<MainUI_QuestConfirmationController>();
+		Assert.Equal("Defeat the boss", confirmation.MissionEntry.Text.text);
+		Assert.Equal(new[] { true, true, false }, confirmation.SubMissionEntries.ConvertAll(x => x.DataContainer.activeSelf));
+		Assert.Equal("Find a treasure", confirmation.SubMissionEntries[1].Text.text);
+	}
+
+	[Fact]
 	public void ConfirmedCardSortAndFilterOrderTheInventory()
 	{
 		Login();

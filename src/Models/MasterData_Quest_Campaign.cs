@@ -19,14 +19,14 @@ namespace Models
 		public Types Type { get { return (Types)this.type; } }
 
 		/// <summary>
-		/// Running at the current server time: opened_at included, closed_at excluded.
+		/// Running at the current server time: opened_at included, closed_at excluded; a closed_at of 0 sets no end.
 		/// </summary>
 		public bool IsValid
 		{
 			get
 			{
 				long now = ApiManager.GetCurrentServerTimeStamp();
-				return this.opened_at <= now && now < this.closed_at;
+				return this.opened_at <= now && (this.closed_at == 0 || now < this.closed_at);
 			}
 		}
 	}

@@ -15,7 +15,7 @@ public static class BattleFlowHost
 	{
 		BattleHost.BuildScene();
 		AIHost.BuildScene(EnemyModelId);
-		GameObject flow = new GameObject("BattleFlow", typeof(BattleDropManager), typeof(BattleSubMissionManager), typeof(BattleNetworkManager),
+		GameObject flow = new GameObject("BattleFlow", typeof(BattleSubMissionManager), typeof(BattleNetworkManager),
 			typeof(EndGameWatcher), typeof(SaveManager), typeof(TutorialManager), typeof(BattleTutorialManager), typeof(BattleSceneController));
 		MenuTutorialHost.Fill(flow.GetComponent<TutorialManager>(), flow);
 		GameHost.Child(flow, "BattleUI", typeof(BattleUIController)).GetComponent<BattleUIController>().InputModeContainer = GameHost.Child(flow, "InputMode");

@@ -85,12 +85,13 @@ public static class BattleHost
 		return root.GetComponent<EntityContainer>();
 	}
 
-	// The battle scene's managers, camera and spawn points (the player's at the origin, the enemy's ahead).
+	// The battle scene's managers with the drops' prefab, camera and spawn points (the player's at the origin, the enemy's ahead).
 	public static void BuildScene()
 	{
-		new GameObject("BattleManagers", typeof(BattlePhaseManager), typeof(PlayerManager), typeof(EnemyManager), typeof(DamageManager),
+		GameObject managers = new GameObject("BattleManagers", typeof(BattlePhaseManager), typeof(PlayerManager), typeof(EnemyManager), typeof(DamageManager),
 			typeof(BattleFXManager), typeof(BattleStatisticsManager), typeof(BattleCutInManager), typeof(BattleSoundManager),
-			typeof(BattleGameManager), typeof(InputManager), typeof(BattleDebugUIController));
+			typeof(BattleGameManager), typeof(InputManager), typeof(BattleDebugUIController), typeof(BattleDropManager));
+		managers.GetComponent<BattleDropManager>().DropObjectPrefab = EngineLoop.NewPrefab("Drop", typeof(BattleDropObject)).GetComponent<BattleDropObject>();
 		new GameObject("BattleCamera", typeof(BattleCameraController), typeof(Camera));
 		PlayerManager players = PlayerManager.GetInstance;
 		players.PlayerEntityContainerPrefab = BuildFighterPrefab("Fighter", BuildModelPrefab("FighterModel"));

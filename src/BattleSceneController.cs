@@ -64,12 +64,16 @@ public class BattleSceneController : SimpleSingleton<BattleSceneController>
 	}
 
 	/// <summary>
-	/// A quest started on the server (a test battle of the debug map test was not) sends its result
-	/// with the sub-missions cleared, and takes back the user's quest progress; a won tutorial battle
-	/// ends its tutorial step.
+	/// Once a won battle's drops are picked up, a quest started on the server (a test battle of the
+	/// debug map test was not) sends its result with the sub-missions cleared, and takes back the
+	/// user's quest progress; a won tutorial battle ends its tutorial step.
 	/// </summary>
 	private IEnumerator EndQuest_IE(bool isWin)
 	{
+		while (isWin && FindObjectOfType<BattleDropObject>() != null)
+		{
+			yield return null;
+		}
 		SimpleSingleton<SaveManager>.GetInstance.ClearSave();
 		string questUUID = MonoSingleton<WebModelData>.GetInstance.CurrentQuestModel.Data.QuestUUID;
 		bool isSent = string.IsNullOrEmpty(questUUID);

@@ -28,6 +28,7 @@ public class EnemyManager : SimpleSingleton<EnemyManager>
 		}
 		ActiveEnemies.Add(enemy);
 		enemy.Entity.DeathController.OnUnspawn += () => enemy.Entity.gameObject.SetActive(false);
+		enemy.Entity.DeathController.OnDeath += () => SimpleSingleton<BattleDropManager>.GetInstance.DropFrom(enemy);
 		enemy.Loader.WakeUp();
 		return true;
 	}

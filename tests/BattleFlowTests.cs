@@ -199,10 +199,30 @@ public class BattleFlowTests : ServerTest
 		EngineLoop.Step(GameHost.FrameTime);
 		Assert.Equal(new[] { false, false, true }, judge());
 
+		// The enemy drops its group's treasure, which the fighter picks up before the end.
 		KillEnemies();
-		BattleDropManager.GetInstance.ObtainDrop(MasterData.DropObjects.DropObjects[0], false);
-		Run(() => Phase == BattlePhaseManager.States.Win);
+		Run(() => Phase == BattlePhaseManager.States.Win && UnityEngine.Object.FindObjectOfType<BattleDropObject>() == null);
+		BattleStatisticsManager.StatisticData statistics = BattleStatisticsManager.GetInstance.Statistics;
+		Assert.Equal(new[] { 1, 1 }, new[] { statistics.TotalTreasure, statistics.TakenTreasure });
 		Assert.Equal(new[] { true, true, true }, judge());
+	}
+
+	// The quest asks for one item 3, which the enemy drops: it is won once the fighter has picked it up.
+	[Fact]
+	public void AnItemQuestIsWonByPickingUpItsItems()
+	{
+		MasterData_Quest_Mission mission = MasterData.QuestMissions.GetMissionForMissionID(1);
+		mission.objective_type = (int)MasterData_Quest_Mission.ObjectiveTypes.ItemCollection;
+		mission.value1 = 1;
+		mission.value2 = 3;
+		MasterData.DropObjects.DropObjects[0].object_type = (int)ApiConstants.ObjectTypes.Item;
+		OverrideMaps("Map_Tutorial");
+		BattleFlowHost.StartQuest(1);
+		KillEnemies();
+		EngineLoop.Step(GameHost.FrameTime);
+		Assert.Equal(BattlePhaseManager.States.Battle, Phase);
+		Run(() => Phase == BattlePhaseManager.States.Win);
+		Assert.Equal(1, BattleDropManager.GetInstance.ObjectiveItemCount);
 	}
 
 	[Fact]

@@ -38,6 +38,7 @@ namespace Models
 		public MasterData_Achievement_Conjunctions Achievement_Conjunctions = new MasterData_Achievement_Conjunctions();
 		public MasterData_Enemies Enemies = new MasterData_Enemies();
 		public MasterData_DropObjects DropObjects = new MasterData_DropObjects();
+		public MasterData_DropGroups DropGroups = new MasterData_DropGroups();
 		public MasterData_Versions Versions = new MasterData_Versions();
 
 		/// <summary>
@@ -53,7 +54,7 @@ namespace Models
 					PassiveSkillEffects, Gadgets, Items, Stones, Tickets, Quests, QuestMissions,
 					QuestSubMissions, QuestCampaigns, Areas, Chapters, MapGroups, Advs, Configs, Lessons,
 					LessonTimes, Gachas, GachaPrices, GachaEffects, Achievements, Achievement_Conjunctions,
-					Enemies, DropObjects
+					Enemies, DropObjects, DropGroups
 				};
 			}
 		}

@@ -1,0 +1,7 @@
+namespace Models
+{
+	[System.Serializable]
+	public class MasterData_DropGroup : master_drop_groups_data
+	{
+	}
+}

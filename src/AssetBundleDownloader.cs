@@ -30,6 +30,11 @@ public class AssetBundleDownloader : MonoSingleton<AssetBundleDownloader>
 		return Path.Combine(CacheFolder, assetBundleName);
 	}
 
+	public bool IsDownloading
+	{
+		get { return inProgress.Count > 0; }
+	}
+
 	public bool HasErrorForBundle(string assetBundleName, out string error)
 	{
 		return errors.TryGetValue(assetBundleName, out error);

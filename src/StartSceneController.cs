@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The start scene's script: the version check, the master data update, the agreement to the terms
-/// on the first boot, the login, then the main scene. A reset of the game comes back here and runs
+/// on the first boot, the login, then the asset bundle scene, which goes on to the main scene. A reset of the game comes back here and runs
 /// it again.
 /// </summary>
 public class StartSceneController : MonoBehaviour
@@ -50,6 +50,6 @@ public class StartSceneController : MonoBehaviour
 		{
 			yield return null;
 		}
-		WorldManager.LoadLevel(MainSceneName);
+		WorldManager.LoadLevel(AssetBundleSceneController.SceneName);
 	}
 }

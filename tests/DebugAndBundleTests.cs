@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -13,7 +14,7 @@ public class DebugAndBundleTests : WorldTest
 	GameServer server;
 
 	// Serves the given bundle files ("name" -> lines) under assetbundles/android/, the manifest among them.
-	void ServeBundles(params string[] files)
+	void ServeBundleFiles(params string[] files)
 	{
 		StartServer();
 		string folder = Path.Combine(server.BundleFolder, "android");
@@ -21,7 +22,11 @@ public class DebugAndBundleTests : WorldTest
 		for (int i = 0; i < files.Length; i += 2) {
 			File.WriteAllText(Path.Combine(folder, files[i] + ".u3d"), files[i + 1]);
 		}
-		AssetBundleManager.Reset();
+	}
+
+	void ServeBundles(params string[] files)
+	{
+		ServeBundleFiles(files);
 		AssetBundleDownloader.GetInstance.DownloadManifest();
 		Run(() => AssetBundleManager.IsReady, Network);
 	}
@@ -34,13 +39,26 @@ public class DebugAndBundleTests : WorldTest
 
 	public override void Dispose()
 	{
-		AssetBundleManager.Reset();
 		AssetBundleSettings.FallbackOnResources = true;
 		if (server != null) {
 			server.Stop();
 			Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
 		}
 		base.Dispose();
+	}
+
+	[Fact]
+	public void AssetBundleSceneDownloadsTheBundlesThenGoesToTheMainScene()
+	{
+		ServeBundleFiles("android", "ui_icons: static_common\nstatic_common:", "ui_icons", "UI/Icons/star", "static_common", "Fonts/main");
+		DebugHost.RegisterScenes();
+		EngineLoop.RegisterScene(StartSceneController.MainSceneName, () => new GameObject("Main"));
+		SceneManager.LoadScene(AssetBundleSceneController.SceneName);
+		Run(() => SceneManager.GetActiveScene().name == StartSceneController.MainSceneName, Network);
+
+		Assert.Equal("static_common", Assert.Single(AssetBundleManager.GetAllLoadedBundleContainers()).Bundle.name);
+		Assert.True(File.Exists(Path.Combine(DataPath, "AssetBundles", "ui_icons")));
+		Assert.True(AssetBundleManager.IsReady);
 	}
 
 	[Fact]

@@ -18,6 +18,8 @@ public abstract class WorldTest : IDisposable
 	{
 		EngineLoop.Reset();
 		PhotonServer.Reset();
+		AssetBundleManager.Reset();
+		ResourceLoader.ClearAssets();
 		EngineLoop.SetPersistentDataPath(DataPath);
 	}
 

@@ -19,7 +19,6 @@ public static class Program
 		GameHost.Boot();
 		DataHost.Boot();
 		MenuTutorialHost.Show();
-		BattleHost.Show();
 		BattleFlowHost.Show();
 		DebugHost.Show();
 

@@ -6,6 +6,8 @@ using UnityEngine.UI;
 public class DialogAgeConfirmationController : ADialog
 {
     public InputField BirthdayInput;
+    public Button YESButton;
+    public Button NOButton;
 
     /// <summary>
     /// Used both as the exact parse format and as the input length limit (8 characters).
@@ -20,6 +22,11 @@ public class DialogAgeConfirmationController : ADialog
 
     protected override void Awake()
     {
+        BirthdayInput = MakePart(BirthdayInput, "BirthdayInput");
+        YESButton = MakePart(YESButton, "YESButton");
+        NOButton = MakePart(NOButton, "NOButton");
+        YESButton.onClick.AddListener(OnTap_Yes);
+        NOButton.onClick.AddListener(OnTap_NO);
         BirthdayInput.characterLimit = DefaultString.Length;
         
         base.Awake();

@@ -16,6 +16,13 @@ public class DialogManager : MonoSingleton<DialogManager>
 	public DialogCardDetailController CardDetailController;
 	public DialogGadgetDetailController GadgetDetailController;
 	public DialogInventorySortController InventorySortController;
+	public DialogAgeConfirmationController AgeConfirmationController;
+	public DialogAgreementController ShopUnderageController;
+
+	/// <summary>
+	/// Younger buyers confirm first that they may buy.
+	/// </summary>
+	private const int ShopAdultAge = 18;
 
 	private int loadingIconCount;
 
@@ -33,6 +40,8 @@ public class DialogManager : MonoSingleton<DialogManager>
 		this.CardDetailController = this.MakeDialog(this.CardDetailController, "DialogCardDetail");
 		this.GadgetDetailController = this.MakeDialog(this.GadgetDetailController, "DialogGadgetDetail");
 		this.InventorySortController = this.MakeDialog(this.InventorySortController, "DialogInventorySort");
+		this.AgeConfirmationController = this.MakeDialog(this.AgeConfirmationController, "DialogAgeConfirmation");
+		this.ShopUnderageController = this.MakeDialog(this.ShopUnderageController, "DialogShopUnderage");
 	}
 
 	private T MakeDialog<T>(T dialog, string dialogName) where T : ADialog
@@ -100,9 +109,27 @@ public class DialogManager : MonoSingleton<DialogManager>
 	}
 
 	/// <summary>
-	/// The shop, with the purchase currency the user holds.
+	/// The shop, with the purchase currency the user holds; it asks the birthday when none is kept,
+	/// and a minor confirms first.
 	/// </summary>
 	public static void OpenDialog_Shop()
+	{
+		int age;
+		if (!DialogAgeConfirmationController.GetAgeFromBirthdayInput(PlayerPrefsHelper.GetBirthday(), out age))
+		{
+			GetInstance.AgeConfirmationController.Open(OpenDialog_Shop, null);
+		}
+		else if (age < ShopAdultAge)
+		{
+			GetInstance.ShopUnderageController.Open_ShopUnderageConfirmation(OpenShop, null);
+		}
+		else
+		{
+			OpenShop();
+		}
+	}
+
+	private static void OpenShop()
 	{
 		int count = MonoSingleton<WebModelData>.GetInstance.UserInfos.GetTotalPurchaseItemCount();
 		GetInstance.ShopController.OpenDialog(Localization.Get("Dialog_Shop_Title"), string.Format(Localization.Get("Dialog_Shop_Content"), count), null);

@@ -81,6 +81,14 @@ public static class PlayerPrefsHelper
 	/// <summary>
 	/// The birthday as the player typed it (yyyyMMdd).
 	/// </summary>
+	/// <summary>
+	/// Empty while no birthday was kept.
+	/// </summary>
+	public static string GetBirthday()
+	{
+		return GetStringValue(KEY_Birthday, string.Empty);
+	}
+
 	public static void SetBirthday(string birthday)
 	{
 		SetStringValue(KEY_Birthday, birthday);

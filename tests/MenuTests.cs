@@ -195,6 +195,44 @@ public class MenuTests : ServerTest
 	}
 
 	[Fact]
+	public void ShopAsksTheBirthdayOnceAndRefusesAnInvalidOne()
+	{
+		// No crystals left: a draw offers the shop.
+		OpenMainScene(user => user["item"][0]["num"] = 0);
+		DialogManager dialogs = DialogManager.GetInstance;
+		DialogAgeConfirmationController age = dialogs.AgeConfirmationController;
+		Action openShop = () => {
+			TapThen(Find<MainUI_PortalController>().GachaButton, () => Find<MainUI_GachaController>()?.GachaEntries.Count > 0);
+			TapThen(Find<MainUI_GachaController>().GachaEntries[0].Buttons[0].Button, () => dialogs.YESNOController.IsOpen);
+			TapThen(dialogs.YESNOController.YESButton, () => dialogs.YESNOController.IsOpen);
+			TapThen(dialogs.YESNOController.YESButton, () => !dialogs.YESNOController.IsOpen);
+		};
+		Action<string> enter = birthday => {
+			age.BirthdayInput.text = birthday;
+			TapThen(age.YESButton, () => dialogs.YESNOController.IsOpen);
+			TapThen(dialogs.YESNOController.YESButton, () => !dialogs.YESNOController.IsOpen);
+		};
+		openShop();
+		Assert.True(age.IsOpen);
+		enter("20001340");
+		Assert.Equal(Localization.Get("Dialog_Birthday_Invalid"), dialogs.OKController.ContentText.text);
+		Assert.True(age.IsOpen);
+		Assert.False(dialogs.ShopController.IsOpen);
+		TapThen(dialogs.OKController.Button, () => !dialogs.OKController.IsOpen);
+
+		// A minor confirms first, this time and the next, without a second birthday.
+		enter(DateTime.UtcNow.AddYears(-10).ToString("yyyyMMdd"));
+		for (int time = 0; time < 2; time++) {
+			Assert.False(age.IsOpen);
+			Assert.Equal(Localization.Get("Dialog_ShopUnderage_Title"), dialogs.ShopUnderageController.TitleText.text);
+			TapThen(dialogs.ShopUnderageController.YESButton, () => dialogs.ShopController.IsOpen);
+			TapThen(dialogs.ShopController.Button, () => !dialogs.ShopController.IsOpen);
+			if (time == 0)
+				openShop();
+		}
+	}
+
+	[Fact]
 	public void ConfirmedCardSortAndFilterOrderTheInventory()
 	{
 		Login();

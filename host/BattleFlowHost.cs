@@ -9,8 +9,9 @@ public static class BattleFlowHost
 	public const int EnemyModelId = 201;
 
 
-	// The quest's battle scene: the battle's and the enemies' parts, the quest's flow and tutorials, then the map
-	// loader, which puts the first map in place; the decks come in on its spawn points.
+	// The quest's battle scene: the battle's and the enemies' parts, the quest's flow and tutorials, the map of each map
+	// group with its level design and one enemy, then the map loader, which puts the first map in place; the decks come
+	// in on its spawn points.
 	static void BuildScene()
 	{
 		BattleHost.BuildScene();
@@ -27,16 +28,15 @@ public static class BattleFlowHost
 		tutorialUI.SetActive(false);
 		MenuTutorialHost.Fill(tutorialUI.AddComponent<TutorialUIController>(), tutorialUI);
 		tutorialUI.SetActive(true);
-		GameHost.Child(flow, "Maps", typeof(BattleMapLoader));
-	}
-
-	// The battle scene, and the map of each map group with its level design and one enemy.
-	public static void RegisterScenes()
-	{
-		EngineLoop.RegisterScene(BattleQuestStarter.BattleSceneName, BuildScene);
 		foreach (Models.MasterData_MapGroup mapGroup in WebModelData.GetInstance.MasterData.MapGroups.MapGroups) {
 			EngineLoop.RegisterResource(BattleMapLoader.MapResourceFolder + mapGroup.map_id, AIHost.NewLevelMap(mapGroup.map_id, EnemyModelId));
 		}
+		GameHost.Child(flow, "Maps", typeof(BattleMapLoader));
+	}
+
+	public static void RegisterScenes()
+	{
+		EngineLoop.RegisterScene(BattleQuestStarter.BattleSceneName, BuildScene);
 	}
 
 	static Transform Shown<T>(Func<T, Transform> part) where T : UnityEngine.Object
@@ -71,7 +71,6 @@ public static class BattleFlowHost
 	// The main scene, where the game offers a quest left saved: the player takes it up or turns it down. True if offered.
 	public static bool OpenMainScene(bool takeUp)
 	{
-		RegisterScenes();
 		MenuTutorialHost.LoadMainScene();
 		EngineLoop.RunFrames(5, GameHost.FrameTime);
 		DialogYESNOController offer = UnityEngine.Object.FindObjectOfType<DialogYESNOController>();

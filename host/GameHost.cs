@@ -24,6 +24,7 @@ public static class GameHost
 		EngineLoop.RegisterScene(HomeSceneName, () => new GameObject("Loader").AddComponent<LoadingLockHolder>());
 		MenuTutorialHost.RegisterMainScene();
 		DebugHost.RegisterScenes();
+		BattleFlowHost.RegisterScenes();
 	}
 
 	// The start scene: the boot objects that live across scenes (made once: a reset comes back to this scene),

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Models;
-using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 using Actions = BattleTutorialManager.Actions;
@@ -10,25 +9,17 @@ using Steps = TutorialManager.TutorialSteps;
 [Collection("World")]
 public class BattleFlowTests : ServerTest
 {
+	// A player past the tutorial.
 	public BattleFlowTests()
 	{
-		Boot();
+		BootAndRestart(user => user["tutorial"] = ApiConstants.TUTORIAL_END_STEP);
 	}
 
-	JObject ServerUser { get { return server.GetUser(WebModelData.GetInstance.UserAccount.uuid); } }
-
-	// Logs in as a player past the tutorial.
-	void Boot()
-	{
-		GameHost.Boot();
-		DataHost.Boot();
-		ServerUser["tutorial"] = WebModelData.GetInstance.UserInfos.tutorial = ApiConstants.TUTORIAL_END_STEP;
-	}
-
-	void Restart()
+	static void Restart()
 	{
 		EngineLoop.Reset();
-		Boot();
+		GameHost.Boot();
+		DataHost.Boot();
 	}
 
 	static MasterDataContainer MasterData { get { return WebModelData.GetInstance.MasterData; } }
@@ -236,13 +227,11 @@ public class BattleFlowTests : ServerTest
 		Assert.Equal(new[] { 2, 3 }, BattleSubMissionManager.GetInstance.subMissions.ConvertAll(x => x.Index));
 	}
 
-	// Starts the battle of the tutorial step as the tutorial manager does, and taps through its hints until the condition holds.
+	// The next run of a player at the tutorial step: the main scene starts its battle; taps through its hints until the condition holds.
 	void PlayTutorialBattle(Steps step, Func<bool> until)
 	{
-		WebModelData.GetInstance.UserInfos.tutorial = (int)step;
-		BattleFlowHost.RegisterScenes();
-		new GameObject("Home", typeof(BattleQuestStarter), typeof(SaveManager), typeof(TutorialManager));
-		TutorialManager.GetInstance.TryLaunchNextTutorial();
+		ServerUser["tutorial"] = (int)step;
+		Restart();
 		BattleFlowHost.WaitForEnemies();
 		MenuTutorialHost.Play(until);
 	}
@@ -268,6 +257,14 @@ public class BattleFlowTests : ServerTest
 		BattleTutorialManager.GetInstance.SetActionCompleted(Actions.Attack);
 		MenuTutorialHost.Play(() => Shows("tutorial_battle001_end_001"));
 		Assert.Equal(Actions.None, CurrentAction);
+
+		// Won, the battle ends the tutorial's step and goes back to the main scene.
+		MenuTutorialHost.Play(() => !TutorialUI.Frame.gameObject.activeSelf);
+		KillEnemies();
+		BattleFlowHost.WaitForEnemies();
+		KillEnemies();
+		Run(() => SceneHelper.IsCurrentSceneName(MenuTutorialHost.MainSceneName));
+		Assert.Equal((int)Steps.ADV_001, (int)ServerUser["tutorial"]);
 	}
 
 	[Fact]

@@ -100,6 +100,7 @@ public static class BattleFlowHost
 		// The start does not play the tutorial through yet: the server takes the player as past it, and the game restarts.
 		if (WebModelData.GetInstance.UserInfos.tutorial < ApiConstants.TUTORIAL_END_STEP && DataHost.Server != null) {
 			DataHost.Server.GetUser(WebModelData.GetInstance.UserAccount.uuid)["tutorial"] = ApiConstants.TUTORIAL_END_STEP;
+			Debug.Log("Host: the server takes the player as past the tutorial; the game restarts");
 			EngineLoop.Reset();
 			GameHost.Boot();
 			DataHost.Boot();

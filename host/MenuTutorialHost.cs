@@ -181,7 +181,10 @@ public static class MenuTutorialHost
 		Component prefab;
 		if (!prefabs.TryGetValue(type, out prefab)) {
 			GameObject prefabObject = EngineLoop.NewPrefab(type.Name, typeof(RectTransform), typeof(Image));
-			prefab = prefabObject.GetComponent(type) ?? prefabObject.AddComponent(type);
+			prefab = prefabObject.GetComponent(type);
+			if (prefab == null) {
+				prefab = prefabObject.AddComponent(type);
+			}
 			prefabs[type] = prefab;
 			Fill(prefab, prefabObject);
 		}
@@ -203,7 +206,11 @@ public static class MenuTutorialHost
 					value = Prefab(type);
 				}
 				else if (type == typeof(Button) && field.Name == "Button") {
-					value = owner.GetComponent<Button>() ?? owner.AddComponent<Button>();
+					Button ownButton = owner.GetComponent<Button>();
+					if (ownButton == null) {
+						ownButton = owner.AddComponent<Button>();
+					}
+					value = ownButton;
 				}
 				else if (type == typeof(Button) || type == typeof(Transform) || type == typeof(RectTransform)) {
 					GameObject button = Child(owner, field.Name, typeof(Image), typeof(Button));

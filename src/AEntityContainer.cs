@@ -18,7 +18,14 @@ public abstract class AEntityContainer : MonoBehaviour
 
 	public EntityController Entity
 	{
-		get { return entity ?? (entity = GetComponentInChildren<EntityController>(true)); }
+		get
+		{
+			if (entity == null)
+			{
+				entity = GetComponentInChildren<EntityController>(true);
+			}
+			return entity;
+		}
 	}
 
 	public EntityContainer_Input Input

@@ -15,7 +15,11 @@ public abstract class AProjectile : MonoBehaviour
 		Transform start = from != null ? from.LocalTransform : attack.transform;
 		if (from != null && from.ModelLoader.ModelInfos != null && from.ModelLoader.ModelInfos.ModelBoneAttacher != null)
 		{
-			start = from.ModelLoader.ModelInfos.ModelBoneAttacher.GetTransformForBone(attack.BoneFROM) ?? start;
+			Transform bone = from.ModelLoader.ModelInfos.ModelBoneAttacher.GetTransformForBone(attack.BoneFROM);
+			if (bone != null)
+			{
+				start = bone;
+			}
 		}
 		// Detached so that it flies on when the attack's object is put away.
 		transform.SetParent(null, true);

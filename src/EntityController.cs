@@ -35,7 +35,17 @@ public class EntityController : MonoBehaviour
 		return field;
 	}
 
-	public AEntityContainer Container { get { return container ?? (container = GetComponentInParent<AEntityContainer>()); } }
+	public AEntityContainer Container
+	{
+		get
+		{
+			if (container == null)
+			{
+				container = GetComponentInParent<AEntityContainer>();
+			}
+			return container;
+		}
+	}
 	public EntityCharacteristicsController CharacteristicsController { get { return Get(ref characteristicsController); } }
 	public EntityDeathController DeathController { get { return Get(ref deathController); } }
 	public EntityAbilityController AbilityController { get { return Get(ref abilityController); } }

@@ -226,7 +226,14 @@ namespace NodeCanvas.Framework
 
 		public IBlackboard blackboard
 		{
-			get { return GetComponent<Blackboard>() ?? gameObject.AddComponent<Blackboard>(); }
+			get
+			{
+				Blackboard found = GetComponent<Blackboard>();
+				if (found == null) {
+					found = gameObject.AddComponent<Blackboard>();
+				}
+				return found;
+			}
 		}
 
 		public bool isRunning { get; private set; }

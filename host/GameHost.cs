@@ -20,6 +20,8 @@ public static class GameHost
 			root.GetComponent<MaintenanceSceneController>().MessageText = Child(root, "Message", typeof(Text)).GetComponent<Text>();
 		});
 		MenuTutorialHost.RegisterMainScene();
+		DebugHost.RegisterScenes();
+		BattleFlowHost.RegisterScenes();
 	}
 
 	// The start scene: the boot objects that live across scenes (made once: a reset comes back to this scene),

@@ -18,7 +18,14 @@ public abstract class AEntityContainer : MonoBehaviour
 
 	public EntityController Entity
 	{
-		get { return entity ?? (entity = GetComponentInChildren<EntityController>(true)); }
+		get
+		{
+			if (entity == null)
+			{
+				entity = GetComponentInChildren<EntityController>(true);
+			}
+			return entity;
+		}
 	}
 
 	public EntityContainer_Input Input
@@ -55,7 +62,11 @@ public abstract class AEntityContainer : MonoBehaviour
 	/// </summary>
 	public void SetOwner(PhotonPlayer owner, int viewID)
 	{
-		PhotonView view = Entity.GetComponent<PhotonView>() ?? Entity.gameObject.AddComponent<PhotonView>();
+		PhotonView view = Entity.GetComponent<PhotonView>();
+		if (view == null)
+		{
+			view = Entity.gameObject.AddComponent<PhotonView>();
+		}
 		view.viewID = viewID;
 		view.ownerId = owner != null ? owner.ID : 0;
 		Entity.NetworkController.SetOwner(view);

@@ -9,13 +9,15 @@ using Steps = TutorialManager.TutorialSteps;
 [Collection("World")]
 public class BattleFlowTests : ServerTest
 {
+	// A player past the tutorial.
 	public BattleFlowTests()
 	{
-		Boot();
+		BootAndRestart(user => user["tutorial"] = ApiConstants.TUTORIAL_END_STEP);
 	}
 
-	static void Boot()
+	static void Restart()
 	{
+		EngineLoop.Reset();
 		GameHost.Boot();
 		DataHost.Boot();
 	}
@@ -25,9 +27,19 @@ public class BattleFlowTests : ServerTest
 	static BattlePhaseManager.States Phase { get { return BattlePhaseManager.GetInstance.CurrentState; } }
 	static BattleMapLoader Maps { get { return BattleMapLoader.GetInstance; } }
 
+	// Once the battle has seen them come in.
 	static void KillEnemies()
 	{
+		EngineLoop.Step(GameHost.FrameTime);
 		EnemyManager.GetInstance.ActiveEnemies.ForEach(x => x.Entity.DeathController.Kill(false, Vector3.zero));
+	}
+
+	// The first quest, left saved on its second map.
+	static void ReachTheSecondMap()
+	{
+		BattleFlowHost.StartQuest(1);
+		KillEnemies();
+		BattleFlowHost.WaitForEnemies();
 	}
 
 	// The debug map test's pick of maps, which the battle plays instead of the quest's.
@@ -93,21 +105,68 @@ public class BattleFlowTests : ServerTest
 		KillEnemies();
 		BattleFlowHost.WaitForEnemies();
 
-		EngineLoop.Reset();
-		Boot();
-		BattleFlowHost.ResumeQuest();
+		Restart();
+		PlayerPrefsHelper.SetStringValue("KEY_SAVE_MYDECK_PLAYER_1", "{broken");
+		Assert.True(BattleFlowHost.OpenMainScene(true));
+		BattleFlowHost.WaitForEnemies();
 		unit = PlayerManager.GetInstance.MyPlayer.Entity;
 		Assert.Equal("Map_Tutorial_2", Maps.CurrentMapName);
 		Assert.Equal(hp, unit.CharacteristicsController.CurrHP);
+		Assert.Equal(1, BattleStatisticsManager.GetInstance.Statistics.KillCount);
 		Assert.True(unit.PassiveController.HasEffect(PassiveEffectData.PassiveEffects.PARAM_ATK_Up));
+		// The broken save of the second unit is refused: it comes back whole.
+		EntityCharacteristicsController second = PlayerManager.GetInstance.MyDeck.Players[1].Entity.CharacteristicsController;
+		Assert.Equal(second.MaxHP, second.CurrHP);
+	}
+
+	// Entered with taps from the main scene, the battle brings the deck in with its gadgets and starts by itself.
+	[Fact]
+	public void AQuestEnteredFromTheMenusFightsWithTheDecksGadgets()
+	{
+		BattleFlowHost.StartQuest(1);
+		// The first card's 100 HP and 20 ATK, and 10 HP and 5 ATK of its gadget.
+		EntityCharacteristicsController first = PlayerManager.GetInstance.MyDeck.Players[0].Entity.CharacteristicsController;
+		Assert.Equal(new[] { 110, 25 }, new[] { first.MaxHP, first.ATK });
+		Assert.Equal(2, PlayerManager.GetInstance.PlayerDecks.Count);
+	}
+
+	// Both maps cleared: the server counts the win, the next quest opens and the game is back in the main scene.
+	[Fact]
+	public void AWonQuestReachesTheServerOpensTheNextQuestAndLeavesNoSave()
+	{
+		ReachTheSecondMap();
+		KillEnemies();
+		Run(() => SceneHelper.IsCurrentSceneName(MenuTutorialHost.MainSceneName) && WorldManager.GetInstance.IsReady);
+		Assert.Equal(1, (int)ServerUser["quest"][0]["win_cnt"]);
+		Assert.True(MasterData.Quests.GetQuestForID(2).IsUnlocked);
+		Assert.False(SaveManager.GetInstance.HasValidSave());
+	}
+
+	[Fact]
+	public void ALostQuestLeavesNoSaveAndOpensNothing()
+	{
+		ReachTheSecondMap();
+		PlayerManager.GetInstance.PlayerDecks.ForEach(x => x.Players.ForEach(y => y.Entity.DeathController.Kill(false, Vector3.zero)));
+		Run(() => SceneHelper.IsCurrentSceneName(MenuTutorialHost.MainSceneName) && WorldManager.GetInstance.IsReady);
+		Assert.Equal(new[] { 1, 0 }, new[] { (int)ServerUser["quest"][0]["total_cnt"], (int)ServerUser["quest"][0]["win_cnt"] });
+		Assert.False(MasterData.Quests.GetQuestForID(2).IsUnlocked);
+		Assert.False(SaveManager.GetInstance.HasValidSave());
+	}
+
+	// The next run turns the saved quest down and starts anew: the old save is no longer offered.
+	[Fact]
+	public void StartingAnotherQuestInvalidatesTheOldSave()
+	{
+		ReachTheSecondMap();
+		Restart();
+		BattleFlowHost.StartQuest(1);
+		Assert.False(SaveManager.GetInstance.HasValidSave());
 	}
 
 	[Fact]
 	public void AnExpiredOrHalfWrittenSaveIsRefusedAndCleared()
 	{
-		BattleFlowHost.StartQuest(1);
-		KillEnemies();
-		BattleFlowHost.WaitForEnemies();
+		ReachTheSecondMap();
 		SaveManager save = SaveManager.GetInstance;
 		PlayerPrefsHelper.SetLongValue("KEY_SAVE_SERVER_TIME", ApiManager.GetCurrentServerTimeStamp() - 3600);
 		Assert.False(save.HasValidSave());
@@ -124,16 +183,37 @@ public class BattleFlowTests : ServerTest
 	public void TheQuestsSubMissionsAreJudgedAtTheEndOfTheBattle()
 	{
 		OverrideMaps("Map_Castle_1");
+		MasterData.Quests.GetQuestForID(3).unlock_quest_id = 0;
 		BattleFlowHost.StartQuest(3);
 		List<ASubMission> subMissions = BattleSubMissionManager.GetInstance.subMissions;
 		Func<bool[]> judge = () => subMissions.ConvertAll(x => x.IsSuccess()).ToArray();
 		EngineLoop.Step(GameHost.FrameTime);
 		Assert.Equal(new[] { false, false, true }, judge());
 
+		// The enemy drops its group's treasure, which the fighter picks up before the end.
 		KillEnemies();
-		BattleDropManager.GetInstance.ObtainDrop(MasterData.DropObjects.DropObjects[0], false);
-		Run(() => Phase == BattlePhaseManager.States.Win);
+		Run(() => Phase == BattlePhaseManager.States.Win && UnityEngine.Object.FindObjectOfType<BattleDropObject>() == null);
+		BattleStatisticsManager.StatisticData statistics = BattleStatisticsManager.GetInstance.Statistics;
+		Assert.Equal(new[] { 1, 1 }, new[] { statistics.TotalTreasure, statistics.TakenTreasure });
 		Assert.Equal(new[] { true, true, true }, judge());
+	}
+
+	// The quest asks for one item 3, which the enemy drops: it is won once the fighter has picked it up.
+	[Fact]
+	public void AnItemQuestIsWonByPickingUpItsItems()
+	{
+		MasterData_Quest_Mission mission = MasterData.QuestMissions.GetMissionForMissionID(1);
+		mission.objective_type = (int)MasterData_Quest_Mission.ObjectiveTypes.ItemCollection;
+		mission.value1 = 1;
+		mission.value2 = 3;
+		MasterData.DropObjects.DropObjects[0].object_type = (int)ApiConstants.ObjectTypes.Item;
+		OverrideMaps("Map_Tutorial");
+		BattleFlowHost.StartQuest(1);
+		KillEnemies();
+		EngineLoop.Step(GameHost.FrameTime);
+		Assert.Equal(BattlePhaseManager.States.Battle, Phase);
+		Run(() => Phase == BattlePhaseManager.States.Win);
+		Assert.Equal(1, BattleDropManager.GetInstance.ObjectiveItemCount);
 	}
 
 	[Fact]
@@ -147,13 +227,11 @@ public class BattleFlowTests : ServerTest
 		Assert.Equal(new[] { 2, 3 }, BattleSubMissionManager.GetInstance.subMissions.ConvertAll(x => x.Index));
 	}
 
-	// Starts the battle of the tutorial step as the tutorial manager does, and taps through its hints until the condition holds.
-	static void PlayTutorialBattle(Steps step, Func<bool> until)
+	// The next run of a player at the tutorial step: the main scene starts its battle; taps through its hints until the condition holds.
+	void PlayTutorialBattle(Steps step, Func<bool> until)
 	{
-		WebModelData.GetInstance.UserInfos.tutorial = (int)step;
-		BattleFlowHost.RegisterScenes();
-		new GameObject("Home", typeof(BattleQuestStarter), typeof(TutorialManager));
-		TutorialManager.GetInstance.TryLaunchNextTutorial();
+		ServerUser["tutorial"] = (int)step;
+		Restart();
 		BattleFlowHost.WaitForEnemies();
 		MenuTutorialHost.Play(until);
 	}
@@ -179,6 +257,14 @@ public class BattleFlowTests : ServerTest
 		BattleTutorialManager.GetInstance.SetActionCompleted(Actions.Attack);
 		MenuTutorialHost.Play(() => Shows("tutorial_battle001_end_001"));
 		Assert.Equal(Actions.None, CurrentAction);
+
+		// Won, the battle ends the tutorial's step and goes back to the main scene.
+		MenuTutorialHost.Play(() => !TutorialUI.Frame.gameObject.activeSelf);
+		KillEnemies();
+		BattleFlowHost.WaitForEnemies();
+		KillEnemies();
+		Run(() => SceneHelper.IsCurrentSceneName(MenuTutorialHost.MainSceneName));
+		Assert.Equal((int)Steps.ADV_001, (int)ServerUser["tutorial"]);
 	}
 
 	[Fact]

@@ -140,6 +140,98 @@ public class MenuTests : ServerTest
 		Assert.Equal(new[] { 4, 2 }, shown());
 	}
 
+	[Theory]
+	[InlineData(1, "Spend 5 to draw 1?")]
+	[InlineData(2, "Spend 3 to draw 1?")]
+	public void DrawPlaysTheRevealOfWhatItDrew(int gachaId, string question)
+	{
+		OpenMainScene();
+		TapThen(Find<MainUI_PortalController>().GachaButton, () => Find<MainUI_GachaController>()?.GachaEntries.Count > 0);
+		MainUI_GachaController gacha = Find<MainUI_GachaController>();
+		DialogYESNOController confirm = DialogManager.GetInstance.YESNOController;
+		TapThen(gacha.GachaEntries.Find(x => x.Gacha.gacha_id == gachaId).Buttons[0].Button, () => confirm.IsOpen);
+		Assert.Equal(question, confirm.ContentText.text);
+		TapThen(confirm.YESButton, () => Find<MainUI_GachaResultController>() != null);
+
+		var revealed = new List<string>();
+		ADialogObjectDetail[] details = { DialogManager.GetInstance.CardDetailController, DialogManager.GetInstance.GadgetDetailController };
+		Run(() => {
+			if (Find<MainUI_GachaResultController>().CloseButton.gameObject.activeInHierarchy)
+				return true;
+			Array.ForEach(details, x => { if (x.IsOpen && !revealed.Contains(x.NameText.text)) revealed.Add(x.NameText.text); });
+			GameObject tap = MenuTutorialHost.GachaResultTap();
+			if (tap != null)
+				EngineLoop.Tap(tap);
+			return false;
+		});
+		List<string> drawn = gacha.APIController.NewCards.ConvertAll(x => x.Card.card_name);
+		drawn.AddRange(gacha.APIController.NewGadgets.ConvertAll(x => x.Gadget.gadget_name));
+		Assert.Single(drawn);
+		Assert.Equal(drawn, revealed);
+		// What was drawn joins the lists.
+		Assert.Equal(User.card.Count, MainUI_CardEntryContainer.GetInstance.GetEntries().Count);
+		Assert.Equal(User.gadget.Count, MainUI_GadgetEntryContainer.GetInstance.GetEntries().Count);
+	}
+
+	[Fact]
+	public void QuestListShowsClearedAndLockedEntriesAndTheConfirmationItsMissions()
+	{
+		OpenMainScene(user => ((JArray)user["quest"]).Add(new JObject { ["quest_id"] = 1, ["total_cnt"] = 1, ["win_cnt"] = 1 }));
+		TapThen(Find<MainUI_PortalController>().QuestButton, () => Find<MainUI_QuestCategoryController>() != null);
+		TapThen(Find<MainUI_QuestCategoryController>().MainQuestButton, () => Find<MainUI_QuestSelectionController>()?.CurrentQuests.Count > 0);
+		List<UIQuestEntry> quests = Find<MainUI_QuestSelectionController>().CurrentQuests;
+		Assert.Equal(new[] { true, false, false }, quests.ConvertAll(x => x.ClearIcon.activeSelf));
+		Assert.Equal(new[] { true, true, false }, quests.ConvertAll(x => x.GetComponent<Button>().interactable));
+		// The Old Castle's drop campaign has no end.
+		Assert.True(quests[2].Campaign_Drop.gameObject.activeSelf);
+		TapThen(quests[2], () => true);
+		Assert.Null(Find<MainUI_QuestConfirmationController>());
+
+		TapThen(quests[1], () => Find<MainUI_QuestConfirmationController>() != null);
+		MainUI_QuestConfirmationController confirmation = Find<MainUI_QuestConfirmationController>();
+		Assert.Equal("Defeat the boss", confirmation.MissionEntry.Text.text);
+		Assert.Equal(new[] { true, true, false }, confirmation.SubMissionEntries.ConvertAll(x => x.DataContainer.activeSelf));
+		Assert.Equal("Find a treasure", confirmation.SubMissionEntries[1].Text.text);
+	}
+
+	[Fact]
+	public void ShopAsksTheBirthdayOnceAndRefusesAnInvalidOne()
+	{
+		// No crystals left: a draw offers the shop.
+		OpenMainScene(user => user["item"][0]["num"] = 0);
+		DialogManager dialogs = DialogManager.GetInstance;
+		DialogAgeConfirmationController age = dialogs.AgeConfirmationController;
+		Action openShop = () => {
+			TapThen(Find<MainUI_PortalController>().GachaButton, () => Find<MainUI_GachaController>()?.GachaEntries.Count > 0);
+			TapThen(Find<MainUI_GachaController>().GachaEntries[0].Buttons[0].Button, () => dialogs.YESNOController.IsOpen);
+			TapThen(dialogs.YESNOController.YESButton, () => dialogs.YESNOController.IsOpen);
+			TapThen(dialogs.YESNOController.YESButton, () => !dialogs.YESNOController.IsOpen);
+		};
+		Action<string> enter = birthday => {
+			age.BirthdayInput.text = birthday;
+			TapThen(age.YESButton, () => dialogs.YESNOController.IsOpen);
+			TapThen(dialogs.YESNOController.YESButton, () => !dialogs.YESNOController.IsOpen);
+		};
+		openShop();
+		Assert.True(age.IsOpen);
+		enter("20001340");
+		Assert.Equal(Localization.Get("Dialog_Birthday_Invalid"), dialogs.OKController.ContentText.text);
+		Assert.True(age.IsOpen);
+		Assert.False(dialogs.ShopController.IsOpen);
+		TapThen(dialogs.OKController.Button, () => !dialogs.OKController.IsOpen);
+
+		// A minor confirms first, this time and the next, without a second birthday.
+		enter(DateTime.UtcNow.AddYears(-10).ToString("yyyyMMdd"));
+		for (int time = 0; time < 2; time++) {
+			Assert.False(age.IsOpen);
+			Assert.Equal(Localization.Get("Dialog_ShopUnderage_Title"), dialogs.ShopUnderageController.TitleText.text);
+			TapThen(dialogs.ShopUnderageController.YESButton, () => dialogs.ShopController.IsOpen);
+			TapThen(dialogs.ShopController.Button, () => !dialogs.ShopController.IsOpen);
+			if (time == 0)
+				openShop();
+		}
+	}
+
 	[Fact]
 	public void ConfirmedCardSortAndFilterOrderTheInventory()
 	{

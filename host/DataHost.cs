@@ -23,11 +23,17 @@ public static class DataHost
 	public static void Boot()
 	{
 		StartServer();
+		int downloads = Downloads();
 		Play(() => SceneManager.GetActiveScene().name == MenuTutorialHost.MainSceneName && WorldManager.GetInstance.IsReady, "boot and log in");
 		WebModelData data = WebModelData.GetInstance;
 		Debug.Log("Host: master data version " + data.MasterData.MasterVersion + ", " + data.MasterData.Tables.FindAll(t => t.IsLoaded).Count
-			+ " tables loaded, " + (Server == null ? "?" : Server.Requests.FindAll(x => x.StartsWith("master/")).Count.ToString()) + " downloaded");
+			+ " tables loaded, " + (Server == null ? "?" : (Downloads() - downloads).ToString()) + " downloaded");
 		Debug.Log("Host: logged in as " + data.UserInfos.nickname + " (" + data.UserInfos.view_id + "), tutorial step " + data.UserInfos.tutorial);
+	}
+
+	static int Downloads()
+	{
+		return Server == null ? 0 : Server.Requests.FindAll(x => x.StartsWith("master/")).Count;
 	}
 
 	// Steps frames until the condition holds, as a player: agreeing to the terms when asked, tapping OK on a message.

@@ -62,9 +62,11 @@ public class StartTests : ServerTest
 	}
 
 	[Fact]
-	public void AQualityLevelChosenInTheOptionsIsInForceAfterARestart()
+	public void AQualityLevelChosenInTheOptionsIsInForceAfterARestartAndCrashReportsStartAtBoot()
 	{
+		SmartBeat.SmartBeat.Reset();
 		GameHost.Boot();
+		Assert.True(SmartBeat.SmartBeat.IsInitialized);
 		GameObject root = new GameObject("Options");
 		root.SetActive(false);
 		DialodOptionController options = root.AddComponent<DialodOptionController>();

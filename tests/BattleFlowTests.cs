@@ -257,6 +257,7 @@ public class BattleFlowTests : ServerTest
 		BattleTutorialManager.GetInstance.SetActionCompleted(Actions.Attack);
 		MenuTutorialHost.Play(() => Shows("tutorial_battle001_end_001"));
 		Assert.Equal(Actions.None, CurrentAction);
+		Assert.NotEqual("tutorial_battle001_end_001", TutorialUI.ContentText.text);
 
 		// Won, the battle ends the tutorial's step and goes back to the main scene.
 		MenuTutorialHost.Play(() => !TutorialUI.Frame.gameObject.activeSelf);

@@ -34,6 +34,7 @@ public static class BattleFlowHost
 		GameHost.Child(flow, "Maps", typeof(BattleMapLoader));
 	}
 
+	// The battle scene, which the game loads by name.
 	public static void RegisterScenes()
 	{
 		EngineLoop.RegisterScene(BattleQuestStarter.BattleSceneName, BuildScene);
@@ -61,7 +62,7 @@ public static class BattleFlowHost
 		string questName = WebModelData.GetInstance.MasterData.Quests.GetQuestForID(questId).name;
 		Tap("the quest menu", () => Shown<MainUI_PortalController>(x => x.QuestButton));
 		Tap("the main quests", () => Shown<MainUI_QuestCategoryController>(x => x.MainQuestButton));
-		Tap(questName, () => Shown<MainUI_QuestSelectionController>(x => x.CurrentQuests.Find(y => y.name == questName) == null ? null : x.CurrentQuests.Find(y => y.name == questName).transform));
+		Tap(questName, () => Shown<MainUI_QuestSelectionController>(x => x.CurrentQuests.ConvertAll(y => y.transform).Find(y => y.name == questName)));
 		Tap("playing alone", () => Shown<MainUI_QuestConfirmationController>(x => x.SoloButton.transform));
 		Tap("a support", () => Shown<MainUI_SupportSelectionController>(x => x.Supports.Count > 0 ? x.Supports[0].transform : null));
 		Tap("the start", () => Shown<MainUI_DeckSelectionController>(x => x.StartButton.transform));

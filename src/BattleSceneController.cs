@@ -13,6 +13,11 @@ public class BattleSceneController : SimpleSingleton<BattleSceneController>
 {
 	public const string MainSceneName = "MainScene";
 
+	/// <summary>
+	/// How long a lost battle waits for the player to continue it before it ends.
+	/// </summary>
+	public float ContinueSeconds = 10f;
+
 	private IEnumerator Start()
 	{
 		SimpleSingleton<BattlePhaseManager>.GetInstance.OnChangePhase += OnChangePhase;
@@ -64,15 +69,24 @@ public class BattleSceneController : SimpleSingleton<BattleSceneController>
 	}
 
 	/// <summary>
-	/// Once a won battle's drops are picked up, a quest started on the server (a test battle of the
-	/// debug map test was not) sends its result with the sub-missions cleared, and takes back the
-	/// user's quest progress; a won tutorial battle ends its tutorial step.
+	/// Once a won battle's drops are picked up, or a lost one was not continued in time, a quest
+	/// started on the server (a test battle of the debug map test was not) sends its result with the
+	/// sub-missions cleared, and takes back the user's quest progress; a won tutorial battle ends its
+	/// tutorial step.
 	/// </summary>
 	private IEnumerator EndQuest_IE(bool isWin)
 	{
 		while (isWin && FindObjectOfType<BattleDropObject>() != null)
 		{
 			yield return null;
+		}
+		for (float waited = 0f; !isWin && waited < ContinueSeconds; waited += Time.deltaTime)
+		{
+			yield return null;
+			if (SimpleSingleton<BattlePhaseManager>.GetInstance.CurrentState != BattlePhaseManager.States.Lose)
+			{
+				yield break;
+			}
 		}
 		SimpleSingleton<SaveManager>.GetInstance.ClearSave();
 		string questUUID = MonoSingleton<WebModelData>.GetInstance.CurrentQuestModel.Data.QuestUUID;

@@ -4,7 +4,8 @@ using Models;
 
 /// <summary>
 /// Makes the test battle use the chosen cards: the player's deck and one support player per support
-/// card, set on the current quest as a started quest would set them.
+/// card, set on the current quest as a started quest would set them. The test battle is a new play:
+/// nothing of an earlier quest carries into it.
 /// </summary>
 public class PlayerDeckOverrider : MonoBehaviour
 {
@@ -14,6 +15,7 @@ public class PlayerDeckOverrider : MonoBehaviour
 	public void LaunchDeck()
 	{
 		CurrentQuestModel questModel = WebModelData.GetInstance.CurrentQuestModel;
+		questModel.Clear();
 		UserInfos userInfos = WebModelData.GetInstance.UserInfos;
 
 		PlayerInfoModel owner = new PlayerInfoModel();
@@ -24,7 +26,6 @@ public class PlayerDeckOverrider : MonoBehaviour
 		owner.characters = DeckEntries.ConvertAll(CreateCharacter);
 		questModel.CurrentDeck = new CurrentQuestModel.QuestDeck { PlayerOwner = owner };
 
-		questModel.SelectedSupports.Clear();
 		foreach (int cardId in SupportDeckEntries)
 		{
 			PlayerInfoModel support = new PlayerInfoModel();

@@ -262,6 +262,7 @@ public class DebugAndBundleTests : WorldTest
 		Press("ChangeSelection");
 		Tap(Card(2));
 		Assert.True(go.enabled);
+		WebModelData.GetInstance.CurrentQuestModel.SelectedQuest = new Models.MasterData_Quest();
 		DebugHost.TapButton("Go");
 		Run(() => GameObject.Find("Camera") == null);
 
@@ -269,6 +270,7 @@ public class DebugAndBundleTests : WorldTest
 		Assert.Equal("BattleScene", GameObject.Find("BattleCamera").scene.name);
 		Assert.Equal(new[] { "Map_Forest_2", "Map_Castle_1" }, Object.FindObjectOfType<BattleMapOverrider>().BattleMapNames);
 		Models.CurrentQuestModel quest = WebModelData.GetInstance.CurrentQuestModel;
+		Assert.Null(quest.SelectedQuest);
 		Assert.Equal(new[] { 1, 3 }, quest.CurrentDeck.PlayerOwner.characters.ConvertAll(x => x.card_id));
 		Assert.Equal(2, Assert.Single(quest.SelectedSupports).characters[0].card_id);
 	}

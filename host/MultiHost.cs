@@ -78,6 +78,7 @@ public static class MultiHost
 		string ownPath = dataPath + "-multi-" + Environment.ProcessId;
 		EngineLoop.SetPersistentDataPath(ownPath);
 		try {
+			DataHost.StartServer();
 			GameHost.Boot();
 			DataHost.Boot();
 			Play();

@@ -17,7 +17,6 @@ public static class BattleFlowHost
 		AIHost.BuildScene(EnemyModelId);
 		GameObject flow = new GameObject("BattleFlow", typeof(BattleDropManager), typeof(BattleSubMissionManager), typeof(BattleNetworkManager),
 			typeof(EndGameWatcher), typeof(SaveManager), typeof(TutorialManager), typeof(BattleTutorialManager));
-		GameHost.Child(flow, "BattleUI", typeof(BattleUIController)).GetComponent<BattleUIController>().InputModeContainer = GameHost.Child(flow, "InputMode");
 		BattleTutorialManager tutorials = flow.GetComponent<BattleTutorialManager>();
 		tutorials.SubTutorial_001 = GameHost.Child(flow, "Tutorial001", typeof(SubTutorial_Battle001)).GetComponent<SubTutorial_Battle001>();
 		GameHost.Child(flow, "Tutorial002", typeof(SubTutorial_Battle002));

@@ -22,7 +22,36 @@ public static class BattleHost
 		GameObject attack = EngineLoop.NewPrefab(name, typeof(Attack_HitBox), typeof(HitEffect_Damage), typeof(HitEffect_Knockback), typeof(HitEffect_CameraShake));
 		attack.GetComponent<HitEffect_Damage>().DamageFactor = damageFactor;
 		attack.GetComponent<HitEffect_Damage>().HitType = BattleSoundManager.HitTypes.Slash;
+		attack.GetComponent<HitEffect_Damage>().FXPrefab_Normal = NewFX(name + "_HitFX", 0.5f);
+		attack.GetComponent<HitEffect_Damage>().FXPrefab_Critical = NewFX(name + "_CriticalFX", 0.5f);
 		return attack.GetComponent<AAttack>();
+	}
+
+	// An effect prefab (no art) that lasts that long, 0 until stopped.
+	public static AFXController NewFX(string name, float duration)
+	{
+		AFXController fx = EngineLoop.NewPrefab(name, typeof(FXController_Simple)).GetComponent<AFXController>();
+		fx.Duration = duration;
+		return fx;
+	}
+
+	// A prefab of three shots, one every 0.2 s, that each damage what they reach.
+	static AAttack BuildProjectilePrefab(string name, float damageFactor)
+	{
+		GameObject attack = EngineLoop.NewPrefab(name, typeof(Attack_Projectile), typeof(HitEffect_Damage));
+		Attack_Projectile projectile = attack.GetComponent<Attack_Projectile>();
+		projectile.ProjectilePrefab = EngineLoop.NewPrefab(name + "_Shot", typeof(Projectile_Simple)).GetComponent<AProjectile>();
+		projectile.ProjectilePerAttack = 3;
+		projectile.DelayBetweenProjectile = 0.2f;
+		attack.GetComponent<HitEffect_Damage>().DamageFactor = damageFactor;
+		attack.GetComponent<HitEffect_Damage>().FXPrefab_Normal = NewFX(name + "_HitFX", 0.5f);
+		return projectile;
+	}
+
+	static AAttack WithCutIn(AAttack attack, BattleCutInManager.BattleCutIns cutIn)
+	{
+		attack.gameObject.AddComponent<HitEffect_CutIn>().cutIn = cutIn;
+		return attack;
 	}
 
 	// A placeholder model (no art) with the fighters' animator controller: state lengths, the clips' events,
@@ -55,8 +84,10 @@ public static class BattleHost
 		AttackHolder holder = GameHost.Child(model, "Attacks", typeof(AttackHolder)).GetComponent<AttackHolder>();
 		AAttack combo = BuildHitBoxPrefab(name + "_Combo", 1f);
 		holder.Attack_Combo_01 = holder.Attack_Combo_02 = holder.Attack_Combo_03 = combo;
-		holder.Attack_Charge_01 = holder.Attack_Charge_02 = holder.Attack_Charge_03 = BuildHitBoxPrefab(name + "_Charge", 2f);
-		holder.Attack_Skill_01 = holder.Attack_Skill_02 = BuildHitBoxPrefab(name + "_Skill", 3f);
+		holder.Attack_Charge_01 = holder.Attack_Charge_02 = BuildHitBoxPrefab(name + "_Charge", 2f);
+		holder.Attack_Charge_03 = WithCutIn(BuildHitBoxPrefab(name + "_FullCharge", 2f), BattleCutInManager.BattleCutIns.ChargeAttack);
+		holder.Attack_Skill_01 = WithCutIn(BuildHitBoxPrefab(name + "_Skill", 3f), BattleCutInManager.BattleCutIns.Skill);
+		holder.Attack_Skill_02 = WithCutIn(BuildProjectilePrefab(name + "_SkillShots", 1f), BattleCutInManager.BattleCutIns.Skill);
 
 		ModelInfos infos = model.GetComponent<ModelInfos>();
 		infos.Animator = animator;
@@ -92,6 +123,8 @@ public static class BattleHost
 			typeof(BattleFXManager), typeof(BattleStatisticsManager), typeof(BattleCutInManager), typeof(BattleSoundManager),
 			typeof(BattleGameManager), typeof(InputManager), typeof(BattleDebugUIController));
 		new GameObject("BattleCamera", typeof(BattleCameraController));
+		BuildCommonFX();
+		BuildBattleUI();
 		PlayerManager players = PlayerManager.GetInstance;
 		players.PlayerEntityContainerPrefab = BuildFighterPrefab("Fighter", BuildModelPrefab("FighterModel"));
 		players.SpawnPoints.Add(new GameObject("PlayerSpawn").transform);
@@ -99,6 +132,34 @@ public static class BattleHost
 		enemySpawn.position = new Vector3(0f, 0f, 6f);
 		enemySpawn.forward = -Vector3.forward;
 		players.SpawnPoints.Add(enemySpawn);
+	}
+
+	// The battle's common effects: guard hits and switches play briefly, status effects loop until stopped.
+	static void BuildCommonFX()
+	{
+		foreach (BattleFXManager.CommonFXTypes type in Enum.GetValues(typeof(BattleFXManager.CommonFXTypes))) {
+			if (type != BattleFXManager.CommonFXTypes.None) {
+				float duration = type == BattleFXManager.CommonFXTypes.GuardHit || type == BattleFXManager.CommonFXTypes.PlayerSwitch ? 0.5f : 0f;
+				BattleFXManager.GetInstance.CommonFXs.Add(new BattleFXManager.CommonFX { Type = type, Prefab = NewFX("FX_" + type, duration) });
+			}
+		}
+	}
+
+	// The battle screen's controls: two skill buttons, switch, chain change, the input mode and the continue.
+	static void BuildBattleUI()
+	{
+		GameObject screen = new GameObject("BattleUI", typeof(RectTransform), typeof(Canvas));
+		BattleUIController ui = screen.AddComponent<BattleUIController>();
+		ui.SkillButtons = new[] { UIButton(screen, "Skill01"), UIButton(screen, "Skill02") };
+		ui.SwitchButton = UIButton(screen, "Switch");
+		ui.ChainChangeButton = UIButton(screen, "ChainChange");
+		ui.InputModeContainer = UIButton(screen, "InputMode").gameObject;
+		ui.ContinueButton = UIButton(screen, "Continue");
+	}
+
+	static UnityEngine.UI.Button UIButton(GameObject parent, string name)
+	{
+		return GameHost.Child(parent, name, typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>();
 	}
 
 	// Spawns an essential enemy asleep at a spawn point and wakes it, as the enemy loader does.

@@ -5,9 +5,14 @@ using UnityEngine;
 /// </summary>
 public class BattleCutInManager : SimpleSingleton<BattleCutInManager>
 {
+	/// <summary>
+	/// The cut-ins that the attacks show (HitEffect_CutIn): a skill's and a full charge attack's.
+	/// </summary>
 	public enum BattleCutIns
 	{
-		None
+		None,
+		Skill,
+		ChargeAttack
 	}
 
 	public float CutInTime = 1f;

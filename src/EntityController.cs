@@ -97,11 +97,22 @@ public class EntityController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A knocked back fighter is locked until it recovers.
+	/// Locked while knocked back, and in an attack, a skill or a guard until its override window
+	/// opens, or in a dodge's dash; an order then waits in its buffer unless its command's rule lets it
+	/// cut in.
 	/// </summary>
 	public bool IsInLockState
 	{
-		get { return KnockbackController != null && KnockbackController.IsInKnockback; }
+		get
+		{
+			return (KnockbackController != null && KnockbackController.IsInKnockback)
+				|| (SkillController != null && SkillController.IsExecuting && !SkillController.AllowCommandOverride)
+				|| (AttackController != null && AttackController.State != AttackTriggerArea.AttackState.None
+					&& AttackController.State != AttackTriggerArea.AttackState.End && !AttackController.AllowCommandOverride)
+				|| (DodgeController != null && (DodgeController.dodgeState == EntityDodgeController.DodgeStates.Dodge
+					|| DodgeController.dodgeState == EntityDodgeController.DodgeStates.AllowOverride))
+				|| (GuardController != null && GuardController.guardState == EntityGuardController.GuardStates.Guard);
+		}
 	}
 
 	public void Initialize(Models.BattleCharacterModel model)

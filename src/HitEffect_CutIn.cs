@@ -1,6 +1,6 @@
 using UnityEngine;
 
-internal class HitEffect_CutIn : AHitEffect
+public class HitEffect_CutIn : AHitEffect
 {
     public BattleCutInManager.BattleCutIns cutIn = BattleCutInManager.BattleCutIns.None;
     public bool OnlyIfPlayer = true;

@@ -16,6 +16,8 @@ public static class BattleHost
 		typeof(EntityNetworkController)
 	};
 
+	public const int ArcherModelId = 103;
+
 	// An attack prefab: a hitbox that damages, staggers and shakes the camera.
 	public static AAttack BuildHitBoxPrefab(string name, float damageFactor)
 	{
@@ -35,7 +37,7 @@ public static class BattleHost
 		return fx;
 	}
 
-	// A prefab of three shots, one every 0.2 s, that each damage what they reach.
+	// An attack prefab of three shots, one every 0.2 s, that each damage what they reach.
 	static AAttack BuildProjectilePrefab(string name, float damageFactor)
 	{
 		GameObject attack = EngineLoop.NewPrefab(name, typeof(Attack_Projectile), typeof(HitEffect_Damage));
@@ -86,8 +88,7 @@ public static class BattleHost
 		holder.Attack_Combo_01 = holder.Attack_Combo_02 = holder.Attack_Combo_03 = combo;
 		holder.Attack_Charge_01 = holder.Attack_Charge_02 = BuildHitBoxPrefab(name + "_Charge", 2f);
 		holder.Attack_Charge_03 = WithCutIn(BuildHitBoxPrefab(name + "_FullCharge", 2f), BattleCutInManager.BattleCutIns.ChargeAttack);
-		holder.Attack_Skill_01 = WithCutIn(BuildHitBoxPrefab(name + "_Skill", 3f), BattleCutInManager.BattleCutIns.Skill);
-		holder.Attack_Skill_02 = WithCutIn(BuildProjectilePrefab(name + "_SkillShots", 1f), BattleCutInManager.BattleCutIns.Skill);
+		holder.Attack_Skill_01 = holder.Attack_Skill_02 = WithCutIn(BuildHitBoxPrefab(name + "_Skill", 3f), BattleCutInManager.BattleCutIns.Skill);
 
 		ModelInfos infos = model.GetComponent<ModelInfos>();
 		infos.Animator = animator;
@@ -125,6 +126,7 @@ public static class BattleHost
 		new GameObject("BattleCamera", typeof(BattleCameraController));
 		BuildCommonFX();
 		BuildBattleUI();
+		BuildArcherModel();
 		PlayerManager players = PlayerManager.GetInstance;
 		players.PlayerEntityContainerPrefab = BuildFighterPrefab("Fighter", BuildModelPrefab("FighterModel"));
 		players.SpawnPoints.Add(new GameObject("PlayerSpawn").transform);
@@ -132,6 +134,15 @@ public static class BattleHost
 		enemySpawn.position = new Vector3(0f, 0f, 6f);
 		enemySpawn.forward = -Vector3.forward;
 		players.SpawnPoints.Add(enemySpawn);
+	}
+
+	// Chika the archer's model: her combo shoots.
+	static void BuildArcherModel()
+	{
+		GameObject model = BuildModelPrefab("ArcherModel");
+		AttackHolder holder = model.GetComponent<ModelInfos>().AttackHolder;
+		holder.Attack_Combo_01 = holder.Attack_Combo_02 = holder.Attack_Combo_03 = BuildProjectilePrefab("ArcherModel_Shots", 0.4f);
+		EngineLoop.RegisterResource(string.Format(EntityModelLoader.ModelPathFormat, ArcherModelId), model);
 	}
 
 	// The battle's common effects: guard hits and switches play briefly, status effects loop until stopped.

@@ -23,10 +23,6 @@ public class BattleCoreTests : WorldTest
 		public override Dictionary<int, AEntityCommand> EntityCommands { get { return commands; } }
 	}
 
-	class Shot : AProjectile
-	{
-	}
-
 	PlayerDeck deck;
 	EntityContainer enemy;
 
@@ -130,7 +126,7 @@ public class BattleCoreTests : WorldTest
 		Battle(Card(1, 500, 200, 50));
 		GameObject shots = EngineLoop.NewPrefab("Shots", typeof(Attack_Projectile), typeof(HitEffect_DamageAbsolute));
 		Attack_Projectile projectiles = shots.GetComponent<Attack_Projectile>();
-		projectiles.ProjectilePrefab = EngineLoop.NewPrefab("Shot", typeof(Shot)).GetComponent<Shot>();
+		projectiles.ProjectilePrefab = EngineLoop.NewPrefab("Shot", typeof(Projectile_Simple)).GetComponent<AProjectile>();
 		projectiles.ProjectilePerAttack = 3;
 		projectiles.DelayBetweenProjectile = 0.2f;
 		shots.GetComponent<HitEffect_DamageAbsolute>().DamageValue = 5;
@@ -140,6 +136,66 @@ public class BattleCoreTests : WorldTest
 
 		Run(() => HP(enemy.Entity) <= 985, 90);
 		Assert.Equal(985, HP(enemy.Entity));
+	}
+
+	[Fact]
+	public void TheArchersComboShotsFlyToTheEnemyAndHitIt()
+	{
+		Battle(Card(BattleHost.ArcherModelId, 500, 200, 50));
+		Touch(TouchPhase.Began);
+		Touch(TouchPhase.Ended);
+
+		Run(() => Object.FindObjectsOfType<Projectile_Simple>().Length > 0, 300);
+		Assert.InRange(Object.FindObjectsOfType<Projectile_Simple>()[0].transform.position.z, Hero.LocalTransform.position.z, 5.9f);
+		Assert.Equal(1000, HP(enemy.Entity));
+		Run(() => HP(enemy.Entity) < 1000, 30);
+	}
+
+	static int PlayingFX(string name)
+	{
+		return System.Array.FindAll(Object.FindObjectsOfType<AFXController>(), x => x.name.StartsWith(name)).Length;
+	}
+
+	[Fact]
+	public void EffectsPlayOnAHitAGuardASwitchAndAPoisonThenEnd()
+	{
+		Battle(Card(1, 500, 200, 50), Card(2, 500, 200, 50));
+		Touch(TouchPhase.Began);
+		Touch(TouchPhase.Ended);
+		Run(() => PlayingFX("FighterModel_Combo_HitFX") == 1, 300);
+		Run(() => PlayingFX("FighterModel_Combo_HitFX") == 0, 20);
+		Run(() => !Orders.HasCommand, 60);
+
+		EngineLoop.SetTouches(new Touch { phase = TouchPhase.Stationary }, new Touch { phase = TouchPhase.Began });
+		EngineLoop.Step(GameHost.FrameTime);
+		EngineLoop.Step(GameHost.FrameTime);
+		enemy.Entity.AttackController.DoHit((int)AttackHolder.AttackTypes.Attack_Combo_01);
+		Assert.Equal(1, PlayingFX("FX_GuardHit"));
+		Run(() => PlayingFX("FX_GuardHit") == 0 && !Orders.HasCommand, 45);
+
+		EngineLoop.Tap(BattleUIController.GetInstance.SwitchButton.gameObject);
+		EngineLoop.Step(GameHost.FrameTime);
+		Assert.Equal(1, PlayingFX("FX_PlayerSwitch"));
+		Run(() => PlayingFX("FX_PlayerSwitch") == 0, 20);
+
+		Damage.DoStatusEffect(enemy.Entity, Hero, PassiveEffectData.PassiveEffects.Poison, 2f, 1f, 1f);
+		Assert.Equal(1, PlayingFX("FX_Poison"));
+		Run(() => PlayingFX("FX_Poison") == 0, 70);
+	}
+
+	[Fact]
+	public void AFullChargeAttackPlaysItsCutIn()
+	{
+		Battle(Card(1, 500, 200, 50));
+		Hero.LocalTransform.position = new Vector3(0f, 0f, 4.5f);
+		Touch(TouchPhase.Began);
+		Touch(TouchPhase.Stationary, 70);
+		Assert.Equal(BattleCutInManager.BattleCutIns.None, BattleCutInManager.GetInstance.CurrentCutIn);
+		Touch(TouchPhase.Ended);
+
+		Run(() => BattleCutInManager.GetInstance.CurrentCutIn == BattleCutInManager.BattleCutIns.ChargeAttack, 30);
+		Assert.True(HP(enemy.Entity) < 1000);
+		Run(() => BattleCutInManager.GetInstance.CurrentCutIn == BattleCutInManager.BattleCutIns.None, 40);
 	}
 
 	[Fact]

@@ -31,6 +31,8 @@ public static class MenuTutorialHost
 		{ UIMenuDefinitions.Menu.SubGame_TimeSelection, typeof(MainUI_TimeSelectionController) },
 		{ UIMenuDefinitions.Menu.CharacterStatus, typeof(MainUI_CharacterStatusSceneController) },
 		{ UIMenuDefinitions.Menu.UserNameChange, typeof(MainUI_UserNameChangeController) },
+		{ UIMenuDefinitions.Menu.Card_Combine, typeof(MainUI_CombineController) },
+		{ UIMenuDefinitions.Menu.CombineEvolAnimation, typeof(MainUI_CombineEvolAnimationController) },
 	};
 
 	static readonly Type[] SceneParts =
@@ -60,6 +62,10 @@ public static class MenuTutorialHost
 			Fill(prefab.GetComponent(menu.Value), prefab);
 			EngineLoop.RegisterResource(UIMenuDefinitions.GetPrefabPath(menu.Key), prefab);
 		}
+		GameObject combineEvol = EngineLoop.NewPrefab("CombineEvolAnimation", typeof(RectTransform), typeof(CombineAnimationController), typeof(EvolAnimationController));
+		Fill(combineEvol.GetComponent<CombineAnimationController>(), combineEvol);
+		Fill(combineEvol.GetComponent<EvolAnimationController>(), combineEvol);
+		EngineLoop.RegisterResource("UIAnimations/CombineEvol/CombineEvolAnimation", combineEvol);
 		// A quest entry is tapped as a whole.
 		Prefab(typeof(UIQuestEntry)).gameObject.AddComponent<Button>();
 		foreach (string animation in GachaAnimations) {

@@ -76,6 +76,17 @@ public class MainUI_CardEntryContainer : SimpleSingleton<MainUI_CardEntryContain
 		entry.transform.SetParent(Holder, false);
 	}
 
+	/// <summary>
+	/// Hides the entries a list showed and shows the filtered and sorted ones in the holder, in order.
+	/// </summary>
+	public List<UICardEntry> ShowEntries(List<UICardEntry> shown, Transform holder)
+	{
+		shown.ForEach(HideEntry);
+		shown = new List<UICardEntry>(GetFilteredSortedEntries());
+		shown.ForEach(x => x.transform.SetParent(holder, false));
+		return shown;
+	}
+
 	public static void AddUserCard(UserCard card)
 	{
 		if (HasInstance())

@@ -90,10 +90,7 @@ public class MainUI_Deck_ObjectSelectionController : AUIMenuEventListener
 	/// </summary>
 	private void ShowCards()
 	{
-		MainUI_CardEntryContainer container = MainUI_CardEntryContainer.GetInstance;
-		CardInventory.cardEntries.ForEach(container.HideEntry);
-		CardInventory.cardEntries = new List<UICardEntry>(container.GetFilteredSortedEntries());
-		CardInventory.cardEntries.ForEach(x => x.transform.SetParent(CardInventory.Holder, false));
+		CardInventory.cardEntries = MainUI_CardEntryContainer.GetInstance.ShowEntries(CardInventory.cardEntries, CardInventory.Holder);
 	}
 
 	private void ShowGadgets()

@@ -2,12 +2,13 @@ using Models;
 using UnityEngine.UI;
 
 /// <summary>
-/// One card of an inventory list: its name and level.
+/// One card of an inventory list: its name and level, and a button to pick it.
 /// </summary>
 public class UICardEntry : UIEntry<UserCard>
 {
 	public Text Name;
 	public Text Level;
+	public Button Button;
 
 	public UserCard Card
 	{

@@ -23,7 +23,8 @@ public static class UIMenuDefinitions
 		SubGame_CharacterSelection,
 		SubGame_TimeSelection,
 		CharacterStatus,
-		UserNameChange
+		UserNameChange,
+		Card_Combine
 	}
 
 	public const string MenuPathRoot = "UIMenus/";

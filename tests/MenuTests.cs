@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Models;
 using Newtonsoft.Json.Linq;
@@ -230,6 +231,49 @@ public class MenuTests : ServerTest
 			if (time == 0)
 				openShop();
 		}
+	}
+
+	[Fact]
+	public void CombineAndEvolutionReachTheServerAndPlayTheirAnimation()
+	{
+		// A second Bastian and a second Akane to spend; Akane at her highest level with the luck her evolution asks.
+		OpenMainScene(user => {
+			var cards = (JArray)user["card"];
+			cards.Add(new JObject { ["id"] = 4, ["card_id"] = 2, ["level"] = 1, ["luck"] = 1, ["created_at"] = 0 });
+			cards.Add(new JObject { ["id"] = 5, ["card_id"] = 1, ["level"] = 1, ["luck"] = 1, ["created_at"] = 0 });
+			cards[0]["level"] = 50;
+			cards[0]["luck"] = 3;
+		});
+		TapThen(Find<MainUI_PortalController>().CharacterButton, () => Find<MainUI_CardMenuController>() != null);
+		TapThen(Find<MainUI_CardMenuController>().CombineButton, () => Find<MainUI_CombineController>() != null);
+		MainUI_CombineController combine = Find<MainUI_CombineController>();
+		// Taps the base and material cards and the button; the names of the animations played until it closes.
+		Func<Button, int[], List<string>> play = (button, cardIds) => {
+			foreach (int id in cardIds)
+				TapThen(Array.Find(combine.Holder.GetComponentsInChildren<UICardEntry>(), x => x.Card.id == id), () => true);
+			var played = new List<string>();
+			TapThen(button, () => Find<MainUI_CombineEvolAnimationController>() != null);
+			MainUI_CombineEvolAnimationController menu = Find<MainUI_CombineEvolAnimationController>();
+			Run(() => {
+				foreach (ACombineEvolAnimation animation in menu.GetComponentsInChildren<ACombineEvolAnimation>())
+					if (InState(animation.Animator, animation.AnimationName) && !played.Contains(animation.AnimationName))
+						played.Add(animation.AnimationName);
+				return combine.IsMenuActive;
+			});
+			return played;
+		};
+		Assert.Equal(new[] { "anim_Combine" }, play(combine.CombineButton, new[] { 2, 4 }));
+		UserCard bastian = User.card.Find(x => x.id == 2);
+		Assert.Equal(2, bastian.level);
+		Assert.Equal(2, bastian.luck);
+		Assert.Null(ServerUser["card"].FirstOrDefault(x => (int)x["id"] == 4));
+
+		Assert.Equal(new[] { "evolution_plusultra" }, play(combine.EvolveButton, new[] { 1, 5 }));
+		UserCard akane = User.card.Find(x => x.id == 1);
+		Assert.Equal("Veteran", akane.Card.card_alias);
+		Assert.Equal(1, akane.level);
+		Assert.Equal(8, User.stone[0].num);
+		Assert.Equal(4, (int)ServerUser["card"][0]["card_id"]);
 	}
 
 	[Fact]

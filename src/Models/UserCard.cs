@@ -9,6 +9,7 @@ namespace Models
 
 		public int id { get; set; }
 		public long created_at { get; set; }
+		public int exp { get; set; }
 
 		public int card_id
 		{

@@ -31,6 +31,8 @@ public partial class GameServer
 			case "lesson/skip": return SkipLesson(user, data, result);
 			case "lesson/finish": return FinishLesson(user, data, result);
 			case "user/name_change": return ChangeName(user, data, result);
+			case "card/combine": return CombineCard(user, data, result);
+			case "card/evolution": return EvolveCard(user, data, result);
 		}
 		return ErrorUnknownApi;
 	}

@@ -6,9 +6,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The card menu's combine and evolution: the first card tapped is the base, the next ones are its
-/// materials. The server combines the materials into the base, or evolves the base with them, as the
-/// master tables give it; the combine and evolution animation then plays the result.
+/// The card menu's combine and evolution: the first card or gadget tapped is the base, the next ones of
+/// its kind are its materials. The server combines the materials into the base, or evolves the base
+/// with them, as the master tables give it; the combine and evolution animation then plays the result.
 /// </summary>
 public class MainUI_CombineController : AUIMenuEventListener
 {
@@ -23,14 +23,16 @@ public class MainUI_CombineController : AUIMenuEventListener
 	}
 
 	public APIGenericController APIController;
-	public Transform Holder;
+	public Transform CardHolder;
+	public Transform GadgetHolder;
 	public Button CombineButton;
 	public Button EvolveButton;
 
-	public UserCard BaseCard { get; private set; }
-	public List<UserCard> Materials = new List<UserCard>();
+	public IUserObject BaseObject { get; private set; }
+	public List<IUserObject> Materials = new List<IUserObject>();
 
-	private List<UICardEntry> shownEntries = new List<UICardEntry>();
+	private List<UICardEntry> shownCards = new List<UICardEntry>();
+	private List<UIGadgetEntry> shownGadgets = new List<UIGadgetEntry>();
 	private ApiConstants.RequestErrors lastError;
 	private Hashtable lastResult;
 
@@ -40,70 +42,92 @@ public class MainUI_CombineController : AUIMenuEventListener
 			lastError = error;
 			lastResult = data;
 		};
-		CombineButton.onClick.AddListener(() => StartCoroutine(Send_IE("card/combine")));
-		EvolveButton.onClick.AddListener(() => StartCoroutine(Send_IE("card/evolution")));
+		CombineButton.onClick.AddListener(() => StartCoroutine(Send_IE("combine")));
+		EvolveButton.onClick.AddListener(() => StartCoroutine(Send_IE("evolution")));
 	}
 
 	public override void OnMenuActivate()
 	{
 		base.OnMenuActivate();
-		BaseCard = null;
+		BaseObject = null;
 		Materials.Clear();
-		shownEntries = MainUI_CardEntryContainer.GetInstance.ShowEntries(shownEntries, Holder);
-		foreach (UICardEntry entry in shownEntries)
-		{
-			UserCard card = entry.Card;
-			entry.Button.onClick.RemoveAllListeners();
-			entry.Button.onClick.AddListener(() => OnTap_Card(card));
-		}
+		shownCards = MainUI_CardEntryContainer.GetInstance.ShowEntries(shownCards, CardHolder);
+		shownCards.ForEach(x => PickOnTap(x.Button, x.Card));
+		shownGadgets = MainUI_GadgetEntryContainer.GetInstance.ShowEntries(shownGadgets, GadgetHolder);
+		shownGadgets.ForEach(x => {
+			x.SetInteractive(true);
+			PickOnTap(x.Button, x.Gadget);
+		});
 	}
 
-	private void OnTap_Card(UserCard card)
+	private void PickOnTap(Button button, IUserObject userObject)
 	{
-		if (BaseCard == null)
-		{
-			BaseCard = card;
-		}
-		else if (card != BaseCard && !Materials.Remove(card))
-		{
-			Materials.Add(card);
-		}
+		button.onClick.RemoveAllListeners();
+		button.onClick.AddListener(() => {
+			if (BaseObject == null)
+			{
+				BaseObject = userObject;
+			}
+			else if (userObject.GetType() == BaseObject.GetType() && userObject != BaseObject && !Materials.Remove(userObject))
+			{
+				Materials.Add(userObject);
+			}
+		});
 	}
 
-	private IEnumerator Send_IE(string path)
+	private IEnumerator Send_IE(string action)
 	{
-		if (BaseCard == null)
+		UserCard card = BaseObject as UserCard;
+		UserGadget gadget = BaseObject as UserGadget;
+		if (BaseObject == null)
 		{
 			yield break;
 		}
-		UserCard before = new UserCard { id = BaseCard.id, card_id = BaseCard.card_id, level = BaseCard.level, luck = BaseCard.luck };
+		string kind = card != null ? "card" : "gadget";
+		IUserObject before = card != null ? (IUserObject)new UserCard { id = card.id, card_id = card.card_id, level = card.level, luck = card.luck } : new UserGadget { id = gadget.id, gadget_id = gadget.gadget_id, level = gadget.level };
 		Hashtable data = new Hashtable();
-		data["user_card_id"] = BaseCard.id;
-		data["material_user_card_ids"] = Materials.ConvertAll(x => x.id);
-		yield return APIController.LaunchRequest(path, data, true);
+		data["user_" + kind + "_id"] = BaseObject.id;
+		data["material_user_" + kind + "_ids"] = Materials.ConvertAll(x => x.id);
+		yield return APIController.LaunchRequest(kind + "/" + action, data, true);
 		if (lastError != ApiConstants.RequestErrors.None)
 		{
 			yield break;
 		}
 		UserInfos userInfos = MonoSingleton<WebModelData>.GetInstance.UserInfos;
-		BaseCard.LoadData(lastResult["card"] as Hashtable);
-		foreach (UserCard material in Materials)
+		((WebModelBase)BaseObject).LoadData(lastResult[kind] as Hashtable);
+		foreach (IUserObject material in Materials)
 		{
-			userInfos.card.Remove(material);
-			MainUI_CardEntryContainer.RemoveUserCard(material);
+			if (card != null)
+			{
+				userInfos.card.Remove((UserCard)material);
+				MainUI_CardEntryContainer.RemoveUserCard((UserCard)material);
+			}
+			else
+			{
+				userInfos.gadget.Remove((UserGadget)material);
+				MainUI_GadgetEntryContainer.RemoveUserGadget((UserGadget)material);
+			}
 		}
 		foreach (Hashtable row in (lastResult["stone"] as ArrayList) ?? new ArrayList())
 		{
 			userInfos.stone.Find(x => x.id == Convert.ToInt32(row["id"])).LoadData(row);
 		}
-		MainUI_CardEntryContainer.RefreshCardEntryForUserCard(BaseCard);
-		if (path == "card/combine")
+		if (card != null)
 		{
-			MainUI_CombineEvolAnimationController.OpenCombine((CombineSuccessTypes)Convert.ToInt32(lastResult["success_type"]), BaseCard, BaseCard.IsLuckMax && !before.IsLuckMax);
+			MainUI_CardEntryContainer.RefreshCardEntryForUserCard(card);
 		}
 		else
 		{
-			MainUI_CombineEvolAnimationController.OpenEvolution(before, BaseCard);
+			MainUI_GadgetEntryContainer.RefreshGadgetEntryForUserGadget(gadget);
+		}
+		if (action == "combine")
+		{
+			bool gotMaxLuck = card != null && card.IsLuckMax && !((UserCard)before).IsLuckMax;
+			MainUI_CombineEvolAnimationController.OpenCombine((CombineSuccessTypes)Convert.ToInt32(lastResult["success_type"]), BaseObject, gotMaxLuck);
+		}
+		else
+		{
+			MainUI_CombineEvolAnimationController.OpenEvolution(before, BaseObject);
 		}
 	}
 }

@@ -96,12 +96,9 @@ public class MainUI_Deck_ObjectSelectionController : AUIMenuEventListener
 	private void ShowGadgets()
 	{
 		UserInfos userInfos = MonoSingleton<WebModelData>.GetInstance.UserInfos;
-		MainUI_GadgetEntryContainer container = MainUI_GadgetEntryContainer.GetInstance;
-		GadgetInventory.gadgetEntries.ForEach(container.HideEntry);
-		GadgetInventory.gadgetEntries = new List<UIGadgetEntry>(container.GetFilteredSortedEntries());
+		GadgetInventory.gadgetEntries = MainUI_GadgetEntryContainer.GetInstance.ShowEntries(GadgetInventory.gadgetEntries, GadgetInventory.Holder);
 		foreach (UIGadgetEntry entry in GadgetInventory.gadgetEntries)
 		{
-			entry.transform.SetParent(GadgetInventory.Holder, false);
 			entry.lockMask = userInfos.deck.Exists(x => x.DeckCharacters.Exists(y => y.user_gadget_ids != null && y.user_gadget_ids.Contains(entry.Gadget.id))) ? LockMask_Deck : 0;
 			entry.SetInteractive(entry.lockMask == 0);
 			entry.Button.onClick.RemoveAllListeners();

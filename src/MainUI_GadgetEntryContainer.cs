@@ -157,6 +157,17 @@ public class MainUI_GadgetEntryContainer : SimpleSingleton<MainUI_GadgetEntryCon
         cardEntry.transform.SetParent(Holder);
     }
 
+    /// <summary>
+    /// Hides the entries a list showed and shows the filtered and sorted ones in the holder, in order.
+    /// </summary>
+    public List<UIGadgetEntry> ShowEntries(List<UIGadgetEntry> shown, Transform holder)
+    {
+        shown.ForEach(HideEntry);
+        shown = new List<UIGadgetEntry>(GetFilteredSortedEntries());
+        shown.ForEach(x => x.transform.SetParent(holder, false));
+        return shown;
+    }
+
     private void RefreshEntry(Models.UserGadget userCard)
     {
         UIGadgetEntry entry = null;

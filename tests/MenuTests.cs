@@ -236,21 +236,26 @@ public class MenuTests : ServerTest
 	[Fact]
 	public void CombineAndEvolutionReachTheServerAndPlayTheirAnimation()
 	{
-		// A second Bastian and a second Akane to spend; Akane at her highest level with the luck her evolution asks.
+		// A second Bastian and a second Akane to spend, Akane at her highest level with the luck her evolution asks;
+		// two Bronze Charms, one at its highest level.
 		OpenMainScene(user => {
 			var cards = (JArray)user["card"];
 			cards.Add(new JObject { ["id"] = 4, ["card_id"] = 2, ["level"] = 1, ["luck"] = 1, ["created_at"] = 0 });
 			cards.Add(new JObject { ["id"] = 5, ["card_id"] = 1, ["level"] = 1, ["luck"] = 1, ["created_at"] = 0 });
 			cards[0]["level"] = 50;
 			cards[0]["luck"] = 3;
+			((JArray)user["gadget"]).Add(new JObject { ["id"] = 3, ["gadget_id"] = 1, ["level"] = 30 });
+			((JArray)user["gadget"]).Add(new JObject { ["id"] = 4, ["gadget_id"] = 1, ["level"] = 1 });
 		});
 		TapThen(Find<MainUI_PortalController>().CharacterButton, () => Find<MainUI_CardMenuController>() != null);
 		TapThen(Find<MainUI_CardMenuController>().CombineButton, () => Find<MainUI_CombineController>() != null);
 		MainUI_CombineController combine = Find<MainUI_CombineController>();
-		// Taps the base and material cards and the button; the names of the animations played until it closes.
-		Func<Button, int[], List<string>> play = (button, cardIds) => {
-			foreach (int id in cardIds)
-				TapThen(Array.Find(combine.Holder.GetComponentsInChildren<UICardEntry>(), x => x.Card.id == id), () => true);
+		Func<int, Component> card = id => Array.Find(combine.CardHolder.GetComponentsInChildren<UICardEntry>(), x => x.Card.id == id);
+		Func<int, Component> gadget = id => Array.Find(combine.GadgetHolder.GetComponentsInChildren<UIGadgetEntry>(), x => x.Gadget.id == id);
+		// Taps the base, its materials and the button; the animations played until the menu is back.
+		Func<Button, Component[], List<string>> play = (button, entries) => {
+			foreach (Component entry in entries)
+				TapThen(entry, () => true);
 			var played = new List<string>();
 			TapThen(button, () => Find<MainUI_CombineEvolAnimationController>() != null);
 			MainUI_CombineEvolAnimationController menu = Find<MainUI_CombineEvolAnimationController>();
@@ -262,18 +267,21 @@ public class MenuTests : ServerTest
 			});
 			return played;
 		};
-		Assert.Equal(new[] { "anim_Combine" }, play(combine.CombineButton, new[] { 2, 4 }));
+		Assert.Equal(new[] { "anim_Combine" }, play(combine.CombineButton, new[] { card(2), card(4) }));
 		UserCard bastian = User.card.Find(x => x.id == 2);
 		Assert.Equal(2, bastian.level);
 		Assert.Equal(2, bastian.luck);
 		Assert.Null(ServerUser["card"].FirstOrDefault(x => (int)x["id"] == 4));
 
-		Assert.Equal(new[] { "evolution_plusultra" }, play(combine.EvolveButton, new[] { 1, 5 }));
+		Assert.Equal(new[] { "evolution_plusultra" }, play(combine.EvolveButton, new[] { card(1), card(5) }));
 		UserCard akane = User.card.Find(x => x.id == 1);
 		Assert.Equal("Veteran", akane.Card.card_alias);
 		Assert.Equal(1, akane.level);
-		Assert.Equal(8, User.stone[0].num);
 		Assert.Equal(4, (int)ServerUser["card"][0]["card_id"]);
+
+		play(combine.EvolveButton, new[] { gadget(3), gadget(4) });
+		Assert.Equal("Silver Ring", User.gadget.Find(x => x.id == 3).Gadget.gadget_name);
+		Assert.Equal(new[] { 8, 9 }, User.stone.ConvertAll(x => x.num));
 	}
 
 	[Fact]

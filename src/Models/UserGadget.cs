@@ -5,6 +5,7 @@ namespace Models
 		public int id { get; set; }
 		public int gadget_id { get; set; }
 		public int level { get; set; }
+		public int exp { get; set; }
 
 		public MasterData_Gadget Gadget
 		{

@@ -31,8 +31,10 @@ public partial class GameServer
 			case "lesson/skip": return SkipLesson(user, data, result);
 			case "lesson/finish": return FinishLesson(user, data, result);
 			case "user/name_change": return ChangeName(user, data, result);
-			case "card/combine": return CombineCard(user, data, result);
-			case "card/evolution": return EvolveCard(user, data, result);
+			case "card/combine": return Combine(user, "card", data, result);
+			case "card/evolution": return Evolve(user, "card", data, result);
+			case "gadget/combine": return Combine(user, "gadget", data, result);
+			case "gadget/evolution": return Evolve(user, "gadget", data, result);
 		}
 		return ErrorUnknownApi;
 	}

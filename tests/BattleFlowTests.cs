@@ -130,6 +130,24 @@ public class BattleFlowTests : ServerTest
 		Assert.Equal(2, PlayerManager.GetInstance.PlayerDecks.Count);
 	}
 
+	// The debug map test's picks fight on its map: the chosen cards as the player's deck, the support's as another.
+	[Fact]
+	public void TheDebugMapTestsPicksBecomeTheBattlesDecks()
+	{
+		UnityEngine.SceneManagement.SceneManager.LoadScene(DebugHost.SceneName);
+		Run(() => GameObject.Find("Go") != null);
+		DebugHost.TapEntry("Map_Forest_1");
+		foreach (int[] cardIds in new[] { new[] { 1, 3 }, new[] { 2 } }) {
+			DebugHost.TapButton("ChangeSelection");
+			EngineLoop.Step(GameHost.FrameTime);
+			Array.ForEach(cardIds, x => DebugHost.TapEntry(DebugMapSelection_PlayerDeck.GetName(MasterData.Cards.GetCardForCardId(x))));
+			EngineLoop.Step(GameHost.FrameTime);
+		}
+		DebugHost.TapButton("Go");
+		BattleFlowHost.WaitForEnemies();
+		Assert.Equal(new[] { "1 3", "2" }, PlayerManager.GetInstance.PlayerDecks.ConvertAll(x => string.Join(" ", x.Players.ConvertAll(y => y.Entity.ModelCharacter.data_id))));
+	}
+
 	// Both maps cleared: the server counts the win, the next quest opens and the game is back in the main scene.
 	[Fact]
 	public void AWonQuestReachesTheServerOpensTheNextQuestAndLeavesNoSave()

@@ -54,17 +54,13 @@ public static class AIHost
 		return map;
 	}
 
-	// The enemy side of the battle scene: the AI input on the fighters' prefab, the enemy loader, and the model of
-	// the enemy with its tree.
+	// The enemy side of the battle scene: the AI input on the fighters' prefab and the model of the enemy with its tree.
 	public static void BuildScene(int enemyModelId)
 	{
 		EntityContainer prefab = PlayerManager.GetInstance.PlayerEntityContainerPrefab;
 		EntityInput_AI input = prefab.gameObject.AddComponent<EntityInput_AI>();
 		input.enabled = false;
 		prefab.Input.AIInput = input;
-		EnemyLoader loader = new GameObject("EnemyLoader", typeof(NetworkEnemyLoader)).AddComponent<EnemyLoader>();
-		loader.EnemyEntityContainerPrefab = prefab;
-		loader.EnemyHolder = loader.transform;
 		GameObject model = BattleHost.BuildModelPrefab("EnemyModel");
 		model.GetComponent<ModelInfos>().BVRTree = NewEnemyTree();
 		EngineLoop.RegisterResource(string.Format(EntityModelLoader.ModelPathFormat, enemyModelId), model);

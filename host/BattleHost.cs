@@ -85,7 +85,7 @@ public static class BattleHost
 		return root.GetComponent<EntityContainer>();
 	}
 
-	// The battle scene's managers with the drops' prefab, camera and spawn points (the player's at the origin, the enemy's ahead).
+	// The battle scene's managers with the drops' prefab, camera, enemy loader and spawn points (the player's at the origin, the enemy's ahead).
 	public static void BuildScene()
 	{
 		GameObject managers = new GameObject("BattleManagers", typeof(BattlePhaseManager), typeof(PlayerManager), typeof(EnemyManager), typeof(DamageManager),
@@ -95,6 +95,9 @@ public static class BattleHost
 		new GameObject("BattleCamera", typeof(BattleCameraController), typeof(Camera));
 		PlayerManager players = PlayerManager.GetInstance;
 		players.PlayerEntityContainerPrefab = BuildFighterPrefab("Fighter", BuildModelPrefab("FighterModel"));
+		EnemyLoader loader = new GameObject("EnemyLoader", typeof(NetworkEnemyLoader)).AddComponent<EnemyLoader>();
+		loader.EnemyEntityContainerPrefab = players.PlayerEntityContainerPrefab;
+		loader.EnemyHolder = loader.transform;
 		players.SpawnPoints.Add(new GameObject("PlayerSpawn").transform);
 		Transform enemySpawn = new GameObject("EnemySpawn").transform;
 		enemySpawn.position = new Vector3(0f, 0f, 6f);
@@ -102,17 +105,13 @@ public static class BattleHost
 		players.SpawnPoints.Add(enemySpawn);
 	}
 
-	// Spawns an essential enemy asleep at a spawn point and wakes it, as the enemy loader does.
+	// An essential enemy at a spawn point, spawned asleep by the scene's enemy loader and woken.
 	public static EntityContainer SpawnEnemy(BattleCharacterModel model, Transform spawnPoint)
 	{
-		EntityContainer enemy = UnityEngine.Object.Instantiate(PlayerManager.GetInstance.PlayerEntityContainerPrefab);
-		enemy.gameObject.AddComponent<EntityContainer_Enemy>().SetEssential(true);
-		enemy.SetFaction(AEntityContainer.Factions.Villains);
-		enemy.Loader.SetAsleep();
-		enemy.Loader.LoadEntity(model);
+		EntityContainer enemy = EnemyLoader.GetInstance.SpawnEnemy(model, true).GetResult();
 		enemy.Loader.SetSpawnPoint(spawnPoint);
 		EnemyManager.GetInstance.AddSleepingEnemy(enemy);
-		EnemyManager.GetInstance.ActivateEnemy(enemy);
+		EnemyLoader.GetInstance.ActivateEnemy(enemy);
 		return enemy;
 	}
 

@@ -39,14 +39,14 @@ public static class BattleFlowHost
 		}
 	}
 
-	static Transform Shown<T>(Func<T, Transform> part) where T : UnityEngine.Object
+	public static Transform Shown<T>(Func<T, Transform> part) where T : UnityEngine.Object
 	{
 		T menu = UnityEngine.Object.FindObjectOfType<T>();
 		return menu == null ? null : part(menu);
 	}
 
 	// Taps the control once its menu is shown and done opening.
-	static void Tap(string what, Func<Transform> control)
+	public static void Tap(string what, Func<Transform> control)
 	{
 		Transform shown = null;
 		GameHost.Run(() => (shown = control()) != null && shown.gameObject.activeInHierarchy && !UIMenuManager.GetInstance.IsOpeningMenu, "show " + what);

@@ -13,7 +13,7 @@ public static class BattleHost
 		typeof(EntityChargeController), typeof(EntityDodgeController), typeof(EntityGuardController), typeof(EntityKnockbackController),
 		typeof(EntityLocomotionController), typeof(EntityDestinationController), typeof(EntityTargetController), typeof(EntityColorController),
 		typeof(EntityVoiceController), typeof(EntityModelLoader), typeof(EntityFXController), typeof(EntityPassiveEffectController),
-		typeof(EntityNetworkController)
+		typeof(EntityNetworkController), typeof(EntityNetworkReceiver)
 	};
 
 	// An attack prefab: a hitbox that damages, staggers and shakes the camera.

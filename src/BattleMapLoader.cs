@@ -58,7 +58,18 @@ public class BattleMapLoader : SimpleSingleton<BattleMapLoader>
 
 	private void Update()
 	{
-		if (!IsSwitchingMap && !IsOnLastMap && SimpleSingleton<BattlePhaseManager>.GetInstance.IsInBattle && mapCleared.IsVerified)
+		if (NetworkManager.IsMasterClient && SimpleSingleton<BattlePhaseManager>.GetInstance.IsInBattle && mapCleared.IsVerified)
+		{
+			SwitchToNextMap();
+		}
+	}
+
+	/// <summary>
+	/// The master client switches once the map is cleared, and tells the others to.
+	/// </summary>
+	public void SwitchToNextMap()
+	{
+		if (!IsSwitchingMap && !IsOnLastMap)
 		{
 			StartCoroutine(SwitchToNextMap_IE());
 		}
@@ -66,24 +77,28 @@ public class BattleMapLoader : SimpleSingleton<BattleMapLoader>
 
 	/// <summary>
 	/// The battle pauses while the decks stop and move to the next map, whose enemies replace those
-	/// left on this one; the quest is saved once the battle goes on there.
+	/// left on this one (at once, so that none of the next map's that come from the master client go
+	/// with them); the battle goes on there once the map starts for every player, and the quest is
+	/// saved then.
 	/// </summary>
 	private IEnumerator SwitchToNextMap_IE()
 	{
 		IsSwitchingMap = true;
 		SimpleSingleton<BattlePhaseManager>.GetInstance.ChangePhase(BattlePhaseManager.States.Start);
+		SimpleSingleton<BattleNetworkManager>.GetInstance.SendMapSwitchStart();
 		List<PlayerDeck> decks = SimpleSingleton<PlayerManager>.GetInstance.PlayerDecks;
 		decks.ForEach(x => x.OnStartMapSwitch());
-		yield return null;
-
 		EnemyManager enemies = SimpleSingleton<EnemyManager>.GetInstance;
 		enemies.SleepingEnemies.ForEach(x => Destroy(x.gameObject));
 		enemies.ActiveEnemies.ForEach(x => Destroy(x.gameObject));
 		enemies.SleepingEnemies.Clear();
 		enemies.ActiveEnemies.Clear();
+		yield return null;
+
 		LoadMap(CurrentMapIndex + 1);
 		decks.ForEach(x => x.OnEndMapSwitch());
 		IsSwitchingMap = false;
+		yield return SimpleSingleton<BattleNetworkManager>.GetInstance.WaitForMapStart_IE();
 		SimpleSingleton<BattlePhaseManager>.GetInstance.ChangePhase(BattlePhaseManager.States.Battle);
 		if (SimpleSingleton<SaveManager>.HasInstance())
 		{

@@ -1,6 +1,8 @@
 using Models;
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -65,6 +67,91 @@ public class BattleQuestStarter : SimpleSingleton<BattleQuestStarter>
 		{
 			questModel.Data.ShouldExecuteInGameLoad = false;
 			SimpleSingleton<SaveManager>.GetInstance.InvalidateSave();
+		}
+	}
+
+	/// <summary>
+	/// The quest confirmation's multiplayer choice: a room for the selected quest, or for a quest of
+	/// its area. The master client waits for the room to fill or for the matchmaking's time, sends
+	/// the quest's data and, once every player has it, the start; then each player starts the room's
+	/// quest on the server and loads the battle scene, whose room messages wait until it is up.
+	/// </summary>
+	public Coroutine LaunchMultiQuest(bool byArea)
+	{
+		return this.StartCoroutine(this.LaunchMultiQuest_IE(byArea));
+	}
+
+	private IEnumerator LaunchMultiQuest_IE(bool byArea)
+	{
+		var questModel = MonoSingleton<WebModelData>.GetInstance.CurrentQuestModel;
+		var network = MonoSingleton<NetworkManager>.GetInstance;
+		var heard = new List<KeyValuePair<int, NetworkManager.GenericActionIDs>>();
+		bool isFailed = false;
+		Action<string> onError = error => isFailed = true;
+		Action<PhotonPlayer, NetworkManager.GenericActionIDs> onAction = (from, action) => heard.Add(new KeyValuePair<int, NetworkManager.GenericActionIDs>(from.ID, action));
+		network.OnErrorAction += onError;
+		network.OnReceiveRPCAction += onAction;
+		DialogManager.OpenDialog_LoadingIcon();
+		NetworkManager.Connect();
+		while (!isFailed && !NetworkManager.IsConnectedToMasterServer)
+		{
+			yield return null;
+		}
+		if (byArea)
+		{
+			NetworkManager.JoinOrCreateRandomRoomForType(questModel.SelectedQuest.Area.NetworkAreaType);
+		}
+		else
+		{
+			NetworkManager.JoinOrCreateRandomRoomForQuest(questModel.SelectedQuest);
+		}
+		while (!isFailed && !PhotonNetwork.inRoom)
+		{
+			yield return null;
+		}
+		float matchmakingEnd = Time.time + NetworkManager.TimeOut_Matchmaking;
+		if (!isFailed && NetworkManager.IsMasterClient)
+		{
+			while (PhotonNetwork.room.playerCount < PhotonNetwork.room.maxPlayers && Time.time < matchmakingEnd)
+			{
+				yield return null;
+			}
+			NetworkManager.CloseRoom();
+			network.SendRPCAction(NetworkManager.GenericActionIDs.FROMMASTER_QuestDataReady, PhotonTargets.Others);
+			while (PhotonNetwork.inRoom && PhotonNetwork.playerList.Any(x => x.ID != PhotonNetwork.player.ID && !heard.Contains(new KeyValuePair<int, NetworkManager.GenericActionIDs>(x.ID, NetworkManager.GenericActionIDs.FROMCLIENT_QuestDataReady))))
+			{
+				yield return null;
+			}
+			network.SendRPCAction(NetworkManager.GenericActionIDs.FROMMASTER_StartQuest, PhotonTargets.Others);
+		}
+		else if (!isFailed)
+		{
+			while (PhotonNetwork.inRoom && !heard.Exists(x => x.Value == NetworkManager.GenericActionIDs.FROMMASTER_QuestDataReady))
+			{
+				yield return null;
+			}
+			network.SendRPCAction(NetworkManager.GenericActionIDs.FROMCLIENT_QuestDataReady, PhotonTargets.MasterClient);
+			while (PhotonNetwork.inRoom && !heard.Exists(x => x.Value == NetworkManager.GenericActionIDs.FROMMASTER_StartQuest))
+			{
+				yield return null;
+			}
+		}
+		network.OnErrorAction -= onError;
+		network.OnReceiveRPCAction -= onAction;
+		DialogManager.CloseDialog_LoadingIcon();
+		if (!isFailed && PhotonNetwork.inRoom)
+		{
+			questModel.SelectedQuest = MonoSingleton<WebModelData>.GetInstance.MasterData.Quests.GetQuestForID(Convert.ToInt32(PhotonNetwork.room.customProperties["quest_id"]));
+			yield return this.LaunchBattleQuest(true);
+		}
+		if (this.IsSuccess && PhotonNetwork.inRoom)
+		{
+			PhotonNetwork.isMessageQueueRunning = false;
+			this.GoToBattleScene();
+		}
+		else
+		{
+			NetworkManager.LeaveRoom();
 		}
 	}
 

@@ -26,16 +26,23 @@ public class BattleSceneController : SimpleSingleton<BattleSceneController>
 			yield return null;
 		}
 		SimpleSingleton<BattlePhaseManager>.GetInstance.ChangePhase(BattlePhaseManager.States.Start);
+		yield return SimpleSingleton<BattleNetworkManager>.GetInstance.WaitForMapStart_IE();
 		SimpleSingleton<BattlePhaseManager>.GetInstance.ChangePhase(BattlePhaseManager.States.Battle);
 	}
 
 	/// <summary>
-	/// The quest's deck on the first spawn point, each support's on the next.
+	/// The quest's deck on the first spawn point, each support's on the next; in a room, the deck of
+	/// each of its players.
 	/// </summary>
 	private void SpawnDecks()
 	{
 		CurrentQuestModel quest = MonoSingleton<WebModelData>.GetInstance.CurrentQuestModel;
 		PlayerManager players = SimpleSingleton<PlayerManager>.GetInstance;
+		if (BattleNetworkManager.IsInRoom)
+		{
+			SimpleSingleton<BattleNetworkManager>.GetInstance.SpawnRoomDecks();
+			return;
+		}
 		players.SpawnDeck(Fighters(quest.CurrentDeck.PlayerOwner), 0, true).SetOwnerModel(quest.CurrentDeck.PlayerOwner);
 		foreach (PlayerInfoModel support in quest.SelectedSupports)
 		{

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Models;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
@@ -57,6 +58,13 @@ public class MultiplayerTests : ServerTest
 		return new TypedLobby(quest.Area.NetworkAreaType.ToString(), LobbyType.SqlLobby);
 	}
 
+	// The battle scene's fighters and its network part, without a quest.
+	static void BuildScene()
+	{
+		BattleHost.BuildScene();
+		new GameObject("BattleNetwork", typeof(BattleNetworkManager));
+	}
+
 	PlayerDeck mine, theirs;
 	EntityContainer enemy;
 	PhotonClient other;
@@ -75,9 +83,9 @@ public class MultiplayerTests : ServerTest
 		Run(() => PhotonNetwork.connectedAndReady);
 		PhotonNetwork.CreateRoom("battle", null, null);
 		other.JoinRoom("battle");
-		MultiHost.BuildScene();
-		mine = MultiHost.SpawnDeck(Fighters(), PhotonNetwork.player);
-		theirs = MultiHost.SpawnDeck(Fighters(), other.player);
+		BuildScene();
+		mine = BattleNetworkManager.SpawnDeck(Fighters(), PhotonNetwork.player);
+		theirs = BattleNetworkManager.SpawnDeck(Fighters(), other.player);
 		MasterData_Enemy row = new MasterData_Enemy { enemy_id = 9, model_id = 9, max_level = 1, min_hp = 1000, max_hp = 1000, min_atk = 50, max_atk = 50, min_def = 10, max_def = 10, element_id = 1, poise = 1 };
 		enemy = BattleHost.SpawnEnemy(new EnemyCharacterModel(row, 1), PlayerManager.GetInstance.GetSpawnPoint(1));
 		enemy.SetOwner(null, NetworkEnemyLoader.FirstEnemyViewID);
@@ -90,6 +98,53 @@ public class MultiplayerTests : ServerTest
 	{
 		other.SendRpc(fighter.Entity.NetworkController.PhotonView.viewID, method, PhotonTargets.Others, parameters);
 		EngineLoop.Step(GameHost.FrameTime);
+	}
+
+	// Past the quest before the first multiplayer one, the player matches a room of its area from the quest
+	// confirmation; another player's client is the room's master and sends the room's messages.
+	[Fact]
+	public void AMultiplayerQuestRunsOnTheRoomsMessagesAndEndsOnTheMastersVerdict()
+	{
+		MasterData_Quest quest = null;
+		BootAndRestart(user => {
+			user["tutorial"] = ApiConstants.TUTORIAL_END_STEP;
+			quest = MultiHost.FirstMultiQuest();
+			user["quest"] = new JArray(new JObject { ["quest_id"] = quest.unlock_quest_id, ["total_cnt"] = 1, ["win_cnt"] = 1 });
+		});
+		MultiHost.NewNetworkManager();
+		PhotonClient master = new PhotonClient(false);
+		master.SetPlayerProperties(new Hashtable { { "KEY_PLAYERINFO", HTTP.JsonSerializer.Encode(PlayerInfoModel.GenerateMyModel()) } });
+		master.Connect(GameConfig.PhotonURL, 5055);
+		master.Dispatch();
+		Hashtable properties = new Hashtable { { "C0", quest.quest_id }, { "C1", quest.multi_min_rank }, { "quest_id", quest.quest_id } };
+		master.CreateRoom("room", new RoomOptions { MaxPlayers = 3, CustomRoomProperties = properties, CustomRoomPropertiesForLobby = new[] { "C0", "C1" } }, LobbyOf(quest));
+		BattleFlowHost.OpenMainScene(false);
+		BattleFlowHost.Tap("the quest menu", () => BattleFlowHost.Shown<MainUI_PortalController>(x => x.QuestButton));
+		BattleFlowHost.Tap("the main quests", () => BattleFlowHost.Shown<MainUI_QuestCategoryController>(x => x.MainQuestButton));
+		BattleFlowHost.Tap(quest.name, () => BattleFlowHost.Shown<MainUI_QuestSelectionController>(x => x.CurrentQuests.Find(y => y.name == quest.name) == null ? null : x.CurrentQuests.Find(y => y.name == quest.name).transform));
+		BattleFlowHost.Tap("playing with others in the area", () => BattleFlowHost.Shown<MainUI_QuestConfirmationController>(x => x.MultiAreaButton.transform));
+
+		Action<NetworkManager.GenericActionIDs> masterSays = action => master.SendRpc(MultiHost.NetworkManagerViewID, "RPC_ReceiveAction", PhotonTargets.Others, new object[] { master.player.ID, (int)action });
+		Func<int, bool> answered = count => master.Heard.Count(x => x == "RPC_ReceiveAction") == count;
+		Until(() => PhotonNetwork.inRoom, master);
+		masterSays(NetworkManager.GenericActionIDs.FROMMASTER_QuestDataReady);
+		Until(() => answered(1), master);
+		masterSays(NetworkManager.GenericActionIDs.FROMMASTER_StartQuest);
+		Until(() => answered(2) && BattlePhaseManager.HasInstance() && BattlePhaseManager.GetInstance.CurrentState == BattlePhaseManager.States.Start, master);
+		Assert.Equal(new[] { master.player.ID * 1000 + 1, PhotonNetwork.player.ID * 1000 + 1 }, PlayerManager.GetInstance.PlayerDecks.ConvertAll(x => x.PhotonView.viewID));
+		Assert.Equal(EntityContainer_Input.InputTypes.None, PlayerManager.GetInstance.PlayerDecks[0].InputType);
+
+		masterSays(NetworkManager.GenericActionIDs.BattleMapStart);
+		Until(() => BattlePhaseManager.GetInstance.IsInBattle, master);
+		masterSays(NetworkManager.GenericActionIDs.BattleMapSwitchStart);
+		Until(() => answered(3) && BattleMapLoader.GetInstance.CurrentMapIndex == 1, master);
+		Assert.False(BattlePhaseManager.GetInstance.IsInBattle);
+		masterSays(NetworkManager.GenericActionIDs.BattleMapStart);
+		Until(() => BattlePhaseManager.GetInstance.IsInBattle, master);
+		masterSays(NetworkManager.GenericActionIDs.EndQuest_Win);
+		Until(() => SceneHelper.IsCurrentSceneName(MenuTutorialHost.MainSceneName) && WorldManager.GetInstance.IsReady, master);
+		Assert.Equal(1, (int)ServerUser["quest"].First(x => (int)x["quest_id"] == quest.quest_id)["win_cnt"]);
+		Assert.False(PhotonNetwork.inRoom);
 	}
 
 	[Fact]
@@ -278,7 +333,7 @@ public class MultiplayerTests : ServerTest
 		NetworkManager.JoinRoom("battle");
 		Run(() => PhotonNetwork.inRoom);
 		int modelId = WebModelData.GetInstance.MasterData.Enemies.Enemies[0].model_id;
-		MultiHost.BuildScene();
+		BuildScene();
 		AIHost.BuildScene(modelId);
 		master.SendRpc(NetworkEnemyLoader.LoaderViewID, "NET_ReceiveEntityActivation", PhotonTargets.OthersBuffered, new object[] { 100 });
 		master.SendRpc(NetworkEnemyLoader.LoaderViewID, "NET_ReceiveEntity", PhotonTargets.OthersBuffered, new object[] { 100, modelId, 3, true, Vector3.forward });

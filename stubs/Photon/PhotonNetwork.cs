@@ -423,10 +423,13 @@ public class PhotonHandler : MonoBehaviour
 		}
 	}
 
+	// While the message queue is paused (a scene loading), what came in waits.
 	void Update()
 	{
 		PhotonRelay.Pump();
-		PhotonClient.Local.Dispatch();
+		if (PhotonNetwork.isMessageQueueRunning) {
+			PhotonClient.Local.Dispatch();
+		}
 	}
 }
 

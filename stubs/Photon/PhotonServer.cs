@@ -100,6 +100,7 @@ public static class PhotonServer
 		Rooms.Clear();
 		nextActorId = 1;
 		PhotonClient.Local = new PhotonClient(true);
+		PhotonNetwork.isMessageQueueRunning = true;
 	}
 
 	internal static int NewActorId()

@@ -9,13 +9,14 @@ public static class BattleFlowHost
 	public const int EnemyModelId = 201;
 
 
-	// The quest's battle scene: the battle's and the enemies' parts, the quest's flow and tutorials, then the map
-	// loader, which puts the first map in place; the decks come in on its spawn points.
+	// The quest's battle scene: the battle's and the enemies' parts, the quest's flow and tutorials, the map of each map
+	// group with its level design and one enemy, then the map loader, which puts the first map in place; the decks come
+	// in on its spawn points.
 	static void BuildScene()
 	{
 		BattleHost.BuildScene();
 		AIHost.BuildScene(EnemyModelId);
-		GameObject flow = new GameObject("BattleFlow", typeof(BattleDropManager), typeof(BattleSubMissionManager), typeof(BattleNetworkManager),
+		GameObject flow = new GameObject("BattleFlow", typeof(BattleSubMissionManager), typeof(BattleNetworkManager),
 			typeof(EndGameWatcher), typeof(SaveManager), typeof(TutorialManager), typeof(BattleTutorialManager), typeof(BattleSceneController));
 		MenuTutorialHost.Fill(flow.GetComponent<TutorialManager>(), flow);
 		GameHost.Child(flow, "BattleUI", typeof(BattleUIController)).GetComponent<BattleUIController>().InputModeContainer = GameHost.Child(flow, "InputMode");
@@ -27,16 +28,16 @@ public static class BattleFlowHost
 		tutorialUI.SetActive(false);
 		MenuTutorialHost.Fill(tutorialUI.AddComponent<TutorialUIController>(), tutorialUI);
 		tutorialUI.SetActive(true);
-		GameHost.Child(flow, "Maps", typeof(BattleMapLoader));
-	}
-
-	// The battle scene, and the map of each map group with its level design and one enemy.
-	public static void RegisterScenes()
-	{
-		EngineLoop.RegisterScene(BattleQuestStarter.BattleSceneName, BuildScene);
 		foreach (Models.MasterData_MapGroup mapGroup in WebModelData.GetInstance.MasterData.MapGroups.MapGroups) {
 			EngineLoop.RegisterResource(BattleMapLoader.MapResourceFolder + mapGroup.map_id, AIHost.NewLevelMap(mapGroup.map_id, EnemyModelId));
 		}
+		GameHost.Child(flow, "Maps", typeof(BattleMapLoader));
+	}
+
+	// The battle scene, which the game loads by name.
+	public static void RegisterScenes()
+	{
+		EngineLoop.RegisterScene(BattleQuestStarter.BattleSceneName, BuildScene);
 	}
 
 	public static Transform Shown<T>(Func<T, Transform> part) where T : UnityEngine.Object
@@ -61,7 +62,7 @@ public static class BattleFlowHost
 		string questName = WebModelData.GetInstance.MasterData.Quests.GetQuestForID(questId).name;
 		Tap("the quest menu", () => Shown<MainUI_PortalController>(x => x.QuestButton));
 		Tap("the main quests", () => Shown<MainUI_QuestCategoryController>(x => x.MainQuestButton));
-		Tap(questName, () => Shown<MainUI_QuestSelectionController>(x => x.CurrentQuests.Find(y => y.name == questName) == null ? null : x.CurrentQuests.Find(y => y.name == questName).transform));
+		Tap(questName, () => Shown<MainUI_QuestSelectionController>(x => x.CurrentQuests.ConvertAll(y => y.transform).Find(y => y.name == questName)));
 		Tap("playing alone", () => Shown<MainUI_QuestConfirmationController>(x => x.SoloButton.transform));
 		Tap("a support", () => Shown<MainUI_SupportSelectionController>(x => x.Supports.Count > 0 ? x.Supports[0].transform : null));
 		Tap("the start", () => Shown<MainUI_DeckSelectionController>(x => x.StartButton.transform));
@@ -71,7 +72,6 @@ public static class BattleFlowHost
 	// The main scene, where the game offers a quest left saved: the player takes it up or turns it down. True if offered.
 	public static bool OpenMainScene(bool takeUp)
 	{
-		RegisterScenes();
 		MenuTutorialHost.LoadMainScene();
 		EngineLoop.RunFrames(5, GameHost.FrameTime);
 		DialogYESNOController offer = UnityEngine.Object.FindObjectOfType<DialogYESNOController>();
@@ -101,6 +101,7 @@ public static class BattleFlowHost
 		// The start does not play the tutorial through yet: the server takes the player as past it, and the game restarts.
 		if (WebModelData.GetInstance.UserInfos.tutorial < ApiConstants.TUTORIAL_END_STEP && DataHost.Server != null) {
 			DataHost.Server.GetUser(WebModelData.GetInstance.UserAccount.uuid)["tutorial"] = ApiConstants.TUTORIAL_END_STEP;
+			Debug.Log("Host: the server takes the player as past the tutorial; the game restarts");
 			EngineLoop.Reset();
 			GameHost.Boot();
 			DataHost.Boot();

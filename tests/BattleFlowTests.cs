@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Models;
-using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 using Actions = BattleTutorialManager.Actions;
@@ -10,25 +9,17 @@ using Steps = TutorialManager.TutorialSteps;
 [Collection("World")]
 public class BattleFlowTests : ServerTest
 {
+	// A player past the tutorial.
 	public BattleFlowTests()
 	{
-		Boot();
+		BootAndRestart(user => user["tutorial"] = ApiConstants.TUTORIAL_END_STEP);
 	}
 
-	JObject ServerUser { get { return server.GetUser(WebModelData.GetInstance.UserAccount.uuid); } }
-
-	// Logs in as a player past the tutorial.
-	void Boot()
-	{
-		GameHost.Boot();
-		DataHost.Boot();
-		ServerUser["tutorial"] = WebModelData.GetInstance.UserInfos.tutorial = ApiConstants.TUTORIAL_END_STEP;
-	}
-
-	void Restart()
+	static void Restart()
 	{
 		EngineLoop.Reset();
-		Boot();
+		GameHost.Boot();
+		DataHost.Boot();
 	}
 
 	static MasterDataContainer MasterData { get { return WebModelData.GetInstance.MasterData; } }
@@ -139,6 +130,24 @@ public class BattleFlowTests : ServerTest
 		Assert.Equal(2, PlayerManager.GetInstance.PlayerDecks.Count);
 	}
 
+	// The debug map test's picks fight on its map: the chosen cards as the player's deck, the support's as another.
+	[Fact]
+	public void TheDebugMapTestsPicksBecomeTheBattlesDecks()
+	{
+		UnityEngine.SceneManagement.SceneManager.LoadScene(DebugHost.SceneName);
+		Run(() => GameObject.Find("Go") != null);
+		DebugHost.TapEntry("Map_Forest_1");
+		foreach (int[] cardIds in new[] { new[] { 1, 3 }, new[] { 2 } }) {
+			DebugHost.TapButton("ChangeSelection");
+			EngineLoop.Step(GameHost.FrameTime);
+			Array.ForEach(cardIds, x => DebugHost.TapEntry(DebugMapSelection_PlayerDeck.GetName(MasterData.Cards.GetCardForCardId(x))));
+			EngineLoop.Step(GameHost.FrameTime);
+		}
+		DebugHost.TapButton("Go");
+		BattleFlowHost.WaitForEnemies();
+		Assert.Equal(new[] { "1 3", "2" }, PlayerManager.GetInstance.PlayerDecks.ConvertAll(x => string.Join(" ", x.Players.ConvertAll(y => y.Entity.ModelCharacter.data_id))));
+	}
+
 	// Both maps cleared: the server counts the win, the next quest opens and the game is back in the main scene.
 	[Fact]
 	public void AWonQuestReachesTheServerOpensTheNextQuestAndLeavesNoSave()
@@ -199,10 +208,30 @@ public class BattleFlowTests : ServerTest
 		EngineLoop.Step(GameHost.FrameTime);
 		Assert.Equal(new[] { false, false, true }, judge());
 
+		// The enemy drops its group's treasure, which the fighter picks up before the end.
 		KillEnemies();
-		BattleDropManager.GetInstance.ObtainDrop(MasterData.DropObjects.DropObjects[0], false);
-		Run(() => Phase == BattlePhaseManager.States.Win);
+		Run(() => Phase == BattlePhaseManager.States.Win && UnityEngine.Object.FindObjectOfType<BattleDropObject>() == null);
+		BattleStatisticsManager.StatisticData statistics = BattleStatisticsManager.GetInstance.Statistics;
+		Assert.Equal(new[] { 1, 1 }, new[] { statistics.TotalTreasure, statistics.TakenTreasure });
 		Assert.Equal(new[] { true, true, true }, judge());
+	}
+
+	// The quest asks for one item 3, which the enemy drops: it is won once the fighter has picked it up.
+	[Fact]
+	public void AnItemQuestIsWonByPickingUpItsItems()
+	{
+		MasterData_Quest_Mission mission = MasterData.QuestMissions.GetMissionForMissionID(1);
+		mission.objective_type = (int)MasterData_Quest_Mission.ObjectiveTypes.ItemCollection;
+		mission.value1 = 1;
+		mission.value2 = 3;
+		MasterData.DropObjects.DropObjects[0].object_type = (int)ApiConstants.ObjectTypes.Item;
+		OverrideMaps("Map_Tutorial");
+		BattleFlowHost.StartQuest(1);
+		KillEnemies();
+		EngineLoop.Step(GameHost.FrameTime);
+		Assert.Equal(BattlePhaseManager.States.Battle, Phase);
+		Run(() => Phase == BattlePhaseManager.States.Win);
+		Assert.Equal(1, BattleDropManager.GetInstance.ObjectiveItemCount);
 	}
 
 	[Fact]
@@ -216,13 +245,11 @@ public class BattleFlowTests : ServerTest
 		Assert.Equal(new[] { 2, 3 }, BattleSubMissionManager.GetInstance.subMissions.ConvertAll(x => x.Index));
 	}
 
-	// Starts the battle of the tutorial step as the tutorial manager does, and taps through its hints until the condition holds.
+	// The next run of a player at the tutorial step: the main scene starts its battle; taps through its hints until the condition holds.
 	void PlayTutorialBattle(Steps step, Func<bool> until)
 	{
-		WebModelData.GetInstance.UserInfos.tutorial = (int)step;
-		BattleFlowHost.RegisterScenes();
-		new GameObject("Home", typeof(BattleQuestStarter), typeof(SaveManager), typeof(TutorialManager));
-		TutorialManager.GetInstance.TryLaunchNextTutorial();
+		ServerUser["tutorial"] = (int)step;
+		Restart();
 		BattleFlowHost.WaitForEnemies();
 		MenuTutorialHost.Play(until);
 	}
@@ -248,6 +275,15 @@ public class BattleFlowTests : ServerTest
 		BattleTutorialManager.GetInstance.SetActionCompleted(Actions.Attack);
 		MenuTutorialHost.Play(() => Shows("tutorial_battle001_end_001"));
 		Assert.Equal(Actions.None, CurrentAction);
+		Assert.NotEqual("tutorial_battle001_end_001", TutorialUI.ContentText.text);
+
+		// Won, the battle ends the tutorial's step and goes back to the main scene.
+		MenuTutorialHost.Play(() => !TutorialUI.Frame.gameObject.activeSelf);
+		KillEnemies();
+		BattleFlowHost.WaitForEnemies();
+		KillEnemies();
+		Run(() => SceneHelper.IsCurrentSceneName(MenuTutorialHost.MainSceneName));
+		Assert.Equal((int)Steps.ADV_001, (int)ServerUser["tutorial"]);
 	}
 
 	[Fact]

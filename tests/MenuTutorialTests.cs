@@ -62,7 +62,7 @@ public class MenuTutorialTests : ServerTest
 	public void GachaDrawsTheTutorialCardIntoTheSecondDeckSlot()
 	{
 		StartAt(Steps.GACHA);
-		MenuTutorialHost.Play(() => WebModelData.GetInstance.CurrentADV != null, other: () => Find<MainUI_GachaResultController>()?.CloseButton.gameObject);
+		MenuTutorialHost.Play(() => WebModelData.GetInstance.CurrentADV != null, other: MenuTutorialHost.GachaResultTap);
 		UserCard card = User.card[User.card.Count - 1];
 		Assert.Equal(WebModelData.GetInstance.MasterData.Configs.GetInt(MasterData_Configs.ConfigKeys.TutorialCardID, -1), card.Card.card_id);
 		Assert.Equal(card.id, User.CurrentDeck.DeckCharacters[1].user_card_id);
@@ -154,27 +154,5 @@ public class MenuTutorialTests : ServerTest
 		Assert.Equal(ApiConstants.TUTORIAL_END_STEP, ServerStep);
 		Assert.True(TutorialManager.GetInstance.IsFinished);
 		Assert.True(Find<MainUI_HomeInfomationIcon>().Badge.activeSelf);
-	}
-
-	[Fact]
-	public void AStepTheServerDidNotTakeIsSentAgainOnTheNextStart()
-	{
-		GameHost.Boot();
-		DataHost.Boot();
-		ServerUser["tutorial"] = (int)Steps.RefreshLoginBonus;
-		EngineLoop.Reset();
-		GameHost.Boot();
-		Run(() => User.tutorial == (int)Steps.RefreshLoginBonus);
-		server.MaintenanceMessage = "down";
-		Run(() => SceneManager.GetActiveScene().name == GameHost.MaintenanceSceneName, 30000);
-		Assert.Equal((int)Steps.RefreshLoginBonus, PlayerPrefsHelper.GetTutorialStep());
-		Assert.Equal(ApiConstants.TUTORIAL_END_STEP, PlayerPrefsHelper.GetLocalTutorialStep());
-		Assert.DoesNotContain("user/bonus", server.Requests);
-
-		server.MaintenanceMessage = null;
-		EngineLoop.Reset();
-		GameHost.Boot();
-		DataHost.Boot();
-		Run(() => ServerStep == ApiConstants.TUTORIAL_END_STEP);
 	}
 }

@@ -1,4 +1,4 @@
-// The battle scene, fighter and model prefabs that Unity's scene and prefab files would hold, built in code, and the start's battle.
+// The battle scene, fighter and model prefabs that Unity's scene and prefab files would hold, built in code.
 using System;
 using System.Collections.Generic;
 using Models;
@@ -13,7 +13,7 @@ public static class BattleHost
 		typeof(EntityChargeController), typeof(EntityDodgeController), typeof(EntityGuardController), typeof(EntityKnockbackController),
 		typeof(EntityLocomotionController), typeof(EntityDestinationController), typeof(EntityTargetController), typeof(EntityColorController),
 		typeof(EntityVoiceController), typeof(EntityModelLoader), typeof(EntityFXController), typeof(EntityPassiveEffectController),
-		typeof(EntityNetworkController)
+		typeof(EntityNetworkController), typeof(EntityNetworkReceiver)
 	};
 
 	public const int ArcherModelId = 103;
@@ -117,18 +117,22 @@ public static class BattleHost
 		return root.GetComponent<EntityContainer>();
 	}
 
-	// The battle scene's managers, camera and spawn points (the player's at the origin, the enemy's ahead).
+	// The battle scene's managers with the drops' prefab, camera, enemy loader and spawn points (the player's at the origin, the enemy's ahead).
 	public static void BuildScene()
 	{
-		new GameObject("BattleManagers", typeof(BattlePhaseManager), typeof(PlayerManager), typeof(EnemyManager), typeof(DamageManager),
+		GameObject managers = new GameObject("BattleManagers", typeof(BattlePhaseManager), typeof(PlayerManager), typeof(EnemyManager), typeof(DamageManager),
 			typeof(BattleFXManager), typeof(BattleStatisticsManager), typeof(BattleCutInManager), typeof(BattleSoundManager),
-			typeof(BattleGameManager), typeof(InputManager), typeof(BattleDebugUIController));
-		new GameObject("BattleCamera", typeof(BattleCameraController));
+			typeof(BattleGameManager), typeof(InputManager), typeof(BattleDebugUIController), typeof(BattleDropManager));
+		managers.GetComponent<BattleDropManager>().DropObjectPrefab = EngineLoop.NewPrefab("Drop", typeof(BattleDropObject)).GetComponent<BattleDropObject>();
+		new GameObject("BattleCamera", typeof(BattleCameraController), typeof(Camera));
 		BuildCommonFX();
 		BuildBattleUI();
 		BuildArcherModel();
 		PlayerManager players = PlayerManager.GetInstance;
 		players.PlayerEntityContainerPrefab = BuildFighterPrefab("Fighter", BuildModelPrefab("FighterModel"));
+		EnemyLoader loader = new GameObject("EnemyLoader", typeof(NetworkEnemyLoader)).AddComponent<EnemyLoader>();
+		loader.EnemyEntityContainerPrefab = players.PlayerEntityContainerPrefab;
+		loader.EnemyHolder = loader.transform;
 		players.SpawnPoints.Add(new GameObject("PlayerSpawn").transform);
 		Transform enemySpawn = new GameObject("EnemySpawn").transform;
 		enemySpawn.position = new Vector3(0f, 0f, 6f);
@@ -173,17 +177,13 @@ public static class BattleHost
 		return GameHost.Child(parent, name, typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>();
 	}
 
-	// Spawns an essential enemy asleep at a spawn point and wakes it, as the enemy loader does.
+	// An essential enemy at a spawn point, spawned asleep by the scene's enemy loader and woken.
 	public static EntityContainer SpawnEnemy(BattleCharacterModel model, Transform spawnPoint)
 	{
-		EntityContainer enemy = UnityEngine.Object.Instantiate(PlayerManager.GetInstance.PlayerEntityContainerPrefab);
-		enemy.gameObject.AddComponent<EntityContainer_Enemy>().SetEssential(true);
-		enemy.SetFaction(AEntityContainer.Factions.Villains);
-		enemy.Loader.SetAsleep();
-		enemy.Loader.LoadEntity(model);
+		EntityContainer enemy = EnemyLoader.GetInstance.SpawnEnemy(model, true).GetResult();
 		enemy.Loader.SetSpawnPoint(spawnPoint);
 		EnemyManager.GetInstance.AddSleepingEnemy(enemy);
-		EnemyManager.GetInstance.ActivateEnemy(enemy);
+		EnemyLoader.GetInstance.ActivateEnemy(enemy);
 		return enemy;
 	}
 
@@ -196,41 +196,5 @@ public static class BattleHost
 			Debug.Log("Battle: " + (from != null ? from.Container.name : "an effect") + " hits " + name + " for " + damage
 				+ (critical ? " (critical)" : "") + (guarded ? " (guarded)" : "") + ", HP " + entity.CharacteristicsController.CurrHP + "/" + entity.CharacteristicsController.MaxHP);
 		entity.DeathController.OnDeath += () => Debug.Log("Battle: " + name + " falls");
-	}
-
-	// The start's battle: two fighters of the user's deck against one enemy, in automatic control until one side falls.
-	public static void Show()
-	{
-		List<BattleCharacterModel> deckCharacters = new List<BattleCharacterModel>();
-		foreach (UserDeck_Character slot in WebModelData.GetInstance.UserInfos.CurrentDeck.DeckCharacters) {
-			if (slot.MainCard != null && deckCharacters.Count < 2) {
-				deckCharacters.Add(slot.MainCard);
-			}
-		}
-		MasterData_Enemy enemyRow = WebModelData.GetInstance.MasterData.Enemies.Enemies[0];
-
-		EngineLoop.RegisterScene(BattleQuestStarter.BattleSceneName, BuildScene);
-		WorldManager.LoadLevel(BattleQuestStarter.BattleSceneName);
-		GameHost.Run(() => PlayerManager.HasInstance() && WorldManager.GetInstance.IsReady, "load " + BattleQuestStarter.BattleSceneName);
-
-		PlayerDeck deck = PlayerManager.GetInstance.SpawnDeck(deckCharacters, 0, true);
-		EntityContainer enemy = AIHost.SpawnEnemy(enemyRow.model_id);
-		deck.Players.ForEach(LogFighter);
-		LogFighter(enemy);
-		deck.OnSwitchActiveEntity += next => Debug.Log("Battle: switch to " + next.name);
-		deck.OnDeckDeath += x => Debug.Log("Battle: the player's deck has fallen");
-
-		BattleGameManager.GetInstance.CurrentInputType = BattleGameManager.PlayerInputTypes.Auto;
-		BattlePhaseManager.GetInstance.ChangePhase(BattlePhaseManager.States.Battle);
-		Debug.Log("Battle: " + deck.Players.Count + " fighters against enemy " + enemyRow.enemy_id + " at level " + enemy.Entity.ModelCharacter.level);
-		GameHost.Run(() => deck.IsDead || enemy.Entity.DeathController.IsDead, "end the battle", 20000);
-		AIHost.WaitForTheDoor();
-		if (deck.IsDead) {
-			BattlePhaseManager.GetInstance.SetLose();
-		}
-		else {
-			BattlePhaseManager.GetInstance.SetWin();
-		}
-		Debug.Log("Battle: " + BattlePhaseManager.GetInstance.CurrentState + " at " + Time.time.ToString("0.0") + " s, units down " + BattleStatisticsManager.GetInstance.Statistics.UnitDown);
 	}
 }

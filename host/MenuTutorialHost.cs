@@ -4,11 +4,12 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public static class MenuTutorialHost
 {
-	public const string MainSceneName = "MainScene";
+	public const string MainSceneName = StartSceneController.MainSceneName;
 
 	static readonly Dictionary<UIMenuDefinitions.Menu, Type> Menus = new Dictionary<UIMenuDefinitions.Menu, Type>
 	{
@@ -30,6 +31,8 @@ public static class MenuTutorialHost
 		{ UIMenuDefinitions.Menu.SubGame_TimeSelection, typeof(MainUI_TimeSelectionController) },
 		{ UIMenuDefinitions.Menu.CharacterStatus, typeof(MainUI_CharacterStatusSceneController) },
 		{ UIMenuDefinitions.Menu.UserNameChange, typeof(MainUI_UserNameChangeController) },
+		{ UIMenuDefinitions.Menu.Card_Combine, typeof(MainUI_CombineController) },
+		{ UIMenuDefinitions.Menu.CombineEvolAnimation, typeof(MainUI_CombineEvolAnimationController) },
 	};
 
 	static readonly Type[] SceneParts =
@@ -37,13 +40,21 @@ public static class MenuTutorialHost
 		typeof(TutorialManager), typeof(TutorialUIController), typeof(MainUI_PortalController), typeof(MainSceneAccessoryController),
 		typeof(CommonRessourceHolder), typeof(BattleQuestStarter), typeof(SubGameManager), typeof(ADVCheckController), typeof(AdjustStarter),
 		typeof(SubTutorial_Intro), typeof(SubTutorial_Gacha), typeof(SubTutorial_Quest), typeof(SubTutorial_DeckEdit), typeof(SubTutorial_SubGameSet),
-		typeof(SubTutorial_SubGameClear), typeof(SubTutorial_Outro), typeof(SubTutorial_RefreshLoginBonus),
+		typeof(SubTutorial_SubGameClear), typeof(SubTutorial_Outro), typeof(SubTutorial_RefreshLoginBonus), typeof(SaveManager), typeof(MainSceneController),
+		typeof(MainUI_CardEntryContainer), typeof(MainUI_GadgetEntryContainer),
+	};
+
+	// The draw reveals' animations, blank.
+	static readonly string[] GachaAnimations =
+	{
+		"UIAnimations/Gacha/GachaAnimation/GachaAnimationPrefab", "UIAnimations/Gacha/GachaGadgetAnimation/GachaGadgetAnimationPrefab",
+		"UIAnimations/Gacha/GachaMiddleAnimation/GachaMiddleAnimationPrefab",
 	};
 
 	static readonly Dictionary<Type, Component> prefabs = new Dictionary<Type, Component>();
 
-	/// <summary>Registers the menus' prefabs and the main scene, loads it and waits for its home menu.</summary>
-	public static void LoadMainScene()
+	/// <summary>Registers the menus' prefabs and the main scene.</summary>
+	public static void RegisterMainScene()
 	{
 		prefabs.Clear();
 		foreach (KeyValuePair<UIMenuDefinitions.Menu, Type> menu in Menus) {
@@ -51,28 +62,52 @@ public static class MenuTutorialHost
 			Fill(prefab.GetComponent(menu.Value), prefab);
 			EngineLoop.RegisterResource(UIMenuDefinitions.GetPrefabPath(menu.Key), prefab);
 		}
+		GameObject combineEvol = EngineLoop.NewPrefab("CombineEvolAnimation", typeof(RectTransform), typeof(CombineAnimationController), typeof(EvolAnimationController));
+		Fill(combineEvol.GetComponent<CombineAnimationController>(), combineEvol);
+		Fill(combineEvol.GetComponent<EvolAnimationController>(), combineEvol);
+		EngineLoop.RegisterResource("UIAnimations/CombineEvol/CombineEvolAnimation", combineEvol);
+		// A quest entry is tapped as a whole.
+		Prefab(typeof(UIQuestEntry)).gameObject.AddComponent<Button>();
+		foreach (string animation in GachaAnimations) {
+			EngineLoop.RegisterResource(animation, EngineLoop.NewPrefab(animation, typeof(RectTransform), typeof(Animator)));
+		}
 		EngineLoop.RegisterScene(MainSceneName, BuildMainScene);
-		WorldManager.LoadLevel(MainSceneName);
-		GameHost.Run(() => WorldManager.GetInstance.IsReady && UIMenuManager.GetInstance.CurrentMenu != null, "load " + MainSceneName);
 	}
 
-	/// <summary>The start's part: the intro tutorial in the main scene, the player saying NO once, each hint logged.</summary>
+	/// <summary>Steps frames until the game has loaded the main scene and opened its home menu.</summary>
+	public static void LoadMainScene()
+	{
+		GameHost.Run(() => SceneManager.GetActiveScene().name == MainSceneName && WorldManager.GetInstance.IsReady
+			&& UIMenuManager.HasInstance() && UIMenuManager.GetInstance.CurrentMenu != null, "load " + MainSceneName);
+	}
+
+	/// <summary>
+	/// The start's part: the tutorial that the main scene launched from the user's step, the player tapping what it
+	/// asks for (NO once to its first question), each hint logged, until the tutorial leaves the main scene's menus.
+	/// </summary>
 	public static void Show()
 	{
 		LoadMainScene();
-		PlayerPrefsHelper.SetTutorialStep((int)TutorialManager.TutorialSteps.Intro);
-		WebModelData.GetInstance.UserInfos.tutorial = (int)TutorialManager.TutorialSteps.Intro;
-		TutorialManager.GetInstance.TryLaunchNextTutorial();
+		Debug.Log("Host: main scene at tutorial step " + Step());
 		string shown = null;
+		int idleFrames = 0;
 		Play(() => {
 			TutorialUIController tutorialUI = TutorialUIController.GetInstance;
 			if (tutorialUI.Frame.gameObject.activeSelf && tutorialUI.ContentText.text != shown) {
 				shown = tutorialUI.ContentText.text;
 				Debug.Log("Host: tutorial hint \"" + shown + "\"");
 			}
-			return TutorialManager.GetInstance.CurrentStep == TutorialManager.TutorialSteps.GACHA;
+			bool busy = tutorialUI.Frame.gameObject.activeSelf || tutorialUI.TapTarget != null || UIMenuManager.GetInstance.IsOpeningMenu
+				|| DialogManager.GetInstance.LoadingIconController.IsOpen;
+			idleFrames = busy ? 0 : idleFrames + 1;
+			return SceneManager.GetActiveScene().name != MainSceneName || idleFrames > 90;
 		}, 1);
-		Debug.Log("Host: tutorial step saved, now " + TutorialManager.GetInstance.CurrentStep);
+		Debug.Log("Host: tutorial step now " + Step() + " on " + SceneManager.GetActiveScene().name);
+	}
+
+	static TutorialManager.TutorialSteps Step()
+	{
+		return (TutorialManager.TutorialSteps)Math.Min(WebModelData.GetInstance.UserInfos.tutorial, (int)TutorialManager.TutorialSteps.END);
 	}
 
 	static void BuildMainScene()
@@ -84,7 +119,6 @@ public static class MenuTutorialHost
 			Fill(partObject.AddComponent(part), partObject);
 		}
 		root.SetActive(true);
-		UIMenuManager.GetInstance.OpenMenu(UIMenuDefinitions.Menu.Home);
 	}
 
 	/// <summary>
@@ -121,6 +155,26 @@ public static class MenuTutorialHost
 		}, "play the tutorial", 30000);
 	}
 
+	/// <summary>
+	/// A player's tap while a draw's result shows: the open detail's close button, then the result's; meanwhile a
+	/// press or a release of the screen, which moves the reveal on.
+	/// </summary>
+	public static GameObject GachaResultTap()
+	{
+		MainUI_GachaResultController result = UnityEngine.Object.FindObjectOfType<MainUI_GachaResultController>();
+		DialogManager dialogs = DialogManager.GetInstance;
+		foreach (ADialogObjectDetail detail in new ADialogObjectDetail[] { dialogs.CardDetailController, dialogs.GadgetDetailController }) {
+			if (detail.IsOpen) {
+				return detail.CloseButton.gameObject;
+			}
+		}
+		if (result == null || result.CloseButton.gameObject.activeInHierarchy) {
+			return result == null ? null : result.CloseButton.gameObject;
+		}
+		EngineLoop.SetMouseButton(0, Time.frameCount % 2 == 0);
+		return null;
+	}
+
 	static GameObject Child(GameObject parent, string name, params Type[] components)
 	{
 		List<Type> types = new List<Type>(components);
@@ -135,7 +189,10 @@ public static class MenuTutorialHost
 		Component prefab;
 		if (!prefabs.TryGetValue(type, out prefab)) {
 			GameObject prefabObject = EngineLoop.NewPrefab(type.Name, typeof(RectTransform), typeof(Image));
-			prefab = prefabObject.GetComponent(type) ?? prefabObject.AddComponent(type);
+			prefab = prefabObject.GetComponent(type);
+			if (prefab == null) {
+				prefab = prefabObject.AddComponent(type);
+			}
 			prefabs[type] = prefab;
 			Fill(prefab, prefabObject);
 		}
@@ -157,7 +214,11 @@ public static class MenuTutorialHost
 					value = Prefab(type);
 				}
 				else if (type == typeof(Button) && field.Name == "Button") {
-					value = owner.GetComponent<Button>() ?? owner.AddComponent<Button>();
+					Button ownButton = owner.GetComponent<Button>();
+					if (ownButton == null) {
+						ownButton = owner.AddComponent<Button>();
+					}
+					value = ownButton;
 				}
 				else if (type == typeof(Button) || type == typeof(Transform) || type == typeof(RectTransform)) {
 					GameObject button = Child(owner, field.Name, typeof(Image), typeof(Button));

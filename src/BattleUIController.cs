@@ -59,15 +59,12 @@ public class BattleUIController : SimpleSingleton<BattleUIController>
 	}
 
 	/// <summary>
-	/// Brings the fallen deck back (the other players hear of it) and takes the lost battle up again.
+	/// Brings the fallen deck back (the others hear of it from the deck) and takes the lost battle up
+	/// again.
 	/// </summary>
 	private void OnTapContinue()
 	{
 		MyDeck.Respawn();
-		if (NetworkManager.IsConnected)
-		{
-			MonoSingleton<NetworkManager>.GetInstance.SendRPCAction(NetworkManager.GenericActionIDs.Continue, PhotonTargets.Others);
-		}
 		if (SimpleSingleton<BattlePhaseManager>.GetInstance.CurrentState == BattlePhaseManager.States.Lose)
 		{
 			SimpleSingleton<BattlePhaseManager>.GetInstance.ChangePhase(BattlePhaseManager.States.Battle);

@@ -115,7 +115,7 @@ public class BattleControlTests : ServerTest
 	{
 		Tap(UI.ContinueButton);
 		Assert.False(UI.ContinueButton.gameObject.activeSelf);
-		Deck.Players.ForEach(x => x.Entity.DeathController.Kill(false, Vector3.zero));
+		PlayerManager.GetInstance.PlayerDecks.ForEach(deck => deck.Players.ForEach(x => x.Entity.DeathController.Kill(false, Vector3.zero)));
 		Run(() => BattlePhaseManager.GetInstance.CurrentState == BattlePhaseManager.States.Lose, 90);
 
 		Tap(UI.ContinueButton);

@@ -1,8 +1,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Models;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -55,6 +57,231 @@ public class MenuTests : ServerTest
 	static bool InState(Animator animator, string state)
 	{
 		return animator.gameObject.activeInHierarchy && animator.GetCurrentAnimatorStateInfo(0).IsName(state);
+	}
+
+	// Logs in as a player past the tutorial, lets the test set the user up, and loads the main scene.
+	void OpenMainScene(Action<JObject> setUp = null)
+	{
+		BootAndRestart(user => {
+			user["tutorial"] = ApiConstants.TUTORIAL_END_STEP;
+			if (setUp != null)
+				setUp(user);
+		});
+		MenuTutorialHost.LoadMainScene();
+	}
+
+	static T Find<T>() where T : UnityEngine.Object
+	{
+		return UnityEngine.Object.FindObjectOfType<T>();
+	}
+
+	// Taps the object, then steps frames until the condition holds.
+	static void TapThen(Component target, Func<bool> condition)
+	{
+		EngineLoop.Tap(target.gameObject);
+		EngineLoop.Step(GameHost.FrameTime);
+		Run(condition);
+	}
+
+	// Characters, deck edition, then the first sub card slot of the first deck's leader.
+	static MainUI_Deck_ObjectSelectionController OpenPicker()
+	{
+		TapThen(Find<MainUI_PortalController>().CharacterButton, () => Find<MainUI_CardMenuController>() != null);
+		TapThen(Find<MainUI_CardMenuController>().DeckEditButton, () => Find<MainUI_DeckEditionController>() != null);
+		TapThen(Find<MainUI_DeckEditionController>().DeckEntries[0].Characters[0].SubCardEntryHolders[0], () => Find<MainUI_Deck_ObjectSelectionController>() != null);
+		return Find<MainUI_Deck_ObjectSelectionController>();
+	}
+
+	// Opens the sort window with the list's button, taps the named choices and confirms.
+	static void Choose(Button sortButton, params string[] choices)
+	{
+		DialogInventorySortController window = DialogManager.GetInstance.InventorySortController;
+		TapThen(sortButton, () => window.IsOpen);
+		foreach (string choice in choices)
+			TapThen(window.ChoiceButtons.Find(x => x.name == choice), () => true);
+		TapThen(window.ConfirmButton, () => !window.IsOpen);
+	}
+
+	[Fact]
+	public void CardPickerListFollowsItsSortWindow()
+	{
+		OpenMainScene(user => user["card"][2]["level"] = 7);
+		MainUI_Deck_ObjectSelectionController picker = OpenPicker();
+		Func<string[]> shown = () => {
+			var names = new List<string>();
+			foreach (Transform entry in picker.CardInventory.Holder)
+				names.Add(entry.GetComponent<UICardEntry>().Card.Card.card_name);
+			return names.ToArray();
+		};
+		Assert.Equal(3, shown().Length);
+		// By level, Bastian's element switched off; then every element off matches no card.
+		Choose(picker.CardInventory.SortButton, "Sort_Level", "Element_2");
+		Assert.Equal(new[] { "Chika", "Akane" }, shown());
+		Choose(picker.CardInventory.SortButton, "Element_1", "Element_3");
+		Assert.Empty(shown());
+	}
+
+	[Fact]
+	public void GadgetPickerListFollowsItsSortWindow()
+	{
+		OpenMainScene(user => {
+			((JArray)user["gadget"]).Add(new JObject { ["id"] = 3, ["gadget_id"] = 1, ["level"] = 5 });
+			((JArray)user["gadget"]).Add(new JObject { ["id"] = 4, ["gadget_id"] = 2, ["level"] = 9 });
+		});
+		MainUI_Deck_ObjectSelectionController picker = OpenPicker();
+		Func<int[]> shown = () => {
+			var ids = new List<int>();
+			foreach (Transform entry in picker.GadgetInventory.Holder)
+				ids.Add(entry.GetComponent<UIGadgetEntry>().Gadget.id);
+			return ids.ToArray();
+		};
+		Choose(picker.GadgetInventory.SortButton, "Sort_Rarity", "Gadget_All");
+		Assert.Equal(new[] { 2, 4, 1, 3 }, shown());
+		Choose(picker.GadgetInventory.SortButton, "Sort_Level", "Gadget_2");
+		Assert.Equal(new[] { 4, 2 }, shown());
+	}
+
+	[Theory]
+	[InlineData(1, "Spend 5 to draw 1?")]
+	[InlineData(2, "Spend 3 to draw 1?")]
+	public void DrawPlaysTheRevealOfWhatItDrew(int gachaId, string question)
+	{
+		OpenMainScene();
+		TapThen(Find<MainUI_PortalController>().GachaButton, () => Find<MainUI_GachaController>()?.GachaEntries.Count > 0);
+		MainUI_GachaController gacha = Find<MainUI_GachaController>();
+		DialogYESNOController confirm = DialogManager.GetInstance.YESNOController;
+		TapThen(gacha.GachaEntries.Find(x => x.Gacha.gacha_id == gachaId).Buttons[0].Button, () => confirm.IsOpen);
+		Assert.Equal(question, confirm.ContentText.text);
+		TapThen(confirm.YESButton, () => Find<MainUI_GachaResultController>() != null);
+
+		var revealed = new List<string>();
+		ADialogObjectDetail[] details = { DialogManager.GetInstance.CardDetailController, DialogManager.GetInstance.GadgetDetailController };
+		Run(() => {
+			if (Find<MainUI_GachaResultController>().CloseButton.gameObject.activeInHierarchy)
+				return true;
+			Array.ForEach(details, x => { if (x.IsOpen && !revealed.Contains(x.NameText.text)) revealed.Add(x.NameText.text); });
+			GameObject tap = MenuTutorialHost.GachaResultTap();
+			if (tap != null)
+				EngineLoop.Tap(tap);
+			return false;
+		});
+		List<string> drawn = gacha.APIController.NewCards.ConvertAll(x => x.Card.card_name);
+		drawn.AddRange(gacha.APIController.NewGadgets.ConvertAll(x => x.Gadget.gadget_name));
+		Assert.Single(drawn);
+		Assert.Equal(drawn, revealed);
+		// What was drawn joins the lists.
+		Assert.Equal(User.card.Count, MainUI_CardEntryContainer.GetInstance.GetEntries().Count);
+		Assert.Equal(User.gadget.Count, MainUI_GadgetEntryContainer.GetInstance.GetEntries().Count);
+	}
+
+	[Fact]
+	public void QuestListShowsClearedAndLockedEntriesAndTheConfirmationItsMissions()
+	{
+		OpenMainScene(user => ((JArray)user["quest"]).Add(new JObject { ["quest_id"] = 1, ["total_cnt"] = 1, ["win_cnt"] = 1 }));
+		TapThen(Find<MainUI_PortalController>().QuestButton, () => Find<MainUI_QuestCategoryController>() != null);
+		TapThen(Find<MainUI_QuestCategoryController>().MainQuestButton, () => Find<MainUI_QuestSelectionController>()?.CurrentQuests.Count > 0);
+		List<UIQuestEntry> quests = Find<MainUI_QuestSelectionController>().CurrentQuests;
+		Assert.Equal(new[] { true, false, false }, quests.ConvertAll(x => x.ClearIcon.activeSelf));
+		Assert.Equal(new[] { true, true, false }, quests.ConvertAll(x => x.GetComponent<Button>().interactable));
+		// The Old Castle's drop campaign has no end.
+		Assert.True(quests[2].Campaign_Drop.gameObject.activeSelf);
+		TapThen(quests[2], () => true);
+		Assert.Null(Find<MainUI_QuestConfirmationController>());
+
+		TapThen(quests[1], () => Find<MainUI_QuestConfirmationController>() != null);
+		MainUI_QuestConfirmationController confirmation = Find<MainUI_QuestConfirmationController>();
+		Assert.Equal("Defeat the boss", confirmation.MissionEntry.Text.text);
+		Assert.Equal(new[] { true, true, false }, confirmation.SubMissionEntries.ConvertAll(x => x.DataContainer.activeSelf));
+		Assert.Equal("Find a treasure", confirmation.SubMissionEntries[1].Text.text);
+	}
+
+	[Fact]
+	public void ShopAsksTheBirthdayOnceAndRefusesAnInvalidOne()
+	{
+		// No crystals left: a draw offers the shop.
+		OpenMainScene(user => user["item"][0]["num"] = 0);
+		DialogManager dialogs = DialogManager.GetInstance;
+		DialogAgeConfirmationController age = dialogs.AgeConfirmationController;
+		Action openShop = () => {
+			TapThen(Find<MainUI_PortalController>().GachaButton, () => Find<MainUI_GachaController>()?.GachaEntries.Count > 0);
+			TapThen(Find<MainUI_GachaController>().GachaEntries[0].Buttons[0].Button, () => dialogs.YESNOController.IsOpen);
+			TapThen(dialogs.YESNOController.YESButton, () => dialogs.YESNOController.IsOpen);
+			TapThen(dialogs.YESNOController.YESButton, () => !dialogs.YESNOController.IsOpen);
+		};
+		Action<string> enter = birthday => {
+			age.BirthdayInput.text = birthday;
+			TapThen(age.YESButton, () => dialogs.YESNOController.IsOpen);
+			TapThen(dialogs.YESNOController.YESButton, () => !dialogs.YESNOController.IsOpen);
+		};
+		openShop();
+		Assert.True(age.IsOpen);
+		enter("20001340");
+		Assert.Equal(Localization.Get("Dialog_Birthday_Invalid"), dialogs.OKController.ContentText.text);
+		Assert.True(age.IsOpen);
+		Assert.False(dialogs.ShopController.IsOpen);
+		TapThen(dialogs.OKController.Button, () => !dialogs.OKController.IsOpen);
+
+		// A minor confirms first, this time and the next, without a second birthday.
+		enter(DateTime.UtcNow.AddYears(-10).ToString("yyyyMMdd"));
+		for (int time = 0; time < 2; time++) {
+			Assert.False(age.IsOpen);
+			Assert.Equal(Localization.Get("Dialog_ShopUnderage_Title"), dialogs.ShopUnderageController.TitleText.text);
+			TapThen(dialogs.ShopUnderageController.YESButton, () => dialogs.ShopController.IsOpen);
+			TapThen(dialogs.ShopController.Button, () => !dialogs.ShopController.IsOpen);
+			if (time == 0)
+				openShop();
+		}
+	}
+
+	[Fact]
+	public void CombineAndEvolutionReachTheServerAndPlayTheirAnimation()
+	{
+		// A second Bastian and a second Akane to spend, Akane at her highest level with the luck her evolution asks;
+		// two Bronze Charms, one at its highest level.
+		OpenMainScene(user => {
+			var cards = (JArray)user["card"];
+			cards.Add(new JObject { ["id"] = 4, ["card_id"] = 2, ["level"] = 1, ["luck"] = 1, ["created_at"] = 0 });
+			cards.Add(new JObject { ["id"] = 5, ["card_id"] = 1, ["level"] = 1, ["luck"] = 1, ["created_at"] = 0 });
+			cards[0]["level"] = 50;
+			cards[0]["luck"] = 3;
+			((JArray)user["gadget"]).Add(new JObject { ["id"] = 3, ["gadget_id"] = 1, ["level"] = 30 });
+			((JArray)user["gadget"]).Add(new JObject { ["id"] = 4, ["gadget_id"] = 1, ["level"] = 1 });
+		});
+		TapThen(Find<MainUI_PortalController>().CharacterButton, () => Find<MainUI_CardMenuController>() != null);
+		TapThen(Find<MainUI_CardMenuController>().CombineButton, () => Find<MainUI_CombineController>() != null);
+		MainUI_CombineController combine = Find<MainUI_CombineController>();
+		Func<int, Component> card = id => Array.Find(combine.CardHolder.GetComponentsInChildren<UICardEntry>(), x => x.Card.id == id);
+		Func<int, Component> gadget = id => Array.Find(combine.GadgetHolder.GetComponentsInChildren<UIGadgetEntry>(), x => x.Gadget.id == id);
+		// Taps the base, its materials and the button; the animations played until the menu is back.
+		Func<Button, Component[], List<string>> play = (button, entries) => {
+			foreach (Component entry in entries)
+				TapThen(entry, () => true);
+			var played = new List<string>();
+			TapThen(button, () => Find<MainUI_CombineEvolAnimationController>() != null);
+			MainUI_CombineEvolAnimationController menu = Find<MainUI_CombineEvolAnimationController>();
+			Run(() => {
+				foreach (ACombineEvolAnimation animation in menu.GetComponentsInChildren<ACombineEvolAnimation>())
+					if (InState(animation.Animator, animation.AnimationName) && !played.Contains(animation.AnimationName))
+						played.Add(animation.AnimationName);
+				return combine.IsMenuActive;
+			});
+			return played;
+		};
+		Assert.Equal(new[] { "anim_Combine" }, play(combine.CombineButton, new[] { card(2), card(4) }));
+		UserCard bastian = User.card.Find(x => x.id == 2);
+		Assert.Equal(2, bastian.level);
+		Assert.Equal(2, bastian.luck);
+		Assert.Null(ServerUser["card"].FirstOrDefault(x => (int)x["id"] == 4));
+
+		Assert.Equal(new[] { "evolution_plusultra" }, play(combine.EvolveButton, new[] { card(1), card(5) }));
+		UserCard akane = User.card.Find(x => x.id == 1);
+		Assert.Equal("Veteran", akane.Card.card_alias);
+		Assert.Equal(1, akane.level);
+		Assert.Equal(4, (int)ServerUser["card"][0]["card_id"]);
+
+		play(combine.EvolveButton, new[] { gadget(3), gadget(4) });
+		Assert.Equal("Silver Ring", User.gadget.Find(x => x.id == 3).Gadget.gadget_name);
+		Assert.Equal(new[] { 8, 9 }, User.stone.ConvertAll(x => x.num));
 	}
 
 	[Fact]

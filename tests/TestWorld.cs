@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -17,7 +18,17 @@ public abstract class WorldTest : IDisposable
 	{
 		EngineLoop.Reset();
 		PhotonServer.Reset();
+		AssetBundleManager.Reset();
+		ResourceLoader.ClearAssets();
 		EngineLoop.SetPersistentDataPath(DataPath);
+	}
+
+	protected const string HomeSceneName = "HomeScene";
+
+	// A scene whose loader holds a loading lock for a while, as a scene's loader would while it prepares.
+	protected static void RegisterHomeScene()
+	{
+		EngineLoop.RegisterScene(HomeSceneName, () => new GameObject("Loader").AddComponent<LoadingLockHolder>());
 	}
 
 	protected static void Run(Func<bool> condition, int maxFrames = 3000)
@@ -46,10 +57,44 @@ public abstract class ServerTest : WorldTest
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Start());
 	}
 
+	// The server's copy of the logged-in player's data.
+	protected JObject ServerUser
+	{
+		get { return server.GetUser(WebModelData.GetInstance.UserAccount.uuid); }
+	}
+
+	// A new player's first boot into the main scene; then the server changes the player's data and the game
+	// restarts, logging in again.
+	protected void BootAndRestart(Action<JObject> setUp)
+	{
+		GameHost.Boot();
+		DataHost.Boot();
+		setUp(ServerUser);
+		EngineLoop.Reset();
+		GameHost.Boot();
+		DataHost.Boot();
+	}
+
 	public override void Dispose()
 	{
 		server.Stop();
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
 		base.Dispose();
+	}
+}
+
+public class LoadingLockHolder : MonoBehaviour
+{
+	public float HoldSeconds = 1f;
+
+	void Awake()
+	{
+		WorldManager.GetInstance.AddLoadingLock(this);
+	}
+
+	System.Collections.IEnumerator Start()
+	{
+		yield return new WaitForSeconds(HoldSeconds);
+		WorldManager.GetInstance.ReleaseLoadingLock(this);
 	}
 }

@@ -39,12 +39,10 @@ public class UserDataTests : ServerTest
 		Assert.True(Data.UserAccount.IsLoggedIn);
 	}
 
-	// The error manager and a request launcher beside the ApiManager, which outlives scene changes.
+	// A request launcher beside the ApiManager and its error manager, which outlive scene changes.
 	static APIGenericController BootObjectsWithErrorManager()
 	{
-		GameObject boot = ApiManager.GetInstance.gameObject;
-		boot.AddComponent<ApiGenericErrorManager>();
-		return boot.AddComponent<APIGenericController>();
+		return ApiManager.GetInstance.gameObject.AddComponent<APIGenericController>();
 	}
 
 	[Fact]
@@ -203,8 +201,9 @@ public class UserDataTests : ServerTest
 		EngineLoop.RegisterScene("LoadingScene", () => { });
 
 		// Without a session the server refuses: the reset window restarts the game on OK.
-		WorldManager.LoadLevel(GameHost.HomeSceneName);
-		Run(() => SceneManager.GetActiveScene().name == GameHost.HomeSceneName);
+		RegisterHomeScene();
+		WorldManager.LoadLevel(HomeSceneName);
+		Run(() => SceneManager.GetActiveScene().name == HomeSceneName);
 		Wait(api.LaunchRequest("user/data", null));
 		DialogOKController dialog = DialogManager.GetInstance.OKController;
 		Assert.True(dialog.IsOpen);

@@ -114,7 +114,9 @@ public static class BattleFlowHost
 		else {
 			StartQuest(1);
 		}
-		BattleGameManager.GetInstance.CurrentInputType = BattleGameManager.PlayerInputTypes.Auto;
+		BattleHost.Tap(BattleUIController.GetInstance.SwitchButton.gameObject);
+		Debug.Log("Host: the player switches to " + PlayerManager.GetInstance.MyPlayer.Entity.ModelCharacter.MasterCard.card_name);
+		BattleHost.TapAutomatic();
 		if (!isSaved) {
 			GameHost.Run(() => BattleMapLoader.GetInstance.CurrentMapIndex > 0 && BattlePhaseManager.GetInstance.IsInBattle, "reach the second map", 30000);
 			Debug.Log("Host: left the battle on " + BattleMapLoader.GetInstance.CurrentMapName + " with " + Units());

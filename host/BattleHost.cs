@@ -177,6 +177,22 @@ public static class BattleHost
 		return GameHost.Child(parent, name, typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>();
 	}
 
+	// A tap on a control of the battle screen, as the player does.
+	public static void Tap(GameObject control)
+	{
+		EngineLoop.Tap(control);
+		EngineLoop.Step(GameHost.FrameTime);
+	}
+
+	// The player turns the battle to automatic fighting on the input mode control.
+	public static void TapAutomatic()
+	{
+		if (BattleGameManager.GetInstance.CurrentInputType == BattleGameManager.PlayerInputTypes.Manual) {
+			Tap(BattleUIController.GetInstance.InputModeContainer);
+		}
+		Debug.Log("Host: the player fights in " + BattleGameManager.GetInstance.CurrentInputType + " mode");
+	}
+
 	// An essential enemy at a spawn point, spawned asleep by the scene's enemy loader and woken.
 	public static EntityContainer SpawnEnemy(BattleCharacterModel model, Transform spawnPoint)
 	{

@@ -100,7 +100,7 @@ public static class MultiHost
 		foreach (PlayerDeck deck in PlayerManager.GetInstance.PlayerDecks) {
 			deck.Players.ForEach(BattleHost.LogFighter);
 		}
-		BattleGameManager.GetInstance.CurrentInputType = BattleGameManager.PlayerInputTypes.Auto;
+		BattleHost.TapAutomatic();
 		BattlePhaseManager.States verdict = BattlePhaseManager.States.None;
 		BattlePhaseManager.GetInstance.OnChangePhase += phase => {
 			if (phase == BattlePhaseManager.States.Win || phase == BattlePhaseManager.States.Lose) {

@@ -170,13 +170,13 @@ public class DebugAndBundleTests : WorldTest
 		Assert.Contains("FPS : <color=yellow>20</color>", GUILayout.Labels);
 	}
 
-	static SmartBeatManager NewSmartBeatManager(string devKey)
+	static SmartBeatManager NewSmartBeatManager(string devKey, bool logRedirect = false)
 	{
 		GameObject prefab = EngineLoop.NewPrefab("SmartBeat", typeof(SmartBeat.SmartBeatBehaviour), typeof(SmartBeatManager));
 		SmartBeatManager manager = prefab.GetComponent<SmartBeatManager>();
 		manager._sb_behaviour = prefab.GetComponent<SmartBeat.SmartBeatBehaviour>();
 		manager._sb_data = new SmartBeatManager.tSmartBeatkey { Dev_AndroidApiKey = devKey, Rel_AndroidApiKey = "release-key" };
-		manager._sb_param = new SmartBeat.SmartBeatBehaviour.tSmartBeatParameter { Log = true, ScreenShot = true };
+		manager._sb_param = new SmartBeat.SmartBeatBehaviour.tSmartBeatParameter { Log = true, ScreenShot = true, LogRedirect = logRedirect };
 		SmartBeat.SmartBeat.Reset();
 		return Object.Instantiate(prefab).GetComponent<SmartBeatManager>();
 	}
@@ -200,11 +200,12 @@ public class DebugAndBundleTests : WorldTest
 	[Fact]
 	public void LoggedExceptionReachesTheCrashReporter()
 	{
-		NewSmartBeatManager("dev-key");
+		NewSmartBeatManager("dev-key", true);
 		EngineLoop.Step(GameHost.FrameTime);
 		Debug.LogException(new InvalidOperationException("lost card"));
 
 		Assert.StartsWith("InvalidOperationException: lost card", Assert.Single(SmartBeat.SmartBeat.CrashReports));
+		Assert.Contains("Unity: InvalidOperationException: lost card", SmartBeat.SmartBeat.RedirectedLogs);
 	}
 
 	[Fact]

@@ -141,16 +141,18 @@ public class BattleQuestStarter : SimpleSingleton<BattleQuestStarter>
 		DialogManager.CloseDialog_LoadingIcon();
 		if (!isFailed && PhotonNetwork.inRoom)
 		{
+			// The room's messages from here on are the battle scene's.
+			PhotonNetwork.isMessageQueueRunning = false;
 			questModel.SelectedQuest = MonoSingleton<WebModelData>.GetInstance.MasterData.Quests.GetQuestForID(Convert.ToInt32(PhotonNetwork.room.customProperties["quest_id"]));
 			yield return this.LaunchBattleQuest(true);
 		}
-		if (this.IsSuccess && PhotonNetwork.inRoom)
+		if (!isFailed && this.IsSuccess && PhotonNetwork.inRoom)
 		{
-			PhotonNetwork.isMessageQueueRunning = false;
 			this.GoToBattleScene();
 		}
 		else
 		{
+			PhotonNetwork.isMessageQueueRunning = true;
 			NetworkManager.LeaveRoom();
 		}
 	}

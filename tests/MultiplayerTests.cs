@@ -100,10 +100,8 @@ public class MultiplayerTests : ServerTest
 		EngineLoop.Step(GameHost.FrameTime);
 	}
 
-	// Past the quest before the first multiplayer one, the player matches a room of its area from the quest
-	// confirmation; another player's client is the room's master and sends the room's messages.
-	[Fact]
-	public void AMultiplayerQuestRunsOnTheRoomsMessagesAndEndsOnTheMastersVerdict()
+	// Past the quest before the first multiplayer one, the player opens its confirmation in the main scene's menus.
+	MasterData_Quest ConfirmFirstMultiQuest()
 	{
 		MasterData_Quest quest = null;
 		BootAndRestart(user => {
@@ -112,19 +110,39 @@ public class MultiplayerTests : ServerTest
 			user["quest"] = new JArray(new JObject { ["quest_id"] = quest.unlock_quest_id, ["total_cnt"] = 1, ["win_cnt"] = 1 });
 		});
 		MultiHost.NewNetworkManager();
-		PhotonClient master = new PhotonClient(false);
-		master.SetPlayerProperties(new Hashtable { { "KEY_PLAYERINFO", HTTP.JsonSerializer.Encode(PlayerInfoModel.GenerateMyModel()) } });
-		master.Connect(GameConfig.PhotonURL, 5055);
-		master.Dispatch();
-		Hashtable properties = new Hashtable { { "C0", quest.quest_id }, { "C1", quest.multi_min_rank }, { "quest_id", quest.quest_id } };
-		master.CreateRoom("room", new RoomOptions { MaxPlayers = 3, CustomRoomProperties = properties, CustomRoomPropertiesForLobby = new[] { "C0", "C1" } }, LobbyOf(quest));
 		BattleFlowHost.OpenMainScene(false);
 		BattleFlowHost.Tap("the quest menu", () => BattleFlowHost.Shown<MainUI_PortalController>(x => x.QuestButton));
 		BattleFlowHost.Tap("the main quests", () => BattleFlowHost.Shown<MainUI_QuestCategoryController>(x => x.MainQuestButton));
 		BattleFlowHost.Tap(quest.name, () => BattleFlowHost.Shown<MainUI_QuestSelectionController>(x => x.CurrentQuests.Find(y => y.name == quest.name) == null ? null : x.CurrentQuests.Find(y => y.name == quest.name).transform));
+		return quest;
+	}
+
+	// Another player's client that showed the room its deck.
+	static PhotonClient OtherWithDeck()
+	{
+		PhotonClient other = new PhotonClient(false);
+		other.SetPlayerProperties(new Hashtable { { "KEY_PLAYERINFO", HTTP.JsonSerializer.Encode(PlayerInfoModel.GenerateMyModel()) } });
+		other.Connect(GameConfig.PhotonURL, 5055);
+		other.Dispatch();
+		return other;
+	}
+
+	static void Says(PhotonClient other, NetworkManager.GenericActionIDs action)
+	{
+		other.SendRpc(MultiHost.NetworkManagerViewID, "RPC_ReceiveAction", PhotonTargets.Others, new object[] { other.player.ID, (int)action });
+	}
+
+	// The player matches a room of the quest's area; another player's client is its master and sends the room's messages.
+	[Fact]
+	public void AMultiplayerQuestRunsOnTheRoomsMessagesAndEndsOnTheMastersVerdict()
+	{
+		MasterData_Quest quest = ConfirmFirstMultiQuest();
+		PhotonClient master = OtherWithDeck();
+		Hashtable properties = new Hashtable { { "C0", quest.quest_id }, { "C1", quest.multi_min_rank }, { "quest_id", quest.quest_id } };
+		master.CreateRoom("room", new RoomOptions { MaxPlayers = 3, CustomRoomProperties = properties, CustomRoomPropertiesForLobby = new[] { "C0", "C1" } }, LobbyOf(quest));
 		BattleFlowHost.Tap("playing with others in the area", () => BattleFlowHost.Shown<MainUI_QuestConfirmationController>(x => x.MultiAreaButton.transform));
 
-		Action<NetworkManager.GenericActionIDs> masterSays = action => master.SendRpc(MultiHost.NetworkManagerViewID, "RPC_ReceiveAction", PhotonTargets.Others, new object[] { master.player.ID, (int)action });
+		Action<NetworkManager.GenericActionIDs> masterSays = action => Says(master, action);
 		Func<int, bool> answered = count => master.Heard.Count(x => x == "RPC_ReceiveAction") == count;
 		Until(() => PhotonNetwork.inRoom, master);
 		masterSays(NetworkManager.GenericActionIDs.FROMMASTER_QuestDataReady);
@@ -145,6 +163,30 @@ public class MultiplayerTests : ServerTest
 		Until(() => SceneHelper.IsCurrentSceneName(MenuTutorialHost.MainSceneName) && WorldManager.GetInstance.IsReady, master);
 		Assert.Equal(1, (int)ServerUser["quest"].First(x => (int)x["quest_id"] == quest.quest_id)["win_cnt"]);
 		Assert.False(PhotonNetwork.inRoom);
+	}
+
+	// The player's own room for the quest: after the matchmaking's time the player, its master, sends the quest's data
+	// and start to the one who joined, starts each map once it is ready there too, and tells it the verdict.
+	[Fact]
+	public void TheMasterRunsTheRoomsQuestAndTellsItsVerdict()
+	{
+		MasterData_Quest quest = ConfirmFirstMultiQuest();
+		BattleFlowHost.Tap("playing with others", () => BattleFlowHost.Shown<MainUI_QuestConfirmationController>(x => x.MultiButton.transform));
+		Run(() => PhotonNetwork.inRoom);
+		PhotonClient guest = OtherWithDeck();
+		guest.JoinRandomRoom(null, LobbyOf(quest), "C0 = " + quest.quest_id);
+		// The guest answers the quest's data, then says its map is ready after the start and after the switch.
+		int heard = 0;
+		Until(() => {
+			if (guest.Heard.Count(x => x == "RPC_ReceiveAction") > heard && ++heard != 3 && heard < 5) {
+				Says(guest, heard == 1 ? NetworkManager.GenericActionIDs.FROMCLIENT_QuestDataReady : NetworkManager.GenericActionIDs.BattleMapReady);
+			}
+			if (BattleGameManager.HasInstance()) {
+				BattleGameManager.GetInstance.CurrentInputType = BattleGameManager.PlayerInputTypes.Auto;
+			}
+			return heard == 6 && SceneHelper.IsCurrentSceneName(MenuTutorialHost.MainSceneName);
+		}, guest);
+		Assert.Equal(1, (int)ServerUser["quest"].First(x => (int)x["quest_id"] == quest.quest_id)["win_cnt"]);
 	}
 
 	[Fact]

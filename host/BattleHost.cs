@@ -16,13 +16,44 @@ public static class BattleHost
 		typeof(EntityNetworkController), typeof(EntityNetworkReceiver)
 	};
 
+	public const int ArcherModelId = 103;
+
 	// An attack prefab: a hitbox that damages, staggers and shakes the camera.
 	public static AAttack BuildHitBoxPrefab(string name, float damageFactor)
 	{
 		GameObject attack = EngineLoop.NewPrefab(name, typeof(Attack_HitBox), typeof(HitEffect_Damage), typeof(HitEffect_Knockback), typeof(HitEffect_CameraShake));
 		attack.GetComponent<HitEffect_Damage>().DamageFactor = damageFactor;
 		attack.GetComponent<HitEffect_Damage>().HitType = BattleSoundManager.HitTypes.Slash;
+		attack.GetComponent<HitEffect_Damage>().FXPrefab_Normal = NewFX(name + "_HitFX", 0.5f);
+		attack.GetComponent<HitEffect_Damage>().FXPrefab_Critical = NewFX(name + "_CriticalFX", 0.5f);
 		return attack.GetComponent<AAttack>();
+	}
+
+	// An effect prefab (no art) that lasts that long, 0 until stopped.
+	public static AFXController NewFX(string name, float duration)
+	{
+		AFXController fx = EngineLoop.NewPrefab(name, typeof(FXController_Simple)).GetComponent<AFXController>();
+		fx.Duration = duration;
+		return fx;
+	}
+
+	// An attack prefab of three shots, one every 0.2 s, that each damage what they reach.
+	static AAttack BuildProjectilePrefab(string name, float damageFactor)
+	{
+		GameObject attack = EngineLoop.NewPrefab(name, typeof(Attack_Projectile), typeof(HitEffect_Damage));
+		Attack_Projectile projectile = attack.GetComponent<Attack_Projectile>();
+		projectile.ProjectilePrefab = EngineLoop.NewPrefab(name + "_Shot", typeof(Projectile_Simple)).GetComponent<AProjectile>();
+		projectile.ProjectilePerAttack = 3;
+		projectile.DelayBetweenProjectile = 0.2f;
+		attack.GetComponent<HitEffect_Damage>().DamageFactor = damageFactor;
+		attack.GetComponent<HitEffect_Damage>().FXPrefab_Normal = NewFX(name + "_HitFX", 0.5f);
+		return projectile;
+	}
+
+	static AAttack WithCutIn(AAttack attack, BattleCutInManager.BattleCutIns cutIn)
+	{
+		attack.gameObject.AddComponent<HitEffect_CutIn>().cutIn = cutIn;
+		return attack;
 	}
 
 	// A placeholder model (no art) with the fighters' animator controller: state lengths, the clips' events,
@@ -55,8 +86,9 @@ public static class BattleHost
 		AttackHolder holder = GameHost.Child(model, "Attacks", typeof(AttackHolder)).GetComponent<AttackHolder>();
 		AAttack combo = BuildHitBoxPrefab(name + "_Combo", 1f);
 		holder.Attack_Combo_01 = holder.Attack_Combo_02 = holder.Attack_Combo_03 = combo;
-		holder.Attack_Charge_01 = holder.Attack_Charge_02 = holder.Attack_Charge_03 = BuildHitBoxPrefab(name + "_Charge", 2f);
-		holder.Attack_Skill_01 = holder.Attack_Skill_02 = BuildHitBoxPrefab(name + "_Skill", 3f);
+		holder.Attack_Charge_01 = holder.Attack_Charge_02 = BuildHitBoxPrefab(name + "_Charge", 2f);
+		holder.Attack_Charge_03 = WithCutIn(BuildHitBoxPrefab(name + "_FullCharge", 2f), BattleCutInManager.BattleCutIns.ChargeAttack);
+		holder.Attack_Skill_01 = holder.Attack_Skill_02 = WithCutIn(BuildHitBoxPrefab(name + "_Skill", 3f), BattleCutInManager.BattleCutIns.Skill);
 
 		ModelInfos infos = model.GetComponent<ModelInfos>();
 		infos.Animator = animator;
@@ -85,7 +117,7 @@ public static class BattleHost
 		return root.GetComponent<EntityContainer>();
 	}
 
-	// The battle scene's managers with the drops' prefab, camera and spawn points (the player's at the origin, the enemy's ahead).
+	// The battle scene's managers with the drops' prefab, camera, enemy loader and spawn points (the player's at the origin, the enemy's ahead).
 	public static void BuildScene()
 	{
 		GameObject managers = new GameObject("BattleManagers", typeof(BattlePhaseManager), typeof(PlayerManager), typeof(EnemyManager), typeof(DamageManager),
@@ -93,8 +125,14 @@ public static class BattleHost
 			typeof(BattleGameManager), typeof(InputManager), typeof(BattleDebugUIController), typeof(BattleDropManager));
 		managers.GetComponent<BattleDropManager>().DropObjectPrefab = EngineLoop.NewPrefab("Drop", typeof(BattleDropObject)).GetComponent<BattleDropObject>();
 		new GameObject("BattleCamera", typeof(BattleCameraController), typeof(Camera));
+		BuildCommonFX();
+		BuildBattleUI();
+		BuildArcherModel();
 		PlayerManager players = PlayerManager.GetInstance;
 		players.PlayerEntityContainerPrefab = BuildFighterPrefab("Fighter", BuildModelPrefab("FighterModel"));
+		EnemyLoader loader = new GameObject("EnemyLoader", typeof(NetworkEnemyLoader)).AddComponent<EnemyLoader>();
+		loader.EnemyEntityContainerPrefab = players.PlayerEntityContainerPrefab;
+		loader.EnemyHolder = loader.transform;
 		players.SpawnPoints.Add(new GameObject("PlayerSpawn").transform);
 		Transform enemySpawn = new GameObject("EnemySpawn").transform;
 		enemySpawn.position = new Vector3(0f, 0f, 6f);
@@ -102,17 +140,50 @@ public static class BattleHost
 		players.SpawnPoints.Add(enemySpawn);
 	}
 
-	// Spawns an essential enemy asleep at a spawn point and wakes it, as the enemy loader does.
+	// Chika the archer's model: her combo shoots.
+	static void BuildArcherModel()
+	{
+		GameObject model = BuildModelPrefab("ArcherModel");
+		AttackHolder holder = model.GetComponent<ModelInfos>().AttackHolder;
+		holder.Attack_Combo_01 = holder.Attack_Combo_02 = holder.Attack_Combo_03 = BuildProjectilePrefab("ArcherModel_Shots", 0.4f);
+		EngineLoop.RegisterResource(string.Format(EntityModelLoader.ModelPathFormat, ArcherModelId), model);
+	}
+
+	// The battle's common effects: guard hits and switches play briefly, status effects loop until stopped.
+	static void BuildCommonFX()
+	{
+		foreach (BattleFXManager.CommonFXTypes type in Enum.GetValues(typeof(BattleFXManager.CommonFXTypes))) {
+			if (type != BattleFXManager.CommonFXTypes.None) {
+				float duration = type == BattleFXManager.CommonFXTypes.GuardHit || type == BattleFXManager.CommonFXTypes.PlayerSwitch ? 0.5f : 0f;
+				BattleFXManager.GetInstance.CommonFXs.Add(new BattleFXManager.CommonFX { Type = type, Prefab = NewFX("FX_" + type, duration) });
+			}
+		}
+	}
+
+	// The battle screen's controls: two skill buttons, switch, chain change, the input mode and the continue.
+	static void BuildBattleUI()
+	{
+		GameObject screen = new GameObject("BattleUI", typeof(RectTransform), typeof(Canvas));
+		BattleUIController ui = screen.AddComponent<BattleUIController>();
+		ui.SkillButtons = new[] { UIButton(screen, "Skill01"), UIButton(screen, "Skill02") };
+		ui.SwitchButton = UIButton(screen, "Switch");
+		ui.ChainChangeButton = UIButton(screen, "ChainChange");
+		ui.InputModeContainer = UIButton(screen, "InputMode").gameObject;
+		ui.ContinueButton = UIButton(screen, "Continue");
+	}
+
+	static UnityEngine.UI.Button UIButton(GameObject parent, string name)
+	{
+		return GameHost.Child(parent, name, typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>();
+	}
+
+	// An essential enemy at a spawn point, spawned asleep by the scene's enemy loader and woken.
 	public static EntityContainer SpawnEnemy(BattleCharacterModel model, Transform spawnPoint)
 	{
-		EntityContainer enemy = UnityEngine.Object.Instantiate(PlayerManager.GetInstance.PlayerEntityContainerPrefab);
-		enemy.gameObject.AddComponent<EntityContainer_Enemy>().SetEssential(true);
-		enemy.SetFaction(AEntityContainer.Factions.Villains);
-		enemy.Loader.SetAsleep();
-		enemy.Loader.LoadEntity(model);
+		EntityContainer enemy = EnemyLoader.GetInstance.SpawnEnemy(model, true).GetResult();
 		enemy.Loader.SetSpawnPoint(spawnPoint);
 		EnemyManager.GetInstance.AddSleepingEnemy(enemy);
-		EnemyManager.GetInstance.ActivateEnemy(enemy);
+		EnemyLoader.GetInstance.ActivateEnemy(enemy);
 		return enemy;
 	}
 

@@ -19,7 +19,6 @@ public static class BattleFlowHost
 		GameObject flow = new GameObject("BattleFlow", typeof(BattleSubMissionManager), typeof(BattleNetworkManager),
 			typeof(EndGameWatcher), typeof(SaveManager), typeof(TutorialManager), typeof(BattleTutorialManager), typeof(BattleSceneController));
 		MenuTutorialHost.Fill(flow.GetComponent<TutorialManager>(), flow);
-		GameHost.Child(flow, "BattleUI", typeof(BattleUIController)).GetComponent<BattleUIController>().InputModeContainer = GameHost.Child(flow, "InputMode");
 		BattleTutorialManager tutorials = flow.GetComponent<BattleTutorialManager>();
 		tutorials.SubTutorial_001 = GameHost.Child(flow, "Tutorial001", typeof(SubTutorial_Battle001)).GetComponent<SubTutorial_Battle001>();
 		GameHost.Child(flow, "Tutorial002", typeof(SubTutorial_Battle002));
@@ -34,19 +33,20 @@ public static class BattleFlowHost
 		GameHost.Child(flow, "Maps", typeof(BattleMapLoader));
 	}
 
+	// The battle scene, which the game loads by name.
 	public static void RegisterScenes()
 	{
 		EngineLoop.RegisterScene(BattleQuestStarter.BattleSceneName, BuildScene);
 	}
 
-	static Transform Shown<T>(Func<T, Transform> part) where T : UnityEngine.Object
+	public static Transform Shown<T>(Func<T, Transform> part) where T : UnityEngine.Object
 	{
 		T menu = UnityEngine.Object.FindObjectOfType<T>();
 		return menu == null ? null : part(menu);
 	}
 
 	// Taps the control once its menu is shown and done opening.
-	static void Tap(string what, Func<Transform> control)
+	public static void Tap(string what, Func<Transform> control)
 	{
 		Transform shown = null;
 		GameHost.Run(() => (shown = control()) != null && shown.gameObject.activeInHierarchy && !UIMenuManager.GetInstance.IsOpeningMenu, "show " + what);
@@ -61,7 +61,7 @@ public static class BattleFlowHost
 		string questName = WebModelData.GetInstance.MasterData.Quests.GetQuestForID(questId).name;
 		Tap("the quest menu", () => Shown<MainUI_PortalController>(x => x.QuestButton));
 		Tap("the main quests", () => Shown<MainUI_QuestCategoryController>(x => x.MainQuestButton));
-		Tap(questName, () => Shown<MainUI_QuestSelectionController>(x => x.CurrentQuests.Find(y => y.name == questName) == null ? null : x.CurrentQuests.Find(y => y.name == questName).transform));
+		Tap(questName, () => Shown<MainUI_QuestSelectionController>(x => x.CurrentQuests.ConvertAll(y => y.transform).Find(y => y.name == questName)));
 		Tap("playing alone", () => Shown<MainUI_QuestConfirmationController>(x => x.SoloButton.transform));
 		Tap("a support", () => Shown<MainUI_SupportSelectionController>(x => x.Supports.Count > 0 ? x.Supports[0].transform : null));
 		Tap("the start", () => Shown<MainUI_DeckSelectionController>(x => x.StartButton.transform));

@@ -90,21 +90,15 @@ public class MainUI_Deck_ObjectSelectionController : AUIMenuEventListener
 	/// </summary>
 	private void ShowCards()
 	{
-		MainUI_CardEntryContainer container = MainUI_CardEntryContainer.GetInstance;
-		CardInventory.cardEntries.ForEach(container.HideEntry);
-		CardInventory.cardEntries = new List<UICardEntry>(container.GetFilteredSortedEntries());
-		CardInventory.cardEntries.ForEach(x => x.transform.SetParent(CardInventory.Holder, false));
+		CardInventory.cardEntries = MainUI_CardEntryContainer.GetInstance.ShowEntries(CardInventory.cardEntries, CardInventory.Holder);
 	}
 
 	private void ShowGadgets()
 	{
 		UserInfos userInfos = MonoSingleton<WebModelData>.GetInstance.UserInfos;
-		MainUI_GadgetEntryContainer container = MainUI_GadgetEntryContainer.GetInstance;
-		GadgetInventory.gadgetEntries.ForEach(container.HideEntry);
-		GadgetInventory.gadgetEntries = new List<UIGadgetEntry>(container.GetFilteredSortedEntries());
+		GadgetInventory.gadgetEntries = MainUI_GadgetEntryContainer.GetInstance.ShowEntries(GadgetInventory.gadgetEntries, GadgetInventory.Holder);
 		foreach (UIGadgetEntry entry in GadgetInventory.gadgetEntries)
 		{
-			entry.transform.SetParent(GadgetInventory.Holder, false);
 			entry.lockMask = userInfos.deck.Exists(x => x.DeckCharacters.Exists(y => y.user_gadget_ids != null && y.user_gadget_ids.Contains(entry.Gadget.id))) ? LockMask_Deck : 0;
 			entry.SetInteractive(entry.lockMask == 0);
 			entry.Button.onClick.RemoveAllListeners();

@@ -19,6 +19,12 @@ public static class GameHost
 			GameObject root = new GameObject("Maintenance", typeof(MaintenanceSceneController));
 			root.GetComponent<MaintenanceSceneController>().MessageText = Child(root, "Message", typeof(Text)).GetComponent<Text>();
 		});
+		EngineLoop.RegisterScene(ADVCheckController.ADVSceneName, () => {
+			GameObject root = AddTutorialManager(new GameObject("ADV", typeof(ADVSceneController)));
+			ADVSceneController story = root.GetComponent<ADVSceneController>();
+			story.StoryText = Child(root, "Story", typeof(Text)).GetComponent<Text>();
+			story.NextButton = Child(root, "Next", typeof(Image), typeof(Button)).GetComponent<Button>();
+		});
 		MenuTutorialHost.RegisterMainScene();
 		DebugHost.RegisterScenes();
 		BattleFlowHost.RegisterScenes();
@@ -47,6 +53,13 @@ public static class GameHost
 		agreement.LinkText = Child(link, "Text", typeof(Text)).GetComponent<Text>();
 		link.GetComponent<Button>().onClick.AddListener(agreement.OnTap_AgreementButton);
 		root.AddComponent<StartSceneController>().AgreementDialog = agreement;
+	}
+
+	// The scene's tutorial manager, which saves the user's tutorial steps through its own request controller.
+	public static GameObject AddTutorialManager(GameObject root)
+	{
+		MenuTutorialHost.Fill(root.AddComponent<TutorialManager>(), root);
+		return root;
 	}
 
 	// Registers the scenes and loads the first scene until the world is ready; its script boots.

@@ -82,27 +82,61 @@ public static class MenuTutorialHost
 	}
 
 	/// <summary>
-	/// The start's part: the tutorial that the main scene launched from the user's step, the player tapping what it
-	/// asks for (NO once to its first question), each hint logged, until the tutorial leaves the main scene's menus.
+	/// The start's part: the tutorial that the game plays from the user's step through the scenes it leads to (the
+	/// asset bundle scene, the battles, the stories), the player tapping what it asks for (NO once to its first
+	/// question) and fighting in automatic control, each scene, hint and story logged, until the tutorial is over and
+	/// the main scene idle, or until the game goes no further for a while.
 	/// </summary>
 	public static void Show()
 	{
-		LoadMainScene();
-		Debug.Log("Host: main scene at tutorial step " + Step());
+		string scene = null;
 		string shown = null;
+		TutorialManager.TutorialSteps step = TutorialManager.TutorialSteps.BEGIN;
 		int idleFrames = 0;
+		int stillFrames = 0;
 		Play(() => {
-			TutorialUIController tutorialUI = TutorialUIController.GetInstance;
-			if (tutorialUI.Frame.gameObject.activeSelf && tutorialUI.ContentText.text != shown) {
-				shown = tutorialUI.ContentText.text;
-				Debug.Log("Host: tutorial hint \"" + shown + "\"");
+			stillFrames++;
+			if (SceneManager.GetActiveScene().name != scene || Step() != step) {
+				scene = SceneManager.GetActiveScene().name;
+				step = Step();
+				stillFrames = 0;
+				Debug.Log("Host: " + scene + " at tutorial step " + step);
 			}
-			bool busy = tutorialUI.Frame.gameObject.activeSelf || tutorialUI.TapTarget != null || UIMenuManager.GetInstance.IsOpeningMenu
-				|| DialogManager.GetInstance.LoadingIconController.IsOpen;
+			TutorialUIController tutorialUI = TutorialUIController.GetInstance;
+			bool hint = tutorialUI != null && tutorialUI.Frame.gameObject.activeSelf;
+			ADVSceneController story = UnityEngine.Object.FindObjectOfType<ADVSceneController>();
+			string text = hint ? tutorialUI.ContentText.text : story != null ? story.StoryText.text : shown;
+			if (text != shown) {
+				shown = text;
+				stillFrames = 0;
+				Debug.Log("Host: " + (hint ? "tutorial hint" : "story") + " \"" + shown + "\"");
+			}
+			bool busy = hint || !WorldManager.GetInstance.IsReady || scene != MainSceneName || tutorialUI.TapTarget != null
+				|| UIMenuManager.GetInstance.IsOpeningMenu || DialogManager.GetInstance.LoadingIconController.IsOpen;
 			idleFrames = busy ? 0 : idleFrames + 1;
-			return SceneManager.GetActiveScene().name != MainSceneName || idleFrames > 90;
-		}, 1);
+			return (step == TutorialManager.TutorialSteps.END && idleFrames > 30) || stillFrames > 9000;
+		}, 1, PlayerTap);
 		Debug.Log("Host: tutorial step now " + Step() + " on " + SceneManager.GetActiveScene().name);
+	}
+
+	// What the player taps when the tutorial asks for nothing: on through a story, a name for the name window, on
+	// through a draw's result, and automatic fighting in a battle.
+	static GameObject PlayerTap()
+	{
+		ADVSceneController story = UnityEngine.Object.FindObjectOfType<ADVSceneController>();
+		MainUI_UserNameChangeController nameWindow = UnityEngine.Object.FindObjectOfType<MainUI_UserNameChangeController>();
+		if (story != null) {
+			return story.NextButton.gameObject;
+		}
+		if (nameWindow != null && nameWindow.IsMenuActive) {
+			nameWindow.NameInput.text = "Hero";
+			return nameWindow.OKButton.gameObject;
+		}
+		if (BattlePhaseManager.HasInstance() && BattlePhaseManager.GetInstance.IsInBattle
+			&& BattleGameManager.GetInstance.CurrentInputType == BattleGameManager.PlayerInputTypes.Manual) {
+			return BattleUIController.GetInstance.InputModeContainer;
+		}
+		return GachaResultTap();
 	}
 
 	static TutorialManager.TutorialSteps Step()
@@ -132,17 +166,14 @@ public static class MenuTutorialHost
 				return true;
 			}
 			TutorialUIController tutorialUI = TutorialUIController.GetInstance;
-			if (tutorialUI == null) {
-				return false;
-			}
 			GameObject tap = null;
-			if (tutorialUI.YESButton.gameObject.activeInHierarchy) {
+			if (tutorialUI != null && tutorialUI.YESButton.gameObject.activeInHierarchy) {
 				tap = (noAnswers-- > 0 ? tutorialUI.NOButton : tutorialUI.YESButton).gameObject;
 			}
-			else if (tutorialUI.TapTarget != null) {
+			else if (tutorialUI != null && tutorialUI.TapTarget != null) {
 				tap = tutorialUI.TapTarget.gameObject;
 			}
-			else if (tutorialUI.Frame.gameObject.activeInHierarchy) {
+			else if (tutorialUI != null && tutorialUI.Frame.gameObject.activeInHierarchy) {
 				tap = tutorialUI.Frame.gameObject;
 			}
 			else if (other != null) {

@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The asset bundle scene's script: holds the loading lock while the batch downloader fetches the
-/// bundles' manifest and the bundles, then goes on to the main scene.
+/// bundles' manifest and the bundles, finishes a download step of the tutorial, then goes on to the
+/// main scene.
 /// </summary>
 public class AssetBundleSceneController : MonoBehaviour
 {
@@ -17,6 +18,11 @@ public class AssetBundleSceneController : MonoBehaviour
 	private IEnumerator Start()
 	{
 		yield return AssetBundleBatchDownloader.DownloadAll_IE();
+		TutorialManager tutorialManager = SimpleSingleton<TutorialManager>.GetInstance;
+		if (tutorialManager.CurrentStep == TutorialManager.TutorialSteps.Download_01 || tutorialManager.CurrentStep == TutorialManager.TutorialSteps.Download_02)
+		{
+			yield return tutorialManager.SetCurrentStepFinished();
+		}
 		WorldManager world = MonoSingleton<WorldManager>.GetInstance;
 		world.ReleaseLoadingLock(this);
 		while (!world.IsReady)

@@ -8,8 +8,7 @@ public class BattleControlTests : ServerTest
 {
 	public BattleControlTests()
 	{
-		GameHost.Boot();
-		DataHost.Boot();
+		BootAndRestart(user => user["tutorial"] = ApiConstants.TUTORIAL_END_STEP);
 		BattleFlowHost.StartQuest(1);
 	}
 

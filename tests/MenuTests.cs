@@ -608,7 +608,9 @@ public class MenuTests : ServerTest
 		// The free lesson teaches the first character; the ticket's lesson is empty.
 		var manager = new GameObject("SubGame").AddComponent<SubGameManager>();
 		manager.CurrentLesson = User.lesson[1];
-		UserCharacter taught = User.character.Find(x => x.id == User.lesson[0].user_character_id);
+		UserCharacter taught = User.character[0];
+		User.lesson[0].user_character_id = taught.id;
+		User.lesson[0].LessonStart();
 		tile.Initialize(taught);
 		Assert.True(shown("AlreadySelectedImage"));
 		Assert.False(shown("selectedImage"));

@@ -99,7 +99,7 @@ public class MenuTutorialTests : ServerTest
 	[Fact]
 	public void SubGameSetStartsALessonForTheFirstCharacter()
 	{
-		StartAt(Steps.SubGameSet, user => user["lesson"][0]["status"] = -1);
+		StartAt(Steps.SubGameSet);
 		MenuTutorialHost.Play(() => ServerStep == (int)Steps.SubGameClear && Shows("tutorial_subgameclear_001"));
 		JToken lesson = ServerUser["lesson"][0];
 		Assert.Equal(1, (int)lesson["status"]);
@@ -107,8 +107,11 @@ public class MenuTutorialTests : ServerTest
 		Assert.True(User.lesson[0].IsDuringLesson());
 	}
 
-	void PlaySubGameClear()
+	// The free lesson teaches the first character, running (status 1) or ended (status 2).
+	void PlaySubGameClear(int status)
 	{
+		StartAt(Steps.SubGameClear, user => user["lesson"][0] = new JObject { ["id"] = 1, ["user_ticket_id"] = 0, ["lesson_time_id"] = 1,
+			["status"] = status, ["end_time"] = server.Now + 3600, ["user_character_id"] = 1 });
 		MenuTutorialHost.Play(() => ServerStep == (int)Steps.DeckEdit && Shows("tutorial_deckedit_001"));
 		Assert.True(User.lesson[0].IsEmptyLesson());
 		Assert.Equal(2, User.character[0].level);
@@ -117,16 +120,14 @@ public class MenuTutorialTests : ServerTest
 	[Fact]
 	public void SubGameClearSkipsTheRunningLessonAndCollectsItsResult()
 	{
-		StartAt(Steps.SubGameClear);
-		PlaySubGameClear();
+		PlaySubGameClear(1);
 		Assert.Contains("lesson/skip", server.Requests);
 	}
 
 	[Fact]
 	public void SubGameClearOfAFinishedLessonGoesStraightToItsResult()
 	{
-		StartAt(Steps.SubGameClear, user => user["lesson"][0]["status"] = 2);
-		PlaySubGameClear();
+		PlaySubGameClear(2);
 		Assert.DoesNotContain("lesson/skip", server.Requests);
 		Assert.Null(UIMenuManager.GetInstance.GetLoadedUIMenu(UIMenuDefinitions.Menu.SubGame_ItemSelection));
 	}

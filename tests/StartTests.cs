@@ -39,6 +39,32 @@ public class StartTests : ServerTest
 	}
 
 	[Fact]
+	public void TheAssetBundleSceneFinishesADownloadStepOnly()
+	{
+		// A new player starts at the first download step; the asset bundle scene leaves a later step as it is.
+		BootAndRestart(user => {
+			Assert.Equal((int)Steps.Battle_001, (int)user["tutorial"]);
+			user["tutorial"] = (int)Steps.Intro;
+		});
+		Assert.Equal((int)Steps.Intro, (int)ServerUser["tutorial"]);
+	}
+
+	[Fact]
+	public void TheStoryOfAnADVStepWaitsForATapThenFinishesTheStepInTheMainScene()
+	{
+		BootAndRestart(user => user["tutorial"] = (int)Steps.ADV_001);
+		ADVSceneController story = null;
+		Run(() => (story = Object.FindObjectOfType<ADVSceneController>()) != null && WorldManager.GetInstance.IsReady);
+		EngineLoop.RunFrames(30, GameHost.FrameTime);
+		Assert.Equal("Prologue", story.StoryText.text);
+		Assert.Equal((int)Steps.ADV_001, (int)ServerUser["tutorial"]);
+
+		EngineLoop.Tap(story.NextButton.gameObject);
+		Run(() => InScene(MenuTutorialHost.MainSceneName), 30000);
+		Assert.Equal((int)Steps.Intro, (int)ServerUser["tutorial"]);
+	}
+
+	[Fact]
 	public void ABootWhileTheServerIsInMaintenanceEndsOnTheMaintenanceScene()
 	{
 		server.MaintenanceMessage = "Back soon";

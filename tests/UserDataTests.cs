@@ -74,9 +74,8 @@ public class UserDataTests : ServerTest
 		Assert.False(ticketLesson.IsFreeLesson);
 
 		UserLesson freeLesson = Data.UserInfos.lesson[0];
-		Assert.True(freeLesson.IsDuringLesson());
+		Assert.True(freeLesson.IsEmptyLesson());
 		Assert.True(freeLesson.IsFreeLesson);
-		Assert.InRange(freeLesson.RemainingTime, 1, 3600);
 	}
 
 	[Fact]

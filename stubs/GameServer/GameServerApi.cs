@@ -195,7 +195,7 @@ public partial class GameServer
 		}
 		var lessons = new JArray
 		{
-			new JObject { ["id"] = 1, ["user_ticket_id"] = 0, ["lesson_time_id"] = 1, ["status"] = 1, ["end_time"] = now + 3600, ["user_character_id"] = 1 }
+			new JObject { ["id"] = 1, ["user_ticket_id"] = 0, ["lesson_time_id"] = -1, ["status"] = -1, ["end_time"] = -1, ["user_character_id"] = -1 }
 		};
 		if (tickets.Count > 0)
 		{

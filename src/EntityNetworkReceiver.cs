@@ -146,7 +146,7 @@ public class EntityNetworkReceiver : MonoBehaviour
 	private void ReceiveAction_Skill(Vector3 from, Vector3 forward, int skillIndex, int skillAnimIndex)
 	{
 		Place(from, forward);
-		Repeat(() => entity.SkillController.ExecuteAction(null, skillIndex, skillAnimIndex, true), null);
+		Repeat(() => entity.SkillController.ExecuteAction(null, skillIndex, skillAnimIndex, true), entity.SkillController.EndSkill);
 	}
 
 	[PunRPC]

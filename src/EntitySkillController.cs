@@ -94,6 +94,15 @@ public class EntitySkillController : MonoBehaviour
 		return AEntityCommand.ActionResult.InProgress;
 	}
 
+	/// <summary>
+	/// Ends the skill at once, as a copy does when its owner's next action comes in.
+	/// </summary>
+	public void EndSkill()
+	{
+		IsExecuting = false;
+		AllowCommandOverride = false;
+	}
+
 	private void OnAnimationEvent(AnimatorEventDispatcher.AnimEvents eventType, AnimationEvent animEvent)
 	{
 		if (!IsExecuting)
@@ -110,8 +119,7 @@ public class EntitySkillController : MonoBehaviour
 		}
 		else if (eventType == AnimatorEventDispatcher.AnimEvents.EndCommand_Skill)
 		{
-			IsExecuting = false;
-			AllowCommandOverride = false;
+			EndSkill();
 		}
 	}
 }

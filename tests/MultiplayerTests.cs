@@ -316,6 +316,9 @@ public class MultiplayerTests : ServerTest
 		AEntityContainer copy = theirs.ActivePlayer;
 		Send(copy, "ReceiveAction_Warp", new Vector3(2f, 0f, 3f), Vector3.right);
 		Assert.Equal(new Vector3(2f, 0f, 3f), copy.Entity.LocalTransform.position);
+		// The owner's attack ends the copy's skill, locked as it may still be there.
+		copy.Entity.SkillController.ActiveSkillList.Add(new EntitySkillController.ActiveSkill { SkillData = new EntitySkillController.SkillData { AnimationID = 1 }, Owner = copy.Entity });
+		Send(copy, "ReceiveAction_Skill", new Vector3(2f, 0f, 3f), Vector3.right, 0, 1);
 		Send(copy, "ReceiveAction_Attack", new Vector3(2f, 0f, 3f), Vector3.right, 1);
 		Assert.Equal(2, copy.Entity.AttackController.ComboIndex);
 		Send(copy, "ReceiveAction_Dodge", new Vector3(2f, 0f, 3f), new Vector3(2f, 0f, 6f));

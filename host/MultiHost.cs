@@ -116,8 +116,6 @@ public static class MultiHost
 			+ "; the master client changed during it: " + BattleNetworkManager.GetInstance.ChangedMasterClient);
 		Debug.Log("Multi: network panel | " + string.Join(" | ", GUILayout.Labels));
 		Paced(() => SceneManager.GetActiveScene().name == MenuTutorialHost.MainSceneName && WorldManager.GetInstance.IsReady, 30f);
-		// The application quits: the network manager goes, and with it the room and the connection.
-		UnityEngine.Object.DestroyImmediate(NetworkManager.GetInstance.gameObject);
 		if (hostsRelay && !Paced(() => PhotonRelay.LinkCount == 0, 60f)) {
 			Debug.Log("Multi: the other copies are still linked; the relay stops");
 		}

@@ -56,10 +56,11 @@ public class BattleNetworkManager : SimpleSingleton<BattleNetworkManager>
 		}
 	}
 
-	// Leaving the battle is leaving its room.
+	// Leaving the battle is leaving its room and the connection, so that the next battle is offline
+	// until the player chooses to play with others again.
 	private void OnDestroy()
 	{
-		NetworkManager.LeaveRoom();
+		NetworkManager.LeaveRoomAndDisconnect();
 	}
 
 	private void OnMasterClientSwitched(PhotonPlayer newMasterClient)

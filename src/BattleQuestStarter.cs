@@ -97,11 +97,11 @@ public class BattleQuestStarter : SimpleSingleton<BattleQuestStarter>
 		{
 			yield return null;
 		}
-		if (byArea)
+		if (!isFailed && byArea)
 		{
 			NetworkManager.JoinOrCreateRandomRoomForType(questModel.SelectedQuest.Area.NetworkAreaType);
 		}
-		else
+		else if (!isFailed)
 		{
 			NetworkManager.JoinOrCreateRandomRoomForQuest(questModel.SelectedQuest);
 		}

@@ -162,7 +162,7 @@ public class MultiplayerTests : ServerTest
 		masterSays(NetworkManager.GenericActionIDs.EndQuest_Win);
 		Until(() => SceneHelper.IsCurrentSceneName(MenuTutorialHost.MainSceneName) && WorldManager.GetInstance.IsReady, master);
 		Assert.Equal(1, (int)ServerUser["quest"].First(x => (int)x["quest_id"] == quest.quest_id)["win_cnt"]);
-		Assert.False(PhotonNetwork.inRoom);
+		Assert.False(NetworkManager.IsConnected);
 	}
 
 	// The player's own room for the quest: after the matchmaking's time the player, its master, sends the quest's data

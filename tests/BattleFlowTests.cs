@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Models;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 using Actions = BattleTutorialManager.Actions;
@@ -160,11 +161,18 @@ public class BattleFlowTests : ServerTest
 		Assert.False(SaveManager.GetInstance.HasValidSave());
 	}
 
+	// Lost, the battle waits for a continue: once continued it goes on; lost again and not continued in time, it ends.
 	[Fact]
 	public void ALostQuestLeavesNoSaveAndOpensNothing()
 	{
 		ReachTheSecondMap();
-		PlayerManager.GetInstance.PlayerDecks.ForEach(x => x.Players.ForEach(y => y.Entity.DeathController.Kill(false, Vector3.zero)));
+		Action killPlayers = () => PlayerManager.GetInstance.PlayerDecks.ForEach(x => x.Players.ForEach(y => y.Entity.DeathController.Kill(false, Vector3.zero)));
+		killPlayers();
+		Run(() => Phase == BattlePhaseManager.States.Lose);
+		EngineLoop.Tap(BattleUIController.GetInstance.ContinueButton.gameObject);
+		EngineLoop.RunFrames((int)(BattleSceneController.GetInstance.ContinueSeconds / GameHost.FrameTime) + 5, GameHost.FrameTime);
+		Assert.Empty((JArray)ServerUser["quest"]);
+		killPlayers();
 		Run(() => SceneHelper.IsCurrentSceneName(MenuTutorialHost.MainSceneName) && WorldManager.GetInstance.IsReady);
 		Assert.Equal(new[] { 1, 0 }, new[] { (int)ServerUser["quest"][0]["total_cnt"], (int)ServerUser["quest"][0]["win_cnt"] });
 		Assert.False(MasterData.Quests.GetQuestForID(2).IsUnlocked);

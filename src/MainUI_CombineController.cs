@@ -25,6 +25,8 @@ public class MainUI_CombineController : AUIMenuEventListener
 	public APIGenericController APIController;
 	public Transform CardHolder;
 	public Transform GadgetHolder;
+	public Button CardSortButton;
+	public Button GadgetSortButton;
 	public Button CombineButton;
 	public Button EvolveButton;
 
@@ -33,6 +35,7 @@ public class MainUI_CombineController : AUIMenuEventListener
 
 	private List<UICardEntry> shownCards = new List<UICardEntry>();
 	private List<UIGadgetEntry> shownGadgets = new List<UIGadgetEntry>();
+	private readonly CardInventorySortCache cardSortCache = new CardInventorySortCache();
 	private ApiConstants.RequestErrors lastError;
 	private Hashtable lastResult;
 
@@ -44,6 +47,8 @@ public class MainUI_CombineController : AUIMenuEventListener
 		};
 		CombineButton.onClick.AddListener(() => StartCoroutine(Send_IE("combine")));
 		EvolveButton.onClick.AddListener(() => StartCoroutine(Send_IE("evolution")));
+		CardSortButton.onClick.AddListener(() => MonoSingleton<DialogManager>.GetInstance.InventorySortController.OpenForCards(cardSortCache, ShowEntries));
+		GadgetSortButton.onClick.AddListener(() => MonoSingleton<DialogManager>.GetInstance.InventorySortController.OpenForGadgets(ShowEntries));
 	}
 
 	public override void OnMenuActivate()
@@ -51,6 +56,14 @@ public class MainUI_CombineController : AUIMenuEventListener
 		base.OnMenuActivate();
 		BaseObject = null;
 		Materials.Clear();
+		ShowEntries();
+	}
+
+	/// <summary>
+	/// Both lists show the shared entries, filtered and sorted, a tap picking the base or a material.
+	/// </summary>
+	private void ShowEntries()
+	{
 		shownCards = MainUI_CardEntryContainer.GetInstance.ShowEntries(shownCards, CardHolder);
 		shownCards.ForEach(x => PickOnTap(x.Button, x.Card));
 		shownGadgets = MainUI_GadgetEntryContainer.GetInstance.ShowEntries(shownGadgets, GadgetHolder);

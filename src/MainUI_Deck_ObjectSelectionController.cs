@@ -86,11 +86,12 @@ public class MainUI_Deck_ObjectSelectionController : AUIMenuEventListener
 	}
 
 	/// <summary>
-	/// The card list shows the shared card entries, filtered and sorted.
+	/// The card list shows the shared card entries, filtered and sorted; here a tap on them does nothing.
 	/// </summary>
 	private void ShowCards()
 	{
 		CardInventory.cardEntries = MainUI_CardEntryContainer.GetInstance.ShowEntries(CardInventory.cardEntries, CardInventory.Holder);
+		CardInventory.cardEntries.ForEach(x => x.Button.onClick.RemoveAllListeners());
 	}
 
 	private void ShowGadgets()

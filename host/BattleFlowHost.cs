@@ -19,7 +19,6 @@ public static class BattleFlowHost
 		GameObject flow = new GameObject("BattleFlow", typeof(BattleSubMissionManager), typeof(BattleNetworkManager),
 			typeof(EndGameWatcher), typeof(SaveManager), typeof(TutorialManager), typeof(BattleTutorialManager), typeof(BattleSceneController));
 		MenuTutorialHost.Fill(flow.GetComponent<TutorialManager>(), flow);
-		GameHost.Child(flow, "BattleUI", typeof(BattleUIController)).GetComponent<BattleUIController>().InputModeContainer = GameHost.Child(flow, "InputMode");
 		BattleTutorialManager tutorials = flow.GetComponent<BattleTutorialManager>();
 		tutorials.SubTutorial_001 = GameHost.Child(flow, "Tutorial001", typeof(SubTutorial_Battle001)).GetComponent<SubTutorial_Battle001>();
 		GameHost.Child(flow, "Tutorial002", typeof(SubTutorial_Battle002));
@@ -115,7 +114,9 @@ public static class BattleFlowHost
 		else {
 			StartQuest(1);
 		}
-		BattleGameManager.GetInstance.CurrentInputType = BattleGameManager.PlayerInputTypes.Auto;
+		BattleHost.Tap(BattleUIController.GetInstance.SwitchButton.gameObject);
+		Debug.Log("Host: the player switches to " + PlayerManager.GetInstance.MyPlayer.Entity.ModelCharacter.MasterCard.card_name);
+		BattleHost.TapAutomatic();
 		if (!isSaved) {
 			GameHost.Run(() => BattleMapLoader.GetInstance.CurrentMapIndex > 0 && BattlePhaseManager.GetInstance.IsInBattle, "reach the second map", 30000);
 			Debug.Log("Host: left the battle on " + BattleMapLoader.GetInstance.CurrentMapName + " with " + Units());

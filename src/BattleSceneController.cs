@@ -18,6 +18,11 @@ public class BattleSceneController : SimpleSingleton<BattleSceneController>
 	/// </summary>
 	public float ContinueSeconds = 10f;
 
+	/// <summary>
+	/// Set once the battle is won, or lost and not continued in time: the quest is ending.
+	/// </summary>
+	public bool IsEnding { get; private set; }
+
 	private IEnumerator Start()
 	{
 		SimpleSingleton<BattlePhaseManager>.GetInstance.OnChangePhase += OnChangePhase;
@@ -95,6 +100,7 @@ public class BattleSceneController : SimpleSingleton<BattleSceneController>
 				yield break;
 			}
 		}
+		IsEnding = true;
 		SimpleSingleton<SaveManager>.GetInstance.ClearSave();
 		string questUUID = MonoSingleton<WebModelData>.GetInstance.CurrentQuestModel.Data.QuestUUID;
 		bool isSent = string.IsNullOrEmpty(questUUID);

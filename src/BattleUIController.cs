@@ -35,7 +35,8 @@ public class BattleUIController : SimpleSingleton<BattleUIController>
 	void Update()
 	{
 		PlayerDeck deck = MyDeck;
-		ContinueButton.gameObject.SetActive(deck != null && deck.IsDead);
+		BattleSceneController scene = SimpleSingleton<BattleSceneController>.GetInstance;
+		ContinueButton.gameObject.SetActive(deck != null && deck.IsDead && (scene == null || !scene.IsEnding));
 	}
 
 	/// <summary>

@@ -173,6 +173,9 @@ public class BattleFlowTests : ServerTest
 		EngineLoop.RunFrames((int)(BattleSceneController.GetInstance.ContinueSeconds / GameHost.FrameTime) + 5, GameHost.FrameTime);
 		Assert.Empty((JArray)ServerUser["quest"]);
 		killPlayers();
+		Run(() => BattleSceneController.GetInstance.IsEnding);
+		EngineLoop.Step(GameHost.FrameTime);
+		Assert.False(BattleUIController.GetInstance.ContinueButton.gameObject.activeSelf);
 		Run(() => SceneHelper.IsCurrentSceneName(MenuTutorialHost.MainSceneName) && WorldManager.GetInstance.IsReady);
 		Assert.Equal(new[] { 1, 0 }, new[] { (int)ServerUser["quest"][0]["total_cnt"], (int)ServerUser["quest"][0]["win_cnt"] });
 		Assert.False(MasterData.Quests.GetQuestForID(2).IsUnlocked);

@@ -118,6 +118,13 @@ public static class MenuTutorialHost
 			GameObject partObject = Child(root, part.Name);
 			Fill(partObject.AddComponent(part), partObject);
 		}
+		// The options dialog and the button that opens it, their clicks set in the inspector.
+		GameObject optionsObject = Child(root, "DialogOption");
+		DialodOptionController options = optionsObject.AddComponent<DialodOptionController>();
+		Fill(options, optionsObject);
+		optionsObject.transform.Find("button_plus").GetComponent<Button>().onClick.AddListener(options.OnClickPlus);
+		optionsObject.transform.Find("button_minus").GetComponent<Button>().onClick.AddListener(options.OnClickMinus);
+		Child(root, "OptionButton", typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddListener(options.OpenDialog);
 		root.SetActive(true);
 	}
 

@@ -67,15 +67,11 @@ public class StartTests : ServerTest
 		SmartBeat.SmartBeat.Reset();
 		GameHost.Boot();
 		Assert.True(SmartBeat.SmartBeat.IsInitialized);
-		GameObject root = new GameObject("Options");
-		root.SetActive(false);
-		DialodOptionController options = root.AddComponent<DialodOptionController>();
-		MenuTutorialHost.Fill(options, root);
-		root.SetActive(true);
-		Button minus = root.transform.Find("button_minus").GetComponent<Button>();
-		minus.onClick.AddListener(options.OnClickMinus);
-		options.OpenDialog();
-		EngineLoop.Tap(minus.gameObject);
+		DataHost.Boot();
+		MenuTutorialHost.LoadMainScene();
+		EngineLoop.Tap(GameObject.Find("OptionButton"));
+		EngineLoop.Step(GameHost.FrameTime);
+		EngineLoop.Tap(GameObject.Find("button_minus"));
 		EngineLoop.Step(GameHost.FrameTime);
 		int chosen = QualitySettings.GetQualityLevel();
 

@@ -93,17 +93,14 @@ public static class BattleFlowHost
 			+ " HP " + x.Entity.CharacteristicsController.CurrHP + "/" + x.Entity.CharacteristicsController.MaxHP).ToArray());
 	}
 
-	// The start's part, in automatic control: the first run leaves the battle once the quest is saved on the second map,
-	// the next one plays the saved quest to its end, judges its sub-missions and is back in the main scene.
+	// The start's part once the player is past the tutorial, in automatic control: the first run leaves the battle once the
+	// quest is saved on the second map, the next one plays the saved quest to its end, judges its sub-missions and is back
+	// in the main scene.
 	public static void Show()
 	{
-		// The start does not play the tutorial through yet: the server takes the player as past it, and the game restarts.
-		if (WebModelData.GetInstance.UserInfos.tutorial < ApiConstants.TUTORIAL_END_STEP && DataHost.Server != null) {
-			DataHost.Server.GetUser(WebModelData.GetInstance.UserAccount.uuid)["tutorial"] = ApiConstants.TUTORIAL_END_STEP;
-			Debug.Log("Host: the server takes the player as past the tutorial; the game restarts");
-			EngineLoop.Reset();
-			GameHost.Boot();
-			DataHost.Boot();
+		if (WebModelData.GetInstance.UserInfos.tutorial < ApiConstants.TUTORIAL_END_STEP) {
+			Debug.Log("Host: the tutorial is not over; the quests wait for it");
+			return;
 		}
 		bool isSaved = OpenMainScene(true);
 		if (isSaved) {

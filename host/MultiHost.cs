@@ -1,12 +1,12 @@
-// The multiplayer start: a player past the first quest picks the first multiplayer quest in the main scene's menus and
-// plays it with others, over the Photon relay that the first copy of the program on this machine hosts. The game
-// matches the room, runs its flow and its battle; the host taps the multiplayer choice and steps frames.
+// The multiplayer start: a new player plays the tutorial, which clears the first quest, then picks the first multiplayer
+// quest in the main scene's menus and plays it with others, over the Photon relay that the first copy of the program on
+// this machine hosts. The game matches the room, runs its flow and its battle; the host taps the multiplayer choice and
+// steps frames.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using Models;
-using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -55,13 +55,8 @@ public static class MultiHost
 			DataHost.StartServer();
 			GameHost.Boot();
 			DataHost.Boot();
-			// The player has the tutorial and the quests before the multiplayer one behind: the server says so, and the game restarts.
-			JObject user = DataHost.Server.GetUser(WebModelData.GetInstance.UserAccount.uuid);
-			user["tutorial"] = ApiConstants.TUTORIAL_END_STEP;
-			user["quest"] = new JArray(new JObject { ["quest_id"] = FirstMultiQuest().unlock_quest_id, ["total_cnt"] = 1, ["win_cnt"] = 1 });
-			EngineLoop.Reset();
-			GameHost.Boot();
-			DataHost.Boot();
+			// The new player plays the tutorial, whose battles clear the quest before the multiplayer one.
+			MenuTutorialHost.Show();
 			Play();
 		}
 		finally {

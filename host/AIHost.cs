@@ -9,6 +9,8 @@ public static class AIHost
 {
 	public const string EnemiesVariable = "Enemies";
 	public const string DoorVariable = "Door";
+	public const string MoveTargetVariable = "MoveTarget";
+	public const string TutorialMapName = "Map_Tutorial";
 
 	// The enemy's tree: take the closest foe, walk up to it, flash and strike.
 	public static BehaviourTreeOwner NewEnemyTree()
@@ -44,14 +46,34 @@ public static class AIHost
 		fsm.AddState("Cleared", new UnlockDoor { Door = Bound<Transform>(DoorVariable) });
 		fsm.AddTransition("Wait", "Fight", new IsPlayerInRange { Target = Bound<Transform>(EnemiesVariable), Range = 10f });
 		fsm.AddTransition("Fight", "Cleared", new IsEnemyDead { Enemy = Bound<Transform>(EnemiesVariable) });
-		GameObject design = Child(map, "LevelDesign", Vector3.zero);
-		FSMOwnerHelper helper = design.AddComponent<FSMOwnerHelper>();
-		helper.Target = design.AddComponent<FSMOwner>();
-		helper.Target.graph = fsm;
-		Blackboard blackboard = design.AddComponent<Blackboard>();
-		blackboard.SetValue(EnemiesVariable, enemies.transform);
-		blackboard.SetValue(DoorVariable, wall.transform);
+		GameObject design = Design(map, "LevelDesign", fsm);
+		design.AddComponent<FSMOwnerHelper>().Target = design.GetComponent<FSMOwner>();
+		design.GetComponent<Blackboard>().SetValue(DoorVariable, wall.transform);
+		if (mapName == TutorialMapName) {
+			// The first battle tutorial's steps, each once the tutorial asks for it: a walk up to the marker, then the enemy down
+			// (heard as the map's switch begins, so this machine runs in every phase).
+			FSM tutorial = ScriptableObject.CreateInstance<FSM>();
+			tutorial.AddState("Wait");
+			tutorial.AddState("Move");
+			tutorial.AddState("Moved", new SetTutorialStepCleared { Step = BattleTutorialManager.Actions.Move });
+			tutorial.AddState("Attack");
+			tutorial.AddState("Attacked", new SetTutorialStepCleared { Step = BattleTutorialManager.Actions.Attack });
+			tutorial.AddTransition("Wait", "Move", new IsInBattleTutorialStep { Step = BattleTutorialManager.Actions.Move });
+			tutorial.AddTransition("Move", "Moved", new IsPlayerInRange { Target = Bound<Transform>(MoveTargetVariable), Range = 1.5f });
+			tutorial.AddTransition("Moved", "Attack", new IsInBattleTutorialStep { Step = BattleTutorialManager.Actions.Attack });
+			tutorial.AddTransition("Attack", "Attacked", new IsEnemyDead { Enemy = Bound<Transform>(EnemiesVariable) });
+			Design(map, "TutorialDesign", tutorial).GetComponent<Blackboard>().SetValue(MoveTargetVariable, Child(map, MoveTargetVariable, new Vector3(0f, 0f, 3f)).transform);
+		}
 		return map;
+	}
+
+	// A level-design object of the map that runs the state machine, on a blackboard of the map's parts.
+	static GameObject Design(GameObject map, string name, FSM fsm)
+	{
+		GameObject design = Child(map, name, Vector3.zero);
+		design.AddComponent<FSMOwner>().graph = fsm;
+		design.AddComponent<Blackboard>().SetValue(EnemiesVariable, map.transform.Find(EnemiesVariable));
+		return design;
 	}
 
 	// The enemy side of the battle scene: the AI input on the fighters' prefab and the model of the enemy with its tree.

@@ -120,8 +120,8 @@ public static class MenuTutorialHost
 	}
 
 	// What the player taps when the tutorial asks for nothing: on through a story, a name for the name window, on
-	// through a draw's result, and automatic fighting in a battle.
-	static GameObject PlayerTap()
+	// through a draw's result; in a battle, a drag forward when asked to move, else automatic fighting.
+	public static GameObject PlayerTap()
 	{
 		ADVSceneController story = UnityEngine.Object.FindObjectOfType<ADVSceneController>();
 		MainUI_UserNameChangeController nameWindow = UnityEngine.Object.FindObjectOfType<MainUI_UserNameChangeController>();
@@ -132,11 +132,18 @@ public static class MenuTutorialHost
 			nameWindow.NameInput.text = "Hero";
 			return nameWindow.OKButton.gameObject;
 		}
-		if (BattlePhaseManager.HasInstance() && BattlePhaseManager.GetInstance.IsInBattle
-			&& BattleGameManager.GetInstance.CurrentInputType == BattleGameManager.PlayerInputTypes.Manual) {
+		if (!BattlePhaseManager.HasInstance() || !BattlePhaseManager.GetInstance.IsInBattle) {
+			return GachaResultTap();
+		}
+		bool isMoveAsked = BattleTutorialManager.GetInstance.GetCurrentAction() == BattleTutorialManager.Actions.Move;
+		if (isMoveAsked == (BattleGameManager.GetInstance.CurrentInputType == BattleGameManager.PlayerInputTypes.Auto)) {
 			return BattleUIController.GetInstance.InputModeContainer;
 		}
-		return GachaResultTap();
+		// Asked to move, the player drags up the screen, in manual control: the fighter walks forward.
+		if (isMoveAsked) {
+			EngineLoop.SetTouches(new Touch { position = new Vector2(640f, Time.frameCount % 30 == 0 ? 360f : 480f), phase = Time.frameCount % 30 == 0 ? TouchPhase.Began : TouchPhase.Moved });
+		}
+		return null;
 	}
 
 	static TutorialManager.TutorialSteps Step()

@@ -298,6 +298,15 @@ public class BattleFlowTests : ServerTest
 	}
 
 	[Fact]
+	public void TheTutorialMapEndsTheMoveAndAttackStepsAsThePlayerWalksUpAndFights()
+	{
+		PlayTutorialBattle(Steps.Battle_001, () => CurrentAction == Actions.Move);
+		MenuTutorialHost.Play(() => CurrentAction == Actions.Attack, other: MenuTutorialHost.PlayerTap);
+		Assert.Equal(1, EnemyManager.GetInstance.ActiveEnemies.Count);
+		MenuTutorialHost.Play(() => Shows("tutorial_battle001_end_001"), other: MenuTutorialHost.PlayerTap);
+	}
+
+	[Fact]
 	public void TheSecondBattleTutorialPointsAtTheInputMode()
 	{
 		PlayTutorialBattle(Steps.Battle_002, () => TutorialUI.TapTarget != null);

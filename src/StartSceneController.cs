@@ -25,6 +25,11 @@ public class StartSceneController : MonoBehaviour
 		}
 		webModelData.CurrentVersionInfo.LoadData(HTTP.JsonSerializer.Decode<Hashtable>(versionCheck.text));
 		yield return webModelData.MasterData.UpdateTables();
+		// A table that failed to download has reset the game, which boots again from here.
+		if (webModelData.MasterData.Tables.Exists(x => x.NeedCacheUpdate()))
+		{
+			yield break;
+		}
 
 		while (!PlayerPrefsHelper.GetBoolValue(KEY_Agreement, false))
 		{

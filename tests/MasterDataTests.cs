@@ -68,15 +68,23 @@ public class MasterDataTests : ServerTest
 	}
 
 	[Fact]
-	public void FailedDownloadOpensTheDialogAndLeavesTheTableUnloaded()
+	public void FailedDownloadOpensTheDialogWhoseResetBootsAgainAndLogsInOnce()
 	{
-		WebModelData.GetInstance.CurrentVersionInfo.master_version = server.MasterVersion + 1;
-
-		MasterData.Cards.DownloadData();
+		// The server's tables, the last one missing until the player has seen the dialog.
+		server.DataFolder = Path.Combine(DataPath, "server");
+		Directory.CreateDirectory(server.DataFolder);
+		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "GameServer", "Data")))
+			File.Copy(file, Path.Combine(server.DataFolder, Path.GetFileName(file)));
+		string dropGroups = Path.Combine(server.DataFolder, "drop_groups.json");
+		File.Move(dropGroups, dropGroups + ".later");
+		GameHost.Boot();
 		Run(() => DialogManager.GetInstance.OKController.IsOpen, 30000);
 
 		Assert.Equal("Could not download the game data.", DialogManager.GetInstance.OKController.ContentText.text);
-		Assert.False(MasterData.Cards.IsLoaded);
-		Assert.Empty(MasterData.Cards.Cards);
+		Assert.False(MasterData.DropGroups.IsLoaded);
+		File.Move(dropGroups + ".later", dropGroups);
+		DataHost.Play(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == MenuTutorialHost.MainSceneName, "boot again");
+		Assert.True(MasterData.DropGroups.IsLoaded);
+		Assert.Single(server.Requests.FindAll(x => x == "user/login"));
 	}
 }

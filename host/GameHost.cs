@@ -31,10 +31,14 @@ public static class GameHost
 	}
 
 	// The start scene: the boot objects that live across scenes (made once: a reset comes back to this scene),
-	// the agreement dialog and the scene's script.
+	// the dialog manager with its dialogs among them, the agreement dialog and the scene's script.
 	static void BuildStartScene()
 	{
 		if (UnityEngine.Object.FindObjectOfType<ApiGenericErrorManager>() == null) {
+			GameObject dialogs = new GameObject("DialogManager");
+			dialogs.SetActive(false);
+			MenuTutorialHost.Fill(dialogs.AddComponent<DialogManager>(), dialogs);
+			dialogs.SetActive(true);
 			new GameObject("WorldManager", typeof(WorldManager), typeof(ScreenManager));
 			new GameObject("ApiManager", typeof(ApiManager), typeof(ApiGenericErrorManager));
 			new GameObject("ApplicationManager", typeof(ApplicationManager));
@@ -47,12 +51,15 @@ public static class GameHost
 			smartBeat.SetActive(true);
 		}
 		GameObject root = new GameObject("StartSceneRoot");
+		root.SetActive(false);
 		DialogAgreementController agreement = Child(root, "DialogAgreement", typeof(DialogAgreementController)).GetComponent<DialogAgreementController>();
 		agreement.BottomText = Child(agreement.gameObject, "Bottom", typeof(Text)).GetComponent<Text>();
 		GameObject link = Child(agreement.gameObject, "Link", typeof(Image), typeof(Button));
 		agreement.LinkText = Child(link, "Text", typeof(Text)).GetComponent<Text>();
 		link.GetComponent<Button>().onClick.AddListener(agreement.OnTap_AgreementButton);
+		MenuTutorialHost.Fill(agreement, agreement.gameObject);
 		root.AddComponent<StartSceneController>().AgreementDialog = agreement;
+		root.SetActive(true);
 	}
 
 	// The scene's tutorial manager, which saves the user's tutorial steps through its own request controller.

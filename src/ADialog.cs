@@ -40,15 +40,4 @@ public abstract class ADialog : MonoBehaviour
 	{
 		this.Close();
 	}
-
-	/// <summary>
-	/// The given part of the dialog, or a new child holding one when the dialog was built without it.
-	/// </summary>
-	protected T MakePart<T>(T part, string partName) where T : Component
-	{
-		if (part != null) { return part; }
-		var partObject = new GameObject(partName);
-		partObject.transform.SetParent(this.transform, false);
-		return partObject.AddComponent<T>();
-	}
 }

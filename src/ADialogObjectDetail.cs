@@ -13,11 +13,6 @@ public abstract class ADialogObjectDetail : ADialog
 
 	protected override void Awake()
 	{
-		NameText = MakePart(NameText, "Name");
-		LevelText = MakePart(LevelText, "Level");
-		StatusText = MakePart(StatusText, "Status");
-		NewIcon = MakePart(NewIcon, "NewIcon");
-		CloseButton = MakePart(CloseButton, "CloseButton");
 		CloseButton.onClick.AddListener(Close);
 		base.Awake();
 	}

@@ -22,9 +22,6 @@ public class DialogAgeConfirmationController : ADialog
 
     protected override void Awake()
     {
-        BirthdayInput = MakePart(BirthdayInput, "BirthdayInput");
-        YESButton = MakePart(YESButton, "YESButton");
-        NOButton = MakePart(NOButton, "NOButton");
         YESButton.onClick.AddListener(OnTap_Yes);
         NOButton.onClick.AddListener(OnTap_NO);
         BirthdayInput.characterLimit = DefaultString.Length;

@@ -10,13 +10,6 @@ public class DialogAgreementController : DialogYESNOController
     public Text BottomText;
     public Text LinkText;
 
-    protected override void Awake()
-    {
-        BottomText = MakePart(BottomText, "Bottom");
-        LinkText = MakePart(LinkText, "Link");
-        base.Awake();
-    }
-
     public void Open_Agreement(System.Action onTapYES, System.Action onTapNO)
     {
         string title = Localization.Get("Dialog_Agreement_Title");

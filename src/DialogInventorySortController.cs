@@ -11,13 +11,13 @@ using UnityEngine.UI;
 public class DialogInventorySortController : ADialog
 {
 	public Button ConfirmButton;
+	public Button ChoiceButtonPrefab;
 	public List<Button> ChoiceButtons = new List<Button>();
 
 	private Action onConfirm;
 
 	protected override void Awake()
 	{
-		this.ConfirmButton = this.MakePart(this.ConfirmButton, "ConfirmButton");
 		this.ConfirmButton.onClick.AddListener(this.OnTap_Confirm);
 		base.Awake();
 	}
@@ -94,7 +94,8 @@ public class DialogInventorySortController : ADialog
 
 	private void AddChoice(string choiceName, UnityEngine.Events.UnityAction onTap)
 	{
-		Button button = this.MakePart<Button>(null, choiceName);
+		Button button = Instantiate(this.ChoiceButtonPrefab, this.transform);
+		button.name = choiceName;
 		button.onClick.AddListener(onTap);
 		this.ChoiceButtons.Add(button);
 	}

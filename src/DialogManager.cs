@@ -2,8 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Opens the game's common dialogs. Each dialog missing from the manager's object is made on
-/// Awake as a hidden child.
+/// Opens the game's common dialogs, the hidden children of the manager's object.
 /// </summary>
 public class DialogManager : MonoSingleton<DialogManager>
 {
@@ -25,32 +24,6 @@ public class DialogManager : MonoSingleton<DialogManager>
 	private const int ShopAdultAge = 18;
 
 	private int loadingIconCount;
-
-	protected override void Awake()
-	{
-		base.Awake();
-		if (this.IsMarkedForDestroy) { return; }
-
-		this.OKController = this.MakeDialog(this.OKController, "DialogOK");
-		this.YESNOController = this.MakeDialog(this.YESNOController, "DialogYESNO");
-		this.LoadingIconController = this.MakeDialog(this.LoadingIconController, "DialogLoadingIcon");
-		this.StaminaController = this.MakeDialog(this.StaminaController, "DialogStamina");
-		this.ShopController = this.MakeDialog(this.ShopController, "DialogShop");
-		this.LoginBonusController = this.MakeDialog(this.LoginBonusController, "DialogLoginBonus");
-		this.CardDetailController = this.MakeDialog(this.CardDetailController, "DialogCardDetail");
-		this.GadgetDetailController = this.MakeDialog(this.GadgetDetailController, "DialogGadgetDetail");
-		this.InventorySortController = this.MakeDialog(this.InventorySortController, "DialogInventorySort");
-		this.AgeConfirmationController = this.MakeDialog(this.AgeConfirmationController, "DialogAgeConfirmation");
-		this.ShopUnderageController = this.MakeDialog(this.ShopUnderageController, "DialogShopUnderage");
-	}
-
-	private T MakeDialog<T>(T dialog, string dialogName) where T : ADialog
-	{
-		if (dialog != null) { return dialog; }
-		var dialogObject = new GameObject(dialogName);
-		dialogObject.transform.SetParent(this.transform, false);
-		return dialogObject.AddComponent<T>();
-	}
 
 	public static void OpenDialog_OK(string content, Action onOK)
 	{

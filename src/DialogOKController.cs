@@ -14,9 +14,6 @@ public class DialogOKController : ADialog
 
 	protected override void Awake()
 	{
-		this.TitleText = this.MakePart(this.TitleText, "Title");
-		this.ContentText = this.MakePart(this.ContentText, "Content");
-		this.Button = this.MakePart(this.Button, "OKButton");
 		this.Button.onClick.AddListener(this.OnTap_OK);
 		base.Awake();
 	}

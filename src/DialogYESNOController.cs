@@ -18,12 +18,6 @@ public class DialogYESNOController : ADialog
 
 	protected override void Awake()
 	{
-		this.TitleText = this.MakePart(this.TitleText, "Title");
-		this.ContentText = this.MakePart(this.ContentText, "Content");
-		this.YESButton = this.MakePart(this.YESButton, "YESButton");
-		this.NOButton = this.MakePart(this.NOButton, "NOButton");
-		this.YESText = this.MakePart(this.YESText, "YESText");
-		this.NOText = this.MakePart(this.NOText, "NOText");
 		this.YESButton.onClick.AddListener(this.OnTap_YES);
 		this.NOButton.onClick.AddListener(this.OnTap_NO);
 		base.Awake();

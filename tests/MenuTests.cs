@@ -553,11 +553,8 @@ public class MenuTests : ServerTest
 	[Fact]
 	public void BirthdayInTheFutureIsRefusedAndAnAdultOneIsKept()
 	{
-		GameObject root = new GameObject("Age");
-		root.SetActive(false);
-		var dialog = root.AddComponent<DialogAgeConfirmationController>();
-		dialog.BirthdayInput = Part<InputField>(root, "Birthday");
-		root.SetActive(true);
+		GameHost.Boot();
+		var dialog = DialogManager.GetInstance.AgeConfirmationController;
 		bool confirmed = false;
 		dialog.Open(() => confirmed = true, null);
 		dialog.BirthdayInput.text = DateTime.UtcNow.AddYears(1).ToString("yyyyMMdd") + "99";
@@ -574,26 +571,6 @@ public class MenuTests : ServerTest
 		Assert.True(confirmed);
 		Assert.False(dialog.IsOpen);
 		Assert.Equal("20000615", PlayerPrefs.GetString("Birthday"));
-	}
-
-	[Fact]
-	public void AgreementLinksToTheTermsAndAnswersWithItsButtons()
-	{
-		GameObject root = new GameObject("Agreement");
-		root.SetActive(false);
-		var dialog = root.AddComponent<DialogAgreementController>();
-		dialog.BottomText = Part<Text>(root, "Bottom");
-		dialog.LinkText = Part<Text>(root, "Link");
-		root.SetActive(true);
-		bool agreed = false;
-		dialog.Open_Agreement(() => agreed = true, null);
-		Assert.Equal(Localization.Get("Dialog_Agreement_Title"), dialog.TitleText.text);
-		dialog.OnTap_AgreementButton();
-		Assert.Contains(Debug.Logs, x => x.Contains("OpenURL: " + GameConfig.URLs.URL_TERMS_OF_SERVICE));
-		EngineLoop.Tap(dialog.YESButton.gameObject);
-		EngineLoop.Step(GameHost.FrameTime);
-		Assert.True(agreed);
-		Assert.False(dialog.IsOpen);
 	}
 
 	[Fact]

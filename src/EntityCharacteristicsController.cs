@@ -77,7 +77,6 @@ public class EntityCharacteristicsController : MonoBehaviour
 		CurrHP = MaxHP;
 		CurrSP = 0;
 		CurrPOISE = MaxPOISE;
-		statusPercents.Clear();
 	}
 
 	public float GetStatusPercent(Stats stat)

@@ -27,8 +27,10 @@ public class APIGenericController : MonoBehaviour
 	{
 		if (showLoadingIcon) { DialogManager.OpenDialog_LoadingIcon(); }
 		var apiManager = MonoSingleton<ApiManager>.GetInstance;
-		yield return apiManager.SendRequest(apiManager.CreateRequest(path, data), this.OnResult);
-		if (showLoadingIcon) { DialogManager.CloseDialog_LoadingIcon(); }
+		yield return apiManager.SendRequest(apiManager.CreateRequest(path, data), (error, reply) => {
+			if (showLoadingIcon) { DialogManager.CloseDialog_LoadingIcon(); }
+			this.OnResult(error, reply);
+		});
 	}
 
 	private void OnResult(ApiConstants.RequestErrors error, Hashtable data)

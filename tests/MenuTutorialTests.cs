@@ -145,6 +145,7 @@ public class MenuTutorialTests : ServerTest
 		});
 		Assert.Equal("Hero", (string)ServerUser["nickname"]);
 		Assert.Equal("Hero", User.nickname);
+		Run(() => !DialogManager.GetInstance.LoadingIconController.IsOpen);
 	}
 
 	[Fact]

@@ -62,7 +62,12 @@ public static class MenuTutorialHost
 			Fill(prefab.GetComponent(menu.Value), prefab);
 			EngineLoop.RegisterResource(UIMenuDefinitions.GetPrefabPath(menu.Key), prefab);
 		}
-		GameObject combineEvol = EngineLoop.NewPrefab("CombineEvolAnimation", typeof(RectTransform), typeof(CombineAnimationController), typeof(EvolAnimationController));
+		// The animations' Animator sits beside them, so that the evolution clip's event swaps in the evolved card.
+		GameObject combineEvol = EngineLoop.NewPrefab("CombineEvolAnimation", typeof(RectTransform), typeof(Animator), typeof(CombineAnimationController), typeof(EvolAnimationController));
+		Animator animator = combineEvol.GetComponent<Animator>();
+		animator.AddEvent("evolution_plusultra", 0.5f, "OnAnimEvolution");
+		combineEvol.GetComponent<CombineAnimationController>().Animator = animator;
+		combineEvol.GetComponent<EvolAnimationController>().Animator = animator;
 		Fill(combineEvol.GetComponent<CombineAnimationController>(), combineEvol);
 		Fill(combineEvol.GetComponent<EvolAnimationController>(), combineEvol);
 		EngineLoop.RegisterResource("UIAnimations/CombineEvol/CombineEvolAnimation", combineEvol);

@@ -252,7 +252,9 @@ public class MenuTests : ServerTest
 		MainUI_CombineController combine = Find<MainUI_CombineController>();
 		Func<int, Component> card = id => Array.Find(combine.CardHolder.GetComponentsInChildren<UICardEntry>(), x => x.Card.id == id);
 		Func<int, Component> gadget = id => Array.Find(combine.GadgetHolder.GetComponentsInChildren<UIGadgetEntry>(), x => x.Gadget.id == id);
-		// Taps the base, its materials and the button; the animations played until the menu is back.
+		// Taps the base, its materials and the button; the animations played until the menu is back, and the pictures
+		// that the evolution showed.
+		var pictures = new List<string>();
 		Func<Button, Component[], List<string>> play = (button, entries) => {
 			foreach (Component entry in entries)
 				TapThen(entry, () => true);
@@ -263,6 +265,9 @@ public class MenuTests : ServerTest
 				foreach (ACombineEvolAnimation animation in menu.GetComponentsInChildren<ACombineEvolAnimation>())
 					if (InState(animation.Animator, animation.AnimationName) && !played.Contains(animation.AnimationName))
 						played.Add(animation.AnimationName);
+				EvolAnimationController evolution = menu.GetComponentInChildren<EvolAnimationController>();
+				if (evolution != null && InState(evolution.Animator, evolution.AnimationName) && !pictures.Contains(evolution.BaseMaterial.texture.name))
+					pictures.Add(evolution.BaseMaterial.texture.name);
 				return combine.IsMenuActive;
 			});
 			return played;
@@ -273,8 +278,10 @@ public class MenuTests : ServerTest
 		Assert.Equal(2, bastian.luck);
 		Assert.Null(ServerUser["card"].FirstOrDefault(x => (int)x["id"] == 4));
 
+		string youngPicture = System.IO.Path.GetFileName(User.card.Find(x => x.id == 1).Card.IllustrationPath);
 		Assert.Equal(new[] { "evolution_plusultra" }, play(combine.EvolveButton, new[] { card(1), card(5) }));
 		UserCard akane = User.card.Find(x => x.id == 1);
+		Assert.Equal(new[] { youngPicture, System.IO.Path.GetFileName(akane.Card.IllustrationPath) }, pictures);
 		Assert.Equal("Veteran", akane.Card.card_alias);
 		Assert.Equal(1, akane.level);
 		Assert.Equal(4, (int)ServerUser["card"][0]["card_id"]);

@@ -9,6 +9,8 @@ public static class GameHost
 	public const float FrameTime = 1f / 30f;
 	public const string LoadingSceneName = "LoadingScene";
 	public const string MaintenanceSceneName = "MaintenanceScene";
+	// The network manager's view is a scene view: the same id for every player.
+	public const int NetworkManagerViewID = 1;
 
 	// The scenes the game loads by name, as their scene files would hold them.
 	public static void RegisterScenes()
@@ -31,7 +33,8 @@ public static class GameHost
 	}
 
 	// The start scene: the boot objects that live across scenes (made once: a reset comes back to this scene),
-	// the dialog manager with its dialogs among them, the agreement dialog and the scene's script.
+	// the dialog manager with its dialogs and the network manager with its view and RPC queue among them, the agreement
+	// dialog and the scene's script.
 	static void BuildStartScene()
 	{
 		if (UnityEngine.Object.FindObjectOfType<ApiGenericErrorManager>() == null) {
@@ -42,6 +45,10 @@ public static class GameHost
 			new GameObject("WorldManager", typeof(WorldManager), typeof(ScreenManager));
 			new GameObject("ApiManager", typeof(ApiManager), typeof(ApiGenericErrorManager));
 			new GameObject("ApplicationManager", typeof(ApplicationManager));
+			GameObject network = new GameObject("NetworkManager");
+			network.AddComponent<PhotonView>().viewID = NetworkManagerViewID;
+			network.AddComponent<RPCMessagingQueueController>();
+			network.AddComponent<NetworkManager>();
 			GameObject smartBeat = new GameObject("SmartBeatManager");
 			smartBeat.SetActive(false);
 			SmartBeatManager manager = smartBeat.AddComponent<SmartBeatManager>();

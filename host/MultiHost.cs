@@ -12,22 +12,11 @@ using UnityEngine.SceneManagement;
 
 public static class MultiHost
 {
-	// The network manager's view is a scene view: the same id for every player.
-	public const int NetworkManagerViewID = 1;
 	// Wall-clock milliseconds a frame takes, so that two copies play at the same pace (twice real time).
 	public const int FrameMilliseconds = 16;
 	// The copy that does not host the relay taps a little later, so that the two do not each make a room.
 	public const float LaterTapSeconds = 3f;
 	public const float QuestSeconds = 240f;
-
-	// The network manager as its prefab holds it: its view and the RPC queue beside it.
-	public static NetworkManager NewNetworkManager()
-	{
-		GameObject go = new GameObject("NetworkManager");
-		go.AddComponent<PhotonView>().viewID = NetworkManagerViewID;
-		go.AddComponent<RPCMessagingQueueController>();
-		return go.AddComponent<NetworkManager>();
-	}
 
 	public static MasterData_Quest FirstMultiQuest()
 	{
@@ -71,7 +60,6 @@ public static class MultiHost
 	{
 		PhotonClient.Local.ViaRelay = true;
 		bool hostsRelay = PhotonRelay.Start(GameConfig.PhotonURL, 5055);
-		NewNetworkManager();
 		DebugHost.NewDebugMenu();
 		GUILayout.SetToggle("DEBUG", true);
 		GUILayout.SetButton("NETWORK", true);

@@ -87,7 +87,10 @@ public class BattleQuestStarter : SimpleSingleton<BattleQuestStarter>
 		var network = MonoSingleton<NetworkManager>.GetInstance;
 		var heard = new List<KeyValuePair<int, NetworkManager.GenericActionIDs>>();
 		bool isFailed = false;
-		Action<string> onError = error => isFailed = true;
+		Action<string> onError = error => {
+			isFailed = true;
+			DialogManager.OpenDialog_OK(error, null, true);
+		};
 		Action<PhotonPlayer, NetworkManager.GenericActionIDs> onAction = (from, action) => heard.Add(new KeyValuePair<int, NetworkManager.GenericActionIDs>(from.ID, action));
 		network.OnErrorAction += onError;
 		network.OnReceiveRPCAction += onAction;

@@ -16,6 +16,7 @@ public class MultiplayerTests : ServerTest
 	public override void Dispose()
 	{
 		PhotonRelay.Stop();
+		Environment.SetEnvironmentVariable("PHOTON_SERVER_URL", null);
 		base.Dispose();
 	}
 
@@ -25,7 +26,7 @@ public class MultiplayerTests : ServerTest
 		GameHost.Boot();
 		DataHost.Boot();
 		new GameObject("Tutorial").AddComponent<TutorialManager>();
-		NetworkManager manager = MultiHost.NewNetworkManager();
+		NetworkManager manager = NetworkManager.GetInstance;
 		manager.OnErrorAction += errors.Add;
 		NetworkManager.Connect();
 		Run(() => NetworkManager.IsConnectedToMasterServer);
@@ -109,7 +110,6 @@ public class MultiplayerTests : ServerTest
 			quest = MultiHost.FirstMultiQuest();
 			user["quest"] = new JArray(new JObject { ["quest_id"] = quest.unlock_quest_id, ["total_cnt"] = 1, ["win_cnt"] = 1 });
 		});
-		MultiHost.NewNetworkManager();
 		BattleFlowHost.OpenMainScene(false);
 		BattleFlowHost.Tap("the quest menu", () => BattleFlowHost.Shown<MainUI_PortalController>(x => x.QuestButton));
 		BattleFlowHost.Tap("the main quests", () => BattleFlowHost.Shown<MainUI_QuestCategoryController>(x => x.MainQuestButton));
@@ -129,7 +129,7 @@ public class MultiplayerTests : ServerTest
 
 	static void Says(PhotonClient other, NetworkManager.GenericActionIDs action)
 	{
-		other.SendRpc(MultiHost.NetworkManagerViewID, "RPC_ReceiveAction", PhotonTargets.Others, new object[] { other.player.ID, (int)action });
+		other.SendRpc(GameHost.NetworkManagerViewID, "RPC_ReceiveAction", PhotonTargets.Others, new object[] { other.player.ID, (int)action });
 	}
 
 	// The player matches a room of the quest's area; another player's client is its master and sends the room's messages.
@@ -189,6 +189,23 @@ public class MultiplayerTests : ServerTest
 		Assert.Equal(1, (int)ServerUser["quest"].First(x => (int)x["quest_id"] == quest.quest_id)["win_cnt"]);
 	}
 
+	// With no Photon server where the setting points, the choice tells the player and stays in the main scene.
+	[Fact]
+	public void TheMultiplayerChoiceShowsAFailedConnection()
+	{
+		ConfirmFirstMultiQuest();
+		var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start();
+		Environment.SetEnvironmentVariable("PHOTON_SERVER_URL", "localhost:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port);
+		probe.Stop();
+		PhotonClient.Local.ViaRelay = true;
+		BattleFlowHost.Tap("playing with others", () => BattleFlowHost.Shown<MainUI_QuestConfirmationController>(x => x.MultiButton.transform));
+		Run(() => DialogManager.GetInstance.OKController.IsOpen);
+		Assert.Equal(Localization.Get("ERROR_PHOTON_DEFAULT"), DialogManager.GetInstance.OKController.ContentText.text);
+		Run(() => !DialogManager.GetInstance.LoadingIconController.IsOpen);
+		Assert.True(SceneHelper.IsCurrentSceneName(MenuTutorialHost.MainSceneName));
+	}
+
 	[Fact]
 	public void TheNetworkManagerMatchesOpensClosesAndLeavesRooms()
 	{
@@ -215,7 +232,7 @@ public class MultiplayerTests : ServerTest
 		NetworkManager.GenericActionIDs heard = 0;
 		manager.OnReceiveRPCAction += (player, action) => { from = player; heard = action; };
 		manager.SendRPCAction(NetworkManager.GenericActionIDs.BattleMapReady, PhotonTargets.Others);
-		other.SendRpc(MultiHost.NetworkManagerViewID, "RPC_ReceiveAction", PhotonTargets.Others, new object[] { other.player.ID, (int)NetworkManager.GenericActionIDs.BattleMapStart });
+		other.SendRpc(GameHost.NetworkManagerViewID, "RPC_ReceiveAction", PhotonTargets.Others, new object[] { other.player.ID, (int)NetworkManager.GenericActionIDs.BattleMapStart });
 		Until(() => other.Heard.Contains("RPC_ReceiveAction") && from != null, other);
 		Assert.Equal(NetworkManager.GenericActionIDs.BattleMapStart, heard);
 		Assert.Equal(joined.ID, from.ID);

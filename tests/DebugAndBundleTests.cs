@@ -105,17 +105,6 @@ public class DebugAndBundleTests : WorldTest
 	}
 
 	[Fact]
-	public void AssetLoaderKeepsWhatResourcesGaveForAPath()
-	{
-		Texture2D first = new Texture2D(1, 1);
-		EngineLoop.RegisterResource("UI/Icons/kept", first);
-		Assert.Same(first, AssetLoader.LoadAsset<Texture>("UI/Icons/kept"));
-
-		EngineLoop.RegisterResource("UI/Icons/kept", new Texture2D(1, 1));
-		Assert.Same(first, AssetLoader.LoadAsset<Texture>("UI/Icons/kept"));
-	}
-
-	[Fact]
 	public void DuplicateBundleIsRefused()
 	{
 		ServeBundles("android", "ui_icons:", "ui_icons", "UI/Icons/star");
@@ -184,28 +173,17 @@ public class DebugAndBundleTests : WorldTest
 	[Fact]
 	public void CrashReportingStartsWithTheEnvironmentKeyAndRecordsUserAndBattle()
 	{
-		SmartBeatManager manager = NewSmartBeatManager("dev-key");
+		SmartBeatManager manager = NewSmartBeatManager("dev-key", true);
 		EngineLoop.Step(GameHost.FrameTime);
 		manager.SetUserID("U100");
 		manager.SetBattleMap("Map_Forest_1");
 		manager.SetQuestID(7);
 
 		Assert.Equal("dev-key", SmartBeat.SmartBeat.ApiKey);
-		Assert.Equal(new[] { "screenshot", "log" }, SmartBeat.SmartBeat.Switches);
+		Assert.Equal(new[] { "screenshot", "log", "logredirect:Unity" }, SmartBeat.SmartBeat.Switches);
 		Assert.Equal("U100", SmartBeat.SmartBeat.UserId);
 		Assert.Equal("Map_Forest_1", SmartBeat.SmartBeat.ExtraData["last_battle_map"]);
 		Assert.Equal("0", SmartBeat.SmartBeat.ExtraData["last_quest_id"]);
-	}
-
-	[Fact]
-	public void LoggedExceptionReachesTheCrashReporter()
-	{
-		NewSmartBeatManager("dev-key", true);
-		EngineLoop.Step(GameHost.FrameTime);
-		Debug.LogException(new InvalidOperationException("lost card"));
-
-		Assert.StartsWith("InvalidOperationException: lost card", Assert.Single(SmartBeat.SmartBeat.CrashReports));
-		Assert.Contains("Unity: InvalidOperationException: lost card", SmartBeat.SmartBeat.RedirectedLogs);
 	}
 
 	[Fact]

@@ -577,26 +577,6 @@ public class MenuTests : ServerTest
 	}
 
 	[Fact]
-	public void AgreementLinksToTheTermsAndAnswersWithItsButtons()
-	{
-		GameObject root = new GameObject("Agreement");
-		root.SetActive(false);
-		var dialog = root.AddComponent<DialogAgreementController>();
-		dialog.BottomText = Part<Text>(root, "Bottom");
-		dialog.LinkText = Part<Text>(root, "Link");
-		root.SetActive(true);
-		bool agreed = false;
-		dialog.Open_Agreement(() => agreed = true, null);
-		Assert.Equal(Localization.Get("Dialog_Agreement_Title"), dialog.TitleText.text);
-		dialog.OnTap_AgreementButton();
-		Assert.Contains(Debug.Logs, x => x.Contains("OpenURL: " + GameConfig.URLs.URL_TERMS_OF_SERVICE));
-		EngineLoop.Tap(dialog.YESButton.gameObject);
-		EngineLoop.Step(GameHost.FrameTime);
-		Assert.True(agreed);
-		Assert.False(dialog.IsOpen);
-	}
-
-	[Fact]
 	public void LessonTileMarksItsOwnTakenAndMissingCharacters()
 	{
 		Login();

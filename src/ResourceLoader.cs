@@ -22,15 +22,16 @@ public static class ResourceLoader
 	public static T LoadAsset<T>(string resourcePath) where T : Object
 	{
 		T ret = null;
-		if (!CachedObjects.ContainsKey(resourcePath))
+		string key = typeof(T).FullName + ":" + resourcePath;
+		if (!CachedObjects.ContainsKey(key))
 		{
 			ret = Resources.Load<T>(resourcePath);
 
-			CachedObjects.Add(resourcePath, ret);
+			CachedObjects.Add(key, ret);
 		}
 		else
 		{
-			ret = CachedObjects[resourcePath] as T;
+			ret = CachedObjects[key] as T;
 		}
 
 		return ret;
@@ -39,14 +40,15 @@ public static class ResourceLoader
     public static T[] LoadAssetAll<T>(string resourcePath) where T : Object
     {
         T[] ret = null;
-        if (!CachedObjectLists.ContainsKey(resourcePath))
+        string key = typeof(T).FullName + ":" + resourcePath;
+        if (!CachedObjectLists.ContainsKey(key))
         {
             ret = Resources.LoadAll<T>(resourcePath);
-            CachedObjectLists.Add(resourcePath, ret);
+            CachedObjectLists.Add(key, ret);
         }
         else
         {
-            ret = CachedObjectLists[resourcePath] as T[];
+            ret = CachedObjectLists[key] as T[];
         }
 
         return ret;

@@ -67,7 +67,7 @@ public class Rfc2898PasswordEncoder
     private static byte[] CreateHash(string password, byte[] salt, int iterations)
     {
         byte[] result = null;
-        Rfc2898DeriveBytes rfc2898 = new Rfc2898DeriveBytes(password, salt, iterations);
+        using Rfc2898DeriveBytes rfc2898 = new Rfc2898DeriveBytes(password, salt, iterations);
         if (rfc2898 != null)
         {
             result = rfc2898.GetBytes(_byteLength);

@@ -39,7 +39,7 @@ public static class Serializer
         string path = FileTools.GetFullPath (filename);
 		if (!string.IsNullOrEmpty (path)) {
 			try {
-				using (Stream stream = File.OpenWrite(path)) {
+				using (Stream stream = File.Create(path)) {
 					BinaryFormatter bf = new BinaryFormatter ();
 					bf.Serialize (stream, data);
 				}
@@ -74,7 +74,8 @@ public static class Serializer
                     }
 				}
 			}
-			catch (Exception) {
+			catch (Exception e) {
+				Debug.LogError("Serializer.LoadEncrypted exception at " + filename + " : " + e.Message);
 			}
 		}
         return ret;
@@ -85,7 +86,7 @@ public static class Serializer
         string path = FileTools.GetFullPath (filename);
 		if (!string.IsNullOrEmpty (path)) {
 			try {
-				using (Stream stream = File.OpenWrite(path)) {
+				using (Stream stream = File.Create(path)) {
                     byte[] IV;
                     ICryptoTransform transform = GetEncryptor(out IV);
                     stream.Write(IV, 0, IV.Length);

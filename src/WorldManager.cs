@@ -14,6 +14,7 @@ public class WorldManager : MonoSingleton<WorldManager>
     List<MonoBehaviour> LockOwners = new List<MonoBehaviour>();
 
 	private bool isWaitingLock = false;
+	private Coroutine lockWait;
 
     protected override void Awake()
     {
@@ -23,7 +24,7 @@ public class WorldManager : MonoSingleton<WorldManager>
 			return;
 		}
 
-        StartCoroutine(waitLoadingLocks());
+        lockWait = StartCoroutine(waitLoadingLocks());
     }
     private void OnEnable()
     {
@@ -38,7 +39,7 @@ public class WorldManager : MonoSingleton<WorldManager>
         // Additive loads do not restart the wait, and neither does a load arriving while a wait is
         // already running.
         if (mode == LoadSceneMode.Single && !isWaitingLock) {
-            StartCoroutine(waitLoadingLocks());
+            lockWait = StartCoroutine(waitLoadingLocks());
         }
     }
 
@@ -97,9 +98,14 @@ public class WorldManager : MonoSingleton<WorldManager>
 
         if (forceLoading)
         {
-            // A forced load drops every existing lock so the next scene's lock wait starts from an
-            // empty list.
+            // A forced load drops every existing lock and stops a running lock wait, so the next
+            // scene's lock wait starts from an empty list.
             LockOwners.Clear();
+            if (isWaitingLock)
+            {
+                StopCoroutine(lockWait);
+                isWaitingLock = false;
+            }
         }
 		
         NextScene = sceneName;

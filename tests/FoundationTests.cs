@@ -15,11 +15,16 @@ public class FoundationTests : WorldTest
 	[Fact]
 	public void EncryptedFileReadsBackOnItsInstallOnly()
 	{
+		// A shorter save replaces a longer one whole.
+		Serializer.SaveEncrypted("sample.bin", new SavedSample { Text = new string('x', 500) });
 		Serializer.SaveEncrypted("sample.bin", new SavedSample { Text = "kept" });
 		Assert.Equal("kept", Serializer.LoadEncrypted<SavedSample>("sample.bin").Text);
+		Assert.True(new FileInfo(FileTools.GetFullPath("sample.bin")).Length < 500);
 
+		Serializer.Save("plain.bin", new SavedSample { Text = new string('x', 500) });
 		Serializer.Save("plain.bin", new SavedSample { Text = "plain" });
 		Assert.Equal("plain", Serializer.Load<SavedSample>("plain.bin").Text);
+		Assert.True(new FileInfo(FileTools.GetFullPath("plain.bin")).Length < 500);
 		Serializer.Clear("plain.bin");
 		Assert.Null(Serializer.Load<SavedSample>("plain.bin"));
 
@@ -111,9 +116,12 @@ public class FoundationTests : WorldTest
 		world.ReleaseLoadingLock(owner);
 		Run(() => SceneManager.GetActiveScene().name == "Next" && world.IsReady);
 
+		// Forced while a lock wait runs: not ready again before the first scene is in.
 		world.AddLoadingLock(world);
+		world.SimulateSceneChange();
 		ResetSceneController.ResetGame();
-		Run(() => SceneManager.GetActiveScene().name == ResetSceneController.FirstSceneName && world.IsReady);
+		Run(() => world.IsReady);
+		Assert.Equal(ResetSceneController.FirstSceneName, SceneManager.GetActiveScene().name);
 		Assert.Equal(0, world.LoadingLockCount);
 	}
 

@@ -125,6 +125,8 @@ public class UserDataTests : ServerTest
 		Assert.Equal(1, mine.deck_id);
 		Assert.Equal(new[] { 1, 2, 3 }, mine.characters.ConvertAll(x => x.card_id));
 		Assert.Equal(1, mine.characters[0].gadget.Count);
+		Data.UserInfos.CurrentDeckIndex = -1;
+		Assert.Empty(PlayerInfoModel.GenerateMyModel().characters);
 
 		var friend = new UserFriendModel();
 		friend.LoadData(HTTP.JsonSerializer.Decode<Hashtable>(

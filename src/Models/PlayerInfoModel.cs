@@ -131,8 +131,7 @@ namespace Models
 			info.level = MonoSingleton<WebModelData>.GetInstance.UserInfos.level;
 			info.nickname = MonoSingleton<WebModelData>.GetInstance.UserInfos.nickname;
 			info.view_id = MonoSingleton<WebModelData>.GetInstance.UserInfos.view_id;
-			// CurrentDeck is used here without a null check, unlike in GenerateDeckCharacters.
-			info.deck_id = (int)MonoSingleton<WebModelData>.GetInstance.UserInfos.CurrentDeck.deck_id;
+			info.deck_id = MonoSingleton<WebModelData>.GetInstance.UserInfos.CurrentDeck != null ? (int)MonoSingleton<WebModelData>.GetInstance.UserInfos.CurrentDeck.deck_id : 0;
 			info.characters = PlayerInfoModel.GenerateDeckCharacters();
 			return info;
 		}

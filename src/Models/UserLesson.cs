@@ -173,6 +173,7 @@ namespace Models
 			// Resets every server field to its "not taken" value; passing a lessonID makes
 			// MasterLesson skip the lookup by lesson time, unless masterLesson is already cached.
 			this.user_ticket_id = userTicketID;
+			this.userTicket = null;
 			this.status = UserLesson.Status_Empty;
 			this.end_time = -1;
 			this.user_character_id = -1;

@@ -122,7 +122,7 @@ public static class Serializer
         AesManaged aes = new AesManaged();
         aes.KeySize = keySize;
         byte[] saltBytes = Encoding.ASCII.GetBytes(SaltString);
-		Rfc2898DeriveBytes fk = new Rfc2898DeriveBytes(DeviceIDManager.GetDeviceID(), saltBytes);
+		using Rfc2898DeriveBytes fk = new Rfc2898DeriveBytes(DeviceIDManager.GetDeviceID(), saltBytes);
         byte[] key = fk.GetBytes(IVSize);
         byte temp = key[0];
         key[0] = key[1];

@@ -33,12 +33,12 @@ public class DialogAgeConfirmationController : ADialog
     {
         result = DateTime.MinValue;
 
-        // A null format provider means the current culture, but the format holds only digits, so
-        // the result does not change with it.
+        // The invariant culture reads the year in the Gregorian calendar whatever the device's
+        // culture and its calendar.
         var isParse = DateTime.TryParseExact(
             birthdayInput, 
             DefaultString, 
-            null,
+            System.Globalization.CultureInfo.InvariantCulture,
             System.Globalization.DateTimeStyles.None, 
             out result);
 

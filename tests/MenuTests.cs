@@ -571,10 +571,17 @@ public class MenuTests : ServerTest
 		Assert.False(confirmed);
 		Assert.False(PlayerPrefs.HasKey("Birthday"));
 
-		dialog.BirthdayInput.text = "20000615";
-		dialog.OnTap_Yes();
-		EngineLoop.Tap(DialogManager.GetInstance.YESNOController.YESButton.gameObject);
-		EngineLoop.Step(GameHost.FrameTime);
+		// On a device whose calendar is not the Gregorian one, the date is still read as Gregorian.
+		var culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("th-TH");
+		try {
+			dialog.BirthdayInput.text = "20000615";
+			dialog.OnTap_Yes();
+			EngineLoop.Tap(DialogManager.GetInstance.YESNOController.YESButton.gameObject);
+			EngineLoop.Step(GameHost.FrameTime);
+		} finally {
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+		}
 		Assert.True(confirmed);
 		Assert.False(dialog.IsOpen);
 		Assert.Equal("20000615", PlayerPrefs.GetString("Birthday"));

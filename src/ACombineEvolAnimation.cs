@@ -109,6 +109,7 @@ public abstract class ACombineEvolAnimation : MonoBehaviour
             {
                 ImageFG.texture = AssetLoader.LoadAsset<Texture>(userCard.Card.CardForegroundPath);
                 ImageFG.gameObject.SetActiveSafe(true);
+                ImageFG.enabled = true;
             }
             else
             {

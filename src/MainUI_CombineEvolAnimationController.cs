@@ -90,11 +90,14 @@ public class MainUI_CombineEvolAnimationController : AUIMenuEventListener
             yield return operation;
             var animObjPrefab = operation.GetAsset<GameObject>();
 
-            this.AnimationObject = Instantiate(animObjPrefab) as GameObject;
-            this.AnimationObject.transform.SetParent(AnimHolder, false);
-            this.AnimationObject.GetComponent<RectTransform>().Stretch();
+            if (animObjPrefab != null)
+            {
+                this.AnimationObject = Instantiate(animObjPrefab) as GameObject;
+                this.AnimationObject.transform.SetParent(AnimHolder, false);
+                this.AnimationObject.GetComponent<RectTransform>().Stretch();
 
-            yield return this.AnimationObject.GetComponent<ACombineEvolAnimation>().Load();
+                yield return this.AnimationObject.GetComponent<ACombineEvolAnimation>().Load();
+            }
         }
 
         DialogManager.CloseDialog_LoadingIcon();

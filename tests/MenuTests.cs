@@ -447,6 +447,11 @@ public class MenuTests : ServerTest
 		animator.gameObject.SetActive(false);
 		FillAnimation(anim.GetComponent<CombineAnimationController>(), animator, anim);
 		FillAnimation(anim.GetComponent<EvolAnimationController>(), animator, anim);
+		// An animation that fails to load still closes the menu, the input lock and the loading icon.
+		EngineLoop.RegisterResource("UIAnimations/CombineEvol/CombineEvolAnimation", null);
+		MainUI_CombineEvolAnimationController.OpenCombine(MainUI_CombineController.CombineSuccessTypes.Normal, User.card[0], false);
+		Run(() => InputLocker.GetInstance.IsLocked);
+		Run(() => UIMenuManager.GetInstance.CurrentMenu == null && !InputLocker.GetInstance.IsLocked && !DialogManager.GetInstance.LoadingIconController.IsOpen);
 		EngineLoop.RegisterResource("UIAnimations/CombineEvol/CombineEvolAnimation", anim);
 
 		MainUI_CombineEvolAnimationController.OpenCombine(MainUI_CombineController.CombineSuccessTypes.BonusLv1, User.card[0], true);
@@ -469,6 +474,15 @@ public class MenuTests : ServerTest
 		EngineLoop.SetMouseButton(0, true);
 		Assert.True(EngineLoop.RunUntil(() => UIMenuManager.GetInstance.CurrentMenu == null, GameHost.FrameTime, 10));
 		Assert.False(playing.gameObject.activeSelf);
+
+		// A card with a foreground, animated after a gadget, shows it.
+		User.card[1].Card.fg_id = 1;
+		foreach (IUserObject target in new IUserObject[] { User.gadget[0], User.card[1] }) {
+			MainUI_CombineEvolAnimationController.OpenCombine(MainUI_CombineController.CombineSuccessTypes.Normal, target, false);
+			Run(() => UIMenuManager.GetInstance.CurrentMenu != null);
+			Run(() => UIMenuManager.GetInstance.CurrentMenu == null);
+		}
+		Assert.True(playing.transform.parent.GetComponent<CombineAnimationController>().ImageFG.enabled);
 	}
 
 	[Fact]

@@ -80,7 +80,7 @@ public class TextureInfosWatcher : ADebugWatcher
 			{
 				return -1;
 			}
-			return 1;
+			return x.size < y.size ? 1 : 0;
 		} );
 	}
 }

@@ -210,10 +210,14 @@ public class EntityMoveAndAttackCommand : AEntityCommand
     {
         base.OnRemoveCommand(entity);
         // Only a move in progress is stopped, so an attack that never moved does not touch the
-        // destination controller.
+        // destination controller; an attack that has started is ended.
         if (IsMoving)
         {
             entity.DestinationController.StopMove();
+        }
+        if (LastAttackResult != ActionResult.None)
+        {
+            AttackCommand.OnRemoveCommand(entity);
         }
     }
 

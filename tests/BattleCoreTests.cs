@@ -76,6 +76,11 @@ public class BattleCoreTests : WorldTest
 		// The attack state machine's exit (AnimatorAttackBehaviour) ends the order.
 		Run(() => !Orders.HasCommand, 60);
 		Assert.Equal(0, Hero.AttackController.ComboIndex);
+		// An order removed mid-attack ends the attack, which then locks the fighter no more.
+		Orders.AddCommand(EntityCommandController.PlayerActions.Attack);
+		Run(() => Hero.AttackController.State == AttackTriggerArea.AttackState.Attacking, 60);
+		Orders.ClearCommands();
+		Assert.False(Hero.IsInLockState);
 	}
 
 	static void Touch(TouchPhase phase, int frames = 1)

@@ -13,8 +13,6 @@ public class Attack_Projectile : AAttack {
 	
 	private PoolSystem<AProjectile> ProjectilePool = new PoolSystem<AProjectile>();
 	
-	private List<EntityController> CurrentTargets = new List<EntityController>();
-	
 	private int activateCount = 0;
 
 
@@ -41,21 +39,21 @@ public class Attack_Projectile : AAttack {
 		Activate();
 		
 		CurrProjectilePerAttack = ProjectilePerAttack;
-		CurrentTargets.Clear();
-		// Targets are copied so the caller's list can change while waves are still firing.
-		CurrentTargets.AddRange(inTargets);
+		// Each volley fires at its own copy of the targets, so neither the caller's list nor a later
+		// volley changes them while waves are still firing.
+		List<EntityController> currentTargets = new List<EntityController>(inTargets);
 		
 		int currentCount = 0;
 		// Each pass fires one projectile at every target, so 3 waves at 2 targets launch 6
 		// projectiles.
 		while(currentCount < CurrProjectilePerAttack)
 		{	
-			for(int i=0;i<CurrentTargets.Count;i++)
+			for(int i=0;i<currentTargets.Count;i++)
 			{
 				AProjectile newProj = ProjectilePool.Get();
 				if(newProj != null)
 				{
-					newProj.LaunchProjectile(this,from,CurrentTargets[i]);
+					newProj.LaunchProjectile(this,from,currentTargets[i]);
 				}
 			}
 			

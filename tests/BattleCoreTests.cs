@@ -141,6 +141,10 @@ public class BattleCoreTests : WorldTest
 
 		Run(() => HP(enemy.Entity) <= 985, 90);
 		Assert.Equal(985, HP(enemy.Entity));
+		// A second attack that finds nobody while the first volley waits leaves that volley on its target.
+		attack.DoAttack(Hero, new List<EntityController> { enemy.Entity });
+		attack.DoAttack(Hero, new List<EntityController>());
+		Run(() => HP(enemy.Entity) <= 970, 90);
 	}
 
 	[Fact]

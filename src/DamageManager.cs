@@ -77,7 +77,7 @@ public class DamageManager : SimpleSingleton<DamageManager>
     float GetKillerRatio ( EntityController from, EntityController target )
     {
         float finalKillerRatio = 1f;
-        if ( from.CharacteristicsController != null )
+        if ( from != null && from.CharacteristicsController != null )
         {
             float ratio_Base = from.CharacteristicsController.KillerRatio;
             float ratio_element = from.CharacteristicsController.GetKillerRatioForElement ( target.Element );
@@ -91,7 +91,7 @@ public class DamageManager : SimpleSingleton<DamageManager>
     float GetResistanceRatio ( EntityController from, EntityController target )
     {
         float finalResistRatio = 1f;
-        if ( target.CharacteristicsController != null )
+        if ( from != null && target.CharacteristicsController != null )
         {
             float ratio_Base = target.CharacteristicsController.ResistanceRatio;
             float ratio_element = target.CharacteristicsController.GetResistanceRatioForElement ( from.Element );
@@ -218,7 +218,9 @@ public class DamageManager : SimpleSingleton<DamageManager>
             guarded = target.CharacteristicsController.IsInGuard;
         }
         result.isGuarded = guarded;
+        result.damageDone = guarded ? 0 : damage;
         DoDamageAbsolute ( from, target, damage, false, guarded, false );
+        result.isDead = target != null && target.DeathController.IsDead;
         return result;
     }
 
@@ -254,7 +256,7 @@ public class DamageManager : SimpleSingleton<DamageManager>
 
             // * Skill Bonus/Malus
             // Buff/Debuff
-            if ( from.CharacteristicsController != null && from.CharacteristicsController.IsInSkillExecution )
+            if ( from != null && from.CharacteristicsController != null && from.CharacteristicsController.IsInSkillExecution )
             {
                 float skillFactor = from.CharacteristicsController.factor_SkillDamage;
                 basicDamage *= skillFactor;
@@ -294,7 +296,7 @@ public class DamageManager : SimpleSingleton<DamageManager>
 
             // Skill Bonus/Malus
             // Buff/Debuff
-            if ( from.CharacteristicsController != null && from.CharacteristicsController.IsInSkillExecution )
+            if ( from != null && from.CharacteristicsController != null && from.CharacteristicsController.IsInSkillExecution )
             {
                 float skillFactor = from.CharacteristicsController.factor_SkillHeal;
                 healf *= skillFactor;

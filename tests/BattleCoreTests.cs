@@ -258,7 +258,7 @@ public class BattleCoreTests : WorldTest
 		Assert.Equal(0, Hero.CharacteristicsController.CurrSP);
 		Assert.InRange(first.CharacteristicsController.CurrSP, 3, 4);
 
-		Damage.DoDamageAbsolute(enemy.Entity, Hero, 100);
+		Assert.Equal(100, Damage.DoDamageAbsolute(enemy.Entity, Hero, 100).damageDone);
 		deck.Respawn();
 		Assert.Equal(400, HP(Hero));
 		Assert.Equal(Vector3.zero, Hero.LocalTransform.position);
@@ -353,6 +353,8 @@ public class BattleCoreTests : WorldTest
 		plain.ModelCharacter.MasterCard.element_id = 3;
 		int weak = Damage.DoDamage(critical, plain, 1f, false).damageDone;
 		Assert.InRange(strong / (float)weak, 1.33f / 0.66f * 0.95f / 1.05f, 1.33f / 0.66f * 1.05f / 0.95f);
+		// An attacker that is gone (null) gives the least damage.
+		Assert.Equal(1, Damage.DoDamage(null, plain, 1f, false).damageDone);
 	}
 
 	[Fact]

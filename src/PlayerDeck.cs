@@ -296,13 +296,16 @@ public class PlayerDeck : MonoBehaviour
 		int playerTargetIndex = Players.IndexOf(ActivePlayer) + 1;
 		if (Players.Count <= playerTargetIndex)
 			playerTargetIndex = 0;
+		// Dead characters are skipped; the search stops at the next living one or back at the active one.
+		while (Players[playerTargetIndex] != ActivePlayer && Players[playerTargetIndex].Entity.DeathController.IsDead)
+			playerTargetIndex = (playerTargetIndex + 1) % Players.Count;
 
 		// Stored before the single-player check so that CharaSwitchVoice and its coroutine know
 		// both the outgoing and the incoming character.
 		ActivePlayerController = ActivePlayer.Entity;
 		NextPlayerController = Players[playerTargetIndex].Entity;
 
-		// The wrap-around lands back on the active player only when the deck holds one character.
+		// The search lands back on the active player only when no other character is alive.
 		if (Players[playerTargetIndex] == ActivePlayer)
 			return false;		// There's only 1 alive player, ignore Switch
 

@@ -115,14 +115,16 @@ public class BattleControlTests : ServerTest
 		Tap(UI.ContinueButton);
 		Assert.False(UI.ContinueButton.gameObject.activeSelf);
 		Hero.PassiveController.LaunchInfinitePassiveEffect(PassiveEffectData.PassiveEffects.PARAM_ATK_Up, 0f, 50f);
-		int raisedATK = Hero.CharacteristicsController.ATK;
+		EntityController raised = Hero;
+		int raisedATK = raised.CharacteristicsController.ATK;
 		PlayerManager.GetInstance.PlayerDecks.ForEach(deck => deck.Players.ForEach(x => x.Entity.DeathController.Kill(false, Vector3.zero)));
 		Run(() => BattlePhaseManager.GetInstance.CurrentState == BattlePhaseManager.States.Lose, 90);
+		Run(() => UI.ContinueButton.gameObject.activeSelf, 90);
 
 		Tap(UI.ContinueButton);
 		Assert.False(Deck.IsDead);
 		Assert.Equal(Hero.CharacteristicsController.MaxHP, Hero.CharacteristicsController.CurrHP);
-		Assert.Equal(raisedATK, Hero.CharacteristicsController.ATK);
+		Assert.Equal(raisedATK, raised.CharacteristicsController.ATK);
 		Assert.Equal(BattlePhaseManager.States.Battle, BattlePhaseManager.GetInstance.CurrentState);
 		Assert.Equal(1, BattleStatisticsManager.GetInstance.Statistics.ContinueCount);
 	}

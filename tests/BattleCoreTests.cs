@@ -267,21 +267,26 @@ public class BattleCoreTests : WorldTest
 	[Fact]
 	public void DeadFighterIsSwitchedOutAndADeadDeckIsReported()
 	{
-		Battle(Card(1, 500, 200, 50), Card(2, 400, 200, 50));
+		Battle(Card(1, 500, 200, 50), Card(2, 400, 200, 50), Card(3, 300, 200, 50));
 		PlayerDeck fallen = null;
 		deck.OnDeckDeath += x => fallen = x;
 		EntityController first = Hero;
 
-		Damage.DoDamageAbsolute(enemy.Entity, first, 9999);
+		Assert.True(Damage.DoDamageAbsolute(enemy.Entity, first, 9999).isDead);
 		Assert.True(first.DeathController.IsDead);
 		Run(() => Hero != first, 90);
 		Assert.Null(fallen);
+		// The third falls while the first, next in order, is dead: the second takes over.
+		EntityController second = Hero;
+		Assert.True(deck.SwitchToNextPlayer());
+		Damage.DoDamageAbsolute(enemy.Entity, Hero, 9999);
+		Run(() => Hero == second, 90);
 		Damage.DoDamageAbsolute(enemy.Entity, Hero, 9999);
 		Run(() => fallen != null, 90);
 
 		Assert.True(deck.IsDead);
 		Assert.False(PlayerManager.GetInstance.HasAnyValidEntity());
-		Assert.Equal(2, BattleStatisticsManager.GetInstance.Statistics.UnitDown);
+		Assert.Equal(3, BattleStatisticsManager.GetInstance.Statistics.UnitDown);
 	}
 
 	[Fact]

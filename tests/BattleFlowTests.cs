@@ -169,6 +169,7 @@ public class BattleFlowTests : ServerTest
 		Action killPlayers = () => PlayerManager.GetInstance.PlayerDecks.ForEach(x => x.Players.ForEach(y => y.Entity.DeathController.Kill(false, Vector3.zero)));
 		killPlayers();
 		Run(() => Phase == BattlePhaseManager.States.Lose);
+		Run(() => BattleUIController.GetInstance.ContinueButton.gameObject.activeSelf);
 		EngineLoop.Tap(BattleUIController.GetInstance.ContinueButton.gameObject);
 		EngineLoop.RunFrames((int)(BattleSceneController.GetInstance.ContinueSeconds / GameHost.FrameTime) + 5, GameHost.FrameTime);
 		Assert.Empty((JArray)ServerUser["quest"]);

@@ -17,11 +17,11 @@ public class IsInLineOfSight : MarbleCondition
 		if (Target.value != null)
 		{
 			ray.origin = Self.Entity.LocalTransform.position + Vector3.up * HeightOffset.value;
-			ray.direction = Target.value.position - Self.Entity.LocalTransform.position + Vector3.up * HeightOffset.value;
+			ray.direction = Target.value.position + Vector3.up * HeightOffset.value - ray.origin;
 
-			// With no length limit the ray is unbounded; a hit on a child collider's own transform
-			// counts as blocked.
-			bool hasHit = Physics.Raycast(ray, out rayHit);
+			// The ray reaches MaxDistance at most; a hit on a child collider's own transform counts
+			// as blocked.
+			bool hasHit = Physics.Raycast(ray, out rayHit, MaxDistance.value);
 			if (hasHit && rayHit.transform == Target.value)
 			{
 				return true;

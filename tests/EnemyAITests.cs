@@ -102,6 +102,23 @@ public class EnemyAITests : WorldTest
 		Assert.False(isValid.CheckCondition(board, board));
 	}
 
+	// From eye height a body in clear view is seen, up to the greatest distance.
+	[Fact]
+	public void ABodyInViewIsInLineOfSightUpToTheDistance()
+	{
+		AEntityContainer hero = StartBattle();
+		Blackboard board = new GameObject("Board").AddComponent<Blackboard>();
+		board.SetValue(MarbleAction.SelfName, hero);
+		Collider body = new GameObject("Body").AddComponent<Collider>();
+		body.center = Vector3.up;
+		body.size = new Vector3(1f, 2f, 1f);
+		IsInLineOfSight sight = new IsInLineOfSight { Target = body.transform, HeightOffset = 1.5f, MaxDistance = 5f };
+		body.transform.position = new Vector3(0f, 0f, 4f);
+		Assert.True(sight.CheckCondition(board, board));
+		body.transform.position = new Vector3(0f, 0f, 8f);
+		Assert.False(sight.CheckCondition(board, board));
+	}
+
 	[Fact]
 	public void IsEnemyDeadSucceedsOnceThenStaysFalse()
 	{

@@ -137,7 +137,7 @@ public class EntityFXController : MonoBehaviour
 
 
         // Work is redone only when the winning effect type changes. A newer effect of the same
-        // type leaves the running FX and tint alone.
+        // type leaves the running FX and tint alone but becomes the current effect.
         if (effectType != currentEffectType)
         {
             if (CurrentPassiveFX != null)
@@ -179,9 +179,9 @@ public class EntityFXController : MonoBehaviour
                 if (this.OnLaunchPassiveFX != null)
                     this.OnLaunchPassiveFX(first);
             }
-
-            currentPassiveEffect = first;
         }
+
+        currentPassiveEffect = first;
     }
 
     Transform _fxTarget;

@@ -40,6 +40,8 @@ public class EntityInput_AI : AEntityInput
         // Orders left over from a previous activation are dropped whenever the AI is enabled.
         CommandController.ClearCommands();
 
+        // Removed first, as the model load may replay OnEnable while already enabled.
+        SimpleSingleton<PlayerManager>.GetInstance.OnSwitchMyEntity -= OnSwitchCurrentPlayer;
         SimpleSingleton<PlayerManager>.GetInstance.OnSwitchMyEntity += OnSwitchCurrentPlayer;
 
         RefreshCurrentPlayerTarget();

@@ -36,6 +36,14 @@ public class FSMOwnerHelper : MonoBehaviour
         // Applies the current phase at once, since the event only fires on later changes.
         GetInstance_OnChangePhase(SimpleSingleton<BattlePhaseManager>.GetInstance.CurrentState);
     }
+
+	void OnDisable()
+	{
+		if (ASingleton<BattlePhaseManager>.HasInstance())
+		{
+			SimpleSingleton<BattlePhaseManager>.GetInstance.OnChangePhase -= GetInstance_OnChangePhase;
+		}
+	}
 	
 	void GetInstance_OnChangePhase(BattlePhaseManager.States state)
 	{

@@ -76,6 +76,11 @@ public class BattleCoreTests : WorldTest
 		// The attack state machine's exit (AnimatorAttackBehaviour) ends the order.
 		Run(() => !Orders.HasCommand, 60);
 		Assert.Equal(0, Hero.AttackController.ComboIndex);
+		// An order removed mid-attack ends the attack, which then locks the fighter no more.
+		Orders.AddCommand(EntityCommandController.PlayerActions.Attack);
+		Run(() => Hero.AttackController.State == AttackTriggerArea.AttackState.Attacking, 60);
+		Orders.ClearCommands();
+		Assert.False(Hero.IsInLockState);
 	}
 
 	static void Touch(TouchPhase phase, int frames = 1)
@@ -136,6 +141,10 @@ public class BattleCoreTests : WorldTest
 
 		Run(() => HP(enemy.Entity) <= 985, 90);
 		Assert.Equal(985, HP(enemy.Entity));
+		// A second attack that finds nobody while the first volley waits leaves that volley on its target.
+		attack.DoAttack(Hero, new List<EntityController> { enemy.Entity });
+		attack.DoAttack(Hero, new List<EntityController>());
+		Run(() => HP(enemy.Entity) <= 970, 90);
 	}
 
 	[Fact]
@@ -249,7 +258,7 @@ public class BattleCoreTests : WorldTest
 		Assert.Equal(0, Hero.CharacteristicsController.CurrSP);
 		Assert.InRange(first.CharacteristicsController.CurrSP, 3, 4);
 
-		Damage.DoDamageAbsolute(enemy.Entity, Hero, 100);
+		Assert.Equal(100, Damage.DoDamageAbsolute(enemy.Entity, Hero, 100).damageDone);
 		deck.Respawn();
 		Assert.Equal(400, HP(Hero));
 		Assert.Equal(Vector3.zero, Hero.LocalTransform.position);
@@ -258,21 +267,26 @@ public class BattleCoreTests : WorldTest
 	[Fact]
 	public void DeadFighterIsSwitchedOutAndADeadDeckIsReported()
 	{
-		Battle(Card(1, 500, 200, 50), Card(2, 400, 200, 50));
+		Battle(Card(1, 500, 200, 50), Card(2, 400, 200, 50), Card(3, 300, 200, 50));
 		PlayerDeck fallen = null;
 		deck.OnDeckDeath += x => fallen = x;
 		EntityController first = Hero;
 
-		Damage.DoDamageAbsolute(enemy.Entity, first, 9999);
+		Assert.True(Damage.DoDamageAbsolute(enemy.Entity, first, 9999).isDead);
 		Assert.True(first.DeathController.IsDead);
 		Run(() => Hero != first, 90);
 		Assert.Null(fallen);
+		// The third falls while the first, next in order, is dead: the second takes over.
+		EntityController second = Hero;
+		Assert.True(deck.SwitchToNextPlayer());
+		Damage.DoDamageAbsolute(enemy.Entity, Hero, 9999);
+		Run(() => Hero == second, 90);
 		Damage.DoDamageAbsolute(enemy.Entity, Hero, 9999);
 		Run(() => fallen != null, 90);
 
 		Assert.True(deck.IsDead);
 		Assert.False(PlayerManager.GetInstance.HasAnyValidEntity());
-		Assert.Equal(2, BattleStatisticsManager.GetInstance.Statistics.UnitDown);
+		Assert.Equal(3, BattleStatisticsManager.GetInstance.Statistics.UnitDown);
 	}
 
 	[Fact]
@@ -344,6 +358,8 @@ public class BattleCoreTests : WorldTest
 		plain.ModelCharacter.MasterCard.element_id = 3;
 		int weak = Damage.DoDamage(critical, plain, 1f, false).damageDone;
 		Assert.InRange(strong / (float)weak, 1.33f / 0.66f * 0.95f / 1.05f, 1.33f / 0.66f * 1.05f / 0.95f);
+		// An attacker that is gone (null) gives the least damage.
+		Assert.Equal(1, Damage.DoDamage(null, plain, 1f, false).damageDone);
 	}
 
 	[Fact]

@@ -131,7 +131,7 @@ namespace Models
 			info.level = MonoSingleton<WebModelData>.GetInstance.UserInfos.level;
 			info.nickname = MonoSingleton<WebModelData>.GetInstance.UserInfos.nickname;
 			info.view_id = MonoSingleton<WebModelData>.GetInstance.UserInfos.view_id;
-			info.deck_id = MonoSingleton<WebModelData>.GetInstance.UserInfos.CurrentDeck != null ? (int)MonoSingleton<WebModelData>.GetInstance.UserInfos.CurrentDeck.deck_id : 0;
+			info.deck_id = MonoSingleton<WebModelData>.GetInstance.UserInfos.CurrentDeck != null ? MonoSingleton<WebModelData>.GetInstance.UserInfos.CurrentDeck.deck_id : 0;
 			info.characters = PlayerInfoModel.GenerateDeckCharacters();
 			return info;
 		}
@@ -188,7 +188,7 @@ namespace Models
 			// Only the first character counts toward the total.
 			if (characters.Count > 0)
 			{
-				result += (int)characters[0].luck;
+				result += characters[0].luck;
 			}
 			return result;
 		}

@@ -38,8 +38,7 @@ namespace Models
 						return string.Empty;
 					
 					// The star count shown is the rarity_id, not Rarity.star_num.
-					var result = string.Format("★{0} {1} 【{2}】", card.rarity_id, card.card_name, card.card_alias);
-					return result;
+					return string.Format("★{0} {1} 【{2}】", card.rarity_id, card.card_name, card.card_alias);
 				}
 			case ApiConstants.ObjectTypes.Item:
 				{

@@ -150,8 +150,7 @@ namespace Models
 
 			if( string.IsNullOrEmpty( request.error ) )
 			{
-				var webText = request.text;
-				var list = HTTP.JsonSerializer.Decode< ArrayList >( webText );
+				var list = HTTP.JsonSerializer.Decode< ArrayList >( request.text );
 				this.LoadDataAndCache( list );
 			}
 			else

@@ -88,10 +88,8 @@ namespace Models
 
 						if (userTicket != null)
 						{
-							int ticketID = userTicket.ticket_id;
-
-							//masterTicket ticketID == userTicket ticket_id
-							var masterTicket = MonoSingleton<WebModelData>.GetInstance.MasterData.Tickets.GetMasterData_Ticket(ticketID);
+							//masterTicket ticket_id == userTicket ticket_id
+							var masterTicket = MonoSingleton<WebModelData>.GetInstance.MasterData.Tickets.GetMasterData_Ticket(userTicket.ticket_id);
 
 							//無料のチケットは　１セットのみ
 							if (masterTicket != null)

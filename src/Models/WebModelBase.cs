@@ -43,14 +43,14 @@ namespace Models
 						submodel.LoadData(keyValue.Value as Hashtable);
 						setPropertyValue(prop, submodel);
 					}else if( keyValue.Value is ArrayList ) {
-						var array = keyValue.Value as ArrayList;
+						var values = keyValue.Value as ArrayList;
 						var type = prop.PropertyType;
 						//あくまで登録されてるプロパティーがListのときのみ
 						//あとは考えもの
 						if(type.GetGenericArguments().Length > 0 ) {
 							var value_type = type.GetGenericArguments()[0];
 							var list = createList(value_type);
-							foreach( var value in array ) {
+							foreach( var value in values ) {
 								if( value is string ) {
 									list.Add(Convert.ToString(value));
 								}else if( value_type.IsClass ) {
@@ -105,8 +105,8 @@ namespace Models
 				property.SetValue( this , value , null );
 		}
 
-		public IList createList(Type myType) {
-			Type genericListType = typeof(List<>).MakeGenericType(myType);
+		public IList createList(Type elementType) {
+			Type genericListType = typeof(List<>).MakeGenericType(elementType);
 			return (IList)Activator.CreateInstance(genericListType);
 		}
 	}

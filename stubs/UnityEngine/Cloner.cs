@@ -45,13 +45,13 @@ namespace UnityEngine
 			copy.tag = source.tag;
 			copy.layer = source.layer;
 			copy.SetActive(source.activeSelf);
-			foreach (Component c in source.m_Components) {
-				if (c is Transform || c.m_Destroyed) {
+			foreach (Component component in source.m_Components) {
+				if (component is Transform || component.m_Destroyed) {
 					continue;
 				}
-				Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
-				copy.Attach(cc);
-				map[c] = cc;
+				Component componentCopy = (Component)Activator.CreateInstance(component.GetType(), true);
+				copy.Attach(componentCopy);
+				map[component] = componentCopy;
 			}
 			foreach (Transform child in source.transform.m_Children) {
 				GameObject childCopy = CopyObjects(child.gameObject, map);
@@ -140,8 +140,8 @@ namespace UnityEngine
 			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) {
 				IList copy = (IList)Activator.CreateInstance(type);
 				foreach (object element in (IList)value) {
-					object e = CloneValue(element, map);
-					copy.Add(e == Skip ? null : e);
+					object elementCopy = CloneValue(element, map);
+					copy.Add(elementCopy == Skip ? null : elementCopy);
 				}
 				return copy;
 			}

@@ -26,8 +26,7 @@ namespace UnityEngine
 		{
 			this.name = name;
 			m_SceneHandle = SceneManagement.SceneManager.ActiveSceneHandle;
-			bool rect = components.Contains(typeof(RectTransform));
-			m_Transform = rect ? new RectTransform() : new Transform();
+			m_Transform = components.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform();
 			Attach(m_Transform);
 			EngineLoop.RootObjects.Add(this);
 			foreach (Type type in components) {

@@ -179,13 +179,13 @@ namespace UnityEngine
 
 		private static List<Behaviour> LiveBehaviours()
 		{
-			List<Behaviour> list = new List<Behaviour>();
+			List<Behaviour> behaviours = new List<Behaviour>();
 			foreach (GameObject go in GameObject.SceneObjects()) {
 				if (go.activeInHierarchy) {
-					list.AddRange(go.m_Components.OfType<Behaviour>());
+					behaviours.AddRange(go.m_Components.OfType<Behaviour>());
 				}
 			}
-			return list;
+			return behaviours;
 		}
 
 		private static void SendAll(List<Behaviour> behaviours, string message)

@@ -103,12 +103,12 @@ public class TutorialManager : SimpleSingleton<TutorialManager>
     }
 
     private int GetPrevTutorialStep(int currTutorialStep){
-        int num2 = currTutorialStep - 1;
+        int prevTutorialStep = currTutorialStep - 1;
         // The result never goes below 0, so the value for Download_01 stays at 0.
-        if (num2 <= -1){
-            num2++;
+        if (prevTutorialStep <= (int)TutorialManager.TutorialSteps.BEGIN){
+            prevTutorialStep++;
         }
-        return num2;
+        return prevTutorialStep;
     }
     private int GetNextTutorialStep()
     {
@@ -116,13 +116,13 @@ public class TutorialManager : SimpleSingleton<TutorialManager>
     }
     private int GetNextTutorialStep(int currTutorialStep)
     {
-        int num2 = currTutorialStep + 1;
-        // The next step is capped at 17, the value of END. For example, 16 gives 17.
-        if (num2 >= 17)
+        int nextTutorialStep = currTutorialStep + 1;
+        // The next step is capped at END. For example, RefreshLoginBonus gives END.
+        if (nextTutorialStep >= (int)TutorialManager.TutorialSteps.END)
         {
-            num2 = 17;
+            nextTutorialStep = (int)TutorialManager.TutorialSteps.END;
         }
-        return num2;
+        return nextTutorialStep;
     }
     public Coroutine SyncTutorial()
     {
@@ -141,7 +141,7 @@ public class TutorialManager : SimpleSingleton<TutorialManager>
     {
         int nextTutorialStep = this.GetNextTutorialStep();
         // After the last step, the server constant is sent in place of the raw END value.
-        if (nextTutorialStep != 17)
+        if (nextTutorialStep != (int)TutorialManager.TutorialSteps.END)
         {
             return this.SaveTutorialStep(nextTutorialStep);
         }

@@ -167,8 +167,7 @@ public class TutorialManager : SimpleSingleton<TutorialManager>
     }
     private Models.MasterData_Adv GetADVForStep(TutorialManager.TutorialSteps step) {
         int id = 0;
-        bool success = TutorialManager.ADVIdForSteps.TryGetValue(step, out id);
-        if (success) {
+        if (TutorialManager.ADVIdForSteps.TryGetValue(step, out id)) {
             return MonoSingleton<WebModelData>.GetInstance.MasterData.Advs.GetADVForID(id);
         }
         return null;
@@ -204,8 +203,7 @@ public class TutorialManager : SimpleSingleton<TutorialManager>
         // quest is carried over.
         MonoSingleton<WebModelData>.GetInstance.CurrentQuestModel.Clear();
         int questID = 0;
-        bool success = TutorialManager.QuestIDForSteps.TryGetValue(CurrentStep, out questID);
-        if (success) {
+        if (TutorialManager.QuestIDForSteps.TryGetValue(CurrentStep, out questID)) {
             MonoSingleton<WebModelData>.GetInstance.CurrentQuestModel.SelectedQuest = MonoSingleton<WebModelData>.GetInstance.MasterData.Quests.GetQuestForID(questID);
             yield return SimpleSingleton<BattleQuestStarter>.GetInstance.LaunchBattleQuest(false);
             if (SimpleSingleton<BattleQuestStarter>.GetInstance.IsSuccess) {

@@ -250,10 +250,10 @@ public class TutorialManager : SimpleSingleton<TutorialManager>
                 {
                     this.OnFinishTutorial();
                 }
-                UIHomeAnimator uIHomeAnimator = UnityEngine.Object.FindObjectOfType<UIHomeAnimator>();
-                if (uIHomeAnimator != null)
+                UIHomeAnimator homeAnimator = UnityEngine.Object.FindObjectOfType<UIHomeAnimator>();
+                if (homeAnimator != null)
                 {
-                    uIHomeAnimator._home_icon.RefreshIcon();
+                    homeAnimator._home_icon.RefreshIcon();
                 }
             }
         }

@@ -71,8 +71,7 @@ public static class ResourceLoader
 
     public static ResourceRequest LoadAssetAsync<T>(string assetPath) where T : Object
     {
-        ResourceRequest request = Resources.LoadAsync<T>(assetPath);
-        return request;
+        return Resources.LoadAsync<T>(assetPath);
     }
 
     public static T LoadAssetFromAsyncOp<T>(ResourceRequest asyncOp) where T : Object

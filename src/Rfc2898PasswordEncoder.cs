@@ -36,9 +36,7 @@ public class Rfc2898PasswordEncoder
         };
         data.Hash = CreateHash(password, data.Salt, data.Iterations);
 
-		string encodePassword = Convert.ToBase64String(data.Hash);
-		
-        return encodePassword;
+		return Convert.ToBase64String(data.Hash);
     }
 
 	private static byte[] CreateSalt(string viewID)

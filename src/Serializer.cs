@@ -138,16 +138,14 @@ public static class Serializer
         AesManaged aes = GetAESObject();
         aes.GenerateIV();
         IV = aes.IV;
-        ICryptoTransform transform = aes.CreateEncryptor();
-        return transform;
+        return aes.CreateEncryptor();
     }
     
     private static ICryptoTransform GetDecryptor(byte[] IV)
     {
         AesManaged aes = GetAESObject();
         aes.IV = IV;
-        ICryptoTransform transform = aes.CreateDecryptor();
-        return transform;
+        return aes.CreateDecryptor();
     }
 
     

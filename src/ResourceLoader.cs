@@ -6,10 +6,10 @@ public static class ResourceLoader
 	static private Dictionary<string, Object> CachedObjects = new Dictionary<string, Object>();
     static private Dictionary<string, Object[]> CachedObjectLists = new Dictionary<string, Object[]>();
 
-	public static void UploadObjectToVRAM(GameObject obj)
+	public static void UploadObjectToVRAM(GameObject gameObject)
 	{
 		int width = 0;
-		foreach (Renderer renderer in obj.GetComponentsInChildren<Renderer>(true)) {
+		foreach (Renderer renderer in gameObject.GetComponentsInChildren<Renderer>(true)) {
 			foreach (Material material in renderer.sharedMaterials) {
 				if (material.mainTexture != null) {
 					width = material.mainTexture.width;

@@ -122,8 +122,8 @@ public static class Serializer
         AesManaged aes = new AesManaged();
         aes.KeySize = keySize;
         byte[] saltBytes = Encoding.ASCII.GetBytes(SaltString);
-		using Rfc2898DeriveBytes fk = new Rfc2898DeriveBytes(DeviceIDManager.GetDeviceID(), saltBytes);
-        byte[] key = fk.GetBytes(IVSize);
+		using Rfc2898DeriveBytes keyDerivation = new Rfc2898DeriveBytes(DeviceIDManager.GetDeviceID(), saltBytes);
+        byte[] key = keyDerivation.GetBytes(IVSize);
         byte temp = key[0];
         key[0] = key[1];
         key[1] = temp;

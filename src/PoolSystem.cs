@@ -55,7 +55,7 @@ public class PoolSystem<T> where T : Component
             Debug.LogError("Couldn't generate new object from prefab : " + prefab);
             return null;
         }
-        GameObject copy = GameObject.Instantiate(prefab.gameObject) as GameObject;
+        GameObject copy = GameObject.Instantiate(prefab.gameObject);
         copy.SetActive(false);
         Vector3 pos = copy.transform.localPosition;
         Vector3 scale = copy.transform.localScale;

@@ -81,10 +81,8 @@ public class PoolSystem<T> where T : Component
 
     public T GetCurrentlyUsed()
     {
-        T t = null;
         Pool.RemoveAll(x => x == null);
-        t = Pool.Find(x => x.gameObject.activeSelf == true);
-        return t;
+        return Pool.Find(x => x.gameObject.activeSelf == true);
     }
 
     public void RemoveFromPool(T element)
@@ -97,10 +95,8 @@ public class PoolSystem<T> where T : Component
 
     public List<T> GetAllCurrentlyUsed()
     {
-        List<T> list = new List<T>();
         Pool.RemoveAll(x => x == null);
-        list = Pool.FindAll(x => x.gameObject.activeSelf == true);
-        return list;
+        return Pool.FindAll(x => x.gameObject.activeSelf == true);
     }
 
     public int GetCount()

@@ -55,7 +55,7 @@ public class PoolSystem<T> where T : Component
             Debug.LogError("Couldn't generate new object from prefab : " + prefab);
             return null;
         }
-        GameObject copy = GameObject.Instantiate(prefab.gameObject) as GameObject;
+        GameObject copy = GameObject.Instantiate(prefab.gameObject);
         copy.SetActive(false);
         Vector3 pos = copy.transform.localPosition;
         Vector3 scale = copy.transform.localScale;
@@ -81,10 +81,8 @@ public class PoolSystem<T> where T : Component
 
     public T GetCurrentlyUsed()
     {
-        T t = null;
         Pool.RemoveAll(x => x == null);
-        t = Pool.Find(x => x.gameObject.activeSelf == true);
-        return t;
+        return Pool.Find(x => x.gameObject.activeSelf == true);
     }
 
     public void RemoveFromPool(T element)
@@ -97,10 +95,8 @@ public class PoolSystem<T> where T : Component
 
     public List<T> GetAllCurrentlyUsed()
     {
-        List<T> list = new List<T>();
         Pool.RemoveAll(x => x == null);
-        list = Pool.FindAll(x => x.gameObject.activeSelf == true);
-        return list;
+        return Pool.FindAll(x => x.gameObject.activeSelf == true);
     }
 
     public int GetCount()

@@ -103,12 +103,12 @@ public class TutorialManager : SimpleSingleton<TutorialManager>
     }
 
     private int GetPrevTutorialStep(int currTutorialStep){
-        int num2 = currTutorialStep - 1;
+        int prevTutorialStep = currTutorialStep - 1;
         // The result never goes below 0, so the value for Download_01 stays at 0.
-        if (num2 <= -1){
-            num2++;
+        if (prevTutorialStep <= (int)TutorialManager.TutorialSteps.BEGIN){
+            prevTutorialStep++;
         }
-        return num2;
+        return prevTutorialStep;
     }
     private int GetNextTutorialStep()
     {
@@ -116,13 +116,13 @@ public class TutorialManager : SimpleSingleton<TutorialManager>
     }
     private int GetNextTutorialStep(int currTutorialStep)
     {
-        int num2 = currTutorialStep + 1;
-        // The next step is capped at 17, the value of END. For example, 16 gives 17.
-        if (num2 >= 17)
+        int nextTutorialStep = currTutorialStep + 1;
+        // The next step is capped at END. For example, RefreshLoginBonus gives END.
+        if (nextTutorialStep >= (int)TutorialManager.TutorialSteps.END)
         {
-            num2 = 17;
+            nextTutorialStep = (int)TutorialManager.TutorialSteps.END;
         }
-        return num2;
+        return nextTutorialStep;
     }
     public Coroutine SyncTutorial()
     {
@@ -141,7 +141,7 @@ public class TutorialManager : SimpleSingleton<TutorialManager>
     {
         int nextTutorialStep = this.GetNextTutorialStep();
         // After the last step, the server constant is sent in place of the raw END value.
-        if (nextTutorialStep != 17)
+        if (nextTutorialStep != (int)TutorialManager.TutorialSteps.END)
         {
             return this.SaveTutorialStep(nextTutorialStep);
         }
@@ -167,8 +167,7 @@ public class TutorialManager : SimpleSingleton<TutorialManager>
     }
     private Models.MasterData_Adv GetADVForStep(TutorialManager.TutorialSteps step) {
         int id = 0;
-        bool success = TutorialManager.ADVIdForSteps.TryGetValue(step, out id);
-        if (success) {
+        if (TutorialManager.ADVIdForSteps.TryGetValue(step, out id)) {
             return MonoSingleton<WebModelData>.GetInstance.MasterData.Advs.GetADVForID(id);
         }
         return null;
@@ -204,8 +203,7 @@ public class TutorialManager : SimpleSingleton<TutorialManager>
         // quest is carried over.
         MonoSingleton<WebModelData>.GetInstance.CurrentQuestModel.Clear();
         int questID = 0;
-        bool success = TutorialManager.QuestIDForSteps.TryGetValue(CurrentStep, out questID);
-        if (success) {
+        if (TutorialManager.QuestIDForSteps.TryGetValue(CurrentStep, out questID)) {
             MonoSingleton<WebModelData>.GetInstance.CurrentQuestModel.SelectedQuest = MonoSingleton<WebModelData>.GetInstance.MasterData.Quests.GetQuestForID(questID);
             yield return SimpleSingleton<BattleQuestStarter>.GetInstance.LaunchBattleQuest(false);
             if (SimpleSingleton<BattleQuestStarter>.GetInstance.IsSuccess) {
@@ -252,10 +250,10 @@ public class TutorialManager : SimpleSingleton<TutorialManager>
                 {
                     this.OnFinishTutorial();
                 }
-                UIHomeAnimator uIHomeAnimator = UnityEngine.Object.FindObjectOfType<UIHomeAnimator>();
-                if (uIHomeAnimator != null)
+                UIHomeAnimator homeAnimator = UnityEngine.Object.FindObjectOfType<UIHomeAnimator>();
+                if (homeAnimator != null)
                 {
-                    uIHomeAnimator._home_icon.RefreshIcon();
+                    homeAnimator._home_icon.RefreshIcon();
                 }
             }
         }

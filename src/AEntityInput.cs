@@ -17,7 +17,7 @@ public abstract class AEntityInput : MonoBehaviour
 		get { return GetComponent<EntityCommandController>(); }
 	}
 
-	public AEntityContainer EntityLoader
+	public AEntityContainer Container
 	{
 		get { return GetComponent<AEntityContainer>(); }
 	}
@@ -26,9 +26,9 @@ public abstract class AEntityInput : MonoBehaviour
 	{
 		get
 		{
-			if (targetEntity == null && EntityLoader != null && EntityLoader.Entity != null)
+			if (targetEntity == null && Container != null && Container.Entity != null)
 			{
-				targetEntity = EntityLoader.Entity;
+				targetEntity = Container.Entity;
 				OnSetTargetEntity(targetEntity);
 			}
 			return targetEntity;

@@ -105,8 +105,8 @@ public class EntityInput_AI : AEntityInput
             BVRTreeOwner = BVRTreeObj.GetComponent<BehaviourTreeOwner>();
             // The tree reads these blackboard keys by name, so the strings must match the
             // variables in the tree asset.
-            BVRTreeOwner.blackboard.SetValue("Self", EntityLoader);
-            BVRTreeOwner.blackboard.SetValue("SelfTransform", EntityLoader.Entity.LocalTransform);
+            BVRTreeOwner.blackboard.SetValue("Self", Container);
+            BVRTreeOwner.blackboard.SetValue("SelfTransform", Container.Entity.LocalTransform);
             BVRTreeOwner.blackboard.SetValue("SelfAnimator", modelInfos.Animator);
 
             // Replays the enable or disable path so the new tree starts, or stops, to match this

@@ -85,7 +85,7 @@ public class EntityDodgeCommand : AEntityCommand
     {
         // Vector3Param carries the dodge direction.
         Vector3 dir = param.Vector3Param;
-        return ( entity.DodgeController as EntityDodgeController).DoDodge(dir);
+        return entity.DodgeController.DoDodge(dir);
     }
 }
 
@@ -120,7 +120,7 @@ public class EntityGuardCommand : AEntityCommand
     {
         Vector3 dir = param.Vector3Param;
         if(entity.GuardController != null)
-            return (entity.GuardController as EntityGuardController).DoGuard(dir);
+            return entity.GuardController.DoGuard(dir);
 
         return ActionResult.Failure;
     }

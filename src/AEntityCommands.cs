@@ -199,8 +199,7 @@ public class EntityMoveAndAttackCommand : AEntityCommand
           {
               // Target's transform is passed so the destination follows it; range is how close to
               // stop.
-              ActionResult mvRes = entity.DestinationController.SetDestination( target.LocalTransform ,range );          
-              return mvRes;
+              return entity.DestinationController.SetDestination( target.LocalTransform ,range );
           }
 		
           return ActionResult.Failure;

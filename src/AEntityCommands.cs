@@ -362,10 +362,10 @@ public class EntityPlayerAttackOrMoveCommand : AEntityCommand
 
         // Without a target, the player moves toward the directional arrow's transform, stopping at
         // range 0.5.
-        Transform target1 = DirectionalArrowController.GetTargetTransform( entity.LocalTransform ); 
-        if( target1!=null  && entity.DestinationController != null)
+        Transform arrowTarget = DirectionalArrowController.GetTargetTransform( entity.LocalTransform ); 
+        if( arrowTarget!=null  && entity.DestinationController != null)
         {
-            return entity.DestinationController.SetDestination( target1,0.5f);
+            return entity.DestinationController.SetDestination( arrowTarget,0.5f);
         }
         return ActionResult.Failure;
 

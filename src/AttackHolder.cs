@@ -109,8 +109,7 @@ public class AttackHolder : MonoBehaviour {
 		
 		if(isFound && attackPool != null)
 		{
-			AAttack attack = attackPool.Get();
-			return attack;
+			return attackPool.Get();
 		}
 		
 		return null;

@@ -14,16 +14,16 @@ public class EnemyLoader : SimpleSingleton<EnemyLoader>
 
 	public EntityLoadOperation SpawnEnemy(Models.BattleCharacterModel enemyCharacter, bool isEssential)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(EnemyEntityContainerPrefab.gameObject);
-		gameObject.transform.SetParent(EnemyHolder);
-		EntityContainer component = gameObject.GetComponent<EntityContainer>();
-		EntityContainer_Enemy entityContainer_Enemy = component.gameObject.AddMissingComponent<EntityContainer_Enemy>();
-		entityContainer_Enemy.SetEssential(isEssential);
-		component.SetFaction(AEntityContainer.Factions.Villains);
+		GameObject containerObject = UnityEngine.Object.Instantiate<GameObject>(EnemyEntityContainerPrefab.gameObject);
+		containerObject.transform.SetParent(EnemyHolder);
+		EntityContainer container = containerObject.GetComponent<EntityContainer>();
+		EntityContainer_Enemy enemyInfo = container.gameObject.AddMissingComponent<EntityContainer_Enemy>();
+		enemyInfo.SetEssential(isEssential);
+		container.SetFaction(AEntityContainer.Factions.Villains);
 		// Marked asleep before loading so the enemy stays inactive until ActivateEnemy.
-		component.Loader.SetAsleep();
-		component.Loader.LoadEntity(enemyCharacter);
-		return new EntityLoadOperation(component);
+		container.Loader.SetAsleep();
+		container.Loader.LoadEntity(enemyCharacter);
+		return new EntityLoadOperation(container);
 	}
 
 	private IEnumerator PostSpawnEnemy_IE(EntityLoadOperation entityLoadOpInternal, EntityLoadOperationEx entityLoadOp, ASpawnPoint spawnPoint)
@@ -52,12 +52,12 @@ public class EnemyLoader : SimpleSingleton<EnemyLoader>
 		}
 		EntityLoadOperationEx entityLoadOperationEx = null;
 		// Level defaults to 1 when no quest is selected.
-		int num = 1;
+		int level = 1;
 		if (MonoSingleton<WebModelData>.GetInstance.CurrentQuestModel != null && MonoSingleton<WebModelData>.GetInstance.CurrentQuestModel.SelectedQuest != null)
 		{
-			num = MonoSingleton<WebModelData>.GetInstance.CurrentQuestModel.SelectedQuest.level;
+			level = MonoSingleton<WebModelData>.GetInstance.CurrentQuestModel.SelectedQuest.level;
 		}
-		Models.BattleCharacterModel battleEnemyModel = MasterData_Enemies.GetBattleEnemyModel(spawnPoint.ModelId, num);
+		Models.BattleCharacterModel battleEnemyModel = MasterData_Enemies.GetBattleEnemyModel(spawnPoint.ModelId, level);
 		if (battleEnemyModel == null)
 		{
 			UnityEngine.Debug.LogError("No enemy character model for ID : " + spawnPoint.ModelId + " on map : " + SimpleSingleton<BattleMapLoader>.GetInstance.CurrentMapName);

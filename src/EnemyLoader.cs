@@ -78,8 +78,7 @@ public class EnemyLoader : SimpleSingleton<EnemyLoader>
 		{
 			return;
 		}
-		bool flag = SimpleSingleton<EnemyManager>.GetInstance.ActivateEnemy(entityContainer);
-		if (flag)
+		if (SimpleSingleton<EnemyManager>.GetInstance.ActivateEnemy(entityContainer))
 		{
 			// Broadcasts only when the manager reports the enemy was actually activated.
 			SimpleSingleton<NetworkEnemyLoader>.GetInstance.BroadcastEntityActivation(entityContainer);

@@ -95,13 +95,12 @@ public class EndGameWatcher : MonoBehaviour
 
 	private void InitializeEndGameConditions()
 	{
-		MasterData_Quest_Mission masterData_Quest_Mission = null;
+		MasterData_Quest_Mission mission = null;
 		if (MonoSingleton<WebModelData>.GetInstance.CurrentQuestModel.SelectedQuest != null)
 		{
-			int main_mission_id = MonoSingleton<WebModelData>.GetInstance.CurrentQuestModel.SelectedQuest.main_mission_id;
-			masterData_Quest_Mission = MonoSingleton<WebModelData>.GetInstance.MasterData.QuestMissions.GetMissionForMissionID(main_mission_id);
+			mission = MonoSingleton<WebModelData>.GetInstance.MasterData.QuestMissions.GetMissionForMissionID(MonoSingleton<WebModelData>.GetInstance.CurrentQuestModel.SelectedQuest.main_mission_id);
 		}
-		InitializeConditionsFromMission(masterData_Quest_Mission);
+		InitializeConditionsFromMission(mission);
 	}
 
 	private void OnPhaseChange(BattlePhaseManager.States newPhase)

@@ -40,12 +40,12 @@ public class BattleSubMissionManager : SimpleSingleton<BattleSubMissionManager>
     /// </summary>
     private void addSubMission ( int subMissionID, int index )
     {
-        Models.MasterData_Quest_SubMission subMissionD = MonoSingleton<WebModelData>.GetInstance.MasterData.QuestSubMissions.GetSubMissionForSubMissionID ( subMissionID );
+        Models.MasterData_Quest_SubMission subMissionData = MonoSingleton<WebModelData>.GetInstance.MasterData.QuestSubMissions.GetSubMissionForSubMissionID ( subMissionID );
 
-        if ( subMissionD != null )
+        if ( subMissionData != null )
         {
             System.Type subMissionType = null;
-            bool foundMission = TypeForSubmissionTypes.TryGetValue ( subMissionD.type, out subMissionType );
+            bool foundMission = TypeForSubmissionTypes.TryGetValue ( subMissionData.type, out subMissionType );
             if ( foundMission )
             {
                 ASubMission newMission = System.Activator.CreateInstance ( subMissionType ) as ASubMission;
@@ -53,7 +53,7 @@ public class BattleSubMissionManager : SimpleSingleton<BattleSubMissionManager>
                 {
                     // Index is the quest slot (1 to 3), not the position in the list, since
                     // earlier slots may have been skipped.
-                    newMission.Initialize ( subMissionD, index );
+                    newMission.Initialize ( subMissionData, index );
                     subMissions.Add ( newMission );
                 }
             }

@@ -115,10 +115,10 @@ public class EntityFXController : MonoBehaviour
         /// </summary>
         public override int Compare(APassiveEffect x, APassiveEffect y)
         {
-            int index1 = PassiveEffectData.PassivePriorityList.IndexOf(x.EffectType);
-            int index2 = PassiveEffectData.PassivePriorityList.IndexOf(y.EffectType);
+            int xIndex = PassiveEffectData.PassivePriorityList.IndexOf(x.EffectType);
+            int yIndex = PassiveEffectData.PassivePriorityList.IndexOf(y.EffectType);
 
-            return index1.CompareTo(index2);
+            return xIndex.CompareTo(yIndex);
         }
     }
 

@@ -85,7 +85,7 @@ public class EntityDodgeCommand : AEntityCommand
     {
         // Vector3Param carries the dodge direction.
         Vector3 dir = param.Vector3Param;
-        return ( entity.DodgeController as EntityDodgeController).DoDodge(dir);
+        return entity.DodgeController.DoDodge(dir);
     }
 }
 
@@ -120,7 +120,7 @@ public class EntityGuardCommand : AEntityCommand
     {
         Vector3 dir = param.Vector3Param;
         if(entity.GuardController != null)
-            return (entity.GuardController as EntityGuardController).DoGuard(dir);
+            return entity.GuardController.DoGuard(dir);
 
         return ActionResult.Failure;
     }
@@ -199,8 +199,7 @@ public class EntityMoveAndAttackCommand : AEntityCommand
           {
               // Target's transform is passed so the destination follows it; range is how close to
               // stop.
-              ActionResult mvRes = entity.DestinationController.SetDestination( target.LocalTransform ,range );          
-              return mvRes;
+              return entity.DestinationController.SetDestination( target.LocalTransform ,range );
           }
 		
           return ActionResult.Failure;
@@ -363,10 +362,10 @@ public class EntityPlayerAttackOrMoveCommand : AEntityCommand
 
         // Without a target, the player moves toward the directional arrow's transform, stopping at
         // range 0.5.
-        Transform target1 = DirectionalArrowController.GetTargetTransform( entity.LocalTransform ); 
-        if( target1!=null  && entity.DestinationController != null)
+        Transform arrowTarget = DirectionalArrowController.GetTargetTransform( entity.LocalTransform ); 
+        if( arrowTarget!=null  && entity.DestinationController != null)
         {
-            return entity.DestinationController.SetDestination( target1,0.5f);
+            return entity.DestinationController.SetDestination( arrowTarget,0.5f);
         }
         return ActionResult.Failure;
 

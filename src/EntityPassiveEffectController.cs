@@ -69,11 +69,11 @@ public class EntityPassiveEffectController : MonoBehaviour {
 
 	private void StartInfinitePassiveEffects() {
 		for (int i = 0; i < this.entityController.ModelCharacter.PassiveSkills.Count; i++) {
-			Models.MasterData_PassiveSkill masterData_PassiveSkill = this.entityController.ModelCharacter.PassiveSkills[i];
-			for (int j = 0; j < masterData_PassiveSkill.SkillEffects.Count; j++) {
-				Models.MasterData_PassiveSkillEffect masterData_PassiveSkillEffect = masterData_PassiveSkill.SkillEffects[j];
-				if (masterData_PassiveSkillEffect != null) {
-					this.LaunchInfinitePassiveEffect(masterData_PassiveSkillEffect.EffectType, masterData_PassiveSkillEffect.EffectTick, masterData_PassiveSkillEffect.effect_value);
+			Models.MasterData_PassiveSkill passiveSkill = this.entityController.ModelCharacter.PassiveSkills[i];
+			for (int j = 0; j < passiveSkill.SkillEffects.Count; j++) {
+				Models.MasterData_PassiveSkillEffect skillEffect = passiveSkill.SkillEffects[j];
+				if (skillEffect != null) {
+					this.LaunchInfinitePassiveEffect(skillEffect.EffectType, skillEffect.EffectTick, skillEffect.effect_value);
 				}
 			}
 		}
@@ -98,9 +98,9 @@ public class EntityPassiveEffectController : MonoBehaviour {
 		}
 		if (this.loadedInfinitePassiveEffects != null) {
 			for (int j = 0; j < this.loadedInfinitePassiveEffects.Count; j++) {
-				SaveManager.CharacterPassive characterPassive2 = this.loadedInfinitePassiveEffects[j];
-				if (characterPassive2 != null) {
-					this.LaunchInfinitePassiveEffect((PassiveEffectData.PassiveEffects)(int)characterPassive2.effectType, characterPassive2.effectTickTime / 1000f, characterPassive2.effectValue / 1000f);
+				SaveManager.CharacterPassive infinitePassive = this.loadedInfinitePassiveEffects[j];
+				if (infinitePassive != null) {
+					this.LaunchInfinitePassiveEffect((PassiveEffectData.PassiveEffects)(int)infinitePassive.effectType, infinitePassive.effectTickTime / 1000f, infinitePassive.effectValue / 1000f);
 				}
 			}
 		}
@@ -139,15 +139,15 @@ public class EntityPassiveEffectController : MonoBehaviour {
 		Type type = null;
 		bool flag = PassiveEffectData.GetEffectTypeForId.TryGetValue(effectType, out type);
 		if (flag && type != null) {
-			APassiveEffect aPassiveEffect = Activator.CreateInstance(type) as APassiveEffect;
-			aPassiveEffect.LaunchEffect(this.entityController, float.PositiveInfinity, tickTime, effectValue);
-			this.InfinitePassiveEffects.Add(aPassiveEffect);
+			APassiveEffect passiveEffect = Activator.CreateInstance(type) as APassiveEffect;
+			passiveEffect.LaunchEffect(this.entityController, float.PositiveInfinity, tickTime, effectValue);
+			this.InfinitePassiveEffects.Add(passiveEffect);
 			base.enabled = true;
 			if (this.OnLaunchPassiveEffect != null) {
-				this.OnLaunchPassiveEffect(aPassiveEffect);
+				this.OnLaunchPassiveEffect(passiveEffect);
 			}
 			if (!base.gameObject.activeInHierarchy) {
-				aPassiveEffect.OnDisable();
+				passiveEffect.OnDisable();
 			}
 		}
 	}
@@ -167,15 +167,15 @@ public class EntityPassiveEffectController : MonoBehaviour {
 			if (existingEffect != null && !PassiveEffectData.StackableEffects.Contains(effectType)) {
 				return;
 			}
-			APassiveEffect aPassiveEffect = Activator.CreateInstance(type) as APassiveEffect;
-			aPassiveEffect.LaunchEffect(this.entityController, effectTime, tickTime, effectValue);
-			this.PassiveEffects.Add(aPassiveEffect);
+			APassiveEffect passiveEffect = Activator.CreateInstance(type) as APassiveEffect;
+			passiveEffect.LaunchEffect(this.entityController, effectTime, tickTime, effectValue);
+			this.PassiveEffects.Add(passiveEffect);
 			base.enabled = true;
 			if (this.OnLaunchPassiveEffect != null) {
-				this.OnLaunchPassiveEffect(aPassiveEffect);
+				this.OnLaunchPassiveEffect(passiveEffect);
 			}
 			if (!base.gameObject.activeInHierarchy) {
-				aPassiveEffect.OnDisable();
+				passiveEffect.OnDisable();
 			}
 		}
 	}
@@ -194,29 +194,29 @@ public class EntityPassiveEffectController : MonoBehaviour {
 	}
 
 	public bool StopAnyPassiveEffect(PassiveEffectData.PassiveEffects passiveEffect) {
-		APassiveEffect aPassiveEffect = this.PassiveEffects.Find((APassiveEffect x) => x.EffectType == passiveEffect && x.IsRunning);
-		if (aPassiveEffect != null) {
-			this.PassiveEffects.Remove(aPassiveEffect);
+		APassiveEffect runningEffect = this.PassiveEffects.Find((APassiveEffect x) => x.EffectType == passiveEffect && x.IsRunning);
+		if (runningEffect != null) {
+			this.PassiveEffects.Remove(runningEffect);
 		}
-		if (aPassiveEffect == null) {
-			aPassiveEffect = this.InfinitePassiveEffects.Find((APassiveEffect x) => x.EffectType == passiveEffect && x.IsRunning);
-			if (aPassiveEffect != null) {
-				this.InfinitePassiveEffects.Remove(aPassiveEffect);
+		if (runningEffect == null) {
+			runningEffect = this.InfinitePassiveEffects.Find((APassiveEffect x) => x.EffectType == passiveEffect && x.IsRunning);
+			if (runningEffect != null) {
+				this.InfinitePassiveEffects.Remove(runningEffect);
 			}
 		}
-		if (aPassiveEffect != null) {
-			this.stopEffect(aPassiveEffect);
+		if (runningEffect != null) {
+			this.stopEffect(runningEffect);
 			return true;
 		}
 		return false;
 	}
 
 	public bool HasEffect(PassiveEffectData.PassiveEffects passiveEffect) {
-		bool flag = this.PassiveEffects.Exists((APassiveEffect x) => x.EffectType == passiveEffect && x.IsRunning);
-		if (!flag) {
-			flag = this.InfinitePassiveEffects.Exists((APassiveEffect x) => x.EffectType == passiveEffect && x.IsRunning);
+		bool hasEffect = this.PassiveEffects.Exists((APassiveEffect x) => x.EffectType == passiveEffect && x.IsRunning);
+		if (!hasEffect) {
+			hasEffect = this.InfinitePassiveEffects.Exists((APassiveEffect x) => x.EffectType == passiveEffect && x.IsRunning);
 		}
-		return flag;
+		return hasEffect;
 	}
 
 	private void Update() {

@@ -137,8 +137,7 @@ public class EntityPassiveEffectController : MonoBehaviour {
 			return;
 		}
 		Type type = null;
-		bool flag = PassiveEffectData.GetEffectTypeForId.TryGetValue(effectType, out type);
-		if (flag && type != null) {
+		if (PassiveEffectData.GetEffectTypeForId.TryGetValue(effectType, out type) && type != null) {
 			APassiveEffect passiveEffect = Activator.CreateInstance(type) as APassiveEffect;
 			passiveEffect.LaunchEffect(this.entityController, float.PositiveInfinity, tickTime, effectValue);
 			this.InfinitePassiveEffects.Add(passiveEffect);
@@ -156,13 +155,11 @@ public class EntityPassiveEffectController : MonoBehaviour {
 		if (this.entityController.DeathController.IsDead) {
 			return;
 		}
-		bool flag = this.HasPassiveResist(effectType, effectValue);
-		if (flag) {
+		if (this.HasPassiveResist(effectType, effectValue)) {
 			return;
 		}
 		Type type = null;
-		bool flag2 = PassiveEffectData.GetEffectTypeForId.TryGetValue(effectType, out type);
-		if (flag2 && type != null) {
+		if (PassiveEffectData.GetEffectTypeForId.TryGetValue(effectType, out type) && type != null) {
 			APassiveEffect existingEffect = this.PassiveEffects.Find((APassiveEffect x) => x.EffectType == effectType);
 			if (existingEffect != null && !PassiveEffectData.StackableEffects.Contains(effectType)) {
 				return;

@@ -7,8 +7,6 @@ public class HitEffect_Damage : HitEffect_BaseDamage
 	
 	protected override DamageManager.DamageResult DoDamage(EntityController attacker, EntityController target)
 	{
-		DamageManager.DamageResult result = DamageManager.GetInstance.DoDamage(attacker,target,DamageFactor,IsSmashAttack);
-		
-		return result;
+		return DamageManager.GetInstance.DoDamage(attacker,target,DamageFactor,IsSmashAttack);
 	}
 }

@@ -9,8 +9,6 @@ public class HitEffect_DamageAbsolute : HitEffect_BaseDamage
 		// Negative values are clamped to zero, so this effect can never heal.
 		int damageValue = Mathf.Max(DamageValue,0);
 		
-		DamageManager.DamageResult result = DamageManager.GetInstance.DoDamageAbsolute(attacker,target,damageValue);
-		
-		return result;
+		return DamageManager.GetInstance.DoDamageAbsolute(attacker,target,damageValue);
 	}
 }

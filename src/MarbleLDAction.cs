@@ -24,15 +24,13 @@ public abstract class MarbleLDAction : ActionTask
     protected override sealed void OnExecute()
     {
         base.OnExecute();
-        AEntityCommand.ActionResult result = OnExecuteAction();
-        DoEndAction(result);
+        DoEndAction(OnExecuteAction());
     }
 
     protected override sealed void OnUpdate()
     {
         base.OnUpdate();
-        AEntityCommand.ActionResult result = OnUpdateAction();
-        DoEndAction(result);
+        DoEndAction(OnUpdateAction());
     }
 
     protected virtual AEntityCommand.ActionResult OnExecuteAction()

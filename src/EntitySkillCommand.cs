@@ -12,9 +12,9 @@ public class EntitySkillCommand : AEntityCommand
             bool hasInputDirection = param.BoolParam;
 
             int skillIndex = param.IntParam;
-            int skillLevel = param.IntParam_01;
+            int animationID = param.IntParam_01;
 
-            return entity.SkillController.ExecuteAction(skillTarget, skillIndex, skillLevel, hasInputDirection);
+            return entity.SkillController.ExecuteAction(skillTarget, skillIndex, animationID, hasInputDirection);
         }
 
 

@@ -64,10 +64,10 @@ public class NetworkDebugWatcher : ADebugWatcher
 		ExitGames.Client.Photon.TrafficStatsGameLevel stats = PhotonNetwork.networkingPeer.TrafficStatsGameLevel;
 		// Whole seconds since stats began, at least 1 so the averages never divide by zero. For
 		// example, 2500 ms gives 2, so 300 messages show as 150.
-		long messageCount2 = PhotonNetwork.networkingPeer.TrafficStatsElapsedMs/1000;
-		if (messageCount2 == 0)
+		long elapsedSeconds = PhotonNetwork.networkingPeer.TrafficStatsElapsedMs/1000;
+		if (elapsedSeconds == 0)
 		{
-			messageCount2 = 1;
+			elapsedSeconds = 1;
 		}
 		
 		GUILayout.BeginHorizontal();
@@ -81,20 +81,20 @@ public class NetworkDebugWatcher : ADebugWatcher
             stats.TotalIncomingMessageCount,
             stats.TotalMessageCount
         });
-        string trafficStatsOn2 = string.Format("{0}sec average:", new object[]
+        string averagePeriodGui = string.Format("{0}sec average:", new object[]
         {
-            messageCount2
+            elapsedSeconds
         });
-		string trafficStatsGui2 = string.Format("Out|In|Sum:\t{0,4} | {1,4} | {2,4}", new object[]
+		string trafficStatsAverageGui = string.Format("Out|In|Sum:\t{0,4} | {1,4} | {2,4}", new object[]
         {
-            stats.TotalOutgoingMessageCount / messageCount2,
-            stats.TotalIncomingMessageCount / messageCount2,
-            stats.TotalMessageCount / messageCount2
+            stats.TotalOutgoingMessageCount / elapsedSeconds,
+            stats.TotalIncomingMessageCount / elapsedSeconds,
+            stats.TotalMessageCount / elapsedSeconds
         });
 		
 		GUILayout.Label(trafficStatsGui);
-        GUILayout.Label(trafficStatsOn2);
-        GUILayout.Label(trafficStatsGui2);
+        GUILayout.Label(averagePeriodGui);
+        GUILayout.Label(trafficStatsAverageGui);
        	if (this.buttonsOn)
         {
             GUILayout.BeginHorizontal();
@@ -123,10 +123,10 @@ public class NetworkDebugWatcher : ADebugWatcher
             GUILayout.Label(trafficStatsOutgoingGui);
         }
 		
-		string healthStatsVisible2 = string.Empty;
+		string healthStatsGui = string.Empty;
        	if (this.healthStatsVisible)
        	{
-            healthStatsVisible2 = string.Format("ping: {6}[+/-{7}]ms resent:{8}\nmax ms between\nsend: {0,4} dispatch: {1,4}\nlongest dispatch for:\nev({3}):{2,3}ms op({5}):{4,3}ms", new object[]
+            healthStatsGui = string.Format("ping: {6}[+/-{7}]ms resent:{8}\nmax ms between\nsend: {0,4} dispatch: {1,4}\nlongest dispatch for:\nev({3}):{2,3}ms op({5}):{4,3}ms", new object[]
             {
                 stats.LongestDeltaBetweenSending,
                 stats.LongestDeltaBetweenDispatching,
@@ -139,7 +139,7 @@ public class NetworkDebugWatcher : ADebugWatcher
                 PhotonNetwork.networkingPeer.ResentReliableCommands
             });
 			
-			GUILayout.Label(healthStatsVisible2);
+			GUILayout.Label(healthStatsGui);
        	}
 		
 		if (detailedStats)
@@ -147,12 +147,12 @@ public class NetworkDebugWatcher : ADebugWatcher
 			string msgToLog = string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", new object[]
             {
                 trafficStatsGui,
-                trafficStatsOn2,
-                trafficStatsGui2,
+                averagePeriodGui,
+                trafficStatsAverageGui,
 				
 				trafficStatsIncomingGui,
 				trafficStatsOutgoingGui,
-				healthStatsVisible2
+				healthStatsGui
 			});
 			Debug.Log(msgToLog);
         }

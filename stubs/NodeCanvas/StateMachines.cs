@@ -39,8 +39,8 @@ namespace NodeCanvas.StateMachines
 		{
 			FSM copy = CreateInstance<FSM>();
 			foreach (FSMState state in states) {
-				FSMState s = copy.AddState(state.name, state.actions.Select(a => (ActionTask)a.Duplicate()).ToArray());
-				s.transitions = state.transitions.Select(t => new KeyValuePair<ConditionTask, string>((ConditionTask)t.Key.Duplicate(), t.Value)).ToList();
+				FSMState stateCopy = copy.AddState(state.name, state.actions.Select(a => (ActionTask)a.Duplicate()).ToArray());
+				stateCopy.transitions = state.transitions.Select(t => new KeyValuePair<ConditionTask, string>((ConditionTask)t.Key.Duplicate(), t.Value)).ToList();
 			}
 			return copy;
 		}

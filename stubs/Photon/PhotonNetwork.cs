@@ -351,17 +351,17 @@ public class PhotonClient
 		JArray me = (JArray)message["s"]["me"];
 		state = (ClientState)(int)message["s"]["st"];
 		player = Known((int)me[1], (string)me[2], (Hashtable)PhotonLink.Unpack(me[3], this), isLocal);
-		JArray r = message["s"]["room"] as JArray;
-		if (r == null) {
+		JArray roomState = message["s"]["room"] as JArray;
+		if (roomState == null) {
 			room = null;
 			player.room = null;
 		}
 		else {
-			if (room == null || room.name != (string)r[0]) {
-				room = new Room((string)r[0]) { mirrorOf = this };
+			if (room == null || room.name != (string)roomState[0]) {
+				room = new Room((string)roomState[0]) { mirrorOf = this };
 			}
-			IEnumerable<PhotonClient> members = r[6].Select(p => (PhotonPlayer)PhotonLink.Unpack(p, this)).Select(p => p == player ? this : new PhotonClient(false) { player = p });
-			room.Mirror((bool)r[1], (bool)r[2], (byte)r[3], (Hashtable)PhotonLink.Unpack(r[4], this), (int)r[5], members.ToList());
+			IEnumerable<PhotonClient> members = roomState[6].Select(p => (PhotonPlayer)PhotonLink.Unpack(p, this)).Select(p => p == player ? this : new PhotonClient(false) { player = p });
+			room.Mirror((bool)roomState[1], (bool)roomState[2], (byte)roomState[3], (Hashtable)PhotonLink.Unpack(roomState[4], this), (int)roomState[5], members.ToList());
 		}
 		object[] args = (object[])PhotonLink.Unpack(message["a"], this);
 		if (message["cb"] != null) {

@@ -92,29 +92,29 @@ public static class PhotonRelay
 		}
 	}
 
-	private static void Handle(PhotonClient proxy, string op, object[] a)
+	private static void Handle(PhotonClient proxy, string op, object[] args)
 	{
 		switch (op) {
 			case "SetPlayer":
-				proxy.player.name = (string)a[0];
-				proxy.SetPlayerProperties((Hashtable)a[1]);
+				proxy.player.name = (string)args[0];
+				proxy.SetPlayerProperties((Hashtable)args[1]);
 				break;
-			case "Connect": proxy.Connect((string)a[0], Port); break;
+			case "Connect": proxy.Connect((string)args[0], Port); break;
 			case "Disconnect": proxy.Disconnect(); break;
-			case "CreateRoom": proxy.CreateRoom((string)a[0], (RoomOptions)a[1], (TypedLobby)a[2]); break;
-			case "JoinRoom": proxy.JoinRoom((string)a[0]); break;
-			case "JoinRandomRoom": proxy.JoinRandomRoom((Hashtable)a[0], (TypedLobby)a[1], (string)a[2]); break;
+			case "CreateRoom": proxy.CreateRoom((string)args[0], (RoomOptions)args[1], (TypedLobby)args[2]); break;
+			case "JoinRoom": proxy.JoinRoom((string)args[0]); break;
+			case "JoinRandomRoom": proxy.JoinRandomRoom((Hashtable)args[0], (TypedLobby)args[1], (string)args[2]); break;
 			case "LeaveRoom": proxy.LeaveRoom(); break;
-			case "SendRpc": proxy.SendRpc((int)a[0], (string)a[1], (PhotonTargets)a[2], (object[])a[3]); break;
+			case "SendRpc": proxy.SendRpc((int)args[0], (string)args[1], (PhotonTargets)args[2], (object[])args[3]); break;
 			case "SetRoom":
 				if (proxy.room != null) {
-					proxy.room.open = (bool)a[0];
-					proxy.room.visible = (bool)a[1];
+					proxy.room.open = (bool)args[0];
+					proxy.room.visible = (bool)args[1];
 				}
 				break;
 			case "SetRoomProperties":
 				if (proxy.room != null) {
-					proxy.room.SetCustomProperties((Hashtable)a[0]);
+					proxy.room.SetCustomProperties((Hashtable)args[0]);
 				}
 				break;
 			default:
@@ -170,13 +170,13 @@ public class PhotonLink
 	}
 
 	// Writes a line; from a proxy each line carries the state of its client first.
-	internal void Write(JObject message, PhotonClient state)
+	internal void Write(JObject message, PhotonClient proxy)
 	{
-		if (state != null) {
-			Room room = state.room;
+		if (proxy != null) {
+			Room room = proxy.room;
 			message["s"] = new JObject {
-				["st"] = (int)state.state,
-				["me"] = Pack(state.player),
+				["st"] = (int)proxy.state,
+				["me"] = Pack(proxy.player),
 				["room"] = room == null ? null : new JArray(room.name, room.open, room.visible, room.maxPlayers, Pack(room.customProperties), room.masterClientId, new JArray(room.clients.Select(c => Pack(c.player))))
 			};
 		}
@@ -250,27 +250,27 @@ public class PhotonLink
 		if (token.Type == JTokenType.Null) {
 			return null;
 		}
-		JArray a = (JArray)token;
-		switch ((string)a[0]) {
-			case "Vector3": return new Vector3((float)a[1], (float)a[2], (float)a[3]);
+		JArray packed = (JArray)token;
+		switch ((string)packed[0]) {
+			case "Vector3": return new Vector3((float)packed[1], (float)packed[2], (float)packed[3]);
 			case "Hashtable":
 				Hashtable table = new Hashtable();
-				foreach (JArray pair in a[1]) {
+				foreach (JArray pair in packed[1]) {
 					table[Unpack(pair[0], client)] = Unpack(pair[1], client);
 				}
 				return table;
-			case "object[]": return a[1].Select(t => Unpack(t, client)).ToArray();
-			case "PhotonPlayer": return client.Known((int)a[1], (string)a[2], (Hashtable)Unpack(a[3], client), false);
-			case "TypedLobby": return new TypedLobby((string)a[1], (LobbyType)(int)a[2]);
+			case "object[]": return packed[1].Select(t => Unpack(t, client)).ToArray();
+			case "PhotonPlayer": return client.Known((int)packed[1], (string)packed[2], (Hashtable)Unpack(packed[3], client), false);
+			case "TypedLobby": return new TypedLobby((string)packed[1], (LobbyType)(int)packed[2]);
 			case "RoomOptions":
-				return new RoomOptions { IsOpen = (bool)a[1], IsVisible = (bool)a[2], MaxPlayers = (byte)a[3], PlayerTtl = (int)a[4],
-					CustomRoomProperties = (Hashtable)Unpack(a[5], client), CustomRoomPropertiesForLobby = (string[])Unpack(a[6], client) };
+				return new RoomOptions { IsOpen = (bool)packed[1], IsVisible = (bool)packed[2], MaxPlayers = (byte)packed[3], PlayerTtl = (int)packed[4],
+					CustomRoomProperties = (Hashtable)Unpack(packed[5], client), CustomRoomPropertiesForLobby = (string[])Unpack(packed[6], client) };
 		}
-		Type type = Type.GetType((string)a[0]);
+		Type type = Type.GetType((string)packed[0]);
 		Type plain = type != null && type.IsArray ? type.GetElementType() : type;
 		if (plain == null || !(plain.IsPrimitive || plain.IsEnum || plain == typeof(string))) {
-			throw new FormatException("Photon relay: cannot take a value of type " + a[0]);
+			throw new FormatException("Photon relay: cannot take a value of type " + packed[0]);
 		}
-		return a[1].ToObject(type);
+		return packed[1].ToObject(type);
 	}
 }

@@ -149,7 +149,7 @@ public class MultiplayerTests : ServerTest
 		Until(() => answered(1), master);
 		masterSays(NetworkManager.GenericActionIDs.FROMMASTER_StartQuest);
 		Until(() => answered(2) && BattlePhaseManager.HasInstance() && BattlePhaseManager.GetInstance.CurrentState == BattlePhaseManager.States.Start, master);
-		Assert.Equal(new[] { master.player.ID * 1000 + 1, PhotonNetwork.player.ID * 1000 + 1 }, PlayerManager.GetInstance.PlayerDecks.ConvertAll(x => x.PhotonView.viewID));
+		Assert.Equal(new[] { master.player.ID * PhotonView.MaxViewIds + 1, PhotonNetwork.player.ID * PhotonView.MaxViewIds + 1 }, PlayerManager.GetInstance.PlayerDecks.ConvertAll(x => x.PhotonView.viewID));
 		Assert.Equal(EntityContainer_Input.InputTypes.None, PlayerManager.GetInstance.PlayerDecks[0].InputType);
 
 		masterSays(NetworkManager.GenericActionIDs.BattleMapStart);
@@ -397,11 +397,11 @@ public class MultiplayerTests : ServerTest
 		int modelId = WebModelData.GetInstance.MasterData.Enemies.Enemies[0].model_id;
 		BuildScene();
 		AIHost.BuildScene(modelId);
-		master.SendRpc(NetworkEnemyLoader.LoaderViewID, "NET_ReceiveEntityActivation", PhotonTargets.OthersBuffered, new object[] { 100 });
-		master.SendRpc(NetworkEnemyLoader.LoaderViewID, "NET_ReceiveEntity", PhotonTargets.OthersBuffered, new object[] { 100, modelId, 3, true, Vector3.forward });
+		master.SendRpc(NetworkEnemyLoader.LoaderViewID, "NET_ReceiveEntityActivation", PhotonTargets.OthersBuffered, new object[] { NetworkEnemyLoader.FirstEnemyViewID });
+		master.SendRpc(NetworkEnemyLoader.LoaderViewID, "NET_ReceiveEntity", PhotonTargets.OthersBuffered, new object[] { NetworkEnemyLoader.FirstEnemyViewID, modelId, 3, true, Vector3.forward });
 		Run(() => EnemyManager.GetInstance.ActiveEnemies.Count == 1);
 		EntityController enemy = EnemyManager.GetInstance.ActiveEnemies[0].Entity;
-		Assert.Equal(100, enemy.NetworkController.PhotonView.viewID);
+		Assert.Equal(NetworkEnemyLoader.FirstEnemyViewID, enemy.NetworkController.PhotonView.viewID);
 		Assert.Equal(3, enemy.ModelCharacter.level);
 		Assert.False(enemy.NetworkController.IsMine);
 	}

@@ -57,9 +57,7 @@ namespace SmartBeat {
     // SmartBeat送信するかどうか
     private bool shouldEnable() {
       // Always true, so reporting is enabled on every platform and build.
-      bool ret = true;
-
-      return ret;
+      return true;
     }
 
 

@@ -54,9 +54,7 @@ public abstract class ACombineEvolAnimation : MonoBehaviour
 
     private Texture GetCardBG(UserCard card)
     {
-        Texture BGTex = AssetLoader.LoadAsset<Texture>(card.Card.CardBackgroundPath);
-
-        return BGTex;
+        return AssetLoader.LoadAsset<Texture>(card.Card.CardBackgroundPath);
     }
 
     public Coroutine Load()
@@ -70,8 +68,7 @@ public abstract class ACombineEvolAnimation : MonoBehaviour
     /// </summary>
     private IEnumerator Load_IE()
     {
-        AssetBundleLoadBundleOperation op = AssetLoader.LoadBundleAsync("Textures/CardFrames");
-        yield return op;
+        yield return AssetLoader.LoadBundleAsync("Textures/CardFrames");
     }
 
     #endregion

@@ -57,7 +57,7 @@ public class CombineAnimationController : ACombineEvolAnimation
     {
         // The base sequence runs first; the luck animation only plays once the result animation
         // has finished.
-        yield return dlo(target);
+        yield return BaseOnDoAnim_IE(target);
         if (playLuckAnim)
         {
             this.Animator.Play(Anim_LuckMax);
@@ -75,7 +75,7 @@ public class CombineAnimationController : ACombineEvolAnimation
     /// Wraps the base coroutine so that it can be yielded from inside this override's iterator.
     /// </summary>
     [System.Diagnostics.DebuggerHidden]
-    private IEnumerator dlo(IUserObject target)
+    private IEnumerator BaseOnDoAnim_IE(IUserObject target)
     {
         return base.OnDoAnim_IE(target);
     }

@@ -14,19 +14,11 @@ public static class AssetBundleManager {
     public static AssetBundleManifest ManifestUncrypted { get; private set; }
 
     public static RuntimePlatform GetCurrentPlatform() {
-        RuntimePlatform platform = RuntimePlatform.Android;
-
-        platform = RuntimePlatform.Android;
-
-        return platform;
+        return RuntimePlatform.Android;
     }
 
     public static string GetCurrentPlatformFolderName() {
-        string platformFolder = string.Empty;
-
-        platformFolder = PlatformFolderName_Android;
-        
-        return platformFolder.ToLower();
+        return PlatformFolderName_Android.ToLower();
     }
 
     /// <summary>
@@ -75,8 +67,7 @@ public static class AssetBundleManager {
 
         container.Bundle = bundle;
 
-        string bundleName = bundle.name;
-        AssetBundles.Add(bundleName, container);
+        AssetBundles.Add(bundle.name, container);
     }
 
     static void LoadOrDownloadAssetBundle(string assetBundleName, bool needToBeLoaded)
@@ -128,9 +119,7 @@ public static class AssetBundleManager {
 
         foreach (string bundleName in AssetBundles.Keys)
         {
-            bool bIsStatic = AssetBundleBatchDownloader.IsStaticBundle(bundleName);
-
-            if (!bIsStatic)
+            if (!AssetBundleBatchDownloader.IsStaticBundle(bundleName))
             {
                 AssetBundles[bundleName].Bundle.Unload(true);
                 bundleNamesToDelete.Add(bundleName);

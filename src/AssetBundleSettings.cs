@@ -72,8 +72,6 @@ public static class AssetBundleSettings {
 	{
         // The URL comes only from GameConfig; BundleURLType and the debug settings are not read
         // here.
-        string folder = GameConfig.AssetBundleURL;
-
-        return folder;
+        return GameConfig.AssetBundleURL;
     }
 }

@@ -40,29 +40,29 @@ public class DebugMapSelection_PlayerDeck : ADebugMapTestSelection
 		}
 	}
 
-	public override void Notify (string playerName, DebugMapTestEntry.EntryType entryType)
+	public override void Notify (string cardName, DebugMapTestEntry.EntryType entryType)
 	{
 		if (entryType == DebugMapTestEntry.EntryType.UsableEntry) {
 			// Find returns null when no entry has this name, and the next call would then throw.
-			var usableEntry = UsableEntryObjects.Find (v => v.EntryName == playerName);
+			var usableEntry = UsableEntryObjects.Find (v => v.EntryName == cardName);
 			usableEntry.SetActiveObject (false);
 
-			var willLoadEntry = WillLoadEntryObjcts.Find (v => v.EntryName == playerName);
+			var willLoadEntry = WillLoadEntryObjcts.Find (v => v.EntryName == cardName);
 			willLoadEntry.SetActiveObject (true);
 			willLoadEntry.transform.SetParent (WillLoadEntrisParant, false);
 			WillLoadEntries.Add (willLoadEntry);
 			// The card id is looked up again by display name; this stays in step with the
 			// will-load list only while each tap adds or removes exactly one id.
-			playerDeckOverrider.DeckEntries.Add (WebModelData.GetInstance.MasterData.Cards.Cards.Find (x => GetName (x) == playerName).card_id);
+			playerDeckOverrider.DeckEntries.Add (WebModelData.GetInstance.MasterData.Cards.Cards.Find (x => GetName (x) == cardName).card_id);
 		} else if (entryType == DebugMapTestEntry.EntryType.WillLoadEntry) {
-			var usableEntry = UsableEntryObjects.Find (v => v.EntryName == playerName);
+			var usableEntry = UsableEntryObjects.Find (v => v.EntryName == cardName);
 			usableEntry.SetActiveObject (true);
 
-			var willLoadEntry = WillLoadEntryObjcts.Find (v => v.EntryName == playerName);
+			var willLoadEntry = WillLoadEntryObjcts.Find (v => v.EntryName == cardName);
 			willLoadEntry.SetActiveObject (false);
 			willLoadEntry.transform.SetParent (TempFolder, false);
 			WillLoadEntries.Remove (willLoadEntry);
-			playerDeckOverrider.DeckEntries.Remove (WebModelData.GetInstance.MasterData.Cards.Cards.Find (x => GetName (x) == playerName).card_id);
+			playerDeckOverrider.DeckEntries.Remove (WebModelData.GetInstance.MasterData.Cards.Cards.Find (x => GetName (x) == cardName).card_id);
 		}
 
 		// Runs after both branches so every usable button reflects the new count, e.g. picking a

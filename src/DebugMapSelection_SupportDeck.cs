@@ -32,28 +32,28 @@ public class DebugMapSelection_SupportDeck : ADebugMapTestSelection
 		}
 	}
 
-	public override void Notify (string playerName, DebugMapTestEntry.EntryType entryType)
+	public override void Notify (string cardName, DebugMapTestEntry.EntryType entryType)
 	{
 		if (entryType == DebugMapTestEntry.EntryType.UsableEntry) {
-			var usableEntry = UsableEntryObjects.Find (v => v.EntryName == playerName);
+			var usableEntry = UsableEntryObjects.Find (v => v.EntryName == cardName);
 			usableEntry.SetActiveObject (false);
 
-			var willLoadEntry = WillLoadEntryObjcts.Find (v => v.EntryName == playerName);
+			var willLoadEntry = WillLoadEntryObjcts.Find (v => v.EntryName == cardName);
 			willLoadEntry.SetActiveObject (true);
 			willLoadEntry.transform.SetParent (WillLoadEntrisParant, false);
 			WillLoadEntries.Add (willLoadEntry);
 			// Chosen ids go to SupportDeckEntries rather than DeckEntries, so the two screens fill
 			// separate lists on the same overrider.
-			playerDeckOverrider.SupportDeckEntries.Add (WebModelData.GetInstance.MasterData.Cards.Cards.Find (x => DebugMapSelection_PlayerDeck.GetName (x) == playerName).card_id);
+			playerDeckOverrider.SupportDeckEntries.Add (WebModelData.GetInstance.MasterData.Cards.Cards.Find (x => DebugMapSelection_PlayerDeck.GetName (x) == cardName).card_id);
 		} else if (entryType == DebugMapTestEntry.EntryType.WillLoadEntry) {
-			var usableEntry = UsableEntryObjects.Find (v => v.EntryName == playerName);
+			var usableEntry = UsableEntryObjects.Find (v => v.EntryName == cardName);
 			usableEntry.SetActiveObject (true);
 
-			var willLoadEntry = WillLoadEntryObjcts.Find (v => v.EntryName == playerName);
+			var willLoadEntry = WillLoadEntryObjcts.Find (v => v.EntryName == cardName);
 			willLoadEntry.SetActiveObject (false);
 			willLoadEntry.transform.SetParent (TempFolder, false);
 			WillLoadEntries.Remove (willLoadEntry);
-			playerDeckOverrider.SupportDeckEntries.Remove (WebModelData.GetInstance.MasterData.Cards.Cards.Find (x => DebugMapSelection_PlayerDeck.GetName (x) == playerName).card_id);
+			playerDeckOverrider.SupportDeckEntries.Remove (WebModelData.GetInstance.MasterData.Cards.Cards.Find (x => DebugMapSelection_PlayerDeck.GetName (x) == cardName).card_id);
 		}
 
 		this.SetActiveUsableListButton ();

@@ -11,8 +11,7 @@ public class DebugMapSelection_PlayerDeck : ADebugMapTestSelection
 		// The display name doubles as the lookup key: Notify finds entries and the card by
 		// comparing this string, so two cards with the same id and name would resolve to the first
 		// match.
-		string name = string.Format ("{0} - {1}", card.card_id, card.card_name);
-		return name;
+		return string.Format ("{0} - {1}", card.card_id, card.card_name);
 	}
 
 	public override void Create ()

@@ -133,13 +133,13 @@ public class DebugMapTestManager : MonoBehaviour {
 		{
 			var directionTime = 0.5f;
 		 	{
-				CanvasGroup cg = canvas.GetComponent<CanvasGroup>();
-				cg.interactable = false;
+				CanvasGroup canvasGroup = canvas.GetComponent<CanvasGroup>();
+				canvasGroup.interactable = false;
 				while (localTime < directionTime) {
 					// Clamping keeps the last frame at exactly 0.5 s, so alpha ends at 0 rather
 					// than going negative.
 					localTime = Mathf.Clamp(localTime + Time.deltaTime, 0, directionTime);
-					cg.alpha = 1f - (localTime / directionTime);
+					canvasGroup.alpha = 1f - (localTime / directionTime);
 					yield return null;
 				}
 			}

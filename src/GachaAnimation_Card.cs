@@ -81,15 +81,13 @@ public class GachaAnimation_Card : AGachaAnimation
             }
         }
 
-        string patternName = GachaPatternCutIns[patternNo];
-        return patternName;
+        return GachaPatternCutIns[patternNo];
     }
 
     protected override string GetRarityAnimationName(int objectIndex)
     {
         int rareCutIn = ConvertToCutInID(newCards[objectIndex].Card.rarity_id);
-        var rarityAnim = GachaRarityCutIns[rareCutIn];
-        return rarityAnim;
+        return GachaRarityCutIns[rareCutIn];
     }
 
     protected override void OpenDetailsOfObjectIndex(int objectIndex)

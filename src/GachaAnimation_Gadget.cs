@@ -80,15 +80,13 @@ public class GachaAnimation_Gadget : AGachaAnimation
             }
         }
 
-        string patternName = GachaPatternCutIns[patternNo];
-        return patternName;
+        return GachaPatternCutIns[patternNo];
     }
 
     protected override string GetRarityAnimationName(int objectIndex)
     {
         int rareCutIn = ConvertToCutInID(newGadgets[objectIndex].Gadget.rarity_id);
-        var rarityAnim = GachaRarityCutIns[rareCutIn];
-        return rarityAnim;
+        return GachaRarityCutIns[rareCutIn];
     }
 
     protected override void OpenDetailsOfObjectIndex(int objectIndex)

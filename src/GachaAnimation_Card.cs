@@ -69,12 +69,12 @@ public class GachaAnimation_Card : AGachaAnimation
             }
         }
 
-        List<MasterData_GachaEffect> GachaEffectDictionary = MonoSingleton<WebModelData>.GetInstance.MasterData.GachaEffects.GachaEffects;
+        List<MasterData_GachaEffect> gachaEffects = MonoSingleton<WebModelData>.GetInstance.MasterData.GachaEffects.GachaEffects;
         // With no cards, or no positive rarity, or no effect row for this gacha and rarity,
         // patternNo stays 0 and PATTERN_1 plays.
         if (max_rarity_id > 0)
         {
-            MasterData_GachaEffect data = GachaEffectDictionary.Find(x => x.gacha_id == GachaID && x.rarity_id == max_rarity_id);
+            MasterData_GachaEffect data = gachaEffects.Find(x => x.gacha_id == GachaID && x.rarity_id == max_rarity_id);
             if (data != null)
             {
                 patternNo = DrawLots(data);

@@ -70,10 +70,10 @@ public class GachaAnimation_Gadget : AGachaAnimation
             }
         }
 
-        List<MasterData_GachaEffect> GachaEffectDictionary = MonoSingleton<WebModelData>.GetInstance.MasterData.GachaEffects.GachaEffects;
+        List<MasterData_GachaEffect> gachaEffects = MonoSingleton<WebModelData>.GetInstance.MasterData.GachaEffects.GachaEffects;
         if (max_rarity_id > 0)
         {
-            MasterData_GachaEffect data = GachaEffectDictionary.Find(x => x.gacha_id == GachaID && x.rarity_id == max_rarity_id);
+            MasterData_GachaEffect data = gachaEffects.Find(x => x.gacha_id == GachaID && x.rarity_id == max_rarity_id);
             if (data != null)
             {
                 patternNo = DrawLots(data);

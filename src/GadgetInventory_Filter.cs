@@ -42,9 +42,9 @@ public class GadgetInventory_Filter
         IsApplied = true;
     }
 
-    public bool FilterPredicate(UIGadgetEntry cardEntry)
+    public bool FilterPredicate(UIGadgetEntry gadgetEntry)
     {
-        if (GadgetID >= 0 && GadgetID != cardEntry.Gadget.gadget_id)
+        if (GadgetID >= 0 && GadgetID != gadgetEntry.Gadget.gadget_id)
             return false;
         return true;
     }

@@ -252,26 +252,26 @@ public abstract class AGachaAnimation : MonoBehaviour
     /// </summary>
     protected int DrawLots(Models.MasterData_GachaEffect findData)
     {
-        var dict = new Dictionary<int, int>(findData.RateDict);
-        var keys = new int[dict.Keys.Count];
-        dict.Keys.CopyTo(keys, 0);
-        var vals = new List<int>(dict.Values);
+        var rateDict = new Dictionary<int, int>(findData.RateDict);
+        var keys = new int[rateDict.Keys.Count];
+        rateDict.Keys.CopyTo(keys, 0);
+        var vals = new List<int>(rateDict.Values);
         int retID = 0;
         // アイテムIDのリストをシャッフル
-        var idsSorted = keys.OrderBy<int, Guid>(i => Guid.NewGuid()).ToArray();
+        var shuffledIds = keys.OrderBy<int, Guid>(i => Guid.NewGuid()).ToArray();
         // Random.Range(int,int) excludes the upper bound, so rateSum is 1..sum. E.g. weights
         // {1:30, 2:70}: a roll of 1..30 lands in the first ID reached in the shuffled order.
         var rateSum = UnityEngine.Random.Range(0, vals.Sum()) + 1;
 
-        for (int i = 0; i < idsSorted.Length; i++)
+        for (int i = 0; i < shuffledIds.Length; i++)
         {
             // 値がマイナスになったら
-            if (dict[idsSorted[i]] >= rateSum)
+            if (rateDict[shuffledIds[i]] >= rateSum)
             {
-                retID = idsSorted[i];
+                retID = shuffledIds[i];
                 break;
             }
-            rateSum -= dict[idsSorted[i]];
+            rateSum -= rateDict[shuffledIds[i]];
         }
 
         return retID;

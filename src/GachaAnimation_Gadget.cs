@@ -70,25 +70,23 @@ public class GachaAnimation_Gadget : AGachaAnimation
             }
         }
 
-        List<MasterData_GachaEffect> GachaEffectDictionary = MonoSingleton<WebModelData>.GetInstance.MasterData.GachaEffects.GachaEffects;
+        List<MasterData_GachaEffect> gachaEffects = MonoSingleton<WebModelData>.GetInstance.MasterData.GachaEffects.GachaEffects;
         if (max_rarity_id > 0)
         {
-            MasterData_GachaEffect data = GachaEffectDictionary.Find(x => x.gacha_id == GachaID && x.rarity_id == max_rarity_id);
+            MasterData_GachaEffect data = gachaEffects.Find(x => x.gacha_id == GachaID && x.rarity_id == max_rarity_id);
             if (data != null)
             {
                 patternNo = DrawLots(data);
             }
         }
 
-        string patternName = GachaPatternCutIns[patternNo];
-        return patternName;
+        return GachaPatternCutIns[patternNo];
     }
 
     protected override string GetRarityAnimationName(int objectIndex)
     {
         int rareCutIn = ConvertToCutInID(newGadgets[objectIndex].Gadget.rarity_id);
-        var rarityAnim = GachaRarityCutIns[rareCutIn];
-        return rarityAnim;
+        return GachaRarityCutIns[rareCutIn];
     }
 
     protected override void OpenDetailsOfObjectIndex(int objectIndex)

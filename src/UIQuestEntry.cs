@@ -159,7 +159,7 @@ public class UIQuestEntry : UIEntry<MasterData_Quest>
 
 		if( validCampaigns > 0 )
 		{
-			stamina = Mathf.Max( Mathf.FloorToInt( stamina * (float)( healFactor / 100f ) ), 0 );
+			stamina = Mathf.Max( Mathf.FloorToInt( stamina * ( healFactor / 100f ) ), 0 );
 			StaminaCost.color = StaminaColor_Campaign;
 		}
 		else

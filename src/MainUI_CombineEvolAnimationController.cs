@@ -92,7 +92,7 @@ public class MainUI_CombineEvolAnimationController : AUIMenuEventListener
 
             if (animObjPrefab != null)
             {
-                this.AnimationObject = Instantiate(animObjPrefab) as GameObject;
+                this.AnimationObject = Instantiate(animObjPrefab);
                 this.AnimationObject.transform.SetParent(AnimHolder, false);
                 this.AnimationObject.GetComponent<RectTransform>().Stretch();
 

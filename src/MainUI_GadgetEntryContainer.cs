@@ -33,9 +33,9 @@ public class MainUI_GadgetEntryContainer : SimpleSingleton<MainUI_GadgetEntryCon
         // Pre-fills the pool to the inventory size so the initial build takes from the pool
         // instead of instantiating per item.
         GadgetEntryPool.GeneratePoolFromPrefab(GadgetEntryPrefab, MonoSingleton<WebModelData>.GetInstance.UserInfos.GetGadgetInventorySize(), Holder);
-        GameObject RemoveCardEntryGO = GameObject.Instantiate(RemoveGadgetEntryPrefab.gameObject, Holder, false);
-        RemoveCardEntryGO.GetComponent<RectTransform>().Stretch();
-        RemoveGadgetEntry = RemoveCardEntryGO.GetComponent<UIGadgetEntry>();
+        GameObject RemoveGadgetEntryGO = GameObject.Instantiate(RemoveGadgetEntryPrefab.gameObject, Holder, false);
+        RemoveGadgetEntryGO.GetComponent<RectTransform>().Stretch();
+        RemoveGadgetEntry = RemoveGadgetEntryGO.GetComponent<UIGadgetEntry>();
 
         StartCoroutine(GenerateEntries());
     }
@@ -62,25 +62,25 @@ public class MainUI_GadgetEntryContainer : SimpleSingleton<MainUI_GadgetEntryCon
         MonoSingleton<WorldManager>.GetInstance.ReleaseLoadingLock(this);
     }
 
-    public UIGadgetEntry GenerateNewEntry(Models.UserGadget userCard)
+    public UIGadgetEntry GenerateNewEntry(Models.UserGadget userGadget)
     {
         UIGadgetEntry entry = GadgetEntryPool.Get();
-        entry.Initialize(userCard);
+        entry.Initialize(userGadget);
         entry.SetInteractive(true);
         entry.gameObject.SetActive(true);
         return entry;
     }
 
-    void AddEntry(Models.UserGadget userCard)
+    void AddEntry(Models.UserGadget userGadget)
     {
         UIGadgetEntry entry = null;
         // Adding a gadget that already has an entry does nothing, so repeated adds never duplicate
         // an entry.
-        bool hasEntry = Gadgets.TryGetValue(userCard, out entry);
+        bool hasEntry = Gadgets.TryGetValue(userGadget, out entry);
         if (!hasEntry)
         {
-            entry = GenerateNewEntry(userCard);
-            Gadgets.Add(userCard, entry);
+            entry = GenerateNewEntry(userGadget);
+            Gadgets.Add(userGadget, entry);
             GadgetEntries.Add(entry);
 
             if (MainUI_GadgetEntryContainer.GadgetFilter.FilterPredicate(entry))
@@ -97,15 +97,15 @@ public class MainUI_GadgetEntryContainer : SimpleSingleton<MainUI_GadgetEntryCon
         }
     }
 
-    void RemoveEntry(Models.UserGadget userCard)
+    void RemoveEntry(Models.UserGadget userGadget)
     {
         UIGadgetEntry entry = null;
-        bool hasEntry = Gadgets.TryGetValue(userCard, out entry);
+        bool hasEntry = Gadgets.TryGetValue(userGadget, out entry);
         if (hasEntry)
         {
             // Deactivates the entry but does not return it to the pool.
             entry.gameObject.SetActive(false);
-            Gadgets.Remove(userCard);
+            Gadgets.Remove(userGadget);
             GadgetEntries.Remove(entry);
             SortedGadgetEntries.Remove(entry);
         }
@@ -152,9 +152,9 @@ public class MainUI_GadgetEntryContainer : SimpleSingleton<MainUI_GadgetEntryCon
         return SortedGadgetEntries;
     }
 
-    public void HideEntry(UIGadgetEntry cardEntry)
+    public void HideEntry(UIGadgetEntry entry)
     {
-        cardEntry.transform.SetParent(Holder);
+        entry.transform.SetParent(Holder);
     }
 
     /// <summary>
@@ -168,31 +168,31 @@ public class MainUI_GadgetEntryContainer : SimpleSingleton<MainUI_GadgetEntryCon
         return shown;
     }
 
-    private void RefreshEntry(Models.UserGadget userCard)
+    private void RefreshEntry(Models.UserGadget userGadget)
     {
         UIGadgetEntry entry = null;
-        bool hasEntry = Gadgets.TryGetValue(userCard, out entry);
+        bool hasEntry = Gadgets.TryGetValue(userGadget, out entry);
         if (hasEntry)
         {
             entry.Refresh();
         }
     }
 
-    public static void AddUserGadget(Models.UserGadget userCard)
+    public static void AddUserGadget(Models.UserGadget userGadget)
     {
         if (MainUI_GadgetEntryContainer.HasInstance())
-            MainUI_GadgetEntryContainer.GetInstance.AddEntry(userCard);
+            MainUI_GadgetEntryContainer.GetInstance.AddEntry(userGadget);
     }
 
-    public static void RemoveUserGadget(Models.UserGadget userCard)
+    public static void RemoveUserGadget(Models.UserGadget userGadget)
     {
         if (MainUI_GadgetEntryContainer.HasInstance())
-            MainUI_GadgetEntryContainer.GetInstance.RemoveEntry(userCard);
+            MainUI_GadgetEntryContainer.GetInstance.RemoveEntry(userGadget);
     }
 
-    public static void RefreshGadgetEntryForUserGadget(Models.UserGadget userCard)
+    public static void RefreshGadgetEntryForUserGadget(Models.UserGadget userGadget)
     {
         if (MainUI_GadgetEntryContainer.HasInstance())
-            MainUI_GadgetEntryContainer.GetInstance.RefreshEntry(userCard);
+            MainUI_GadgetEntryContainer.GetInstance.RefreshEntry(userGadget);
     }
 }

@@ -76,8 +76,7 @@ public class MainUI_GadgetEntryContainer : SimpleSingleton<MainUI_GadgetEntryCon
         UIGadgetEntry entry = null;
         // Adding a gadget that already has an entry does nothing, so repeated adds never duplicate
         // an entry.
-        bool hasEntry = Gadgets.TryGetValue(userGadget, out entry);
-        if (!hasEntry)
+        if (!Gadgets.TryGetValue(userGadget, out entry))
         {
             entry = GenerateNewEntry(userGadget);
             Gadgets.Add(userGadget, entry);
@@ -100,8 +99,7 @@ public class MainUI_GadgetEntryContainer : SimpleSingleton<MainUI_GadgetEntryCon
     void RemoveEntry(Models.UserGadget userGadget)
     {
         UIGadgetEntry entry = null;
-        bool hasEntry = Gadgets.TryGetValue(userGadget, out entry);
-        if (hasEntry)
+        if (Gadgets.TryGetValue(userGadget, out entry))
         {
             // Deactivates the entry but does not return it to the pool.
             entry.gameObject.SetActive(false);
@@ -171,8 +169,7 @@ public class MainUI_GadgetEntryContainer : SimpleSingleton<MainUI_GadgetEntryCon
     private void RefreshEntry(Models.UserGadget userGadget)
     {
         UIGadgetEntry entry = null;
-        bool hasEntry = Gadgets.TryGetValue(userGadget, out entry);
-        if (hasEntry)
+        if (Gadgets.TryGetValue(userGadget, out entry))
         {
             entry.Refresh();
         }

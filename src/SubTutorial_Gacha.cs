@@ -87,7 +87,7 @@ public class SubTutorial_Gacha : ATutorialController
 	{
 		if (SimpleSingleton<TutorialManager>.GetInstance.CurrentStep == TutorialManager.TutorialSteps.GACHA)
 		{
-			int tutorialStep = 5;
+			int tutorialStep = (int)TutorialManager.TutorialSteps.ADV_002;
 			PlayerPrefsHelper.SetTutorialStep(tutorialStep);
 			MonoSingleton<WebModelData>.GetInstance.UserInfos.tutorial = tutorialStep;
 		}

@@ -79,10 +79,7 @@ public static class PlayerPrefsHelper
 	}
 
 	/// <summary>
-	/// The birthday as the player typed it (yyyyMMdd).
-	/// </summary>
-	/// <summary>
-	/// Empty while no birthday was kept.
+	/// The birthday as the player typed it (yyyyMMdd); empty while no birthday was kept.
 	/// </summary>
 	public static string GetBirthday()
 	{
